@@ -1,0 +1,10 @@
+namespace DRALEVIA.Page.Upload
+{
+    public enum CreateThumbnailState
+    {
+        DimensionError,
+        DimensionSmall,
+        Succeed,
+        NotFound
+    }
+}

@@ -1,0 +1,6 @@
+namespace DRALEVIA.Page
+{
+    public class error : ForeBasePage
+    {
+    }
+}

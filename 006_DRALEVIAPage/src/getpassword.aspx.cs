@@ -1,0 +1,8 @@
+using DRALEVIA.Template;
+
+namespace DRALEVIA.Page
+{
+    public class getpassword : ForeBasePage
+    {
+    }
+}

@@ -1,0 +1,9 @@
+namespace DRALEVIA.Page.user
+{
+    public enum PayResult
+    {
+       Success,
+       PalSuccess,
+       OrderError 
+    }
+}

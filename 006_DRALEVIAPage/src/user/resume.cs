@@ -1,0 +1,104 @@
+using System;
+using System.Data;
+using System.Web.SessionState;
+using System.Web.Security;
+using System.Web.Profile;
+using System.Web.UI.WebControls;
+using System.Web.UI.WebControls.WebParts;
+using System.Web.UI.HtmlControls;
+using DRALEVIA.Core;
+using DRALEVIA.Label;
+using DRALEVIA.Page;
+using DRALEVIA.Template;
+using DRALEVIA.Business;
+using DRALEVIA.Model;
+
+namespace DRALEVIA.Page.user
+{
+    public class resume : UserBasePage
+    {
+        protected DRALEVIA.Business.UserInfo ui = new DRALEVIA.Business.UserInfo();
+        protected DRALEVIA.Model.UserInfo eui = new DRALEVIA.Model.UserInfo();
+        protected ResumeInfo Re = new ResumeInfo();
+        /// <summary>
+        /// 数据
+        /// </summary>
+        public string school = "";
+        public string Speciality = "";
+        public string ProveType = "";
+        public string Gyear = "";
+        public string Gmonth = "";
+        public string Gday = "";       
+        public string Experience = "";
+        public string Intentjob = "";
+        public string Intentpay = "";       
+        public string JobYear = "";
+        public string ResumeInfo = "";
+        public string Schoolage = "";      
+        public DataTable dt = new DataTable();
+
+        protected override void OnLoad(EventArgs e)
+        {
+            base.OnLoad(e);
+            this.pageinfo.BarFlag = "3";
+            this.pageinfo.PageTitle = "个人简历";           
+            if(!XYRequest.IsPost())
+            {
+                Resume r = new Resume();
+                Re = r.GetItem(userinfo.userid);
+                if (Re!=null)
+                {
+                    school = Re.RE_School;
+                    Gyear = Re.RE_Gyear.ToString();
+                    Experience = Re.RE_Experience;
+                    Intentjob = Re.RE_Intentjob;
+                    Intentpay = Re.RE_Intentpay;                    
+                    JobYear =Re.RE_JobYear.ToString();
+                    ResumeInfo = Re.RE_Resume;
+                    Schoolage = Re.RE_Schoolage.ToString();
+                    Speciality = Re.RE_Speciality;
+                    this.pageinfo.OnLoadEvents += " Loadresume('"+Gyear+"','"+Schoolage+"','"+JobYear+"','"+Re.RE_Intentadd+"')";
+                }
+            }
+            else
+            { 
+                this.Update(userinfo.userid);
+            }
+        }
+        /// <summary>
+        /// 修改简历
+        /// </summary>
+        /// <param name="U_ID"></param>
+        public void Update(Int64 U_ID)
+        {
+            Re.U_ID = U_ID;
+            Re.RE_Experience = XYRequest.GetFormString("Experience");
+            Re.RE_Gyear = Convert.ToDateTime(XYRequest.GetFormString("Gyear"));
+            Re.RE_Intentadd = XYRequest.GetFormString("areatypeid");
+            Re.RE_Intentjob = XYRequest.GetFormString("Intentjob");
+            Re.RE_Intentpay = XYRequest.GetFormString("Intentpay").ToString();
+            Re.RE_JobYear = XYRequest.GetFormString("JobYear");
+            Re.RE_Resume = XYRequest.GetFormString("txtResume");
+            Re.RE_School = XYRequest.GetFormString("schoolname");
+            Re.RE_Schoolage = XYRequest.GetFormString("Schoolage");
+            Re.RE_Speciality = XYRequest.GetFormString("Speciality");
+            Resume r = new Resume();
+            int result = r.Update(Re);
+            if (result > 0)
+            {
+                pageinfo.PageError = 1;
+                pageinfo.MsgboxText = "修改成功，<a href=\"" + config.WebURL + "user/resume." + config.Suffix + "\">2秒钟自动跳转如果没有跳转请点此处！</a>";
+                pageinfo.Meta += "<meta http-equiv=refresh content=\"2; url=" + config.WebURL + "user/resume." + config.Suffix + "\"> ";
+            }
+            else
+            {
+                pageinfo.PageError = 1;
+                pageinfo.MsgboxText = "修改失败，<a href=\"" + config.WebURL + "user/resume.aspx\">2秒钟自动跳转如果没有跳转请点此处！</a>";
+                pageinfo.Meta += "<meta http-equiv=refresh content=\"2; url=" + config.WebURL + "user/resume." + config.Suffix + "\"> ";
+            }
+        }
+    }
+
+
+   
+}

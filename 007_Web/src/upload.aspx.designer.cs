@@ -1,0 +1,4 @@
+public partial class xymanage_news_upload
+{
+    protected global::System.Web.UI.HtmlControls.HtmlForm form1;
+}
