@@ -1,0 +1,50 @@
+# Shared steps of start.sh and test.sh: install, build, start and stop the site.
+ROOT="$(cd "$(dirname "${BASH_SOURCE[0]}")/.." && pwd)"
+. "$ROOT/scripts/settings.sh"
+export MONO_IOMAP=all
+
+install_missing() {
+  local need=()
+  command -v mono >/dev/null && command -v csc >/dev/null || need+=(mono-complete)
+  command -v fastcgi-mono-server4 >/dev/null || need+=(mono-fastcgi-server4)
+  command -v nginx >/dev/null || need+=(nginx-light)
+  ls /usr/lib/postgresql/*/bin/initdb >/dev/null 2>&1 || need+=(postgresql)
+  if [ ${#need[@]} -gt 0 ]; then
+    apt-get update -qq
+    DEBIAN_FRONTEND=noninteractive apt-get install -y -qq "${need[@]}" >/dev/null
+  fi
+}
+
+build() {
+  (cd "$ROOT" && dotnet build DRALEVIA.sln -nologo -v q -clp:ErrorsOnly)
+}
+
+start_postgres() {
+  local bin; bin=$(ls -d /usr/lib/postgresql/*/bin | tail -1)
+  mkdir -p "$RUN_DIR"; chmod 777 "$RUN_DIR"
+  rm -rf "$RUN_DIR/pg"; mkdir -p "$RUN_DIR/pg"; chown postgres "$RUN_DIR/pg"
+  su postgres -s /bin/sh -c "$bin/initdb -D $RUN_DIR/pg -U postgres -A trust -E UTF8 >/dev/null"
+  su postgres -s /bin/sh -c "$bin/pg_ctl -D $RUN_DIR/pg -o '-p $PG_PORT -k $RUN_DIR -c listen_addresses=127.0.0.1' -l $RUN_DIR/pg.log -w start >/dev/null"
+}
+
+start_site() {
+  mkdir -p "$RUN_DIR"
+  sed -e "s#@SITE_PORT@#$SITE_PORT#g" -e "s#@FASTCGI_PORT@#$FASTCGI_PORT#g" -e "s#@ROOT@#$ROOT/007_Web#g" -e "s#@RUN_DIR@#$RUN_DIR#g" \
+    "$ROOT/scripts/nginx.conf" > "$RUN_DIR/nginx.conf"
+  (cd "$ROOT/007_Web" && nohup fastcgi-mono-server4 /applications=/:"$ROOT/007_Web" \
+     /socket=tcp:127.0.0.1:$FASTCGI_PORT > "$RUN_DIR/fastcgi.log" 2>&1 & echo $! > "$RUN_DIR/fastcgi.pid")
+  nginx -c "$RUN_DIR/nginx.conf"
+  for i in $(seq 1 60); do
+    curl -s -o /dev/null "$SITE_URL/index.aspx" && grep -q . "$RUN_DIR/nginx.pid" 2>/dev/null && break
+    sleep 1
+  done
+}
+
+stop_all() {
+  [ -f "$RUN_DIR/nginx.pid" ] && nginx -c "$RUN_DIR/nginx.conf" -s stop 2>/dev/null
+  [ -f "$RUN_DIR/fastcgi.pid" ] && kill "$(cat "$RUN_DIR/fastcgi.pid")" 2>/dev/null
+  local bin; bin=$(ls -d /usr/lib/postgresql/*/bin 2>/dev/null | tail -1)
+  [ -d "$RUN_DIR/pg" ] && su postgres -s /bin/sh -c "$bin/pg_ctl -D $RUN_DIR/pg -m fast stop >/dev/null" 2>/dev/null
+  rm -f "$RUN_DIR"/*.pid
+  return 0
+}

@@ -1,0 +1,11 @@
+#!/bin/bash
+# Installs what is missing, builds, starts everything, runs every test and stops what it started.
+set -e
+. "$(dirname "$0")/common.sh"
+install_missing
+build
+stop_all
+trap stop_all EXIT
+start_postgres
+start_site
+cd "$ROOT" && dotnet test tests/DRALEVIA.Tests/DRALEVIA.Tests.csproj -nologo -v q
