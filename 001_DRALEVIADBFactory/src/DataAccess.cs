@@ -957,6 +957,105 @@ namespace DRALEVIA.DBFactory
             return objType;
         }
 
+		/// <summary>
+		/// 提供对数据库AnomulyNews表的安全访问
+		/// </summary>
+		/// <returns>返回AnomulyNews类的实例</returns>
+		public static IAnomulyNews CreateAnomulyNews()
+		{
+			string className = path + ".AnomulyNews";
+			IAnomulyNews objType = (IAnomulyNews)System.Reflection.Assembly.Load(path).CreateInstance(className);
+			return objType;
+		}
+
+		/// <summary>
+		/// 提供对数据库Field表的安全访问
+		/// </summary>
+		/// <returns>返回Field类的实例</returns>
+		public static IField CreateField()
+		{
+			string className = path + ".Field";
+			IField objType = (IField)System.Reflection.Assembly.Load(path).CreateInstance(className);
+			return objType;
+		}
+
+		/// <summary>
+		/// 提供对数据库IndexSEO表的安全访问
+		/// </summary>
+		/// <returns>返回IndexSEO类的实例</returns>
+		public static IIndexSEO CreateIndexSEO()
+		{
+			string className = path + ".IndexSEO";
+			IIndexSEO objType = (IIndexSEO)System.Reflection.Assembly.Load(path).CreateInstance(className);
+			return objType;
+		}
+
+		/// <summary>
+		/// 提供对数据库SEOInfo表的安全访问
+		/// </summary>
+		/// <returns>返回SEOInfo类的实例</returns>
+		public static ISEOInfo CreateSEOInfo()
+		{
+			string className = path + ".SEOInfo";
+			ISEOInfo objType = (ISEOInfo)System.Reflection.Assembly.Load(path).CreateInstance(className);
+			return objType;
+		}
+
+		/// <summary>
+		/// 提供对数据库ShopAbout表的安全访问
+		/// </summary>
+		/// <returns>返回ShopAbout类的实例</returns>
+		public static IShopAbout CreateShopAbout()
+		{
+			string className = path + ".ShopAbout";
+			IShopAbout objType = (IShopAbout)System.Reflection.Assembly.Load(path).CreateInstance(className);
+			return objType;
+		}
+
+		/// <summary>
+		/// 提供对数据库SysMessage表的安全访问
+		/// </summary>
+		/// <returns>返回SysMessage类的实例</returns>
+		public static ISysMessage CreateSysMessage()
+		{
+			string className = path + ".SysMessage";
+			ISysMessage objType = (ISysMessage)System.Reflection.Assembly.Load(path).CreateInstance(className);
+			return objType;
+		}
+
+		/// <summary>
+		/// 提供对数据库Topic表的安全访问
+		/// </summary>
+		/// <returns>返回Topic类的实例</returns>
+		public static ITopic CreateTopic()
+		{
+			string className = path + ".Topic";
+			ITopic objType = (ITopic)System.Reflection.Assembly.Load(path).CreateInstance(className);
+			return objType;
+		}
+
+		/// <summary>
+		/// 提供对数据库TopicClass表的安全访问
+		/// </summary>
+		/// <returns>返回TopicClass类的实例</returns>
+		public static ITopicClass CreateTopicClass()
+		{
+			string className = path + ".TopicClass";
+			ITopicClass objType = (ITopicClass)System.Reflection.Assembly.Load(path).CreateInstance(className);
+			return objType;
+		}
+
+		/// <summary>
+		/// 提供对数据库UserRefurbishSet表的安全访问
+		/// </summary>
+		/// <returns>返回UserRefurbishSet类的实例</returns>
+		public static IUserRefurbishSet CreateUserRefurbishSet()
+		{
+			string className = path + ".UserRefurbishSet";
+			IUserRefurbishSet objType = (IUserRefurbishSet)System.Reflection.Assembly.Load(path).CreateInstance(className);
+			return objType;
+		}
+
 		#endregion
 	}
 }

@@ -1,0 +1,13 @@
+using System;
+using System.Data;
+using DRALEVIA.Model;
+
+namespace DRALEVIA.IDateAccess
+{
+    /// <summary>
+    /// UsercontestTimes 数据访问接口
+    /// </summary>
+    public interface IUsercontestTimes
+    {
+    }
+}
