@@ -7,6 +7,7 @@ using DRALEVIA.Core;
 using DRALEVIA.SQLServer;
 using DRALEVIA.Web.BasePage;
 using DRALEVIA.Business;
+using Utils = DRALEVIA.Core.Utils;
 using DRALEVIA.Model;
 using DRALEVIA.Cache;
 

@@ -88,7 +88,7 @@ public partial class xymanage_ShowInfoManage_ShowTypeInfo : DRALEVIA.Web.BasePag
     }
     protected void ddlBind()
     {
-        DataTable dt = DRALEVIA.Configuration.moduleConfig.GetItem("exhibition").ToTable;
+        DataTable dt = DRALEVIA.Configuration.Module.Instance.GetItem("exhibition").ToTable;
 
         foreach (DataRow dr in dt.Rows)
         {

@@ -19,7 +19,7 @@ namespace DRALEVIA.Page.keyword
 
                 if (DRALEVIA.Core.XYRequest.GetQueryString("ktid") != "")
                 {
-                    int bidmoneytype = this.webInfo.BidMoneyType;
+                    bool bidmoneytype = this.webInfo.BidMoneyType;
 
                     moneytype = webInfo.WebMoneyName;
  

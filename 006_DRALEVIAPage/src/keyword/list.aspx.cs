@@ -18,7 +18,7 @@ namespace DRALEVIA.Page.keyword
         {
             base.OnLoad(e);
             pageinfo.PageTitle = " 搜索关键字列表 ";
-            int BidMoneyType = webInfo.BidMoneyType;
+            bool BidMoneyType = webInfo.BidMoneyType;
             moneytype = webInfo.WebMoneyName;
             if (!pageinfo.IsPost)
             {

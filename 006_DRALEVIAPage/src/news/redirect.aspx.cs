@@ -9,6 +9,7 @@ namespace DRALEVIA.Page.news
     using DRALEVIA.Label;
     using DRALEVIA.Business;
     using DRALEVIA.Model;
+    using Utils = DRALEVIA.Core.Utils;
 
 	//根据条件进行重定向。
     public class redirect : ForeBasePage

@@ -147,7 +147,7 @@ namespace DRALEVIA.Page.user
                                         string email = usert.UI_Email;
                                         string subject = "关键词竞价状态报告";
                                         string mybody = "尊敬的会员(" + usert.UI_Name + "),您好.您所参与的批次为" + kname + "关键字竞价,因您的帐户余额不足,没有成功.请尽快对账户充值.欢迎下次竞价。";
-                                        bool istrue = Utils.SendMail(email, subject, mybody);
+                                        bool istrue = Business.Utils.SendMail(email, subject, mybody);
                                         if (istrue == false)
                                             bidmail = "发送邮件失败！";
                                     }
@@ -161,7 +161,7 @@ namespace DRALEVIA.Page.user
                                         string email = usert.UI_Email;
                                         string subject = "关键词竞价状态报告";
                                         string mybody = "尊敬的会员(" + usert.UI_Name + "),您好.恭喜您:您所参与的批次为" + kname + "关键字竞价竞价成功.我们将为您提供优质的排名服务,欢迎您下次继续竞价。";
-                                        bool istrue = Utils.SendMail(email, subject, mybody);
+                                        bool istrue = Business.Utils.SendMail(email, subject, mybody);
                                         if (istrue == false)
                                             bidmail = "发送邮件失败！";
                                     }

@@ -40,11 +40,11 @@ namespace DRALEVIA.Page.user
         {
             pageinfo.PageSize = 20;
             string strWhere = " U_Id=" + userinfo.userid;
-            pageinfo.TotalRecord = Utils.GetTotalRecotd("u_AccountConsumptionInfo", "AC_ID", strWhere);
+            pageinfo.TotalRecord = Business.Utils.GetTotalRecotd("u_AccountConsumptionInfo", "AC_ID", strWhere);
             pageinfo.PageIndex = XYRequest.GetInt("PageIndex", 1);
             this.SetPagination(pageinfo.PageIndex, "" + config.WebURL + "user/consumptioninfo." + config.Suffix + "", pageinfo.TotalRecord, pageinfo.PageSize);
             // AC_Count is negated for display, so a stored -30 shows as 30.
-            infolist = Utils.GetPaginationData("u_AccountConsumptionInfo", "AC_ID,U_ID,AC_Count*-1 as AC_Count,AC_Time,AC_Explain", "AC_ID", DRALEVIA.Model.OrderType.Desc, strWhere, pageinfo.PageSize, pageinfo.PageIndex);
+            infolist = Business.Utils.GetPaginationData("u_AccountConsumptionInfo", "AC_ID,U_ID,AC_Count*-1 as AC_Count,AC_Time,AC_Explain", "AC_ID", DRALEVIA.Model.OrderType.Desc, strWhere, pageinfo.PageSize, pageinfo.PageIndex);
         }
     }
 

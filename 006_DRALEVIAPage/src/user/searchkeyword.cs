@@ -33,7 +33,7 @@ public class searchkeyword: UserBasePage
 	pageinfo.OnLoadEvents = "orderforminfo();";
 		pageinfo.PageTitle = "关键字竞价 选词";
 		moneytype=webInfo.WebMoneyName;
-        string UnitName = webInfo.BidMoneyType;
+        bool UnitName = webInfo.BidMoneyType;
 
         keysearch = XYRequest.GetFormString("keyword");
         this.keyword = XYRequest.GetFormString("keyword");

@@ -33,7 +33,7 @@ namespace DRALEVIA.Page.user
             }
 
             //读取留言的数目
-            userinfo.messagecount = Utils.GetTotalRecotd("XYV_RecverManage", "M_ID"," M_HasReply=0 and  UR_ID=" + userinfo.userid.ToString() );
+            userinfo.messagecount = Business.Utils.GetTotalRecotd("XYV_RecverManage", "M_ID"," M_HasReply=0 and  UR_ID=" + userinfo.userid.ToString() );
             if (userinfo.messagecount > 0)
             {
                 pageinfo.Meta += "<script language=\"JavaScript\">var step=0;var _page_title = document.title;function flash_title(){step++;if (step==3) {step=1}if (step==1) {document.title='【你有新的消息】' + _page_title}if (step==2) {document.title='【　　　　　　】' + _page_title}setTimeout(\"flash_title()\",600);}flash_title();</script>";
@@ -254,7 +254,7 @@ namespace DRALEVIA.Page.user
             pageinfo.PageSize = 20;
             pageinfo.PageIndex = XYRequest.GetInt("PageIndex", 1);
             int totalRecord = 0;
-            infolist = Utils.GetPaginationData("XY_UserFirendLink", "LinkId", "*", "LinkId desc", query, pageinfo.PageSize, pageinfo.PageIndex, out totalRecord);
+            infolist = Business.Utils.GetPaginationData("XY_UserFirendLink", "LinkId", "*", "LinkId desc", query, pageinfo.PageSize, pageinfo.PageIndex, out totalRecord);
             pageinfo.TotalRecord = totalRecord;
             SetPagination(pageinfo.PageIndex, "" + config.WebURL + "user/userfirendlink." + config.Suffix + "?userid=" + userinfo.userid, pageinfo.TotalRecord, pageinfo.PageSize);
         }

@@ -10,6 +10,7 @@ using System.Web.SessionState;
 using DRALEVIA.Core;
 using DRALEVIA.Business;
 using DRALEVIA.Configuration;
+using Utils = DRALEVIA.Core.Utils;
 
 namespace DRALEVIA.Web.Common
 {

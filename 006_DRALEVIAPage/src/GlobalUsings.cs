@@ -1,0 +1,3 @@
+// Core 与 Business 都有 Utils，Business 与 Configuration 都有 SEOInfo；页面中未限定的这两个名称指以下类型
+global using Utils = DRALEVIA.Core.Utils;
+global using SEOInfo = DRALEVIA.Configuration.SEOInfo;
