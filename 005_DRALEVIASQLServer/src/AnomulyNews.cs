@@ -93,7 +93,7 @@ namespace DRALEVIA.SQLServer
                 {
                     ai = new AnomulyNewsInfo(
                         Convert.ToInt64(sdr["AI_ID"]),
-                        sdr["AT_Title"].ToString(),
+                        sdr["AI_Title"].ToString(),
                         sdr["AI_Link"].ToString(),
                         Convert.ToDateTime(sdr["AI_AddTime"]),
                         Convert.ToBoolean(sdr["AI_IsCommend"])

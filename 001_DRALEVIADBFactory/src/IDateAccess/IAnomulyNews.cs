@@ -9,5 +9,11 @@ namespace DRALEVIA.IDateAccess
     /// </summary>
     public interface IAnomulyNews
     {
+        int Insert(AnomulyNewsInfo ai);
+        int Update(AnomulyNewsInfo ai);
+        int Delete(string aiids);
+        AnomulyNewsInfo GetItem(long aiid);
+        DataTable GetDataTable(string strWhere, string Order);
+        int SetIsCommend(long aiid, bool IsCommend);
     }
 }
