@@ -15,6 +15,15 @@ install_missing() {
   fi
 }
 
+# The database address for the site (Web.config) and the tests (copied next to them by the build).
+write_config() {
+  cat > "$ROOT/007_Web/connectionStrings.config" <<EOF
+<connectionStrings>
+  <add name="ConnectionString" connectionString="Data Source=127.0.0.1,$TDS_PORT;Initial Catalog=dralevia;User ID=sa;Password=dralevia;Pooling=false" />
+</connectionStrings>
+EOF
+}
+
 build() {
   (cd "$ROOT" && dotnet build DRALEVIA.sln -nologo -v q -clp:ErrorsOnly)
 }

@@ -3,6 +3,7 @@
 set -e
 . "$(dirname "$0")/common.sh"
 install_missing
+write_config
 build
 stop_all
 trap stop_all EXIT
