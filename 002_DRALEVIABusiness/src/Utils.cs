@@ -1,6 +1,8 @@
 using System;
+using System.Configuration;
 using System.Data;
 using System.IO;
+using System.Net.Configuration;
 using System.Net.Mail;
 using System.Text;
 using System.Web;
@@ -61,19 +63,25 @@ namespace DRALEVIA.Business
         }
 
         /// <summary>
-        /// 发送HTML邮件（Web.config 的 system.net/mailSettings）；成功返回true
+        /// 发送HTML邮件（Web.config 的 system.net/mailSettings/smtp）；成功返回true
         /// </summary>
         public static bool SendMail(string to, string subject, string body)
         {
             try
             {
+                SmtpSection section = (SmtpSection)ConfigurationManager.GetSection("system.net/mailSettings/smtp");
                 using (SmtpClient client = new SmtpClient())
                 using (MailMessage message = new MailMessage())
                 {
-                    if (client.DeliveryMethod == SmtpDeliveryMethod.SpecifiedPickupDirectory && !Path.IsPathRooted(client.PickupDirectoryLocation))
-                        client.PickupDirectoryLocation = Path.Combine(HttpRuntime.AppDomainAppPath ?? AppDomain.CurrentDomain.BaseDirectory, client.PickupDirectoryLocation);
-                    if (client.PickupDirectoryLocation != null)
+                    // Mono 的 SmtpClient 只读取网络设置，投递目录（可相对站点根目录）在此设置
+                    if (section != null && section.DeliveryMethod == SmtpDeliveryMethod.SpecifiedPickupDirectory)
+                    {
+                        client.DeliveryMethod = SmtpDeliveryMethod.SpecifiedPickupDirectory;
+                        client.PickupDirectoryLocation = Path.Combine(HttpRuntime.AppDomainAppPath ?? AppDomain.CurrentDomain.BaseDirectory, section.SpecifiedPickupDirectory.PickupDirectoryLocation);
                         Directory.CreateDirectory(client.PickupDirectoryLocation);
+                    }
+                    if (section != null && !string.IsNullOrEmpty(section.From))
+                        message.From = new MailAddress(section.From);
                     message.To.Add(to);
                     message.Subject = subject;
                     message.Body = body;
