@@ -27,6 +27,24 @@ start_postgres() {
   su postgres -s /bin/sh -c "$bin/pg_ctl -D $RUN_DIR/pg -o '-p $PG_PORT -k $RUN_DIR -c listen_addresses=127.0.0.1' -l $RUN_DIR/pg.log -w start >/dev/null"
 }
 
+# The SQL Server stand-in (stubs/SqlServer) on TDS_PORT over the PostgreSQL on PG_PORT; it creates the
+# database afresh and loads 005_DRALEVIASQLServer/sql/*.sql before it listens.
+start_sqlserver() {
+  local dir="$ROOT/stubs/SqlServer"
+  dotnet build "$dir/SqlServer.csproj" -nologo -v q -clp:ErrorsOnly >/dev/null || return 1
+  nohup dotnet "$dir/bin/Debug/net10.0/SqlServer.dll" --port "$TDS_PORT" --database dralevia \
+    --pg "Host=127.0.0.1;Port=$PG_PORT;Username=postgres" --schema "$ROOT/005_DRALEVIASQLServer/sql" \
+    > "$RUN_DIR/sqlserver.log" 2>&1 &
+  echo $! > "$RUN_DIR/sqlserver.pid"
+  for i in $(seq 1 120); do
+    grep -q "listening" "$RUN_DIR/sqlserver.log" && return 0
+    kill -0 "$(cat "$RUN_DIR/sqlserver.pid")" 2>/dev/null || break
+    sleep 0.5
+  done
+  cat "$RUN_DIR/sqlserver.log" >&2
+  return 1
+}
+
 start_site() {
   mkdir -p "$RUN_DIR"
   sed -e "s#@SITE_PORT@#$SITE_PORT#g" -e "s#@FASTCGI_PORT@#$FASTCGI_PORT#g" -e "s#@ROOT@#$ROOT/007_Web#g" -e "s#@RUN_DIR@#$RUN_DIR#g" \
@@ -43,6 +61,7 @@ start_site() {
 stop_all() {
   [ -f "$RUN_DIR/nginx.pid" ] && nginx -c "$RUN_DIR/nginx.conf" -s stop 2>/dev/null
   [ -f "$RUN_DIR/fastcgi.pid" ] && kill "$(cat "$RUN_DIR/fastcgi.pid")" 2>/dev/null
+  [ -f "$RUN_DIR/sqlserver.pid" ] && kill "$(cat "$RUN_DIR/sqlserver.pid")" 2>/dev/null
   local bin; bin=$(ls -d /usr/lib/postgresql/*/bin 2>/dev/null | tail -1)
   [ -d "$RUN_DIR/pg" ] && su postgres -s /bin/sh -c "$bin/pg_ctl -D $RUN_DIR/pg -m fast stop >/dev/null" 2>/dev/null
   rm -f "$RUN_DIR"/*.pid

@@ -6,6 +6,7 @@ install_missing
 build
 stop_all
 start_postgres
+start_sqlserver
 start_site
 echo "Site: $SITE_URL/"
 echo "Stop: bash -c '. $ROOT/scripts/common.sh; stop_all'"

@@ -7,5 +7,6 @@ build
 stop_all
 trap stop_all EXIT
 start_postgres
+start_sqlserver
 start_site
 cd "$ROOT" && dotnet test tests/DRALEVIA.Tests/DRALEVIA.Tests.csproj -nologo -v q
