@@ -28,7 +28,7 @@ sealed class Server
 
     public NpgsqlConnection Open(string db)
     {
-        var c = new NpgsqlConnection($"{pgBase};Database={Pg(db)};Timezone={TimeZoneInfo.Local.Id}");
+        var c = new NpgsqlConnection($"{pgBase};Database={Pg(db)};Timezone={TimeZoneInfo.Local.Id};Search Path=public,pg_catalog");
         c.Open();
         return c;
     }
@@ -59,7 +59,7 @@ sealed class Server
     }
 
     // PostgreSQL side of T-SQL: case-insensitive text (citext), string +, bit compared with numbers,
-    // the T-SQL functions the code uses, the catalog views that schema scripts query, and the stand-in's own tables.
+    // T-SQL's integer sum and avg (public comes before pg_catalog on the search path), the T-SQL functions the code uses, the catalog views that schema scripts query, and the stand-in's own tables.
     const string Init = """
         CREATE EXTENSION citext;
         UPDATE pg_cast SET castcontext = 'a' WHERE castsource = 'integer'::regtype AND casttarget = 'boolean'::regtype;
@@ -77,6 +77,18 @@ sealed class Server
         CREATE OPERATOR <> (LEFTARG = integer, RIGHTARG = boolean, FUNCTION = tsql_ne, COMMUTATOR = <>, NEGATOR = =);
         CREATE FUNCTION getdate() RETURNS timestamp LANGUAGE sql STABLE AS 'SELECT localtimestamp(3)';
         CREATE FUNCTION getutcdate() RETURNS timestamp LANGUAGE sql STABLE AS $$SELECT (now() AT TIME ZONE 'utc')::timestamp(3)$$;
+        CREATE FUNCTION tsql_addd(timestamp, integer) RETURNS timestamp LANGUAGE sql IMMUTABLE STRICT AS $$SELECT $1 + $2 * interval '1 day'$$;
+        CREATE FUNCTION tsql_subd(timestamp, integer) RETURNS timestamp LANGUAGE sql IMMUTABLE STRICT AS $$SELECT $1 - $2 * interval '1 day'$$;
+        CREATE OPERATOR + (LEFTARG = timestamp, RIGHTARG = integer, FUNCTION = tsql_addd);
+        CREATE OPERATOR - (LEFTARG = timestamp, RIGHTARG = integer, FUNCTION = tsql_subd);
+        CREATE AGGREGATE sum(integer) (SFUNC = int4pl, STYPE = integer);
+        CREATE FUNCTION tsql_sum2(integer, smallint) RETURNS integer LANGUAGE sql IMMUTABLE AS 'SELECT CASE WHEN $2 IS NULL THEN $1 ELSE coalesce($1, 0) + $2 END';
+        CREATE AGGREGATE sum(smallint) (SFUNC = tsql_sum2, STYPE = integer);
+        CREATE AGGREGATE sum(bigint) (SFUNC = int8pl, STYPE = bigint);
+        CREATE FUNCTION tsql_avg(bigint[]) RETURNS integer LANGUAGE sql IMMUTABLE AS 'SELECT ($1[2] / nullif($1[1], 0))::integer';
+        CREATE AGGREGATE avg(integer) (SFUNC = int4_avg_accum, STYPE = bigint[], FINALFUNC = tsql_avg, INITCOND = '{0,0}');
+        CREATE FUNCTION str(double precision, integer DEFAULT 10, integer DEFAULT 0) RETURNS text LANGUAGE sql IMMUTABLE AS
+          'SELECT lpad(round($1::numeric, $3)::text, $2)';
         CREATE FUNCTION len(text) RETURNS int LANGUAGE sql IMMUTABLE AS 'SELECT char_length(rtrim($1))';
         CREATE FUNCTION charindex(text, text, integer DEFAULT 1) RETURNS int LANGUAGE sql IMMUTABLE AS $$SELECT CASE WHEN $3 <= 1
           THEN strpos(lower($2), lower($1)) ELSE coalesce(nullif(strpos(lower(substr($2, $3)), lower($1)), 0) + $3 - 1, 0) END$$;

@@ -331,7 +331,8 @@ sealed class TdsConnection
                     case 0x06: tw.Done(0xFD, TokenWriter.Attn, 0, 0); break;
                     default: tw.Err(new TsqlError(8009, $"TDS message type {type} is not supported by the stand-in.")); tw.Done(0xFD, TokenWriter.Error, 0, 0); break;
                 }
-                Send(tw.Take());
+                var reply = tw.Take();
+                if (reply.Length > 0) Send(reply);
             }
         }
         catch (Exception e) when (e is IOException or EndOfStreamException or SocketException or ObjectDisposedException) { }
