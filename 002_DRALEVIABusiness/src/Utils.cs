@@ -5,7 +5,6 @@ using System.IO;
 using System.Net.Configuration;
 using System.Net.Mail;
 using System.Text;
-using System.Web;
 using DRALEVIA.Core.Data;
 using DRALEVIA.Model;
 
@@ -77,7 +76,7 @@ namespace DRALEVIA.Business
                     if (section != null && section.DeliveryMethod == SmtpDeliveryMethod.SpecifiedPickupDirectory)
                     {
                         client.DeliveryMethod = SmtpDeliveryMethod.SpecifiedPickupDirectory;
-                        client.PickupDirectoryLocation = Path.Combine(HttpRuntime.AppDomainAppPath ?? AppDomain.CurrentDomain.BaseDirectory, section.SpecifiedPickupDirectory.PickupDirectoryLocation);
+                        client.PickupDirectoryLocation = Path.Combine(AppDomain.CurrentDomain.BaseDirectory, section.SpecifiedPickupDirectory.PickupDirectoryLocation);
                         Directory.CreateDirectory(client.PickupDirectoryLocation);
                     }
                     if (section != null && !string.IsNullOrEmpty(section.From))
