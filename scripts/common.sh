@@ -58,7 +58,7 @@ start_site() {
   mkdir -p "$RUN_DIR"
   sed -e "s#@SITE_PORT@#$SITE_PORT#g" -e "s#@FASTCGI_PORT@#$FASTCGI_PORT#g" -e "s#@ROOT@#$ROOT/007_Web#g" -e "s#@RUN_DIR@#$RUN_DIR#g" \
     "$ROOT/scripts/nginx.conf" > "$RUN_DIR/nginx.conf"
-  (cd "$ROOT/007_Web" && nohup fastcgi-mono-server4 /applications=/:"$ROOT/007_Web" \
+  (cd "$ROOT/007_Web" || exit; nohup fastcgi-mono-server4 /applications=/:"$ROOT/007_Web" \
      /socket=tcp:127.0.0.1:$FASTCGI_PORT > "$RUN_DIR/fastcgi.log" 2>&1 & echo $! > "$RUN_DIR/fastcgi.pid")
   nginx -c "$RUN_DIR/nginx.conf"
   for i in $(seq 1 60); do
@@ -68,6 +68,7 @@ start_site() {
 }
 
 stop_all() {
+  local -; set +e   # a step with nothing to stop must not end the script
   [ -f "$RUN_DIR/nginx.pid" ] && nginx -c "$RUN_DIR/nginx.conf" -s stop 2>/dev/null
   [ -f "$RUN_DIR/fastcgi.pid" ] && kill "$(cat "$RUN_DIR/fastcgi.pid")" 2>/dev/null
   [ -f "$RUN_DIR/sqlserver.pid" ] && kill "$(cat "$RUN_DIR/sqlserver.pid")" 2>/dev/null

@@ -365,6 +365,7 @@ sealed class TdsConnection
 
     void Send(byte[] data)
     {
+        if (data.Length == 0) return; // PreLogin has already answered: an empty message would be read as the next reply
         int max = packetSize - 8, off = 0;
         do
         {
