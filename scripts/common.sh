@@ -5,7 +5,7 @@ export MONO_IOMAP=all
 
 install_missing() {
   local need=()
-  command -v mono >/dev/null && command -v csc >/dev/null || need+=(mono-complete)
+  command -v mono >/dev/null && command -v mcs >/dev/null || need+=(mono-complete)
   command -v fastcgi-mono-server4 >/dev/null || need+=(mono-fastcgi-server4)
   command -v nginx >/dev/null || need+=(nginx-light)
   ls /usr/lib/postgresql/*/bin/initdb >/dev/null 2>&1 || need+=(postgresql)
