@@ -133,6 +133,13 @@ sealed class Session : IDisposable
 
     public void Dispose() => pg.Dispose();
 
+    /// <summary>What sp_reset_connection does for a pooled connection taken again.</summary>
+    public void Reset()
+    {
+        noCount = false; identity = null; rowCount = 0;
+        if (tran > 0) { tran = 0; Scalar("ROLLBACK", new()); }
+    }
+
     static TsqlError ToTsql(Exception ex)
     {
         if (ex is TsqlError t) return t;

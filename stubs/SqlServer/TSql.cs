@@ -138,14 +138,15 @@ sealed class SqlType
     {
         if (v == null || v is DBNull) return null;
         var inv = CultureInfo.InvariantCulture;
+        decimal Num() => v is bool b ? (b ? 1 : 0) : v is string s ? decimal.Parse(s.Trim(), inv) : System.Convert.ToDecimal(v, inv);
         switch (Pg)
         {
-            case "integer": return v is bool b1 ? (b1 ? 1 : 0) : System.Convert.ToInt32(v is string s1 ? decimal.Parse(s1, inv) : v, inv);
-            case "bigint": return v is bool b2 ? (b2 ? 1L : 0L) : System.Convert.ToInt64(v is string s2 ? decimal.Parse(s2, inv) : v, inv);
-            case "smallint": return v is bool b3 ? (short)(b3 ? 1 : 0) : System.Convert.ToInt16(v is string s3 ? decimal.Parse(s3, inv) : v, inv);
+            case "integer": return (int)decimal.Truncate(Num());
+            case "bigint": return (long)decimal.Truncate(Num());
+            case "smallint": return (short)decimal.Truncate(Num());
             case "boolean":
                 if (v is string s) return s.Trim() is "1" || s.Trim().Equals("true", StringComparison.OrdinalIgnoreCase);
-                return System.Convert.ToDecimal(v, inv) != 0;
+                return Num() != 0;
             case "double precision": return System.Convert.ToDouble(v, inv);
             case "real": return System.Convert.ToSingle(v, inv);
             case "date": case "time": case "uuid": case "bytea": return v is DateOnly d0 ? d0.ToDateTime(TimeOnly.MinValue) : v;
@@ -156,7 +157,7 @@ sealed class SqlType
             }
             default:
                 if (Pg.StartsWith("timestamp")) return v is DateTime dt ? dt : v is DateOnly d1 ? d1.ToDateTime(TimeOnly.MinValue) : DateTime.Parse(v.ToString(), inv);
-                return v is bool b4 ? (b4 ? 1m : 0m) : System.Convert.ToDecimal(v, inv);
+                return Num();
         }
     }
 }
@@ -263,7 +264,7 @@ sealed class Parser
                 }
                 return new WordS { Word = "SET", Expr = Collect(null) };
             case "RETURN": i++; return new ReturnS { Expr = Collect(null) };
-            case "EXEC": case "EXECUTE": return Exec();
+            case "EXEC": case "EXECUTE": i++; return Exec();
             case "CREATE": case "ALTER":
                 if (At("PROC", 1) || At("PROCEDURE", 1)) return CreateProc();
                 if (At("VIEW", 1)) { var all = t.GetRange(i, t.Count - i); i = t.Count; return new SqlS { T = all }; }
@@ -275,7 +276,9 @@ sealed class Parser
                 return new WordS { Word = k.U };
             case "PRINT": case "RAISERROR": case "USE": i++; return new WordS { Word = k.U, Expr = Collect(null) };
             case "ELSE": case "END": throw Err();
-            default: return new SqlS { T = Collect(k.U) };
+            case "SELECT": case "INSERT": case "UPDATE": case "DELETE": case "WITH": case "TRUNCATE": case "DROP": case "GRANT":
+            case "DENY": case "REVOKE": return new SqlS { T = Collect(k.U) };
+            default: return i == 0 ? Exec() : new SqlS { T = Collect(k.U) }; // a procedure named first in a batch runs without EXEC
         }
     }
 
@@ -349,7 +352,6 @@ sealed class Parser
 
     Stmt Exec()
     {
-        i++;
         var s = new ExecS();
         if (P()?.K == TK.LP)
         {

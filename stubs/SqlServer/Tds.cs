@@ -202,10 +202,11 @@ sealed class TypeInfo
             case 0x6A: case 0x6C:
             {
                 if (v == null) { w.Write((byte)0); return; }
-                decimal d = Math.Round(Convert.ToDecimal(v), Scale);
+                decimal d = Math.Round(Convert.ToDecimal(v), Scale, MidpointRounding.AwayFromZero);
                 var m = BigInteger.Abs(new BigInteger(d * (decimal)Math.Pow(10, Scale)));
+                int n = Len is 5 or 9 or 13 ? Len : 17;
                 var b = new byte[16]; m.TryWriteBytes(b, out _, isUnsigned: true);
-                w.Write((byte)17); w.Write((byte)(d < 0 ? 0 : 1)); w.Write(b); return;
+                w.Write((byte)n); w.Write((byte)(d < 0 ? 0 : 1)); w.Write(b, 0, n - 1); return;
             }
             case 0xA5: case 0xAD: case 0xA7: case 0xAF: case 0xE7: case 0xEF:
             {
@@ -320,8 +321,9 @@ sealed class TdsConnection
         {
             while (true)
             {
-                var (type, msg) = Read();
+                var (type, msg, reset) = Read();
                 if (msg == null) break;
+                if (reset) session?.Reset();
                 switch (type)
                 {
                     case 0x12: PreLogin(); break;
@@ -342,18 +344,19 @@ sealed class TdsConnection
 
     static int Headers(byte[] msg) => BitConverter.ToInt32(msg, 0);
 
-    (byte, byte[]) Read()
+    /// <summary>One message: its type, its bytes, and whether the client asks for a reset of the pooled connection.</summary>
+    (byte, byte[], bool) Read()
     {
-        var body = new MemoryStream(); byte type = 0;
+        var body = new MemoryStream(); bool reset = false;
         var h = new byte[8];
         while (true)
         {
-            if (!Fill(h)) return (0, null);
-            type = h[0];
+            if (!Fill(h)) return (0, null, false);
+            if (body.Length == 0) reset = (h[1] & 0x18) != 0;
             var data = new byte[(h[2] << 8 | h[3]) - 8];
-            if (!Fill(data)) return (0, null);
+            if (!Fill(data)) return (0, null, false);
             body.Write(data);
-            if ((h[1] & 1) != 0) return (type, body.ToArray());
+            if ((h[1] & 1) != 0) return (h[0], body.ToArray(), reset);
         }
     }
 
