@@ -9,5 +9,7 @@ namespace DRALEVIA.IDateAccess
     /// </summary>
     public interface IArea
     {
+        AreaInfo GetItem(int id);
+        string GetSubIds(int id);
     }
 }

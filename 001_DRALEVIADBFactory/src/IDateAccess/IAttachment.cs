@@ -9,5 +9,12 @@ namespace DRALEVIA.IDateAccess
     /// </summary>
     public interface IAttachment
     {
+        int Insert(AttachmentInfo info, out long id);
+        AttachmentInfo GetItem(long id);
+        int Delete(long id);
+        int Delete(string descTabIds, string descTabName, UploadFileType fileType);
+        DataTable GetDataTable(string ids);
+        DataTable GetDataTable(string descTabIds, string descTabName, UploadFileType fileType);
+        int GetMaxIndex(string descTabName);
     }
 }

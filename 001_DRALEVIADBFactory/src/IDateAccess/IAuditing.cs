@@ -9,5 +9,8 @@ namespace DRALEVIA.IDateAccess
     /// </summary>
     public interface IAuditing
     {
+        AuditingInfo GetItem(string descTabId, string descTabName);
+        int Update(AuditingInfo info);
+        int UpdatesAuditing(long descTabId, string descTabName, bool? isAudited);
     }
 }

@@ -9,5 +9,8 @@ namespace DRALEVIA.IDateAccess
     /// </summary>
     public interface IIndividual
     {
+        int Insert(IndividualInfo info);
+        int Update(IndividualInfo info);
+        IndividualInfo GetItem(long userId);
     }
 }

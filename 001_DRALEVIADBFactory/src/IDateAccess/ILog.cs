@@ -9,5 +9,8 @@ namespace DRALEVIA.IDateAccess
     /// </summary>
     public interface ILog
     {
+        int Insert(LogInfo info);
+        int Delete(string ids);
+        int DeleteAll();
     }
 }

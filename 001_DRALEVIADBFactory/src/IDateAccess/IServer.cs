@@ -9,5 +9,7 @@ namespace DRALEVIA.IDateAccess
     /// </summary>
     public interface IServer
     {
+        int GetCurrentServerID();
+        ServerInfo GetItem(int id);
     }
 }

@@ -9,5 +9,8 @@ namespace DRALEVIA.IDateAccess
     /// </summary>
     public interface IUserData
     {
+        int Insert(UserData info);
+        int Update(UserData info);
+        UserData GetItem(long userId);
     }
 }

@@ -9,5 +9,6 @@ namespace DRALEVIA.IDateAccess
     /// </summary>
     public interface IUserGrade
     {
+        UserGradeInfo GetItem(int gradeId);
     }
 }

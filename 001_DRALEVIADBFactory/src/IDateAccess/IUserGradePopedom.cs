@@ -9,5 +9,8 @@ namespace DRALEVIA.IDateAccess
     /// </summary>
     public interface IUserGradePopedom
     {
+        UserGradePopedomInfo GetItem(int gradeId);
+        int GetModuleInfoNum(int gradeId, string moduleName);
+        int GetPostInfoCount(string moduleName, long userId, int days);
     }
 }

@@ -9,5 +9,6 @@ namespace DRALEVIA.IDateAccess
     /// </summary>
     public interface IUserGradeRelation
     {
+        UserGradeRelationInfo GetItem(long userId);
     }
 }

@@ -9,5 +9,9 @@ namespace DRALEVIA.IDateAccess
     /// </summary>
     public interface IUserInfo
     {
+        int Insert(UserInfo info);
+        int Update(UserInfo info);
+        UserInfo GetItem(long userId);
+        DataTable GetDataTable(long userId);
     }
 }

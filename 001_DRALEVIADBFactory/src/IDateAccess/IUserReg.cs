@@ -9,5 +9,14 @@ namespace DRALEVIA.IDateAccess
     /// </summary>
     public interface IUserReg
     {
+        int Insert(UserRegInfo info, out long userId);
+        UserRegInfo GetItem(long userId);
+        UserRegInfo GetItem(string loginName);
+        bool IsEmailUsed(string email);
+        int UpdatePassWord(long userId, string password);
+        int UpdateTmepName(long userId, string tempName);
+        int AddActivation(string code, long userId);
+        int UpdatePerfectPercent(long userId, int percent);
+        int AddFaith(long userId, int faith, int commonErr, int maliceErr);
     }
 }

@@ -9,5 +9,6 @@ namespace DRALEVIA.IDateAccess
     /// </summary>
     public interface IUserType
     {
+        UserTypeInfo GetItem(long id);
     }
 }
