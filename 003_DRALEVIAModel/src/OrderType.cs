@@ -1,12 +1,13 @@
 namespace DRALEVIA.Model
 {
     /// <summary>
-    /// 排序方向
+    /// 排序方式（页面里写作 ASC、DESC、Desc、desc）
     /// </summary>
     public enum OrderType
     {
-        ASC = 0,
-        Desc = 1,
-        DESC = Desc
+        ASC,
+        DESC,
+        Desc = DESC,
+        desc = DESC
     }
 }
