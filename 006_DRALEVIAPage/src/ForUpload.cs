@@ -64,7 +64,7 @@ namespace DRALEVIA.Page
                     At.At_Remark = "";
                     At.S_ID = S_ID;
                     long ID = -1;
-                    int I_ID = attachmentmodel.Insert(At, ref ID);
+                    int I_ID = attachmentmodel.Insert(At, out ID);
                     if (I_ID >= 0)
                     {
                         HttpContext.Current.Response.Write(Filename + "," + ID.ToString());

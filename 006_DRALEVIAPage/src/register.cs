@@ -7,6 +7,7 @@ namespace DRALEVIA.Page
     using DRALEVIA.Configuration;
     using DRALEVIA.Core;
     using DRALEVIA.Model;
+    using UserType = DRALEVIA.Model.UserType;
     using DRALEVIA.Plugin.DZ;
     using DRALEVIA.Template;
 

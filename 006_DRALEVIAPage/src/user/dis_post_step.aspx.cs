@@ -27,7 +27,7 @@ namespace DRALEVIA.Page.user
         protected string infotitle = "";            //当前模型标题
         protected string initvalue = "";        //隐藏域的值
         protected string infotypestr = "";     //信息类型列表
-        UserInfo userBLL = new UserInfo();
+        DRALEVIA.Business.UserInfo userBLL = new DRALEVIA.Business.UserInfo();
         UserGradePopedom ugpBLL = new UserGradePopedom();
         UserGradePopedomInfo ugpinfo = new UserGradePopedomInfo();
         protected ModuleInfo module;
