@@ -1,0 +1,236 @@
+using System;
+using System.IO;
+using System.Web;
+using DRALEVIA.Business;
+using DRALEVIA.Configuration;
+using DRALEVIA.Core;
+using DRALEVIA.Model;
+using Xunit;
+
+namespace DRALEVIA.Tests
+{
+    /// <summary>Members register, log in and edit their profiles; audits, attachments, grades, areas and the keyword filter.</summary>
+    public class MemberDataTests
+    {
+        static string Unique(string prefix) => prefix + Guid.NewGuid().ToString("N").Substring(0, 10);
+
+        /// <summary>A request of its own; with the cookies that an earlier response set, if given.</summary>
+        static void NewRequest(HttpCookieCollection cookies = null)
+        {
+            var context = new HttpContext(new HttpRequest("", "http://127.0.0.1/", ""), new HttpResponse(new StringWriter()));
+            if (cookies != null)
+                foreach (string name in cookies.AllKeys)
+                    context.Request.Cookies.Add(cookies[name]);
+            HttpContext.Current = context;
+        }
+
+        static UserRegInfo NewAccount(string name) => new UserRegInfo
+        {
+            LoginName = name,
+            Password = SecurityUtil.MD5("secret1", Security.Instance.Md5value),
+            Question = "question",
+            Answer = "answer1",
+            Email = name + "@example.com",
+            Type = true
+        };
+
+        static long RegisterCompany(string name, string company)
+        {
+            Assert.Equal(ResisterUserReturnValue.Success,
+                new UserReg().Register(NewAccount(name), new DRALEVIA.Model.UserInfo { Name = company, AreaId = 201 }, null, out long id));
+            return id;
+        }
+
+        [Fact]
+        public void CompanyMemberRegistersLogsInAndIsKnownByTheNextRequest()
+        {
+            try
+            {
+                NewRequest();
+                string name = Unique("co");
+                long id = RegisterCompany(name, "公司" + name);
+                Assert.True(id > 0);
+
+                NewRequest();
+                UserRegInfo login = new UserReg().Login(name, "secret1", false);
+                Assert.Equal(id, login.UserId);
+                Assert.True(login.Type);
+                Assert.Equal(AuditingState.Wait, login.AuditingState);
+
+                NewRequest(HttpContext.Current.Response.Cookies);
+                Assert.True(CheckUser.CheckUserLogin());
+                LoginUserInfo user = CheckUser.UserInfo;
+                Assert.Equal("公司" + name, user.unitname);
+                Assert.True(user.usertype);
+                Assert.False(user.isaudited);
+                Assert.Equal("广东深圳", user.areaname);
+            }
+            finally
+            {
+                HttpContext.Current = null;
+            }
+        }
+
+        [Fact]
+        public void PersonalMemberRegisteredFromThePostingFormLogsIn()
+        {
+            try
+            {
+                NewRequest();
+                string name = Unique("pe");
+                Assert.Equal(ResisterUserReturnValue.Success, new UserReg().Register(name, "secret2", "", "", name + "@example.com",
+                    DRALEVIA.Model.UserType.Person, "", "张三", "010-1", "139", out long id));
+
+                NewRequest();
+                Assert.False(new UserReg().Login(name, "secret2", false).Type);
+                NewRequest(HttpContext.Current.Response.Cookies);
+                LoginUserInfo user = CheckUser.UserInfo;
+                Assert.Equal(id, user.userid);
+                Assert.False(user.usertype);
+                Assert.Equal("张三", user.realname);
+                Assert.Equal("139", new Individual().GetItem(id).UI_Mobil);
+            }
+            finally
+            {
+                HttpContext.Current = null;
+            }
+        }
+
+        [Fact]
+        public void WrongPasswordAndForgedCookieAreRefused()
+        {
+            try
+            {
+                NewRequest();
+                string name = Unique("pw");
+                long id = RegisterCompany(name, "");
+                Assert.Null(new UserReg().Login(name, "secret9", false));
+                Assert.Null(new UserReg().Login(Unique("nobody"), "secret1", false));
+
+                var cookies = new HttpCookieCollection();
+                cookies.Add(new HttpCookie("UserId", id.ToString()));
+                cookies.Add(new HttpCookie("PassWord", SecurityUtil.MD5("secret9", Security.Instance.Md5value)));
+                NewRequest(cookies);
+                Assert.False(CheckUser.CheckUserLogin());
+                Assert.Null(CheckUser.UserInfo);
+            }
+            finally
+            {
+                HttpContext.Current = null;
+            }
+        }
+
+        [Fact]
+        public void TakenNameTakenEmailAndFilteredWordsAreRefused()
+        {
+            string name = Unique("dup");
+            RegisterCompany(name, "");
+            var reg = new UserReg();
+
+            Assert.Equal(ResisterUserReturnValue.UserNameRepeat, reg.Register(NewAccount(name), null, new IndividualInfo(), out long id));
+            Assert.Equal(0, id);
+            UserRegInfo sameEmail = NewAccount(Unique("other"));
+            sameEmail.Email = name + "@example.com";
+            Assert.Equal(ResisterUserReturnValue.EmailExist, reg.Register(sameEmail, null, new IndividualInfo(), out id));
+            Assert.Equal(ResisterUserReturnValue.Ban, reg.Register(NewAccount(Unique("赌博")), null, new IndividualInfo(), out id));
+            Assert.Null(reg.GetItem(sameEmail.LoginName));
+        }
+
+        [Fact]
+        public void ProfileUpdateIsReadBackAndRaisesCompleteness()
+        {
+            string name = Unique("pf");
+            long id = RegisterCompany(name, "旧名");
+            var users = new DRALEVIA.Business.UserInfo();
+            int before = new UserReg().GetItem(id).PerfectPercent;
+
+            DRALEVIA.Model.UserInfo info = users.GetItem(id);
+            info.Name = "新名";
+            info.LinkMan = "李四";
+            info.Telephone = "020-8";
+            info.RegisteredCapital = 12.5m;
+            info.RegInfo.Email = name + "@new.example.com";
+            Assert.True(users.Update(info) > 0);
+
+            DRALEVIA.Model.UserInfo read = users.GetItem(id);
+            Assert.Equal("新名", read.UI_Name);
+            Assert.Equal("李四", read.LinkMan);
+            Assert.Equal(12.5m, read.RegisteredCapital);
+            Assert.Equal(name + "@new.example.com", read.RegInfo.Email);
+            Assert.Equal("新名", users.GetDataTable(id).Rows[0]["UI_Name"]);
+            Assert.True(new UserReg().UpdateUserPerfectPercent(id) > before);
+        }
+
+        [Fact]
+        public void AuditChangesWhatTheMemberListCounts()
+        {
+            long id = RegisterCompany(Unique("au"), "审核公司");
+            string passed = "AuditingState=1 and U_ID=" + id;
+            Assert.Equal(0, DRALEVIA.Business.Utils.GetTotalRecotd("xyv_userinfo", "U_ID", passed));
+
+            var auditing = new Auditing();
+            auditing.UpdatesAuditing(id, "u_user", AuditingState.Y);
+            Assert.Equal(1, DRALEVIA.Business.Utils.GetTotalRecotd("xyv_userinfo", "U_ID", passed));
+            Assert.Equal(1, DRALEVIA.Business.Utils.GetTotalRecotd("xyv_userinfo", "U_ID", "A_IsAudited=1 and U_ID=" + id));
+            Assert.Equal(AuditingState.Pass, new UserReg().GetItem(id).AuditingState);
+
+            auditing.UpdatesAuditing(id, "u_User", AuditingState.NoPass);
+            AuditingInfo info = auditing.GetItem(id.ToString(), "u_User");
+            info.A_Reason = "资料不全";
+            auditing.Update(info);
+            Assert.Equal(0, DRALEVIA.Business.Utils.GetTotalRecotd("xyv_userinfo", "U_ID", passed));
+            Assert.Equal(1, DRALEVIA.Business.Utils.GetTotalRecotd("xyv_userinfo", "U_ID", "AuditingState=0 and U_ID=" + id));
+            Assert.Equal("资料不全", auditing.GetItem(id.ToString(), "u_User").A_Reason);
+            Assert.False(auditing.GetItem(id.ToString(), "u_User").A_IsAudited);
+        }
+
+        [Fact]
+        public void FirstPictureSavedForAnItemIsItsDefaultImage()
+        {
+            long item = Math.Abs((long)Guid.NewGuid().GetHashCode());
+            var attachments = new Attachment();
+            var server = new DRALEVIA.Business.Server();
+            int serverId = server.GetCurrentServerID();
+            Assert.Equal("", Attachment.GetInfoDefaultImgHref(AttachmentItem.Brand, item));
+
+            foreach (int index in new[] { 2, 1 })
+            {
+                var info = new AttachmentInfo { DescTabName = Attachment.GetDescTabName(AttachmentItem.Brand), DescTabID = item,
+                    At_Index = index, At_Path = "Upload/u_Barnd/" + index + ".jpg", At_FileType = "image", S_ID = serverId };
+                Assert.Equal(1, attachments.Insert(info, out long atId));
+                Assert.Equal(index + ".jpg", Path.GetFileName(attachments.GetItem(atId).At_Path));
+            }
+
+            Assert.Equal(server.GetItem(serverId).S_URL + "Upload/u_Barnd/1.jpg", Attachment.GetInfoDefaultImgHref(AttachmentItem.产品图片公司LOGO, item));
+            Assert.Equal(2, attachments.GetDataTable(item.ToString(), "u_Barnd").Rows.Count);
+            Assert.Equal(2, attachments.Delete(item.ToString(), AttachmentItem.Brand, UploadFileType.Image));
+            Assert.Equal("", Attachment.GetInfoDefaultImgHref(AttachmentItem.Brand, item));
+        }
+
+        [Fact]
+        public void ContactDetailsAreShownOnlyToOwnersAndGradesThatMayViewThem()
+        {
+            long viewer = RegisterCompany(Unique("cv"), "");
+            long company = RegisterCompany(Unique("cc"), "");
+            Assert.Equal(ContactsControlRetrunValue.Allow, UserGradePopedom.IsViewContact(viewer, viewer, ContactsControlItem.UserCompanyView));
+            Assert.Equal(ContactsControlRetrunValue.AccessDeny, UserGradePopedom.IsViewContact(company, viewer, ContactsControlItem.InfoCompanyView));
+            Assert.True(UserGradePopedom.UploadPicNum(new UserReg().GetItem(viewer).GradeId) > 0);
+        }
+
+        [Fact]
+        public void AreaSubIdsCoverEveryLevelBelow()
+        {
+            var area = new Area();
+            Assert.Equal("2,201,202,20101,20201", area.GetSubIds(2));
+            Assert.Equal("", area.GetSubIds(999999));
+            Assert.Equal("20101", area.GetItem(20101).FullID.Split(',')[2]);
+        }
+
+        [Fact]
+        public void FilteredWordsAreMaskedInShownText()
+        {
+            Assert.Equal("不要**，也不要****", FiltrateKeyWord.LeachKeyWord("不要赌博，也不要代开发票"));
+            Assert.Null(FiltrateKeyWord.LeachKeyWord(null));
+        }
+    }
+}
