@@ -1,6 +1,5 @@
 using System;
 using System.Data;
-using System.Web.Hosting;
 using DRALEVIA.IDateAccess;
 using DRALEVIA.Model;
 
@@ -21,7 +20,7 @@ namespace DRALEVIA.SQLServer
         }
 
         /// <summary>
-        /// 取服务器，没有时为 null；以 ~/ 开头的 S_Path 在网站中转为物理路径
+        /// 取服务器，没有时为 null；以 ~/ 开头的 S_Path 在网站中转为网站目录下的物理路径
         /// </summary>
         public ServerInfo GetItem(int id)
         {
@@ -32,8 +31,10 @@ namespace DRALEVIA.SQLServer
             info.S_ID = id;
             info.S_URL = MemberRows.Str(row, "S_URL");
             info.S_Path = MemberRows.Str(row, "S_Path");
-            if (info.S_Path.StartsWith("~/") && HostingEnvironment.IsHosted)
-                info.S_Path = HostingEnvironment.MapPath(info.S_Path);
+            // 网站的应用目录（与 HttpRuntime.AppDomainAppPath 同源，但不启动 System.Web 的配置系统）
+            string appPath = AppDomain.CurrentDomain.GetData(".appPath") as string;
+            if (info.S_Path.StartsWith("~/") && appPath != null)
+                info.S_Path = System.IO.Path.Combine(appPath, info.S_Path.Substring(2));
             return info;
         }
     }

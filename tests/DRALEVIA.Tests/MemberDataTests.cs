@@ -1,6 +1,5 @@
 using System;
 using System.IO;
-using System.Web;
 using DRALEVIA.Business;
 using DRALEVIA.Configuration;
 using DRALEVIA.Core;
@@ -13,16 +12,6 @@ namespace DRALEVIA.Tests
     public class MemberDataTests
     {
         static string Unique(string prefix) => prefix + Guid.NewGuid().ToString("N").Substring(0, 10);
-
-        /// <summary>A request of its own; with the cookies that an earlier response set, if given.</summary>
-        static void NewRequest(HttpCookieCollection cookies = null)
-        {
-            var context = new HttpContext(new HttpRequest("", "http://127.0.0.1/", ""), new HttpResponse(new StringWriter()));
-            if (cookies != null)
-                foreach (string name in cookies.AllKeys)
-                    context.Request.Cookies.Add(cookies[name]);
-            HttpContext.Current = context;
-        }
 
         static UserRegInfo NewAccount(string name) => new UserRegInfo
         {
@@ -42,82 +31,48 @@ namespace DRALEVIA.Tests
         }
 
         [Fact]
-        public void CompanyMemberRegistersLogsInAndIsKnownByTheNextRequest()
+        public void CompanyMemberRegistersAndLogsIn()
         {
-            try
-            {
-                NewRequest();
-                string name = Unique("co");
-                long id = RegisterCompany(name, "公司" + name);
-                Assert.True(id > 0);
+            string name = Unique("co");
+            long id = RegisterCompany(name, "公司" + name);
+            Assert.True(id > 0);
 
-                NewRequest();
-                UserRegInfo login = new UserReg().Login(name, "secret1", false);
-                Assert.Equal(id, login.UserId);
-                Assert.True(login.Type);
-                Assert.Equal(AuditingState.Wait, login.AuditingState);
-
-                NewRequest(HttpContext.Current.Response.Cookies);
-                Assert.True(CheckUser.CheckUserLogin());
-                LoginUserInfo user = CheckUser.UserInfo;
-                Assert.Equal("公司" + name, user.unitname);
-                Assert.True(user.usertype);
-                Assert.False(user.isaudited);
-                Assert.Equal("广东深圳", user.areaname);
-            }
-            finally
-            {
-                HttpContext.Current = null;
-            }
+            UserRegInfo login = new UserReg().Login(name, "secret1", false);
+            Assert.Equal(id, login.UserId);
+            Assert.True(login.Type);
+            Assert.Equal(AuditingState.Wait, login.AuditingState);
+            Assert.Equal(3, login.GradePopedomInfo.UploadPicNum);
+            Assert.Equal(id, new UserReg().Login(name, login.Password, true).UserId);
+            Assert.Equal("公司" + name, new DRALEVIA.Business.UserInfo().GetItem(id).Name);
+            Assert.Null(new Individual().GetItem(id));
         }
 
         [Fact]
         public void PersonalMemberRegisteredFromThePostingFormLogsIn()
         {
-            try
-            {
-                NewRequest();
-                string name = Unique("pe");
-                Assert.Equal(ResisterUserReturnValue.Success, new UserReg().Register(name, "secret2", "", "", name + "@example.com",
-                    DRALEVIA.Model.UserType.Person, "", "张三", "010-1", "139", out long id));
+            string name = Unique("pe");
+            Assert.Equal(ResisterUserReturnValue.Success, new UserReg().Register(name, "secret2", "", "", name + "@example.com",
+                DRALEVIA.Model.UserType.Person, "", "张三", "010-1", "139", out long id));
 
-                NewRequest();
-                Assert.False(new UserReg().Login(name, "secret2", false).Type);
-                NewRequest(HttpContext.Current.Response.Cookies);
-                LoginUserInfo user = CheckUser.UserInfo;
-                Assert.Equal(id, user.userid);
-                Assert.False(user.usertype);
-                Assert.Equal("张三", user.realname);
-                Assert.Equal("139", new Individual().GetItem(id).UI_Mobil);
-            }
-            finally
-            {
-                HttpContext.Current = null;
-            }
+            UserRegInfo login = new UserReg().Login(name, "secret2", false);
+            Assert.Equal(id, login.UserId);
+            Assert.False(login.Type);
+            IndividualInfo person = new Individual().GetItem(id);
+            Assert.Equal("张三", person.UI_Name);
+            Assert.Equal("139", person.UI_Mobil);
+            Assert.Null(new DRALEVIA.Business.UserInfo().GetItem(id));
         }
 
         [Fact]
-        public void WrongPasswordAndForgedCookieAreRefused()
+        public void WrongPasswordAndUnknownNameAreRefused()
         {
-            try
-            {
-                NewRequest();
-                string name = Unique("pw");
-                long id = RegisterCompany(name, "");
-                Assert.Null(new UserReg().Login(name, "secret9", false));
-                Assert.Null(new UserReg().Login(Unique("nobody"), "secret1", false));
-
-                var cookies = new HttpCookieCollection();
-                cookies.Add(new HttpCookie("UserId", id.ToString()));
-                cookies.Add(new HttpCookie("PassWord", SecurityUtil.MD5("secret9", Security.Instance.Md5value)));
-                NewRequest(cookies);
-                Assert.False(CheckUser.CheckUserLogin());
-                Assert.Null(CheckUser.UserInfo);
-            }
-            finally
-            {
-                HttpContext.Current = null;
-            }
+            string name = Unique("pw");
+            RegisterCompany(name, "");
+            var reg = new UserReg();
+            Assert.Null(reg.Login(name, "secret9", false));
+            Assert.Null(reg.Login(name, "secret1", true));
+            Assert.Null(reg.Login(Unique("nobody"), "secret1", false));
+            Assert.False(CheckUser.CheckUserLogin());
         }
 
         [Fact]

@@ -1,5 +1,4 @@
 using System;
-using System.Web;
 
 namespace DRALEVIA.Core
 {
@@ -10,7 +9,9 @@ namespace DRALEVIA.Core
     {
         public static string Path
         {
-            get { return HttpRuntime.AppDomainAppPath ?? AppDomain.CurrentDomain.BaseDirectory; }
+            // .appPath is what HttpRuntime.AppDomainAppPath reads; touching HttpRuntime itself would, under Mono,
+            // swap in System.Web's configuration system, which fails outside the site (e.g. ConnectionStrings in tests).
+            get { return AppDomain.CurrentDomain.GetData(".appPath") as string ?? AppDomain.CurrentDomain.BaseDirectory; }
         }
     }
 }
