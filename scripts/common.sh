@@ -15,8 +15,10 @@ install_missing() {
   fi
 }
 
-# The database address for the site (Web.config) and the tests (copied next to them by the build).
+# The database address for the site (Web.config) and the tests (copied next to them by the build),
+# and the site's own address in its settings (the code builds links and checks referrers with it).
 write_config() {
+  sed -i "s#<WebDomain>.*</WebDomain>#<WebDomain>$SITE_URL/</WebDomain>#" "$ROOT/007_Web/config/webinfo.config"
   cat > "$ROOT/007_Web/connectionStrings.config" <<EOF
 <connectionStrings>
   <add name="ConnectionString" connectionString="Data Source=127.0.0.1,$TDS_PORT;Initial Catalog=dralevia;User ID=sa;Password=dralevia;Pooling=false" />
@@ -58,7 +60,7 @@ start_site() {
   mkdir -p "$RUN_DIR"
   sed -e "s#@SITE_PORT@#$SITE_PORT#g" -e "s#@FASTCGI_PORT@#$FASTCGI_PORT#g" -e "s#@ROOT@#$ROOT/007_Web#g" -e "s#@RUN_DIR@#$RUN_DIR#g" \
     "$ROOT/scripts/nginx.conf" > "$RUN_DIR/nginx.conf"
-  (cd "$ROOT/007_Web" && nohup fastcgi-mono-server4 /applications=/:"$ROOT/007_Web" \
+  (cd "$ROOT/007_Web" || exit; nohup fastcgi-mono-server4 /applications=/:"$ROOT/007_Web" \
      /socket=tcp:127.0.0.1:$FASTCGI_PORT > "$RUN_DIR/fastcgi.log" 2>&1 & echo $! > "$RUN_DIR/fastcgi.pid")
   nginx -c "$RUN_DIR/nginx.conf"
   for i in $(seq 1 60); do
@@ -68,11 +70,11 @@ start_site() {
 }
 
 stop_all() {
-  [ -f "$RUN_DIR/nginx.pid" ] && nginx -c "$RUN_DIR/nginx.conf" -s stop 2>/dev/null
-  [ -f "$RUN_DIR/fastcgi.pid" ] && kill "$(cat "$RUN_DIR/fastcgi.pid")" 2>/dev/null
-  [ -f "$RUN_DIR/sqlserver.pid" ] && kill "$(cat "$RUN_DIR/sqlserver.pid")" 2>/dev/null
+  [ -f "$RUN_DIR/nginx.pid" ] && nginx -c "$RUN_DIR/nginx.conf" -s stop 2>/dev/null || true
+  [ -f "$RUN_DIR/fastcgi.pid" ] && kill "$(cat "$RUN_DIR/fastcgi.pid")" 2>/dev/null || true
+  [ -f "$RUN_DIR/sqlserver.pid" ] && kill "$(cat "$RUN_DIR/sqlserver.pid")" 2>/dev/null || true
   local bin; bin=$(ls -d /usr/lib/postgresql/*/bin 2>/dev/null | tail -1)
-  [ -d "$RUN_DIR/pg" ] && su postgres -s /bin/sh -c "$bin/pg_ctl -D $RUN_DIR/pg -m fast stop >/dev/null" 2>/dev/null
+  [ -d "$RUN_DIR/pg" ] && su postgres -s /bin/sh -c "$bin/pg_ctl -D $RUN_DIR/pg -m fast stop >/dev/null" 2>/dev/null || true
   rm -f "$RUN_DIR"/*.pid
   return 0
 }

@@ -3,7 +3,6 @@ using DRALEVIA.Core;
 using DRALEVIA.Business;
 using DRALEVIA.Model;
 using DRALEVIA.Configuration;
-using DRALEVIA.Plugin.Payment;
 using System.Web;
 using DRALEVIA.Plugin.DZ;
 using DRALEVIA.Plugin;

@@ -9,5 +9,6 @@ namespace DRALEVIA.IDateAccess
     /// </summary>
     public interface IFriendLink
     {
+        int Delete(string ids);
     }
 }

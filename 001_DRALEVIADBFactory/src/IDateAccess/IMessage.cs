@@ -9,5 +9,6 @@ namespace DRALEVIA.IDateAccess
     /// </summary>
     public interface IMessage
     {
+        MessageInfo GetItem(long id);
     }
 }

@@ -9,5 +9,6 @@ namespace DRALEVIA.IDateAccess
     /// </summary>
     public interface INews
     {
+        DataTable GetAboutNews(long newsId, int num);
     }
 }

@@ -9,5 +9,9 @@ namespace DRALEVIA.IDateAccess
     /// </summary>
     public interface IResume
     {
+        ResumeInfo GetItem(long userId);
+        DataTable GetDataTable(long id);
+        void UpdateLookTyep(long id, int lookType);
+        int UpdateType(long id, int state);
     }
 }

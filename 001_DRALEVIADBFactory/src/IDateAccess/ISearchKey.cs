@@ -9,5 +9,6 @@ namespace DRALEVIA.IDateAccess
     /// </summary>
     public interface ISearchKey
     {
+        DataTable GetTopDataTable(string module);
     }
 }

@@ -9,5 +9,6 @@ namespace DRALEVIA.IDateAccess
     /// </summary>
     public interface ISupply
     {
+        DataTable GetAboutSellInfo(long infoId, int num);
     }
 }

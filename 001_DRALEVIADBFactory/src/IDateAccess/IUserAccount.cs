@@ -9,5 +9,6 @@ namespace DRALEVIA.IDateAccess
     /// </summary>
     public interface IUserAccount
     {
+        DataTable GetDataTable(long userId);
     }
 }

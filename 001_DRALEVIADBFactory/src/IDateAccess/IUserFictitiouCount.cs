@@ -9,5 +9,6 @@ namespace DRALEVIA.IDateAccess
     /// </summary>
     public interface IUserFictitiouCount
     {
+        UserFictitiouCountInfo GetItem(long userId);
     }
 }

@@ -1,0 +1,22 @@
+using DRALEVIA.DBFactory;
+using DRALEVIA.IDateAccess;
+using DRALEVIA.Model;
+
+namespace DRALEVIA.Business
+{
+    /// <summary>
+    /// 会员的虚拟币帐户
+    /// </summary>
+    public class UserFictitiouCount
+    {
+        private static readonly IUserFictitiouCount dal = DataAccess.CreateUserFictitiouCount();
+
+        /// <summary>
+        /// 会员的虚拟币帐户，没有时为 null
+        /// </summary>
+        public UserFictitiouCountInfo GetItem(long userId)
+        {
+            return dal.GetItem(userId);
+        }
+    }
+}

@@ -1,0 +1,57 @@
+-- 会员中心的基类与首页读写的：虚拟币帐户、留言、友情链接、简历与投递（各表只有这些页面所用的列）
+CREATE TABLE u_UserFictitiouCount (
+    C_ID bigint IDENTITY(1,1) NOT NULL PRIMARY KEY,
+    U_ID bigint NOT NULL,
+    C_SumMoney money NOT NULL DEFAULT 0,
+    C_LeftMoney money NOT NULL DEFAULT 0
+)
+GO
+-- 留言：U_ID 发送者（-1、-2 为系统消息），UR_ID 接收者，M_HasReply 接收者是否已查看
+CREATE TABLE u_Message (
+    M_ID bigint IDENTITY(1,1) NOT NULL PRIMARY KEY,
+    U_ID bigint NOT NULL,
+    UR_ID bigint NOT NULL,
+    M_Title nvarchar(200) NOT NULL DEFAULT '',
+    M_Content nvarchar(max) NULL,
+    M_AddTime datetime NOT NULL DEFAULT getdate(),
+    M_HasReply bit NOT NULL DEFAULT 0,
+    M_CompanyName nvarchar(200) NOT NULL DEFAULT '',
+    M_UserName nvarchar(200) NOT NULL DEFAULT '',
+    M_Sex bit NOT NULL DEFAULT 1,
+    M_PHMa nvarchar(50) NOT NULL DEFAULT '',
+    M_FHM nvarchar(50) NOT NULL DEFAULT '',
+    M_Moblie nvarchar(50) NOT NULL DEFAULT '',
+    M_Email nvarchar(50) NOT NULL DEFAULT '',
+    M_Adress nvarchar(50) NOT NULL DEFAULT ''
+)
+GO
+-- 收到的留言
+CREATE VIEW XYV_RecverManage AS
+SELECT M_ID, U_ID, UR_ID, M_Title, M_AddTime, M_HasReply, M_CompanyName, M_UserName FROM u_Message
+GO
+CREATE TABLE XY_UserFirendLink (
+    LinkId int IDENTITY(1,1) NOT NULL PRIMARY KEY,
+    UserID bigint NOT NULL,
+    SiteName nvarchar(200) NOT NULL DEFAULT '',
+    URL nvarchar(255) NOT NULL DEFAULT '',
+    LogoUrl nvarchar(255) NOT NULL DEFAULT ''
+)
+GO
+-- 个人会员的简历
+CREATE TABLE u_Resume (
+    RE_ID bigint IDENTITY(1,1) NOT NULL PRIMARY KEY,
+    U_ID bigint NOT NULL,
+    RE_Schoolage nvarchar(50) NOT NULL DEFAULT '',
+    RE_JobYear nvarchar(50) NOT NULL DEFAULT '',
+    RE_Gyear datetime NOT NULL DEFAULT getdate(),
+    RE_Intentadd nvarchar(50) NOT NULL DEFAULT ''
+)
+GO
+-- 投递的简历：U_ID 投递者，RE_Estate 处理状态，ER_LookType 查看状态
+CREATE TABLE u_JobResume (
+    ER_ID bigint IDENTITY(1,1) NOT NULL PRIMARY KEY,
+    U_ID bigint NOT NULL,
+    RE_Estate int NOT NULL DEFAULT 0,
+    ER_LookType int NOT NULL DEFAULT 0
+)
+GO

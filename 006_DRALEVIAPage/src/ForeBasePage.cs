@@ -1,0 +1,143 @@
+using System;
+using System.Data;
+using System.Reflection;
+using DRALEVIA.Business;
+using DRALEVIA.Configuration;
+using DRALEVIA.Core;
+using DRALEVIA.Model;
+
+namespace DRALEVIA.Page
+{
+    /// <summary>
+    /// 前台页面基类：页面在 OnLoad 中先调用 base.OnLoad(e)，再写入 pageinfo、seo 等字段，
+    /// 模板（.aspx，见 007_Web/inc/top.inc）读出这些字段
+    /// </summary>
+    public class ForeBasePage : BasePage
+    {
+        /// <summary>各模块各类页面的SEO设置</summary>
+        protected SEOConfig SEO = SEOConfig.Instance;
+        /// <summary>登录的会员，未登录时为 null</summary>
+        protected LoginUserInfo userinfo;
+        /// <summary>当前信息的表名</summary>
+        protected string tablename = "";
+
+        /// <summary>
+        /// 读取登录的会员、是否POST与页码
+        /// </summary>
+        protected override void OnLoad(EventArgs e)
+        {
+            userinfo = CheckUser.UserInfo;
+            pageinfo.IsPost = XYRequest.IsPost();
+            pageinfo.PageIndex = XYRequest.GetInt("pageindex", 1);
+            base.OnLoad(e);
+        }
+
+        /// <summary>
+        /// 无图片时显示的图片
+        /// </summary>
+        protected string SYS_NOIMAGE_PATH
+        {
+            get { return config.WebURL + "templates/" + config.TemplatePath + "/images/WelcomeInfro_32.gif"; }
+        }
+
+        #region 消息框与跳转
+        /// <summary>
+        /// 以消息框代替页面内容显示 msg
+        /// </summary>
+        protected void GotoMsgBoxPage(string msg)
+        {
+            pageinfo.PageError = 1;
+            pageinfo.MsgboxText = msg;
+        }
+
+        /// <summary>
+        /// 显示消息框，链接到 url
+        /// </summary>
+        protected void GotoMsgBoxPage(string msg, string url)
+        {
+            GotoMsgBoxPage(msg);
+            pageinfo.MsgboxURL = url;
+        }
+
+        /// <summary>
+        /// 显示消息框，seconds 秒后转到 url
+        /// </summary>
+        protected void GotoMsgBoxPage(string msg, int seconds, string url)
+        {
+            GotoMsgBoxPage(msg, url);
+            pageinfo.Meta += "<meta http-equiv=\"refresh\" content=\"" + seconds + "; url=" + System.Web.HttpUtility.HtmlAttributeEncode(url) + "\">";
+        }
+
+        /// <summary>
+        /// 转到地址 url；url 不是地址（如带链接的提示文字）时以消息框显示
+        /// </summary>
+        protected void GotoPage(string url)
+        {
+            if (url.IndexOfAny(new[] { '<', ' ' }) < 0 && (url.StartsWith("/") || url.StartsWith("http://") || url.StartsWith("https://")))
+                Response.Redirect(url);
+            else
+                GotoMsgBoxPage(url);
+        }
+        #endregion
+
+        #region 分页
+        /// <summary>
+        /// 分页条写入 pageinfo.NumPage；baseUrl 见 BasePage.Pager
+        /// </summary>
+        protected void SetPagination(int pageIndex, string baseUrl, int totalRecord, int pageSize)
+        {
+            FPage(pageIndex, baseUrl, totalRecord, pageSize);
+        }
+
+        /// <summary>
+        /// 以 pageinfo.TotalRecord、PageSize 分页，地址为 pageUrl（可含 {p}）
+        /// </summary>
+        protected void ListPage(int pageIndex, string pageUrl)
+        {
+            FPage(pageIndex, pageUrl, pageinfo.TotalRecord, pageinfo.PageSize);
+        }
+        #endregion
+
+        #region 信息
+        /// <summary>
+        /// 验证码是否与 Session 中的（/Common/webservice.ashx?AC=xy001 生成）相同，不分大小写
+        /// </summary>
+        protected bool CheckCode(string code)
+        {
+            string vnum = DRALEVIA.Core.Utils.GetSession("VNum");
+            return vnum != "" && vnum.Equals(code ?? "", StringComparison.OrdinalIgnoreCase);
+        }
+
+        /// <summary>
+        /// 信息的自定义属性（分类 sortId 的字段）的HTML
+        /// </summary>
+        protected string GetFiledInnerHTML(long sortId, string moduleName, long fieldId)
+        {
+            return new Field().InitFiled(sortId, moduleName, fieldId);
+        }
+
+        /// <summary>
+        /// 去掉信息各文字属性中的过滤词
+        /// </summary>
+        protected void FilterKeyWord(object info)
+        {
+            foreach (PropertyInfo p in info.GetType().GetProperties())
+                if (p.PropertyType == typeof(string) && p.CanRead && p.CanWrite && p.GetIndexParameters().Length == 0)
+                {
+                    string text = (string)p.GetValue(info, null);
+                    if (!string.IsNullOrEmpty(text))
+                        p.SetValue(info, FiltrateKeyWord.LeachKeyWord(text), null);
+                }
+        }
+
+        /// <summary>
+        /// 信息（表 tableName 中编号 infoId 的行）的第一张图片，没有时为 SYS_NOIMAGE_PATH
+        /// </summary>
+        protected string GetInfoImgHref(string tableName, long infoId)
+        {
+            DataTable dt = new Attachment().GetDataTable(infoId.ToString(), tableName, UploadFileType.Image);
+            return dt.Rows.Count > 0 ? dt.Rows[0]["S_URL"].ToString() + dt.Rows[0]["At_Path"].ToString() : SYS_NOIMAGE_PATH;
+        }
+        #endregion
+    }
+}

@@ -1,0 +1,30 @@
+using System.Web;
+using DRALEVIA.Configuration;
+
+namespace DRALEVIA.Plugin.DZ
+{
+    /// <summary>
+    /// 论坛整合设置：config/config.config
+    /// </summary>
+    public class Config : ConfigFile<Config>
+    {
+        /// <summary>是否整合论坛</summary>
+        public bool IsEnabled { get; set; }
+        /// <summary>论坛地址，不以"/"结尾</summary>
+        public string BBSURL { get; set; } = "";
+    }
+
+    /// <summary>
+    /// 论坛整合的操作
+    /// </summary>
+    public static class Command
+    {
+        /// <summary>
+        /// 会员退出时论坛退出地址（logout.aspx?userKey=）所带的会员标识：会员的登录名
+        /// </summary>
+        public static string LoginOut()
+        {
+            return HttpUtility.UrlEncode(DRALEVIA.Core.Utils.GetCookie("U_Name"));
+        }
+    }
+}

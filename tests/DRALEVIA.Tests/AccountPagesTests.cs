@@ -1,0 +1,216 @@
+using System;
+using System.Collections.Generic;
+using System.Net;
+using System.Net.Http;
+using System.Text;
+using Xunit;
+
+namespace DRALEVIA.Tests
+{
+    /// <summary>Registering, logging in and out and the two member centres, driven over HTTP on the started site.</summary>
+    public class AccountPagesTests
+    {
+        static string Unique(string prefix) => prefix + Guid.NewGuid().ToString("N").Substring(0, 10);
+
+        /// <summary>A browser: its own cookies, redirects left to the test.</summary>
+        class Browser : IDisposable
+        {
+            public readonly CookieContainer Cookies = new CookieContainer();
+            readonly HttpClient client;
+            public HttpResponseMessage Last;
+
+            public Browser()
+            {
+                client = new HttpClient(new HttpClientHandler { AllowAutoRedirect = false, CookieContainer = Cookies }) { BaseAddress = new Uri(Site.Url) };
+            }
+
+            public string Get(string path) => Read(client.GetAsync(path).Result);
+
+            public string Post(string path, Dictionary<string, string> form)
+            {
+                var request = new HttpRequestMessage(HttpMethod.Post, path) { Content = new FormUrlEncodedContent(form) };
+                request.Headers.Referrer = new Uri(Site.Url + path);
+                return Read(client.SendAsync(request).Result);
+            }
+
+            string Read(HttpResponseMessage response)
+            {
+                Last = response;
+                return Encoding.UTF8.GetString(response.Content.ReadAsByteArrayAsync().Result);
+            }
+
+            /// <summary>Where the last response sends the browser, as a path on this site.</summary>
+            public string Location => Last.Headers.Location == null ? null : Last.Headers.Location.IsAbsoluteUri ? Last.Headers.Location.PathAndQuery : Last.Headers.Location.OriginalString;
+
+            /// <summary>The captcha as the register page shows it: the handler's code in the VNum cookie.</summary>
+            public string Captcha()
+            {
+                Get("/Common/webservice.ashx?AC=xy001");
+                return Cookies.GetCookies(new Uri(Site.Url))["VNum"].Value;
+            }
+
+            public void Dispose() => client.Dispose();
+        }
+
+        static Dictionary<string, string> RegisterForm(string name, bool company, string vcode) => new Dictionary<string, string>
+        {
+            ["usertype"] = company ? "enterprise" : "individual",
+            ["loginname"] = name, ["password"] = "secret1", ["repassword"] = "secret1",
+            ["question"] = "my question", ["answer"] = "my answer", ["email"] = name + "@example.com", ["vcode"] = vcode,
+            ["enterprisename"] = "公司" + name, ["linkman"] = "张三", ["sex"] = "1", ["areaid"] = "201",
+            ["i_realname"] = "李四", ["i_sex"] = "1", ["i_areaid"] = "201"
+        };
+
+        /// <summary>Registers through the register page with the captcha it shows; the browser is then logged in.</summary>
+        static string Register(Browser browser, string name, bool company)
+        {
+            browser.Get("/register.aspx");
+            return browser.Post("/register.aspx", RegisterForm(name, company, browser.Captcha()));
+        }
+
+        static string Login(Browser browser, string name, string password, string surl = "") =>
+            browser.Post("/login.aspx", new Dictionary<string, string> { ["username"] = name, ["userpwd"] = password, ["surl"] = surl });
+
+        [Fact]
+        public void CompanyMemberRegistersAndLandsOnTheCompanyCentre()
+        {
+            using (var browser = new Browser())
+            {
+                string name = Unique("co");
+                string registered = Register(browser, name, true);
+                Assert.Contains("注册成功", registered);
+                Assert.Contains("url=" + Site.Url + "/user/index.aspx", registered);
+
+                string page = browser.Get("/user/index.aspx");
+                Assert.Equal(HttpStatusCode.OK, browser.Last.StatusCode);
+                Assert.Contains("企业会员中心", page);
+                Assert.Contains("公司" + name, page);
+                Assert.Contains("您的帐号还未被审核", page);
+            }
+        }
+
+        [Fact]
+        public void PersonalMemberRegistersAndIsKeptToThePersonalCentre()
+        {
+            using (var browser = new Browser())
+            {
+                string name = Unique("pe");
+                Assert.Contains("/person/index.aspx", Register(browser, name, false));
+
+                string page = browser.Get("/person/index.aspx");
+                Assert.Contains("个人会员中心", page);
+                Assert.Contains("李四", page);
+
+                browser.Get("/user/index.aspx");
+                Assert.Equal("/person/", browser.Location);
+            }
+        }
+
+        [Fact]
+        public void WrongCaptchaIsRefusedAndNoAccountIsMade()
+        {
+            using (var browser = new Browser())
+            {
+                string name = Unique("wc");
+                browser.Get("/register.aspx");
+                string wrong = browser.Captcha() == "2222" ? "3333" : "2222";
+                Assert.Contains("验证码不正确", browser.Post("/register.aspx", RegisterForm(name, true, wrong)));
+                Assert.Contains("用户名或密码错误", Login(browser, name, "secret1"));
+            }
+        }
+
+        [Fact]
+        public void TakenNameIsRefused()
+        {
+            string name = Unique("tk");
+            using (var first = new Browser())
+                Assert.Contains("注册成功", Register(first, name, true));
+            using (var second = new Browser())
+                Assert.Contains("用户名已经被占用", Register(second, name, false));
+        }
+
+        [Fact]
+        public void VisitorIsSentToLoginAndBackToThePageAfterLoggingIn()
+        {
+            string name = Unique("li");
+            using (var first = new Browser())
+                Register(first, name, true);
+            using (var browser = new Browser())
+            {
+                browser.Get("/user/index.aspx");
+                Assert.StartsWith("/login.aspx?surl=", browser.Location);
+
+                Assert.Contains("用户名或密码错误", Login(browser, name, "wrong1"));
+                browser.Get("/user/index.aspx");
+                Assert.Equal(HttpStatusCode.Found, browser.Last.StatusCode);
+
+                Login(browser, name, "secret1", "/user/index.aspx");
+                Assert.Equal("/user/index.aspx", browser.Location);
+                Assert.Contains("企业会员中心", browser.Get("/user/index.aspx"));
+            }
+        }
+
+        [Fact]
+        public void PersonalMemberLogsInToThePersonalCentreAndALoggedInVisitorOfLoginGoesThere()
+        {
+            string name = Unique("lp");
+            using (var first = new Browser())
+                Register(first, name, false);
+            using (var browser = new Browser())
+            {
+                Login(browser, name, "secret1");
+                Assert.Equal("/person/index.aspx", browser.Location);
+                browser.Get("/login.aspx");
+                Assert.Equal("/person/index.aspx", browser.Location);
+            }
+        }
+
+        [Fact]
+        public void AfterLogoutAMemberPageSendsToLogin()
+        {
+            using (var browser = new Browser())
+            {
+                Register(browser, Unique("lo"), true);
+                Assert.Contains("企业会员中心", browser.Get("/user/index.aspx"));
+
+                Assert.Contains("已成功登出", browser.Get("/Logout.aspx"));
+                browser.Get("/user/index.aspx");
+                Assert.StartsWith("/login.aspx?surl=", browser.Location);
+            }
+        }
+
+        [Fact]
+        public void CompanyMemberNotYetAuditedIsSentFromOtherCentrePagesToItsProfile()
+        {
+            using (var browser = new Browser())
+            {
+                Register(browser, Unique("au"), true);
+                string page = browser.Get("/user/userfirendlink.aspx");
+                Assert.Contains("抱歉你还没有通过审核", page);
+                Assert.Contains("url=" + Site.Url + "/user/edituserinfo.aspx", page);
+            }
+        }
+
+        [Fact]
+        public void CompanyMemberHasTheActivationCodeSentAgain()
+        {
+            using (var browser = new Browser())
+            {
+                Register(browser, Unique("ac"), true);
+                Assert.Contains("激活码发送成功", browser.Get("/user/index.aspx?sendcode=true"));
+            }
+        }
+
+        [Fact]
+        public void PasswordRedirectErrorAndMissingPagesAnswer()
+        {
+            using (var browser = new Browser())
+            {
+                Assert.Contains("找回密码", browser.Get("/getpassword.aspx"));
+                Assert.Contains("该信息已被删除", browser.Get("/redirect.aspx?msg=-1"));
+                Assert.Contains("出错了", browser.Get("/error.aspx"));
+                Assert.Contains("页面不存在", browser.Get("/404.aspx"));
+            }
+        }
+    }
+}
