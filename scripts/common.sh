@@ -15,8 +15,10 @@ install_missing() {
   fi
 }
 
-# The database address for the site (Web.config) and the tests (copied next to them by the build).
+# The database address for the site (Web.config) and the tests (copied next to them by the build),
+# and the site's own address in its settings (the code builds links and checks referrers with it).
 write_config() {
+  sed -i "s#<WebDomain>.*</WebDomain>#<WebDomain>$SITE_URL/</WebDomain>#" "$ROOT/007_Web/config/webinfo.config"
   cat > "$ROOT/007_Web/connectionStrings.config" <<EOF
 <connectionStrings>
   <add name="ConnectionString" connectionString="Data Source=127.0.0.1,$TDS_PORT;Initial Catalog=dralevia;User ID=sa;Password=dralevia;Pooling=false" />
