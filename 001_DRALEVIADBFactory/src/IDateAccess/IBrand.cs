@@ -9,5 +9,9 @@ namespace DRALEVIA.IDateAccess
     /// </summary>
     public interface IBrand
     {
+        int Insert(BrandInfo info, out long id);
+        int Update(BrandInfo info);
+        BrandInfo GetItem(long id);
+        int Delete(string ids);
     }
 }

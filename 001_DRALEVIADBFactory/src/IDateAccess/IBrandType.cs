@@ -9,5 +9,11 @@ namespace DRALEVIA.IDateAccess
     /// </summary>
     public interface IBrandType
     {
+        int Insert(BrandTypeInfo info);
+        int Update(BrandTypeInfo info);
+        BrandTypeInfo GetItem(int id);
+        int Delete(string ids);
+        int IsHaveSonType(string ids);
+        int HasSubBrand(string ids);
     }
 }

@@ -9,5 +9,9 @@ namespace DRALEVIA.IDateAccess
     /// </summary>
     public interface IDemand
     {
+        int Insert(DemandInfo info, out long id);
+        int Update(DemandInfo info);
+        DemandInfo GetItem(long id);
+        int Deletes(string ids);
     }
 }

@@ -9,5 +9,11 @@ namespace DRALEVIA.IDateAccess
     /// </summary>
     public interface IInviteBusinessType
     {
+        int Insert(InviteBusinessTypeInfo info);
+        int Update(InviteBusinessTypeInfo info);
+        InviteBusinessTypeInfo GetItem(long id);
+        int Delete(string ids);
+        int IsHaveSonType(string ids);
+        DataTable GetDataTable(string where, string order);
     }
 }

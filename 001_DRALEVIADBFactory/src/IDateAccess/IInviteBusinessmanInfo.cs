@@ -9,5 +9,10 @@ namespace DRALEVIA.IDateAccess
     /// </summary>
     public interface IInviteBusinessmanInfo
     {
+        int Insert(InviteBusinessmanInfo info, out long id);
+        int Update(InviteBusinessmanInfo info);
+        InviteBusinessmanInfo GetItem(long id);
+        int Delete(string ids);
+        int UpdateEntityState(bool state, string ids);
     }
 }

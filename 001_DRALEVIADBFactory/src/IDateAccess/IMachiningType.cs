@@ -9,5 +9,11 @@ namespace DRALEVIA.IDateAccess
     /// </summary>
     public interface IMachiningType
     {
+        int Insert(MachiningTypeInfo info);
+        int Update(MachiningTypeInfo info);
+        MachiningTypeInfo GetItem(long id);
+        int Delete(string ids);
+        int IsHaveSonType(string ids);
+        DataTable GetDataTable(string where, string order);
     }
 }

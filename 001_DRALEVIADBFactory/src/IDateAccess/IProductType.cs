@@ -9,5 +9,6 @@ namespace DRALEVIA.IDateAccess
     /// </summary>
     public interface IProductType
     {
+        ProductTypeInfo GetItem(long id);
     }
 }

@@ -9,5 +9,9 @@ namespace DRALEVIA.IDateAccess
     /// </summary>
     public interface IServiceInfo
     {
+        int Insert(ServiecInfo info, out long id);
+        int Update(ServiecInfo info);
+        ServiecInfo GetItem(long id);
+        int Deletes(string ids);
     }
 }

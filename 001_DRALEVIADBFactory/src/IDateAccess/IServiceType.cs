@@ -9,5 +9,11 @@ namespace DRALEVIA.IDateAccess
     /// </summary>
     public interface IServiceType
     {
+        int Insert(ServiceTypeInfo info);
+        int Update(ServiceTypeInfo info);
+        ServiceTypeInfo GetItem(long id);
+        int Delete(string ids);
+        int IsHaveSonType(string ids);
+        DataTable GetDataTable(string where, string order);
     }
 }

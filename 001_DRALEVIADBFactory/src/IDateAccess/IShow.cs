@@ -9,5 +9,8 @@ namespace DRALEVIA.IDateAccess
     /// </summary>
     public interface IShow
     {
+        ShowInfo GetItem(long id);
+        int Delete(string ids);
+        DataTable GetDataTable(string where, string order);
     }
 }

@@ -9,5 +9,11 @@ namespace DRALEVIA.IDateAccess
     /// </summary>
     public interface IShowType
     {
+        int Insert(ShowTypeInfo info);
+        int Update(ShowTypeInfo info);
+        ShowTypeInfo GetItem(long id);
+        int Delete(string ids);
+        int IsHaveSonType(string ids);
+        DataTable GetDataTable(string where, string order);
     }
 }

@@ -9,5 +9,10 @@ namespace DRALEVIA.IDateAccess
     /// </summary>
     public interface ISupply
     {
+        int Insert(SupplyInfo info, out long id);
+        int Update(SupplyInfo info);
+        SupplyInfo GetItem(long id);
+        int Deletes(string ids);
+        DataTable GetAboutSellInfo(long id, int num);
     }
 }

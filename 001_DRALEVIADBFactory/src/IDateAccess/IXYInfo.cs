@@ -9,5 +9,7 @@ namespace DRALEVIA.IDateAccess
     /// </summary>
     public interface IXYInfo
     {
+        DataTable GetUserInfo(string moduleName, long userId, int num);
+        int RefreshInfo(string moduleName, long userId, long infoId);
     }
 }

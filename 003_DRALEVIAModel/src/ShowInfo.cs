@@ -1,0 +1,23 @@
+using System;
+
+namespace DRALEVIA.Model
+{
+    /// <summary>
+    /// 展会信息（i_ShowInfo）
+    /// </summary>
+    public class ShowInfo
+    {
+        public long InfoID { get; set; }
+        public long UserID { get; set; }
+        public string Infotitle { get; set; } = "";
+        public string Contents { get; set; } = "";
+        /// <summary>展会类别（i_ShowType）</summary>
+        public long Typeid { get; set; }
+        public string Place { get; set; } = "";
+        public string Sponsor { get; set; } = "";
+        public DateTime BeginTime { get; set; } = DateTime.Now;
+        public DateTime EndTime { get; set; } = DateTime.Now;
+        /// <summary>信息有效天数</summary>
+        public double SHI_EndDate { get; set; }
+    }
+}
