@@ -10,7 +10,7 @@ namespace DRALEVIA.DBFactory
 		/// <summary> 
 		/// 取得Web.config配置文件的DLL路径,格式如:WebDAL
 		/// </summary>
-		private static readonly string path = ConfigurationManager.AppSettings["WebDAL"];
+		private static readonly string path = DRALEVIA.Core.Data.SqlHelper.AppSetting("WebDAL");
 
 		/// <summary>
 		/// 建立DataAccess构造(建立实例)，留空方法

@@ -32,7 +32,7 @@ namespace DRALEVIA.SQLServer
             info.S_ID = id;
             info.S_URL = MemberRows.Str(row, "S_URL");
             info.S_Path = MemberRows.Str(row, "S_Path");
-            if (info.S_Path.StartsWith("~/") && HostingEnvironment.IsHosted)
+            if (info.S_Path.StartsWith("~/") && AppDomain.CurrentDomain.GetData(".appPath") != null)
                 info.S_Path = HostingEnvironment.MapPath(info.S_Path);
             return info;
         }

@@ -2,6 +2,8 @@ using System;
 using System.Configuration;
 using System.Data;
 using System.Data.SqlClient;
+using System.IO;
+using System.Xml;
 
 namespace DRALEVIA.Core.Data
 {
@@ -15,7 +17,42 @@ namespace DRALEVIA.Core.Data
         /// </summary>
         public static string ConnectionString
         {
-            get { return ConfigurationManager.ConnectionStrings["ConnectionString"].ConnectionString; }
+            get
+            {
+                if (AppDomain.CurrentDomain.GetData(".appPath") != null)
+                    return ConfigurationManager.ConnectionStrings["ConnectionString"].ConnectionString;
+                return ProgramSetting("connectionStrings", "name", "ConnectionString", "connectionString");
+            }
+        }
+
+        /// <summary>
+        /// 配置文件 appSettings 中的值，没有时为 null
+        /// </summary>
+        public static string AppSetting(string key)
+        {
+            if (AppDomain.CurrentDomain.GetData(".appPath") != null)
+                return ConfigurationManager.AppSettings[key];
+            return ProgramSetting("appSettings", "key", key, "value");
+        }
+
+        /// <summary>
+        /// 不在网站中的程序（如测试）从自己的配置文件直接读设置：Mono 中这种程序一用到 System.Web 的运行环境
+        /// （新建 HttpContext 等），ConfigurationManager 就改读网站配置而出错。
+        /// section 下 attr 为 name 的 add 项的 valueAttr 属性；section 可以由 configSource 放在另一个文件中。
+        /// </summary>
+        private static string ProgramSetting(string section, string attr, string name, string valueAttr)
+        {
+            string file = AppDomain.CurrentDomain.SetupInformation.ConfigurationFile;
+            XmlDocument doc = new XmlDocument();
+            doc.Load(file);
+            XmlElement node = doc.SelectSingleNode("/configuration/" + section) as XmlElement;
+            if (node != null && node.HasAttribute("configSource"))
+            {
+                doc.Load(Path.Combine(Path.GetDirectoryName(file), node.GetAttribute("configSource")));
+                node = doc.DocumentElement;
+            }
+            XmlElement item = node == null ? null : node.SelectSingleNode("add[@" + attr + "='" + name + "']") as XmlElement;
+            return item == null ? null : item.GetAttribute(valueAttr);
         }
 
         private static SqlCommand CreateCommand(SqlConnection conn, CommandType type, string text, SqlParameter[] parms)
