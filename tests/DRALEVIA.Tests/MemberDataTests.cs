@@ -17,6 +17,9 @@ namespace DRALEVIA.Tests
         /// <summary>A request of its own; with the cookies that an earlier response set, if given.</summary>
         static void NewRequest(HttpCookieCollection cookies = null)
         {
+            // Without an application virtual path Mono's web configuration fails as soon as HttpRuntime starts,
+            // and every later configuration read of the test process (SqlClient, XmlSerializer) fails with it.
+            AppDomain.CurrentDomain.SetData(".appVPath", "/");
             var context = new HttpContext(new HttpRequest("", "http://127.0.0.1/", ""), new HttpResponse(new StringWriter()));
             if (cookies != null)
                 foreach (string name in cookies.AllKeys)

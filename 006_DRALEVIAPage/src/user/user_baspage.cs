@@ -200,7 +200,7 @@ namespace DRALEVIA.Page.user
         {
             if (usInfo.ID.ToString().Equals(infoTypeId))
             {
-                if (usInfo.InfoType == InfoType.Supply)
+                if (usInfo.InfoType == DRALEVIA.Configuration.InfoType.Supply)
                 {
                     infoTypeStr = "sell";
                     break;
