@@ -18,5 +18,13 @@ namespace DRALEVIA.Business
         {
             return dal.GetItem(userId);
         }
+
+        /// <summary>
+        /// 给会员加虚拟币（如发布信息的奖励）
+        /// </summary>
+        public void UpdateUserFictitiouCount(long userId, decimal money)
+        {
+            dal.AddMoney(userId, money);
+        }
     }
 }

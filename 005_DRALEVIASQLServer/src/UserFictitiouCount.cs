@@ -1,5 +1,7 @@
 using System;
 using System.Data;
+using System.Data.SqlClient;
+using DRALEVIA.Core.Data;
 using DRALEVIA.IDateAccess;
 using DRALEVIA.Model;
 
@@ -21,6 +23,21 @@ namespace DRALEVIA.SQLServer
             info.C_SumMoney = Convert.ToDecimal(row["C_SumMoney"]);
             info.C_LeftMoney = Convert.ToDecimal(row["C_LeftMoney"]);
             return info;
+        }
+
+        /// <summary>
+        /// 帐户的累计与余额各加 money，会员还没有帐户时新建
+        /// </summary>
+        public int AddMoney(long userId, decimal money)
+        {
+            int rows = SqlHelper.ExecuteNonQuery(CommandType.Text,
+                "update u_UserFictitiouCount set C_SumMoney=C_SumMoney+@Money, C_LeftMoney=C_LeftMoney+@Money where U_ID=@U_ID",
+                new SqlParameter("@Money", money), new SqlParameter("@U_ID", userId));
+            if (rows > 0)
+                return rows;
+            return SqlHelper.ExecuteNonQuery(CommandType.Text,
+                "insert into u_UserFictitiouCount (U_ID, C_SumMoney, C_LeftMoney) values (@U_ID, @Money, @Money)",
+                new SqlParameter("@Money", money), new SqlParameter("@U_ID", userId));
         }
     }
 }

@@ -203,9 +203,13 @@ namespace DRALEVIA.Page
             ServerDirc = serverInfo.S_URL.ToString();
             ADD_NewPath = serverInfo.S_Path.ToString();
             string NewName = System.DateTime.Now.Day.ToString().PadLeft(2, '0') + System.DateTime.Now.Hour.ToString().PadLeft(2, '0') + System.DateTime.Now.Minute.ToString().PadLeft(2, '0') + System.DateTime.Now.Second.ToString().PadLeft(2, '0') + System.DateTime.Now.Millisecond.ToString().PadLeft(3, '0') + Path.Substring(Path.IndexOf('.'));
-            if (!System.IO.Directory.Exists(ADD_NewPath + HttpContext.Current.Request["TabName"].ToString() + "\\" + NePath))
-                System.IO.Directory.CreateDirectory(ADD_NewPath + HttpContext.Current.Request["TabName"].ToString() + "\\" + NePath);
-            string ADDURL = ADD_NewPath.Substring(ADD_NewPath.IndexOf("Upload\\"));
+            string folder = System.IO.Path.Combine(ADD_NewPath, HttpContext.Current.Request["TabName"].ToString(), NePath);
+            if (!System.IO.Directory.Exists(folder))
+                System.IO.Directory.CreateDirectory(folder);
+            // 上传组件把文件随请求送来，存入服务器目录
+            if (HttpContext.Current.Request.Files.Count > 0)
+                HttpContext.Current.Request.Files[0].SaveAs(System.IO.Path.Combine(folder, NewName));
+            string ADDURL = ADD_NewPath.Replace("\\", "/").Substring(ADD_NewPath.Replace("\\", "/").IndexOf("Upload/"));
             string RealPath = ADDURL + HttpContext.Current.Request["TabName"].ToString() + "\\" + NePath + "\\" + NewName;
             RealPath = RealPath.Replace("\\", "/");
             return RealPath;

@@ -1,6 +1,8 @@
 using System;
 using System.Data;
 using System.Reflection;
+using System.Text;
+using System.Web;
 using DRALEVIA.Business;
 using DRALEVIA.Configuration;
 using DRALEVIA.Core;
@@ -137,6 +139,56 @@ namespace DRALEVIA.Page
         {
             DataTable dt = new Attachment().GetDataTable(infoId.ToString(), tableName, UploadFileType.Image);
             return dt.Rows.Count > 0 ? dt.Rows[0]["S_URL"].ToString() + dt.Rows[0]["At_Path"].ToString() : SYS_NOIMAGE_PATH;
+        }
+        #endregion
+        #region 导航与快捷留言
+        /// <summary>
+        /// 类别列表页的地址（模块目录下的 sort 页）
+        /// </summary>
+        protected virtual string GetHref(string moduleName, long typeId)
+        {
+            ModuleInfo module = moduleConfig.GetItem(moduleName);
+            string folder = module == null ? moduleName : module.SEName;
+            return webInfo.IsBogusStatic
+                ? config.WebURL + folder + "/sort-" + typeId + "." + config.Suffix
+                : config.WebURL + folder + "/sort." + config.Suffix + "?typeid=" + typeId;
+        }
+
+        /// <summary>
+        /// 当前位置（首页、模块、类别的各级）写入 pageinfo.Navigation
+        /// </summary>
+        protected void UpdateNavigation(string moduleName, long typeId)
+        {
+            ModuleInfo module = moduleConfig.GetItem(moduleName);
+            StringBuilder nav = new StringBuilder("<a href=\"" + config.WebURL + "\">首页</a>");
+            if (module != null)
+                nav.Append(" &gt; <a href=\"" + config.WebURL + module.SEName + "/index." + config.Suffix + "\">" + HttpUtility.HtmlEncode(module.CName) + "</a>");
+            foreach (DataRow row in XYClass.GetClassPath(moduleName, typeId).Rows)
+                nav.Append(" &gt; <a href=\"" + HttpUtility.HtmlAttributeEncode(GetHref(moduleName, (long)row["ID"])) + "\">" + HttpUtility.HtmlEncode(row["Name"].ToString()) + "</a>");
+            pageinfo.Navigation = nav.ToString();
+        }
+
+        /// <summary>
+        /// 类别各级的名称，以 _ 连接，供 SEO 文字使用
+        /// </summary>
+        protected string GetAllClassNameForSEO(string moduleName, long typeId)
+        {
+            DataTable path = XYClass.GetClassPath(moduleName, typeId);
+            string[] names = new string[path.Rows.Count];
+            for (int i = 0; i < names.Length; i++)
+                names[i] = path.Rows[i]["Name"].ToString();
+            return string.Join("_", names);
+        }
+
+        /// <summary>
+        /// 留言框的快捷留言：各模块共用的系统消息（SM_Type=0），最多 webInfo.SystemMessageNumber 条
+        /// </summary>
+        protected DataTable GetExpressMessage(string moduleName)
+        {
+            DataTable dt = new SysMessage().GetDataTable(" where SM_Type=0", " order by SM_ID");
+            while (dt.Rows.Count > Math.Max(0, webInfo.SystemMessageNumber))
+                dt.Rows.RemoveAt(dt.Rows.Count - 1);
+            return dt;
         }
         #endregion
     }

@@ -6,7 +6,6 @@ using DRALEVIA.Model;
 using DRALEVIA.Business;
 using DRALEVIA.Plugin;
 using DRALEVIA.Page.Upload;
-using log4net;
 
 namespace DRALEVIA.Page
 {
@@ -64,7 +63,7 @@ namespace DRALEVIA.Page
                     // logged in.
                     if (webInfo.IsEnabledValidateCode(ValidateCodeItem.InfoPost) == true)
                     {
-                        string MyCode = this.XYRequest.GetFormString("vcode");
+                        string MyCode = XYRequest.GetFormString("vcode");
                         if (CheckCode(MyCode) == false)
                         {
                             string ErrorMsg = "验证码不正确！";
@@ -75,8 +74,8 @@ namespace DRALEVIA.Page
                     string userType = XYRequest.GetFormString("userType").Trim().ToLower();
                     if (userType.Equals("user"))
                     {
-                        string userName = this.XYRequest.GetFormString("username");
-                        string password = this.XYRequest.GetFormString("userpwd");
+                        string userName = XYRequest.GetFormString("username");
+                        string password = XYRequest.GetFormString("userpwd");
                         UserReg user = new UserReg();
                         UserRegInfo userReginfo = user.Login(userName, password, false);
 

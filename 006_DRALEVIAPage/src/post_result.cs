@@ -6,7 +6,6 @@ using DRALEVIA.Core;
 using DRALEVIA.Business;
 using DRALEVIA.Plugin;
 using DRALEVIA.Page.Upload;
-using log4net;
 using System.Web;
 
 namespace DRALEVIA.Page
@@ -164,13 +163,12 @@ namespace DRALEVIA.Page
                 int Count = supply.Insert(supplyProp, out ParseInfoID);
                 if (Count >= 0)
                 {
-                    // When the site approves new listings automatically, the row in i_Supply is
-                    // marked approved right after insert; the message still says it was sent for
-                    // review.
+                    // When the site reviews new listings (the member centre's reading of this flag),
+                    // the row in i_Supply waits for review, as the message says.
                     if (webInfo.InsertInfoAuditingType == true)
                     {
                         Auditing audit = new Auditing();
-                        audit.UpdatesAuditing(ParseInfoID, "i_Supply", AuditingState.Y);
+                        audit.UpdatesAuditing(ParseInfoID, "i_Supply", AuditingState.Wait);
                     }
                     // Each successful post credits the member with the configured amount of site
                     // currency.
@@ -237,7 +235,7 @@ namespace DRALEVIA.Page
                         if (webInfo.InsertInfoAuditingType == true)
                         {
                             Auditing audit = new Auditing();
-                            audit.UpdatesAuditing(ParseInfoID, "i_Demand", AuditingState.Y);
+                            audit.UpdatesAuditing(ParseInfoID, "i_Demand", AuditingState.Wait);
                         }
                         if (webInfo.IssueInfoAddWebMoney > 0)
                         {
@@ -311,7 +309,7 @@ namespace DRALEVIA.Page
                             if (webInfo.InsertInfoAuditingType == true)
                             {
                                 Auditing audit = new Auditing();
-                                audit.UpdatesAuditing(ParseInfoID, "i_InviteBusinessmaninfo", AuditingState.Y);
+                                audit.UpdatesAuditing(ParseInfoID, "i_InviteBusinessmaninfo", AuditingState.Wait);
                             }
                             if (webInfo.IssueInfoAddWebMoney > 0)
                             {
@@ -372,7 +370,7 @@ namespace DRALEVIA.Page
                                 if (webInfo.InsertInfoAuditingType == true)
                                 {
                                     Auditing audit = new Auditing();
-                                    audit.UpdatesAuditing(ParseInfoID, "i_ServiceInfo", AuditingState.Y);
+                                    audit.UpdatesAuditing(ParseInfoID, "i_ServiceInfo", AuditingState.Wait);
                                 }
                                 if (webInfo.IssueInfoAddWebMoney > 0)
                                 {

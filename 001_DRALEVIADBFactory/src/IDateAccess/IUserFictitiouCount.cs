@@ -10,5 +10,6 @@ namespace DRALEVIA.IDateAccess
     public interface IUserFictitiouCount
     {
         UserFictitiouCountInfo GetItem(long userId);
+        int AddMoney(long userId, decimal money);
     }
 }

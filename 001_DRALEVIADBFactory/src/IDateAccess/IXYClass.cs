@@ -9,5 +9,6 @@ namespace DRALEVIA.IDateAccess
     /// </summary>
     public interface IXYClass
     {
+        DataTable GetClassPath(string moduleName, long typeId);
     }
 }

@@ -6,7 +6,6 @@ using DRALEVIA.Core;
 using DRALEVIA.Model;
 using DRALEVIA.Business;
 using DRALEVIA.Configuration;
-using DRALEVIA.Cache;
 namespace DRALEVIA.Page.search
 {
 	/// <summary>

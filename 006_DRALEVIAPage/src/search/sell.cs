@@ -205,7 +205,7 @@ namespace DRALEVIA.Page.search
 
                 if (module.EName.Equals("service") || module.PEName.Equals("service"))
                 {
-                    infoTableName = "i_Surrogate";
+                    infoTableName = "i_ServiceInfo";
                     pageinfo.ModuleFlag = "service";
                     linkmodule = "sellservice";
 

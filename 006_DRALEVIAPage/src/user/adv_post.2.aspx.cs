@@ -61,24 +61,28 @@ namespace DRALEVIA.Page.user
                 if (module.EName.Equals("offer") || module.PEName.Equals("offer"))
                 {
                     pageinfo.TabName = "i_Supply";
+                    Site = AttachmentItem.Supply;
                     UpdateSupplyInfo(info_ID, ename);
                 }
                 //修改求购
                 if (module.EName.Equals("machining") || module.PEName.Equals("machining"))
                 {
                     pageinfo.TabName = "i_Demand";
+                    Site = AttachmentItem.Demand;
                     UpdateMachiningInfo(info_ID, ename);
                 }
                 //修改招商
                 if (module.EName.Equals("investment") || module.PEName.Equals("investment"))
                 {
                     pageinfo.TabName = "i_InviteBusinessmaninfo";
+                    Site = AttachmentItem.InviteBusinessman;
                     UpdateInvestmentInfo(info_ID, ename);
                 }
                 //修改服务
                 if (module.EName.Equals("service") || module.PEName.Equals("service"))
                 {
                     pageinfo.TabName = "i_ServiceInfo";
+                    Site = AttachmentItem.ServiceInfo;
                     UpdateServiceInfo(info_ID, ename);
                 }
                 pageinfo.PageError = 1;

@@ -9,6 +9,7 @@ using System.Web.UI.HtmlControls;
 using System.Data.SqlClient;
 using DRALEVIA.Business;
 using DRALEVIA.Model;
+using DRALEVIA.Configuration;
 using DRALEVIA.Core;
 using DRALEVIA.Page.Upload;
 

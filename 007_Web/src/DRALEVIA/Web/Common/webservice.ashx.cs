@@ -230,7 +230,7 @@ namespace DRALEVIA.Web.Common
                 PicUrl = WebInfo.Instance.WebDomain + "templates/default/images/WelcomeInfro_32.gif";
                 if (!dr["S_URL"].ToString().Equals("") && !dr["AT_Path"].ToString().Equals(""))
                 {
-                    PicUrl = dr["S_URL"].ToString() + "/" + dr["AT_Path"].ToString();
+                    PicUrl = dr["S_URL"].ToString() + dr["AT_Path"].ToString();
                 }
                 if (WebInfo.Instance.IsBogusStatic)
                 {

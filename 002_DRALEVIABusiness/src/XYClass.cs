@@ -1,0 +1,24 @@
+using System.Data;
+using DRALEVIA.Configuration;
+using DRALEVIA.DBFactory;
+using DRALEVIA.IDateAccess;
+
+namespace DRALEVIA.Business
+{
+    /// <summary>
+    /// 各模块的信息类别
+    /// </summary>
+    public class XYClass
+    {
+        private static readonly IXYClass dal = DataAccess.CreateXYClass();
+
+        /// <summary>
+        /// 模块中的类别及其各级上级（列 ID、Name），从顶级到本级；下级模块用其上级模块的类别
+        /// </summary>
+        public static DataTable GetClassPath(string moduleName, long typeId)
+        {
+            ModuleInfo module = Module.Instance.GetItem(moduleName);
+            return dal.GetClassPath(module != null && module.PEName != "" ? module.PEName : moduleName, typeId);
+        }
+    }
+}

@@ -1,0 +1,44 @@
+using System.Collections.Generic;
+using System.Data;
+using DRALEVIA.IDateAccess;
+
+namespace DRALEVIA.SQLServer
+{
+    /// <summary>
+    /// 各模块信息类别的共同读取；模块（offer、machining、investment、service、exhibition）对应的类别表与列前缀见 tables
+    /// </summary>
+    public class XYClass : IXYClass
+    {
+        private static readonly Dictionary<string, string[]> tables = new Dictionary<string, string[]>(System.StringComparer.OrdinalIgnoreCase) {
+            { "offer", new[] { "i_ProductType", "PT" } },
+            { "machining", new[] { "i_MachiningType", "MT" } },
+            { "investment", new[] { "i_InviteBusinessType", "IT" } },
+            { "service", new[] { "i_ServiceType", "ST" } },
+            { "exhibition", new[] { "i_ShowType", "SHT" } }
+        };
+
+        /// <summary>
+        /// 类别及其各级上级（列 ID、Name），从顶级到本级；模块或类别未知时为空表
+        /// </summary>
+        public DataTable GetClassPath(string moduleName, long typeId)
+        {
+            DataTable path = new DataTable();
+            path.Columns.Add("ID", typeof(long));
+            path.Columns.Add("Name", typeof(string));
+            string[] t;
+            if (!tables.TryGetValue(moduleName ?? "", out t))
+                return path;
+            for (int depth = 0; typeId > 0 && depth < 10; depth++)
+            {
+                DataRow row = MemberRows.First(t[0], "where " + t[1] + "_ID=" + typeId);
+                if (row == null)
+                    break;
+                path.Rows.InsertAt(path.NewRow(), 0);
+                path.Rows[0]["ID"] = typeId;
+                path.Rows[0]["Name"] = MemberRows.Str(row, t[1] + "_Name");
+                typeId = MemberRows.Long(row, t[1] + "_ParentID");
+            }
+            return path;
+        }
+    }
+}
