@@ -31,15 +31,10 @@ namespace DRALEVIA.SQLServer
             info.S_ID = id;
             info.S_URL = MemberRows.Str(row, "S_URL");
             info.S_Path = MemberRows.Str(row, "S_Path");
-<<<<<<< HEAD
-            if (info.S_Path.StartsWith("~/") && AppDomain.CurrentDomain.GetData(".appPath") != null)
-                info.S_Path = HostingEnvironment.MapPath(info.S_Path);
-=======
             // 网站的应用目录（与 HttpRuntime.AppDomainAppPath 同源，但不启动 System.Web 的配置系统）
             string appPath = AppDomain.CurrentDomain.GetData(".appPath") as string;
             if (info.S_Path.StartsWith("~/") && appPath != null)
                 info.S_Path = System.IO.Path.Combine(appPath, info.S_Path.Substring(2));
->>>>>>> member
             return info;
         }
     }
