@@ -1,6 +1,6 @@
 using System.Data;
 using System.Text;
-using System.Web;
+using System.Net;
 using DRALEVIA.Configuration;
 using DRALEVIA.DBFactory;
 using DRALEVIA.IDateAccess;
@@ -16,7 +16,7 @@ namespace DRALEVIA.Business
 
         /// <summary>
         /// 会员在模块中的最新 num 条已审核信息，为详细页的"相关信息"列表（链到 search/sell 详细页）；没有时为空串。
-        /// 下级模块按其上级模块取信息。
+        /// 下级模块按其上级模块取信息。用 WebUtility 编码：不在网站中（如测试）用 HttpUtility 会启动 System.Web 的配置系统。
         /// </summary>
         public static string GetAboutInfo(string moduleName, long userId, int num)
         {
@@ -31,9 +31,9 @@ namespace DRALEVIA.Business
             {
                 string url = web.IsBogusStatic
                     ? web.WebDomain + "search/sell-" + moduleName + "-" + row["InfoID"] + "." + web.WebSuffix
-                    : web.WebDomain + "search/sell." + web.WebSuffix + "?flag=" + HttpUtility.UrlEncode(moduleName) + "&infoid=" + row["InfoID"];
-                html.Append("<li><a href=\"").Append(HttpUtility.HtmlAttributeEncode(url)).Append("\" target=\"_blank\">")
-                    .Append(HttpUtility.HtmlEncode(FiltrateKeyWord.LeachKeyWord(row["Title"].ToString()))).Append("</a></li>");
+                    : web.WebDomain + "search/sell." + web.WebSuffix + "?flag=" + WebUtility.UrlEncode(moduleName) + "&infoid=" + row["InfoID"];
+                html.Append("<li><a href=\"").Append(WebUtility.HtmlEncode(url)).Append("\" target=\"_blank\">")
+                    .Append(WebUtility.HtmlEncode(FiltrateKeyWord.LeachKeyWord(row["Title"].ToString()))).Append("</a></li>");
             }
             return html.Append("</ul>").ToString();
         }
