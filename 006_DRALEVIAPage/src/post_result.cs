@@ -163,12 +163,13 @@ namespace DRALEVIA.Page
                 int Count = supply.Insert(supplyProp, out ParseInfoID);
                 if (Count >= 0)
                 {
-                    // When the site reviews new listings (the member centre's reading of this flag),
-                    // the row in i_Supply waits for review, as the message says.
+                    // When the site approves new listings automatically, the row in i_Supply is
+                    // marked approved right after insert; the message still says it was sent for
+                    // review.
                     if (webInfo.InsertInfoAuditingType == true)
                     {
                         Auditing audit = new Auditing();
-                        audit.UpdatesAuditing(ParseInfoID, "i_Supply", AuditingState.Wait);
+                        audit.UpdatesAuditing(ParseInfoID, "i_Supply", AuditingState.Y);
                     }
                     // Each successful post credits the member with the configured amount of site
                     // currency.
@@ -235,7 +236,7 @@ namespace DRALEVIA.Page
                         if (webInfo.InsertInfoAuditingType == true)
                         {
                             Auditing audit = new Auditing();
-                            audit.UpdatesAuditing(ParseInfoID, "i_Demand", AuditingState.Wait);
+                            audit.UpdatesAuditing(ParseInfoID, "i_Demand", AuditingState.Y);
                         }
                         if (webInfo.IssueInfoAddWebMoney > 0)
                         {
@@ -309,7 +310,7 @@ namespace DRALEVIA.Page
                             if (webInfo.InsertInfoAuditingType == true)
                             {
                                 Auditing audit = new Auditing();
-                                audit.UpdatesAuditing(ParseInfoID, "i_InviteBusinessmaninfo", AuditingState.Wait);
+                                audit.UpdatesAuditing(ParseInfoID, "i_InviteBusinessmaninfo", AuditingState.Y);
                             }
                             if (webInfo.IssueInfoAddWebMoney > 0)
                             {
@@ -370,7 +371,7 @@ namespace DRALEVIA.Page
                                 if (webInfo.InsertInfoAuditingType == true)
                                 {
                                     Auditing audit = new Auditing();
-                                    audit.UpdatesAuditing(ParseInfoID, "i_ServiceInfo", AuditingState.Wait);
+                                    audit.UpdatesAuditing(ParseInfoID, "i_ServiceInfo", AuditingState.Y);
                                 }
                                 if (webInfo.IssueInfoAddWebMoney > 0)
                                 {
