@@ -4,53 +4,13 @@ using System.Net;
 using System.Net.Http;
 using System.Text;
 using Xunit;
+using static DRALEVIA.Tests.TestData;
 
 namespace DRALEVIA.Tests
 {
     /// <summary>Registering, logging in and out and the two member centres, driven over HTTP on the started site.</summary>
     public class AccountPagesTests
     {
-        static string Unique(string prefix) => prefix + Guid.NewGuid().ToString("N").Substring(0, 10);
-
-        /// <summary>A browser: its own cookies, redirects left to the test.</summary>
-        class Browser : IDisposable
-        {
-            public readonly CookieContainer Cookies = new CookieContainer();
-            readonly HttpClient client;
-            public HttpResponseMessage Last;
-
-            public Browser()
-            {
-                client = new HttpClient(new HttpClientHandler { AllowAutoRedirect = false, CookieContainer = Cookies }) { BaseAddress = new Uri(Site.Url) };
-            }
-
-            public string Get(string path) => Read(client.GetAsync(path).Result);
-
-            public string Post(string path, Dictionary<string, string> form)
-            {
-                var request = new HttpRequestMessage(HttpMethod.Post, path) { Content = new FormUrlEncodedContent(form) };
-                request.Headers.Referrer = new Uri(Site.Url + path);
-                return Read(client.SendAsync(request).Result);
-            }
-
-            string Read(HttpResponseMessage response)
-            {
-                Last = response;
-                return Encoding.UTF8.GetString(response.Content.ReadAsByteArrayAsync().Result);
-            }
-
-            /// <summary>Where the last response sends the browser, as a path on this site.</summary>
-            public string Location => Last.Headers.Location == null ? null : Last.Headers.Location.IsAbsoluteUri ? Last.Headers.Location.PathAndQuery : Last.Headers.Location.OriginalString;
-
-            /// <summary>The captcha as the register page shows it: the handler's code in the VNum cookie.</summary>
-            public string Captcha()
-            {
-                Get("/Common/webservice.ashx?AC=xy001");
-                return Cookies.GetCookies(new Uri(Site.Url))["VNum"].Value;
-            }
-
-            public void Dispose() => client.Dispose();
-        }
 
         static Dictionary<string, string> RegisterForm(string name, bool company, string vcode) => new Dictionary<string, string>
         {

@@ -7,13 +7,13 @@ using DRALEVIA.DBFactory;
 using DRALEVIA.IDateAccess;
 using DRALEVIA.Model;
 using Xunit;
+using static DRALEVIA.Tests.TestData;
 
 namespace DRALEVIA.Tests
 {
     /// <summary>Topics, fields, messages, refresh services, SEO settings and irregular news, stored in the database.</summary>
     public class ContentDataTests
     {
-        static string Unique(string prefix) => prefix + Guid.NewGuid().ToString("N").Substring(0, 10);
 
         [Fact]
         public void TopicIsInsertedReadUpdatedAndDeleted()

@@ -7,13 +7,13 @@ using DRALEVIA.Configuration;
 using DRALEVIA.Core.Data;
 using DRALEVIA.Model;
 using Xunit;
+using static DRALEVIA.Tests.TestData;
 
 namespace DRALEVIA.Tests
 {
     /// <summary>Trade leads through the business classes: the audit rule, refused posts, each module's fields, categories.</summary>
     public class LeadDataTests
     {
-        static string Unique(string prefix) => prefix + Guid.NewGuid().ToString("N").Substring(0, 10);
         static long NewUserId() => Math.Abs((long)Guid.NewGuid().GetHashCode());
 
         static SupplyInfo NewSupply(long userId, string title, long sortId = 1) => new SupplyInfo

@@ -10,14 +10,13 @@ using DRALEVIA.Business;
 using DRALEVIA.Core.Data;
 using DRALEVIA.Model;
 using Xunit;
+using static DRALEVIA.Tests.TestData;
 
 namespace DRALEVIA.Tests
 {
     /// <summary>Trade leads on the started site: posting from the member centre and the wizard, editing, detail pages, uploads.</summary>
     public class LeadPagesTests
     {
-        static string Unique(string prefix) => prefix + Guid.NewGuid().ToString("N").Substring(0, 10);
-        static readonly byte[] Picture = { 0x89, 0x50, 0x4E, 0x47, 0x0D, 0x0A, 0x1A, 0x0A, 1, 2, 3, 4 };
 
         // module -> table, id column, title column, detail-page flag of the picture gallery
         static readonly Dictionary<string, string[]> Modules = new Dictionary<string, string[]>
@@ -28,51 +27,12 @@ namespace DRALEVIA.Tests
             ["service"] = new[] { "i_ServiceInfo", "S_ID", "S_Title", "sellservice" }
         };
 
-        /// <summary>A browser with its own cookies; redirects are left to the test.</summary>
-        class Browser : IDisposable
-        {
-            readonly HttpClient client;
-            public readonly CookieContainer Cookies = new CookieContainer();
-            public HttpResponseMessage Last;
-
-            public Browser()
-            {
-                client = new HttpClient(new HttpClientHandler { AllowAutoRedirect = false, CookieContainer = Cookies }) { BaseAddress = new Uri(Site.Url) };
-            }
-
-            public string Get(string path) => Read(client.GetAsync(path).Result);
-
-            /// <summary>Posts the fields (and a picture as upfile1, when given) from the page at referer, as multipart/form-data.</summary>
-            public string Post(string path, Dictionary<string, string> fields, string referer = null, string picture = null)
-            {
-                var content = new MultipartFormDataContent();
-                foreach (var f in fields)
-                    content.Add(new StringContent(f.Value, Encoding.UTF8), f.Key);
-                if (picture != null)
-                    content.Add(new ByteArrayContent(Picture), "upfile1", picture);
-                var request = new HttpRequestMessage(HttpMethod.Post, path) { Content = content };
-                request.Headers.Referrer = new Uri(Site.Url + (referer ?? path));
-                return Read(client.SendAsync(request).Result);
-            }
-
-            string Read(HttpResponseMessage response)
-            {
-                Last = response;
-                return Encoding.UTF8.GetString(response.Content.ReadAsByteArrayAsync().Result);
-            }
-
-            public string Location => Last.Headers.Location == null ? "" : Last.Headers.Location.ToString();
-
-            public void Dispose() => client.Dispose();
-        }
-
         /// <summary>Registers an audited company member through the register page; the browser stays logged in.</summary>
         static long NewMember(Browser browser, string name)
         {
             browser.Get("/register.aspx");
-            browser.Get("/Common/webservice.ashx?AC=xy001");
-            string code = browser.Cookies.GetCookies(new Uri(Site.Url))["VNum"].Value;
-            Assert.Contains("注册成功", browser.Post("/register.aspx", new Dictionary<string, string>
+            string code = browser.Captcha();
+            Assert.Contains("注册成功", browser.PostMultipart("/register.aspx", new Dictionary<string, string>
             {
                 ["usertype"] = "enterprise", ["loginname"] = name, ["password"] = "secret1", ["repassword"] = "secret1",
                 ["question"] = "my question", ["answer"] = "my answer", ["email"] = name + "@example.com", ["vcode"] = code,
@@ -82,9 +42,6 @@ namespace DRALEVIA.Tests
             new Auditing().UpdatesAuditing(id, "u_User", AuditingState.Pass);
             return id;
         }
-
-        static object Scalar(string sql, object p) =>
-            SqlHelper.ExecuteTable(CommandType.Text, sql, new SqlParameter("@p", p)).Rows[0][0];
 
         static long LeadId(string module, string title) =>
             Convert.ToInt64(Scalar("select " + Modules[module][1] + " from " + Modules[module][0] + " where " + Modules[module][2] + "=@p", title));
@@ -110,7 +67,7 @@ namespace DRALEVIA.Tests
         {
             string page = "/user/dis_post_step.aspx?ename=" + module;
             Assert.Contains("name=\"infotitle\"", browser.Get(page));
-            browser.Post(page, form, page, picture);
+            browser.PostMultipart(page, form, page, picture);
             return browser.Location;
         }
 
@@ -182,7 +139,7 @@ namespace DRALEVIA.Tests
                 {
                     var form = LeadForm("offer", title + "改", "2");
                     form["txtsprice"] = "99";
-                    Assert.Contains("更新成功", browser.Post(edit, form, edit, "q.png"));
+                    Assert.Contains("更新成功", browser.PostMultipart(edit, form, edit, "q.png"));
                 });
                 SupplyInfo saved = new Supply().GetItem(id);
                 Assert.Equal(new object[] { title + "改", 99m, "电子元器件", AuditingState.Wait }, new object[] { saved.Title, saved.Price, saved.SortName, saved.State });
@@ -235,7 +192,7 @@ namespace DRALEVIA.Tests
                 Assert.Contains("post.aspx?module=service", browser.Get("/post.aspx"));
                 Assert.Contains("guestusername", browser.Get("/post.aspx?module=service"));
                 string name = Unique("gu");
-                string form = browser.Post("/post_input.aspx?module=service", new Dictionary<string, string>
+                string form = browser.PostMultipart("/post_input.aspx?module=service", new Dictionary<string, string>
                 {
                     ["userType"] = "guest", ["guestusername"] = name, ["guestuserpwd"] = "secret1", ["unitname"] = "游客公司",
                     ["linkman"] = "王五", ["telephone"] = "123", ["mobile"] = "456", ["email"] = name + "@example.com"
@@ -245,7 +202,7 @@ namespace DRALEVIA.Tests
                 string title = Unique("gs");
                 var lead = LeadForm("service", title);
                 lead["hidModuleName"] = "service";
-                Assert.Contains("信息发布成功", browser.Post("/post_result.aspx", lead, "/post_input.aspx?module=service", "g.png"));
+                Assert.Contains("信息发布成功", browser.PostMultipart("/post_result.aspx", lead, "/post_input.aspx?module=service", "g.png"));
                 long id = LeadId("service", title);
                 Assert.Equal(name, Scalar("select U_Name from XYV_ServiceInfo where S_ID=@p", id));
                 Assert.Equal(1, new Attachment().GetDataTable(id, AttachmentItem.ServiceInfo, UploadFileType.Image).Rows.Count);
@@ -296,7 +253,7 @@ namespace DRALEVIA.Tests
         {
             using (var browser = new Browser())
             {
-                string reply = browser.Post("/ForUpload.aspx?FilePath=a.png&TabName=i_Supply&photo=one", new Dictionary<string, string>(), null, "a.png");
+                string reply = browser.PostMultipart("/ForUpload.aspx?FilePath=a.png&TabName=i_Supply&photo=one", new Dictionary<string, string>(), null, "a.png");
                 string[] parts = reply.Trim().Split(',');
                 Assert.StartsWith("Upload/i_Supply/", parts[0]);
                 browser.Get("/" + parts[0]);

@@ -5,13 +5,13 @@ using DRALEVIA.Configuration;
 using DRALEVIA.Core;
 using DRALEVIA.Model;
 using Xunit;
+using static DRALEVIA.Tests.TestData;
 
 namespace DRALEVIA.Tests
 {
     /// <summary>Members register, log in and edit their profiles; audits, attachments, grades, areas and the keyword filter.</summary>
     public class MemberDataTests
     {
-        static string Unique(string prefix) => prefix + Guid.NewGuid().ToString("N").Substring(0, 10);
 
         static UserRegInfo NewAccount(string name) => new UserRegInfo
         {

@@ -1,0 +1,76 @@
+using System;
+using System.Collections.Generic;
+using System.Data;
+using System.Data.SqlClient;
+using System.Net;
+using System.Net.Http;
+using System.Text;
+using DRALEVIA.Core.Data;
+
+namespace DRALEVIA.Tests
+{
+    /// <summary>A browser on the started site: its own cookies, redirects left to the test.</summary>
+    public class Browser : IDisposable
+    {
+        static readonly byte[] Picture = { 0x89, 0x50, 0x4E, 0x47, 0x0D, 0x0A, 0x1A, 0x0A, 1, 2, 3, 4 };
+        public readonly CookieContainer Cookies = new CookieContainer();
+        readonly HttpClient client;
+        public HttpResponseMessage Last;
+
+        public Browser()
+        {
+            client = new HttpClient(new HttpClientHandler { AllowAutoRedirect = false, CookieContainer = Cookies }) { BaseAddress = new Uri(Site.Url) };
+        }
+
+        public string Get(string path) => Read(client.GetAsync(path).Result);
+
+        /// <summary>Posts the form from the page at referer (default: the same page), url-encoded.</summary>
+        public string Post(string path, Dictionary<string, string> form, string referer = null) =>
+            Send(path, new FormUrlEncodedContent(form), referer);
+
+        /// <summary>Posts the fields, and a picture as upfile1 when given, as multipart/form-data.</summary>
+        public string PostMultipart(string path, Dictionary<string, string> fields, string referer = null, string picture = null)
+        {
+            var content = new MultipartFormDataContent();
+            foreach (var f in fields)
+                content.Add(new StringContent(f.Value, Encoding.UTF8), f.Key);
+            if (picture != null)
+                content.Add(new ByteArrayContent(Picture), "upfile1", picture);
+            return Send(path, content, referer);
+        }
+
+        string Send(string path, HttpContent content, string referer)
+        {
+            var request = new HttpRequestMessage(HttpMethod.Post, path) { Content = content };
+            request.Headers.Referrer = new Uri(Site.Url + (referer ?? path));
+            return Read(client.SendAsync(request).Result);
+        }
+
+        string Read(HttpResponseMessage response)
+        {
+            Last = response;
+            return Encoding.UTF8.GetString(response.Content.ReadAsByteArrayAsync().Result);
+        }
+
+        /// <summary>Where the last response sends the browser, as a path on this site ("" when nowhere).</summary>
+        public string Location => Last.Headers.Location == null ? "" : Last.Headers.Location.IsAbsoluteUri ? Last.Headers.Location.PathAndQuery : Last.Headers.Location.OriginalString;
+
+        /// <summary>The captcha as the register page shows it: the handler's code in the VNum cookie.</summary>
+        public string Captcha()
+        {
+            Get("/Common/webservice.ashx?AC=xy001");
+            return Cookies.GetCookies(new Uri(Site.Url))["VNum"].Value;
+        }
+
+        public void Dispose() => client.Dispose();
+    }
+
+    /// <summary>Data helpers shared by the tests.</summary>
+    public static class TestData
+    {
+        public static string Unique(string prefix) => prefix + Guid.NewGuid().ToString("N").Substring(0, 10);
+
+        public static object Scalar(string sql, object p) =>
+            SqlHelper.ExecuteTable(CommandType.Text, sql, new SqlParameter("@p", p)).Rows[0][0];
+    }
+}
