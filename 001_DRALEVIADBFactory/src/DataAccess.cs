@@ -620,6 +620,39 @@ namespace DRALEVIA.DBFactory
 		}
 
 		/// <summary>
+		/// 提供对数据库Poll表的安全访问
+		/// </summary>
+		/// <returns>返回Poll类的实例</returns>
+		public static IPoll CreatePoll()
+		{
+			string className = path + ".Poll";
+			IPoll objType = (IPoll)System.Reflection.Assembly.Load(path).CreateInstance(className);
+			return objType;
+		}
+
+		/// <summary>
+		/// 提供对数据库PollOption表的安全访问
+		/// </summary>
+		/// <returns>返回PollOption类的实例</returns>
+		public static IPollOption CreatePollOption()
+		{
+			string className = path + ".PollOption";
+			IPollOption objType = (IPollOption)System.Reflection.Assembly.Load(path).CreateInstance(className);
+			return objType;
+		}
+
+		/// <summary>
+		/// 提供对数据库Feedback表的安全访问
+		/// </summary>
+		/// <returns>返回Feedback类的实例</returns>
+		public static IFeedback CreateFeedback()
+		{
+			string className = path + ".Feedback";
+			IFeedback objType = (IFeedback)System.Reflection.Assembly.Load(path).CreateInstance(className);
+			return objType;
+		}
+
+		/// <summary>
 		/// 提供对数据库PayMathod表的安全访问
 		/// </summary>
 		/// <returns>返回PayMathod类的实例</returns>

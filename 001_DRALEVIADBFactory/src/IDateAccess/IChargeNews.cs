@@ -9,5 +9,7 @@ namespace DRALEVIA.IDateAccess
     /// </summary>
     public interface IChargeNews
     {
+        bool GetCharge(long newsId, out short visitPopedom, out int consumeWebMoney, out int consumeMoney);
+        bool IsPaid(long userId, long newsId);
     }
 }

@@ -9,5 +9,10 @@ namespace DRALEVIA.IDateAccess
     /// </summary>
     public interface INews
     {
+        int Insert(NewsInfo info, out long newsId);
+        int Update(NewsInfo info);
+        int Delete(string ids);
+        NewsInfo GetItem(long newsId);
+        DataTable GetAboutNews(long newsId, int num);
     }
 }

@@ -9,5 +9,6 @@ namespace DRALEVIA.IDateAccess
     /// </summary>
     public interface INewsTitles
     {
+        NewsTitlesInfo GetItem(int id);
     }
 }

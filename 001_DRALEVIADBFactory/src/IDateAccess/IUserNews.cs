@@ -9,5 +9,7 @@ namespace DRALEVIA.IDateAccess
     /// </summary>
     public interface IUserNews
     {
+        UserNewsInfo GetItem(int id);
+        int Update(UserNewsInfo info);
     }
 }
