@@ -7,6 +7,7 @@ write_config
 build
 stop_all
 start_postgres
+start_sqlserver
 start_site
 echo "Site: $SITE_URL/"
 echo "Stop: bash -c '. $ROOT/scripts/common.sh; stop_all'"
