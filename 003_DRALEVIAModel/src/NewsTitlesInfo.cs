@@ -6,6 +6,8 @@ namespace DRALEVIA.Model
     public class NewsTitlesInfo
     {
         public string NT_Name { get; set; } = "";
+        /// <summary>上级频道编号，顶级为 0</summary>
+        public int NT_PID { get; set; }
         /// <summary>频道模板目录（templates/.../news/目录/channel.htm），为空时用默认模板</summary>
         public string NT_TempletFolderAddress { get; set; } = "";
         /// <summary>频道绑定的二级域名，为空时不绑定</summary>

@@ -16,6 +16,7 @@ namespace DRALEVIA.SQLServer
                 return null;
             NewsTitlesInfo info = new NewsTitlesInfo();
             info.NT_Name = MemberRows.Str(row, "NT_Name");
+            info.NT_PID = MemberRows.Int(row, "NT_PID");
             info.NT_TempletFolderAddress = MemberRows.Str(row, "NT_TempletFolderAddress");
             info.DomainName = MemberRows.Str(row, "NT_DomainName");
             info.HTMLPage = MemberRows.Str(row, "NT_HTMLPage");

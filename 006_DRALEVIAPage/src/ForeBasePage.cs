@@ -12,7 +12,7 @@ namespace DRALEVIA.Page
     /// 前台页面基类：页面在 OnLoad 中先调用 base.OnLoad(e)，再写入 pageinfo、seo 等字段，
     /// 模板（.aspx，见 007_Web/inc/top.inc）读出这些字段
     /// </summary>
-    public class ForeBasePage : BasePage
+    public partial class ForeBasePage : BasePage
     {
         /// <summary>各模块各类页面的SEO设置</summary>
         protected SEOConfig SEO = SEOConfig.Instance;

@@ -1,7 +1,5 @@
 using System;
 using System.Data;
-using System.IO;
-using System.Web;
 using DRALEVIA.Business;
 using DRALEVIA.Configuration;
 using DRALEVIA.Core;
@@ -19,7 +17,6 @@ namespace DRALEVIA.Tests
         /// <summary>A company member of the lowest grade; password "secret1".</summary>
         internal static long NewMember(string name)
         {
-            HttpContext.Current = new HttpContext(new HttpRequest("", "http://127.0.0.1/", ""), new HttpResponse(new StringWriter()));
             var reg = new UserRegInfo
             {
                 LoginName = name,
@@ -31,7 +28,6 @@ namespace DRALEVIA.Tests
             };
             Assert.Equal(ResisterUserReturnValue.Success,
                 new UserReg().Register(reg, new DRALEVIA.Model.UserInfo { Name = "公司" + name, AreaId = 201 }, null, out long id));
-            HttpContext.Current = null;
             return id;
         }
 
