@@ -9,5 +9,6 @@ namespace DRALEVIA.IDateAccess
     /// </summary>
     public interface IFavorite
     {
+        int Delete(string ids);
     }
 }

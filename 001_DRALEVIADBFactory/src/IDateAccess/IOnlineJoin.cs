@@ -9,5 +9,8 @@ namespace DRALEVIA.IDateAccess
     /// </summary>
     public interface IOnlineJoin
     {
+        int Delete(string ids);
+        OnlineJoinInfo GetItem(long id);
+        void UpdateReply(long id);
     }
 }

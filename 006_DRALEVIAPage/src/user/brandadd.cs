@@ -4,7 +4,6 @@ using DRALEVIA.Business;
 using DRALEVIA.Configuration;
 using DRALEVIA.Core;
 using DRALEVIA.Model;
-using DRALEVIA.Plugin.Payment;
 using DRALEVIA.Template;
 using DRALEVIA.Page.Upload;
 

@@ -51,7 +51,7 @@ namespace DRALEVIA.Page.user
                         this.time = md.PublishTime.ToShortDateString();
                         ptid_= md.SortID;
 
-						DRALEVIA.Model.AuditingInfo au = new DRALEVIA.Business.Auditing().GetItem(md.InfoID.ToString(),"u_Brand");
+						DRALEVIA.Model.AuditingInfo au = new DRALEVIA.Business.Auditing().GetItem(md.InfoID.ToString(),"u_Barnd");
 						if(au!=null)
 						{
 							A_IsAudited = au.A_IsAudited.ToString();

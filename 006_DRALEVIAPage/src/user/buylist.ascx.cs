@@ -10,7 +10,6 @@ using DRALEVIA.Template;
 using DRALEVIA.Core;
 using DRALEVIA.Business;
 using DRALEVIA.Model;
-using DRALEVIA.Cache;
 using DRALEVIA.Configuration;
 namespace DRALEVIA.Page.user
 {
@@ -150,7 +149,7 @@ namespace DRALEVIA.Page.user
                                 {
                                     long DemandID = MyConvert.GetInt64(i_IDS[i]);
                                     //判断是否符合刷新条件
-                                    string i_result = XYInfo.RefreshInfo(InfoType.Exchange, module_flag, userinfo.userid, DemandID);
+                                    string i_result = XYInfo.RefreshInfo(DRALEVIA.Model.InfoType.Exchange, module_flag, userinfo.userid, DemandID);
                                     message += "<tr><td>" + ((BaseInfo)demand.GetItem(DemandID)).Title + "</td><td>" + i_result + "</td></tr>";
                                 }
                                 message = message + "</table><br/>";

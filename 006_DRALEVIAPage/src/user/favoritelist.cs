@@ -9,8 +9,6 @@ using System.Web.UI.HtmlControls;
 
 using DRALEVIA.Configuration;
 using DRALEVIA.Template;
-using DRALEVIA.Web;
-using DRALEVIA.Cache;
 using DRALEVIA.Core;
 using DRALEVIA.Business;
 using DRALEVIA.Model;

@@ -8,8 +8,6 @@ using System.Web.UI.WebControls.WebParts;
 using System.Web.UI.HtmlControls;
 using DRALEVIA.Configuration;
 using DRALEVIA.Template;
-using DRALEVIA.Web;
-using DRALEVIA.Cache;
 using DRALEVIA.Core;
 using DRALEVIA.Business;
 using DRALEVIA.Model;

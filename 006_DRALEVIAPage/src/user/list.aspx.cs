@@ -185,7 +185,7 @@ namespace DRALEVIA.Page.user
                             for (int i = 0; i < RefubishCount; i++)
                             {
                                 long Id = MyConvert.GetInt64(ids[i].ToString());
-                                string result = Business.XYInfo.RefreshInfo(InfoType.Service, pageinfo.ModuleFlag, userinfo.userid, Id);
+                                string result = Business.XYInfo.RefreshInfo(DRALEVIA.Model.InfoType.Service, pageinfo.ModuleFlag, userinfo.userid, Id);
 
                                 message += "<tr><td>" + ((BaseInfo)serviceinfo.GetItem(Id)).Title + "</td><td>" + result + "</td></tr>";
                             }

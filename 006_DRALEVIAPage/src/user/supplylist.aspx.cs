@@ -34,7 +34,7 @@ namespace DRALEVIA.Page.user
         public int notauditedcount;
         public int datedcount;
 
-        protected ModuleInfo module;
+        protected DRALEVIA.Configuration.ModuleInfo module;
         protected string infotype="all";
         protected string key = "";
         protected override void OnLoad(EventArgs e)

@@ -3,7 +3,6 @@ using System.Data;
 
 using DRALEVIA.Configuration;
 using DRALEVIA.Core;
-using DRALEVIA.Plugin.Payment;
 using DRALEVIA.Template;
 
 
