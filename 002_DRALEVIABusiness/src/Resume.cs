@@ -43,5 +43,29 @@ namespace DRALEVIA.Business
         {
             return dal.UpdateType(id, state);
         }
+
+        /// <summary>
+        /// 保存个人会员（info.U_ID）的简历，还没有简历时新建；返回影响的行数
+        /// </summary>
+        public int Update(ResumeInfo info)
+        {
+            return dal.Update(info);
+        }
+
+        /// <summary>
+        /// 删除若干投递（逗号分隔的 ER_ID），返回删除的条数
+        /// </summary>
+        public int Deletes(string ids)
+        {
+            return dal.Deletes(ids);
+        }
+
+        /// <summary>
+        /// 投递的第pageIndex页（从1开始）：where、order 含关键字，key 保证分页顺序唯一
+        /// </summary>
+        public DataTable GetDataTable(int pageSize, int pageIndex, string where, string order, string table, string columns, string key)
+        {
+            return DRALEVIA.Core.Function.GetPages(pageSize, pageIndex, where, order, table, columns, key);
+        }
     }
 }

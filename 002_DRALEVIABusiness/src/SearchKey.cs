@@ -18,5 +18,14 @@ namespace DRALEVIA.Business
         {
             return dal.GetTopDataTable(module);
         }
+
+        /// <summary>
+        /// 模块 module 的关键字 keyword 的搜索次数加一（没有时记下）；keyword 为空时不记
+        /// </summary>
+        public static void UpdateNumberOfSearches(string keyword, string module)
+        {
+            if (!string.IsNullOrEmpty(keyword))
+                dal.UpdateNumberOfSearches(keyword, module);
+        }
     }
 }

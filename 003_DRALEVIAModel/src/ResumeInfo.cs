@@ -16,5 +16,17 @@ namespace DRALEVIA.Model
         public DateTime RE_Gyear { get; set; } = DateTime.Now;
         /// <summary>意向工作地区（地区编号）</summary>
         public string RE_Intentadd { get; set; } = "";
+        /// <summary>毕业学校</summary>
+        public string RE_School { get; set; } = "";
+        /// <summary>专业</summary>
+        public string RE_Speciality { get; set; } = "";
+        /// <summary>工作经历</summary>
+        public string RE_Experience { get; set; } = "";
+        /// <summary>意向职位</summary>
+        public string RE_Intentjob { get; set; } = "";
+        /// <summary>期望月薪（元）</summary>
+        public string RE_Intentpay { get; set; } = "";
+        /// <summary>自我介绍</summary>
+        public string RE_Resume { get; set; } = "";
     }
 }

@@ -1,4 +1,4 @@
--- 会员中心的基类与首页读写的：虚拟币帐户、留言、友情链接、简历与投递（各表只有这些页面所用的列）
+-- 会员中心的基类与首页读写的：虚拟币帐户、留言、友情链接（各表只有这些页面所用的列；简历与投递见 35_jobs.sql）
 CREATE TABLE u_UserFictitiouCount (
     C_ID bigint IDENTITY(1,1) NOT NULL PRIMARY KEY,
     U_ID bigint NOT NULL,
@@ -35,23 +35,5 @@ CREATE TABLE XY_UserFirendLink (
     SiteName nvarchar(200) NOT NULL DEFAULT '',
     URL nvarchar(255) NOT NULL DEFAULT '',
     LogoUrl nvarchar(255) NOT NULL DEFAULT ''
-)
-GO
--- 个人会员的简历
-CREATE TABLE u_Resume (
-    RE_ID bigint IDENTITY(1,1) NOT NULL PRIMARY KEY,
-    U_ID bigint NOT NULL,
-    RE_Schoolage nvarchar(50) NOT NULL DEFAULT '',
-    RE_JobYear nvarchar(50) NOT NULL DEFAULT '',
-    RE_Gyear datetime NOT NULL DEFAULT getdate(),
-    RE_Intentadd nvarchar(50) NOT NULL DEFAULT ''
-)
-GO
--- 投递的简历：U_ID 投递者，RE_Estate 处理状态，ER_LookType 查看状态
-CREATE TABLE u_JobResume (
-    ER_ID bigint IDENTITY(1,1) NOT NULL PRIMARY KEY,
-    U_ID bigint NOT NULL,
-    RE_Estate int NOT NULL DEFAULT 0,
-    ER_LookType int NOT NULL DEFAULT 0
 )
 GO

@@ -1,6 +1,7 @@
 using System;
 using System.Data;
 using System.Data.SqlClient;
+using DRALEVIA.Core;
 using DRALEVIA.Core.Data;
 using DRALEVIA.IDateAccess;
 using DRALEVIA.Model;
@@ -23,7 +24,37 @@ namespace DRALEVIA.SQLServer
             info.RE_JobYear = MemberRows.Str(row, "RE_JobYear");
             info.RE_Gyear = Convert.ToDateTime(row["RE_Gyear"]);
             info.RE_Intentadd = MemberRows.Str(row, "RE_Intentadd");
+            info.RE_School = MemberRows.Str(row, "RE_School");
+            info.RE_Speciality = MemberRows.Str(row, "RE_Speciality");
+            info.RE_Experience = MemberRows.Str(row, "RE_Experience");
+            info.RE_Intentjob = MemberRows.Str(row, "RE_Intentjob");
+            info.RE_Intentpay = MemberRows.Str(row, "RE_Intentpay");
+            info.RE_Resume = MemberRows.Str(row, "RE_Resume");
             return info;
+        }
+
+        /// <summary>
+        /// 保存简历，没有时新建；意向地区与期望月薪存为数字（不是数字时为 0）
+        /// </summary>
+        public int Update(ResumeInfo info)
+        {
+            return SqlHelper.ExecuteNonQuery(CommandType.StoredProcedure, "XYP_UpdateResume",
+                new SqlParameter("@U_ID", info.U_ID),
+                new SqlParameter("@RE_School", info.RE_School ?? ""),
+                new SqlParameter("@RE_Speciality", info.RE_Speciality ?? ""),
+                new SqlParameter("@RE_Gyear", info.RE_Gyear),
+                new SqlParameter("@RE_Schoolage", info.RE_Schoolage ?? ""),
+                new SqlParameter("@RE_JobYear", info.RE_JobYear ?? ""),
+                new SqlParameter("@RE_Intentjob", info.RE_Intentjob ?? ""),
+                new SqlParameter("@RE_Intentpay", MyConvert.GetInt32(info.RE_Intentpay)),
+                new SqlParameter("@RE_Intentadd", MyConvert.GetInt32(info.RE_Intentadd)),
+                new SqlParameter("@RE_Experience", info.RE_Experience ?? ""),
+                new SqlParameter("@RE_Resume", info.RE_Resume ?? ""));
+        }
+
+        public int Deletes(string ids)
+        {
+            return MemberRows.Delete("u_JobResume", "where ER_ID in (" + MemberRows.IdList(ids) + ")");
         }
 
         public DataTable GetDataTable(long id)

@@ -16,5 +16,11 @@ namespace DRALEVIA.SQLServer
                 "select top 10 SK_Name, SK_Sort from b_SearchKey where SK_Sort=@SK_Sort order by SK_Number desc",
                 new SqlParameter("@SK_Sort", module));
         }
+
+        public void UpdateNumberOfSearches(string keyword, string module)
+        {
+            SqlHelper.ExecuteNonQuery(CommandType.StoredProcedure, "XYP_UpdateNumberOfSearches",
+                new SqlParameter("@SK_Name", keyword), new SqlParameter("@SK_Sort", module));
+        }
     }
 }

@@ -14,7 +14,8 @@ namespace DRALEVIA.SQLServer
             { "machining", new[] { "i_MachiningType", "MT" } },
             { "investment", new[] { "i_InviteBusinessType", "IT" } },
             { "service", new[] { "i_ServiceType", "ST" } },
-            { "exhibition", new[] { "i_ShowType", "SHT" } }
+            { "exhibition", new[] { "i_ShowType", "SHT" } },
+            { "job", new[] { "b_Post", "P" } }
         };
 
         /// <summary>

@@ -9,5 +9,9 @@ namespace DRALEVIA.IDateAccess
     /// </summary>
     public interface IEngageinfo
     {
+        int Insert(Engageinfo info, out long id);
+        int Update(Engageinfo info);
+        int Delete(string ids);
+        Engageinfo GetItem(long id, string table);
     }
 }

@@ -9,5 +9,6 @@ namespace DRALEVIA.IDateAccess
     /// </summary>
     public interface IPost
     {
+        PostInfo GetItem(int id);
     }
 }

@@ -13,5 +13,7 @@ namespace DRALEVIA.IDateAccess
         DataTable GetDataTable(long id);
         void UpdateLookTyep(long id, int lookType);
         int UpdateType(long id, int state);
+        int Update(ResumeInfo info);
+        int Deletes(string ids);
     }
 }

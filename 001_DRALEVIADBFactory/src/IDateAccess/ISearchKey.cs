@@ -10,5 +10,6 @@ namespace DRALEVIA.IDateAccess
     public interface ISearchKey
     {
         DataTable GetTopDataTable(string module);
+        void UpdateNumberOfSearches(string keyword, string module);
     }
 }

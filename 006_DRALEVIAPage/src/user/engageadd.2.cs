@@ -6,42 +6,9 @@ using Model = DRALEVIA.Model;
 #endregion
 namespace DRALEVIA.Page.user
 {
-   public class engageadd: UserBasePage{
+   // engageadd.cs 的另一半：字段 eu、ur、tephone、fax 与 OnLoad、GetUser 在 engageadd.cs 中
+   public partial class engageadd: UserBasePage{
         protected Model.UserFirendLinkinfo link = new Model.UserFirendLinkinfo();
-        protected Model.UserInfo eu = new Model.UserInfo();
-        protected Model.UserRegInfo ur = new Model.UserRegInfo();
-
-        #region 事件
-        protected override void OnLoad(EventArgs e)
-        {
-            base.OnLoad(e);
-            pageinfo.OnLoadEvents = "inviteinfo();";
-         
-            pageinfo.PageTitle = "添加招聘信息";
-            if (!Core.XYRequest.IsPost())
-            {
-                GetUser(userinfo.userid);
-            }
-
-            else
-            {
-               Insert();
-            }
-        }
-        #endregion
-        #region DAO
-        public void GetUser(long U_ID)
-        {
-            DRALEVIA.Business.UserInfo BLL = new DRALEVIA.Business.UserInfo();
-            eu = BLL.GetItem(U_ID);
-             DRALEVIA.Business.UserReg Bll = new DRALEVIA.Business.UserReg();
-             ur = Bll.GetItem(U_ID);
-        }
-        #endregion
-
-        public string tephone = "";
-
-        public string fax = "";
 
         public void Insert()
         {

@@ -153,7 +153,7 @@ namespace DRALEVIA.Page.user
                                 {
                                     if (DRALEVIA.Core.MyConvert.GetBoolean(Dttest.Rows[0]["AuditingState"].ToString()))
                                     {
-                                        Result = XYInfo.RefreshInfo(InfoType.Job, "job", userinfo.userid, ei_id1);
+                                        Result = XYInfo.RefreshInfo(DRALEVIA.Model.InfoType.Job, "job", userinfo.userid, ei_id1);
                                     }
                                     else
                                     {

@@ -11,7 +11,8 @@ namespace DRALEVIA.Page.user
     {
         public int count;
         public DataTable infolist;
-        public static long EID = Convert.ToInt64(XYRequest.GetQueryString("ei_id").ToString());
+        // 原为静态字段，只在类型初始化时（第一次删除时的请求）读一次 ei_id，以后各次删除都链接到那条招聘信息
+        public static long EID { get { return MyConvert.GetInt64(XYRequest.GetQueryString("ei_id")); } }
         public string el_name = "";
         protected override void OnLoad(EventArgs e)
         {
