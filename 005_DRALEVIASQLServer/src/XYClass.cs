@@ -15,7 +15,8 @@ namespace DRALEVIA.SQLServer
             { "investment", new[] { "i_InviteBusinessType", "IT", "IT_ParentID" } },
             { "service", new[] { "i_ServiceType", "ST", "ST_ParentID" } },
             { "exhibition", new[] { "i_ShowType", "SHT", "SHT_ParentID" } },
-            { "news", new[] { "n_NewsTitleInfo", "NT", "NT_PID" } }
+            { "news", new[] { "n_NewsTitleInfo", "NT", "NT_PID" } },
+            { "job", new[] { "b_Post", "P", "P_ParentID" } }
         };
 
         /// <summary>

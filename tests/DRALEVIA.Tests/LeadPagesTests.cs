@@ -15,6 +15,8 @@ using static DRALEVIA.Tests.TestData;
 namespace DRALEVIA.Tests
 {
     /// <summary>Trade leads on the started site: posting from the member centre and the wizard, editing, detail pages, uploads.</summary>
+    // Runs apart from the other tests that read or change the site settings (webinfo.config)
+    [Collection("webinfo.config")]
     public class LeadPagesTests
     {
 
