@@ -56,6 +56,18 @@ start_sqlserver() {
   return 1
 }
 
+# The payment gateway stand-in (stubs/PaymentGateway) on PAY_PORT; the gateways in payment.config are off until a
+# test switches one on and points it there.
+start_gateway() {
+  mkdir -p "$RUN_DIR"
+  nohup python3 "$ROOT/stubs/PaymentGateway/gateway.py" --port "$PAY_PORT" --config "$ROOT/007_Web/config/payment.config" \
+    > "$RUN_DIR/gateway.log" 2>&1 &
+  echo $! > "$RUN_DIR/gateway.pid"
+  for i in $(seq 1 20); do grep -q listening "$RUN_DIR/gateway.log" && return 0; sleep 0.5; done
+  cat "$RUN_DIR/gateway.log" >&2
+  return 1
+}
+
 start_site() {
   mkdir -p "$RUN_DIR"
   sed -e "s#@SITE_PORT@#$SITE_PORT#g" -e "s#@FASTCGI_PORT@#$FASTCGI_PORT#g" -e "s#@ROOT@#$ROOT/007_Web#g" -e "s#@RUN_DIR@#$RUN_DIR#g" \
@@ -73,6 +85,7 @@ stop_all() {
   [ -f "$RUN_DIR/nginx.pid" ] && nginx -c "$RUN_DIR/nginx.conf" -s stop 2>/dev/null || true
   [ -f "$RUN_DIR/fastcgi.pid" ] && kill "$(cat "$RUN_DIR/fastcgi.pid")" 2>/dev/null || true
   [ -f "$RUN_DIR/sqlserver.pid" ] && kill "$(cat "$RUN_DIR/sqlserver.pid")" 2>/dev/null || true
+  [ -f "$RUN_DIR/gateway.pid" ] && kill "$(cat "$RUN_DIR/gateway.pid")" 2>/dev/null || true
   local bin; bin=$(ls -d /usr/lib/postgresql/*/bin 2>/dev/null | tail -1)
   [ -d "$RUN_DIR/pg" ] && su postgres -s /bin/sh -c "$bin/pg_ctl -D $RUN_DIR/pg -m fast stop >/dev/null" 2>/dev/null || true
   rm -f "$RUN_DIR"/*.pid

@@ -3,6 +3,8 @@
 : "${FASTCGI_PORT:=9000}"     # fastcgi-mono-server4 behind nginx
 : "${PG_PORT:=5433}"          # PostgreSQL used by the SQL Server stand-in
 : "${TDS_PORT:=14330}"        # SQL Server stand-in (stubs/SqlServer)
+: "${PAY_PORT:=$((SITE_PORT + 10000))}"  # payment gateway stand-in (stubs/PaymentGateway)
 : "${RUN_DIR:=/tmp/dralevia-run}"
-export SITE_PORT FASTCGI_PORT PG_PORT TDS_PORT RUN_DIR
+export SITE_PORT FASTCGI_PORT PG_PORT TDS_PORT PAY_PORT RUN_DIR
 export SITE_URL="http://127.0.0.1:$SITE_PORT"
+export PAY_URL="http://127.0.0.1:$PAY_PORT"

@@ -3,7 +3,7 @@ using System;
 namespace DRALEVIA.Model
 {
     /// <summary>
-    /// 留言（u_Message）：U_ID 发送者，UR_ID 接收者
+    /// 留言（u_Message）：U_ID 发送者（-1、-2 系统），UR_ID 接收者（0 为网站管理员）
     /// </summary>
     public class MessageInfo
     {
@@ -27,5 +27,16 @@ namespace DRALEVIA.Model
         public string M_Moblie { get; set; } = "";
         public string M_Email { get; set; } = "";
         public string M_Adress { get; set; } = "";
+        public long? Area_ID { get; set; }
+        public int ClickNum { get; set; }
+        /// <summary>发送者类别："user" 会员，"administrator" 给管理员</summary>
+        public string M_SenderType { get; set; } = "";
+        public string M_RecverType { get; set; } = "";
+        /// <summary>true 企业会员，false 个人会员</summary>
+        public bool M_UserType { get; set; }
+        /// <summary>是否已回复</summary>
+        public bool M_Restore { get; set; }
+        public string M_RTitle { get; set; } = "";
+        public string M_RContent { get; set; } = "";
     }
 }

@@ -6,7 +6,8 @@ CREATE TABLE u_UserFictitiouCount (
     C_LeftMoney money NOT NULL DEFAULT 0
 )
 GO
--- 留言：U_ID 发送者（-1、-2 为系统消息），UR_ID 接收者，M_HasReply 接收者是否已查看
+-- 留言：U_ID 发送者（-1、-2 为系统消息），UR_ID 接收者（0 为网站管理员），M_HasReply 接收者是否已查看，
+-- M_Restore 是否已回复，InfoID 所留言的商业信息
 CREATE TABLE u_Message (
     M_ID bigint IDENTITY(1,1) NOT NULL PRIMARY KEY,
     U_ID bigint NOT NULL,
@@ -22,12 +23,20 @@ CREATE TABLE u_Message (
     M_FHM nvarchar(50) NOT NULL DEFAULT '',
     M_Moblie nvarchar(50) NOT NULL DEFAULT '',
     M_Email nvarchar(50) NOT NULL DEFAULT '',
-    M_Adress nvarchar(50) NOT NULL DEFAULT ''
+    M_Adress nvarchar(50) NOT NULL DEFAULT '',
+    Area_ID bigint NULL,
+    M_SenderType nvarchar(50) NOT NULL DEFAULT '',
+    M_RecverType nvarchar(50) NOT NULL DEFAULT '',
+    M_UserType bit NOT NULL DEFAULT 1,
+    M_Restore bit NOT NULL DEFAULT 0,
+    InfoID bigint NULL
 )
 GO
--- 收到的留言
+-- 收到的留言（个人会员中心以 R_ID 称接收者；所留言信息的标题与类别尚无来源）
 CREATE VIEW XYV_RecverManage AS
-SELECT M_ID, U_ID, UR_ID, M_Title, M_AddTime, M_HasReply, M_CompanyName, M_UserName FROM u_Message
+SELECT M_ID, U_ID, UR_ID, UR_ID AS R_ID, M_Title, M_AddTime, M_HasReply, M_Restore, M_SenderType, M_CompanyName, M_UserName,
+    InfoID, CAST(NULL AS nvarchar(200)) AS Title, CAST(NULL AS int) AS type
+FROM u_Message
 GO
 CREATE TABLE XY_UserFirendLink (
     LinkId int IDENTITY(1,1) NOT NULL PRIMARY KEY,

@@ -10,5 +10,9 @@ namespace DRALEVIA.IDateAccess
     public interface IMessage
     {
         MessageInfo GetItem(long id);
+        int Insert(MessageInfo info);
+        int Deletes(string ids);
+        int Update(long id);
+        int UpdateMess(long id);
     }
 }

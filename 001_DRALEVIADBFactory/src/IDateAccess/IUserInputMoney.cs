@@ -9,5 +9,6 @@ namespace DRALEVIA.IDateAccess
     /// </summary>
     public interface IUserInputMoney
     {
+        int Insert(UserInputMoneyInfo info);
     }
 }

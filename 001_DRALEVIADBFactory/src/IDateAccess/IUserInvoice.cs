@@ -9,5 +9,6 @@ namespace DRALEVIA.IDateAccess
     /// </summary>
     public interface IUserInvoice
     {
+        int Insert(UserInvoiceInfo info);
     }
 }

@@ -9,5 +9,7 @@ namespace DRALEVIA.IDateAccess
     /// </summary>
     public interface IUserRemit
     {
+        int Insert(UserRemitInfo info);
+        int UpdateMoney(long userId, decimal money);
     }
 }

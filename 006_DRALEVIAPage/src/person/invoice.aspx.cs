@@ -9,7 +9,6 @@ using DRALEVIA.Template;
 using DRALEVIA.Core;
 using DRALEVIA.Business;
 using DRALEVIA.Model;
-using DRALEVIA.Template.Driver;
 using DRALEVIA.Configuration;
 
 namespace DRALEVIA.Page.person

@@ -9,12 +9,10 @@ using System.Web.UI.HtmlControls;
 
 using DRALEVIA.Configuration;
 using DRALEVIA.Template;
-using DRALEVIA.Web;
 using DRALEVIA.Cache;
 using DRALEVIA.Core;
 using DRALEVIA.Model;
 using DRALEVIA.Business;
-using DRALEVIA.Label_XHTML;
 using DRALEVIA.Plugin.DZ;
 using DRALEVIA.Plugin.Payment;
 

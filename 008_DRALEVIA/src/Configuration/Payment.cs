@@ -19,7 +19,11 @@ namespace DRALEVIA.Configuration
     public class PaymentItem
     {
         public bool IsEnabled { get; set; }
-        /// <summary>密钥（网银在线）</summary>
+        /// <summary>支付网关的地址</summary>
+        public string Gateway { get; set; } = "";
+        /// <summary>商户号（支付宝合作者身份、网银在线商户编号、快钱人民币网关帐号）</summary>
+        public string Partner { get; set; } = "";
+        /// <summary>密钥（支付宝、网银在线）</summary>
         public string Key { get; set; } = "";
         /// <summary>商户密钥（快钱）</summary>
         public string Merchant_Key { get; set; } = "";

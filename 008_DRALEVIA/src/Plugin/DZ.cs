@@ -1,3 +1,5 @@
+using System.Collections.Specialized;
+using System.Net;
 using System.Web;
 using DRALEVIA.Configuration;
 
@@ -25,6 +27,29 @@ namespace DRALEVIA.Plugin.DZ
         public static string LoginOut()
         {
             return HttpUtility.UrlEncode(DRALEVIA.Core.Utils.GetCookie("U_Name"));
+        }
+
+        /// <summary>
+        /// 会员改了密码后同步论坛的密码：向论坛的 modifypwd.aspx 提交会员名、原密码与新密码；
+        /// 论坛不可达时返回 false，本站的修改照常有效
+        /// </summary>
+        public static bool ModifyPwd(string userName, string oldPassword, string newPassword)
+        {
+            try
+            {
+                using (WebClient client = new WebClient())
+                {
+                    client.UploadValues(Config.Instance.BBSURL + "/modifypwd.aspx", new NameValueCollection
+                    {
+                        { "userKey", userName }, { "oldpassword", oldPassword }, { "newpassword", newPassword }
+                    });
+                }
+                return true;
+            }
+            catch (WebException)
+            {
+                return false;
+            }
         }
     }
 }
