@@ -11,4 +11,4 @@ start_postgres
 start_sqlserver
 start_gateway
 start_site
-cd "$ROOT" && dotnet test tests/DRALEVIA.Tests/DRALEVIA.Tests.csproj -nologo -v q
+cd "$ROOT" && dotnet test tests/DRALEVIA.Tests/DRALEVIA.Tests.csproj -nologo -v q --logger "console;verbosity=normal"
