@@ -697,6 +697,17 @@ namespace DRALEVIA.DBFactory
 		}
 
 		/// <summary>
+		/// 提供对数据库XY_CompanyProductType表的安全访问
+		/// </summary>
+		/// <returns>返回UserProductType类的实例</returns>
+		public static IUserProductType CreateUserProductType()
+		{
+			string className = path + ".UserProductType";
+			IUserProductType objType = (IUserProductType)System.Reflection.Assembly.Load(path).CreateInstance(className);
+			return objType;
+		}
+
+		/// <summary>
 		/// 提供对数据库BrandType表的安全访问
 		/// </summary>
 		/// <returns>返回BrandType类的实例</returns>
@@ -781,6 +792,17 @@ namespace DRALEVIA.DBFactory
 		{
 			string className = path + ".UserAccount";
 			IUserAccount objType = (IUserAccount)System.Reflection.Assembly.Load(path).CreateInstance(className);
+			return objType;
+		}
+
+		/// <summary>
+		/// 提供对数据库u_UserAnnounce表的安全访问
+		/// </summary>
+		/// <returns>返回UserAnnounce类的实例</returns>
+		public static IUserAnnounce CreateUserAnnounce()
+		{
+			string className = path + ".UserAnnounce";
+			IUserAnnounce objType = (IUserAnnounce)System.Reflection.Assembly.Load(path).CreateInstance(className);
 			return objType;
 		}
 

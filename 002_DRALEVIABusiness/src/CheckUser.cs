@@ -67,6 +67,7 @@ namespace DRALEVIA.Business
                         if (type != null)
                             u.unittype = type.UT_Type;
                     }
+                    u.shopannounce = new UserAnnounce().GetContent(reg.UserId);
                 }
                 else
                 {

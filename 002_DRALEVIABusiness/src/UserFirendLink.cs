@@ -1,5 +1,6 @@
 using DRALEVIA.DBFactory;
 using DRALEVIA.IDateAccess;
+using DRALEVIA.Model;
 
 namespace DRALEVIA.Business
 {
@@ -16,6 +17,30 @@ namespace DRALEVIA.Business
         public int Delete(string ids)
         {
             return dal.Delete(ids);
+        }
+
+        /// <summary>
+        /// 取链接，没有时为 null
+        /// </summary>
+        public UserFirendLinkinfo GetItem(int linkId)
+        {
+            return dal.GetItem(linkId);
+        }
+
+        /// <summary>
+        /// 添加链接，返回添加的条数
+        /// </summary>
+        public int Insert(UserFirendLinkinfo info)
+        {
+            return dal.Insert(info);
+        }
+
+        /// <summary>
+        /// 修改链接（按 LinkId，只改 UserID 本人的），返回修改的条数
+        /// </summary>
+        public int Update(UserFirendLinkinfo info)
+        {
+            return dal.Update(info);
         }
     }
 }

@@ -20,5 +20,13 @@ namespace DRALEVIA.Business
             ModuleInfo module = Module.Instance.GetItem(moduleName);
             return dal.GetClassPath(module != null && module.PEName != "" ? module.PEName : moduleName, typeId);
         }
+
+        /// <summary>
+        /// 重新统计类别下的信息数（公司类别：其企业会员数）
+        /// </summary>
+        public static void UpdateInfoCount(DRALEVIA.Model.SortType sortType, long typeId)
+        {
+            dal.UpdateInfoCount(sortType, typeId);
+        }
     }
 }

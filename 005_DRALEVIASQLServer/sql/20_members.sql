@@ -37,7 +37,8 @@ GO
 CREATE TABLE u_UserType (
     UT_ID bigint IDENTITY(1,1) NOT NULL PRIMARY KEY,
     UT_Type nvarchar(50) NOT NULL,
-    UT_PID bigint NOT NULL DEFAULT 0
+    UT_PID bigint NOT NULL DEFAULT 0,
+    UT_InfoNum int NOT NULL DEFAULT 0
 )
 GO
 -- 地区：FullID、FullName 为从顶级到本级的编号与名称，逗号分隔

@@ -37,3 +37,19 @@ CREATE TABLE XY_UserFirendLink (
     LogoUrl nvarchar(255) NOT NULL DEFAULT ''
 )
 GO
+CREATE PROCEDURE XYP_InsertUserFirendLink
+    @LinkId int, @UserID bigint, @SiteName nvarchar(200), @URL nvarchar(255), @LogoUrl nvarchar(255)
+AS
+BEGIN
+    INSERT INTO XY_UserFirendLink (UserID, SiteName, URL, LogoUrl) VALUES (@UserID, @SiteName, @URL, @LogoUrl)
+END
+GO
+-- 只改会员本人的链接
+CREATE PROCEDURE XYP_UpdateUserFirendLink
+    @LinkId int, @UserID bigint, @SiteName nvarchar(200), @URL nvarchar(255), @LogoUrl nvarchar(255)
+AS
+BEGIN
+    UPDATE XY_UserFirendLink SET SiteName = @SiteName, URL = @URL, LogoUrl = @LogoUrl
+    WHERE LinkId = @LinkId AND UserID = @UserID
+END
+GO

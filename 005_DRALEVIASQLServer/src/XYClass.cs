@@ -1,6 +1,9 @@
 using System.Collections.Generic;
 using System.Data;
+using System.Data.SqlClient;
+using DRALEVIA.Core.Data;
 using DRALEVIA.IDateAccess;
+using DRALEVIA.Model;
 
 namespace DRALEVIA.SQLServer
 {
@@ -41,6 +44,14 @@ namespace DRALEVIA.SQLServer
                 typeId = MemberRows.Long(row, t[2]);
             }
             return path;
+        }
+
+        /// <summary>
+        /// 重新统计类别下的信息数：公司类别（u_UserType.UT_InfoNum）数其企业会员
+        /// </summary>
+        public void UpdateInfoCount(SortType sortType, long typeId)
+        {
+            SqlHelper.ExecuteNonQuery(CommandType.StoredProcedure, "XYP_UpdateUserTypeInfoCount", new SqlParameter("@UT_ID", typeId));
         }
     }
 }

@@ -1,4 +1,5 @@
 using System;
+using System.Data;
 using System.Text;
 using System.Web;
 using DRALEVIA.Business;
@@ -36,12 +37,31 @@ namespace DRALEVIA.Page
             shopuserinfo.loginname = reg.LoginName;
             shopuserinfo.gradeid = reg.GradeId;
             shopuserinfo.infoperfectpercent = reg.PerfectPercent;
+            shopuserinfo.tempname = reg.TemplateName;
+            shopuserinfo.announce = new UserAnnounce().GetContent(reg.UserId);
+            shopuserinfo.banner = Attachment.GetInfoDefaultImgHref(AttachmentItem.UserBanner, reg.UserId);
             DRALEVIA.Model.UserInfo company = new DRALEVIA.Business.UserInfo().GetItem(reg.UserId);
             if (company != null)
             {
                 shopuserinfo.unitname = company.Name;
                 shopuserinfo.synopsis = company.Synopsis;
             }
+        }
+
+        /// <summary>
+        /// 商铺的公司产品分类（XY_CompanyProductType 的行），商铺模板的分类栏
+        /// </summary>
+        protected DataTable GetProductTypes()
+        {
+            return Function.GetDataTable(" where UserId=" + shopuserinfo.userid, " order by ID", "XY_CompanyProductType");
+        }
+
+        /// <summary>
+        /// 商铺的友情链接（XY_UserFirendLink 的行），商铺模板的链接栏
+        /// </summary>
+        protected DataTable GetFirendLinks()
+        {
+            return Function.GetDataTable(" where UserID=" + shopuserinfo.userid, " order by LinkId", "XY_UserFirendLink");
         }
 
         /// <summary>

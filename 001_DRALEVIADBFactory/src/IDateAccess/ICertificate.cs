@@ -9,5 +9,10 @@ namespace DRALEVIA.IDateAccess
     /// </summary>
     public interface ICertificate
     {
+        int Insert(CertificateInfo info, out long id);
+        int Update(CertificateInfo info);
+        CertificateInfo GetItem(long id);
+        int Deletes(string ids);
+        DataTable GetDataTable(string where, string order);
     }
 }

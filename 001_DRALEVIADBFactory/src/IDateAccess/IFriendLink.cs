@@ -10,5 +10,8 @@ namespace DRALEVIA.IDateAccess
     public interface IFriendLink
     {
         int Delete(string ids);
+        UserFirendLinkinfo GetItem(int linkId);
+        int Insert(UserFirendLinkinfo info);
+        int Update(UserFirendLinkinfo info);
     }
 }

@@ -10,5 +10,6 @@ namespace DRALEVIA.IDateAccess
     public interface IXYClass
     {
         DataTable GetClassPath(string moduleName, long typeId);
+        void UpdateInfoCount(SortType sortType, long typeId);
     }
 }

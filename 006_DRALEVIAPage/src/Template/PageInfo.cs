@@ -87,5 +87,11 @@ namespace DRALEVIA.Template
         public int gradeid;
         /// <summary>资料完善度（百分数）</summary>
         public int infoperfectpercent;
+        /// <summary>选用的商铺模板（/templates/{TemplatePath}/shop/ 下的目录名），未选时为""</summary>
+        public string tempname = "";
+        /// <summary>商铺公告</summary>
+        public string announce = "";
+        /// <summary>商铺 Banner 图片的地址，没有时为""</summary>
+        public string banner = "";
     }
 }

@@ -11,7 +11,7 @@ namespace DRALEVIA.Page.shop
         protected override void OnLoad(System.EventArgs e)
         {
             base.OnLoad(e);
-            if (XYRequest.GetQueryString("u_name") != "")
+            if (XYRequest.GetQueryString("u_name") != "" && shopuserinfo != null)
             {
                 this.shopuserinfo.synopsis = FiltrateKeyWord.LeachKeyWord(this.shopuserinfo.userid,this.shopuserinfo.synopsis);
                 this.shopuserinfo.synopsis = this.shopuserinfo.synopsis.Replace("\r\n", "<br />");

@@ -11,11 +11,7 @@ using DRALEVIA.Core;
 using DRALEVIA.Business;
 using DRALEVIA.Cache;
 using DRALEVIA.Configuration;
-using DRALEVIA.Plugin.Payment.AliPay;
-using DRALEVIA.Plugin.Payment;
-using DRALEVIA.Plugin.Payment.yeepay;
 using DRALEVIA.Model;
-using DRALEVIA.Plugin.Payment.TrustPay;
 
 namespace DRALEVIA.Page.shop
 {

@@ -4,7 +4,6 @@ using DRALEVIA.Core;
 using DRALEVIA.Label;
 using DRALEVIA.Business;
 using System.Data;
-using DRALEVIA.Plugin.Payment;
 using DRALEVIA.Template;
 using DRALEVIA.Configuration;
 using DRALEVIA.Model;
@@ -25,7 +24,7 @@ namespace DRALEVIA.Page.shop
             infotype = "job";
             if (!pageinfo.IsPost)
             {
-                if (XYRequest.GetQueryString("id") != "")
+                if (XYRequest.GetQueryString("id") != "" && shopuserinfo != null)
                 {
                     long jobId = XYRequest.GetQueryInt64("id");
                     // An id that is present but not positive is treated the same as a missing
@@ -81,7 +80,7 @@ namespace DRALEVIA.Page.shop
             // is excluded.
             string filter = " AuditingState = 1 and  EI_Puach='1' and U_Id=" + shopuserinfo.userid + " and EI_ID <>" + MyConvert.GetInt64(id);
             string order = "EI_ID desc";
-            DataTable dt = DRALEVIA.Business.Utils.ExecuteTable("i_Engageinfo", fileds , filter, order, 0);
+            DataTable dt = DRALEVIA.Business.Utils.ExecuteTable("XYV_Engageinfo", fileds , filter, order, 0);
             return dt;
         }
 

@@ -25,7 +25,7 @@ namespace DRALEVIA.Page.user
             {
                 udata = udataBLL.GetItem((long)Convert.ToInt32(userinfo.userid));
                 ugpinfo = ugpBLL.GetItem(userinfo.gradeid);
-                if (XYRequest.GetQueryString("seeuid") != "" && ugpinfo != null)
+                if (XYRequest.GetQueryInt64("seeuid") > 0 && ugpinfo != null)
                 {
                     if (check(XYRequest.GetQueryString("seeuid")))
                     {

@@ -8,6 +8,7 @@ namespace DRALEVIA.Page.user
     using DRALEVIA.Core;
     using DRALEVIA.Page;
     using DRALEVIA.Template;
+    using ShopAbout = DRALEVIA.Template.ShopAbout;
 
     public class selectshoptemp : UserBasePage
     {

@@ -17,13 +17,12 @@ namespace DRALEVIA.Page.user
     {
         protected override void OnLoad(System.EventArgs e)
         {
-
+            base.OnLoad(e);
             if (XYRequest.IsPost())
             {
                 InsertAndUpdate(userinfo.userid);
                 return;
             }
-            base.OnLoad(e);
             pageinfo.PageTitle = "网站公告";
         }
 
