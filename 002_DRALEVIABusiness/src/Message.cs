@@ -18,5 +18,13 @@ namespace DRALEVIA.Business
         {
             return dal.GetItem(id);
         }
+
+        /// <summary>
+        /// 写一条留言，返回影响的行数
+        /// </summary>
+        public int Insert(MessageInfo info)
+        {
+            return dal.Insert(info);
+        }
     }
 }

@@ -26,5 +26,13 @@ namespace DRALEVIA.Business
         {
             dal.AddMoney(userId, money);
         }
+
+        /// <summary>
+        /// 扣除会员的虚拟币（如信息审核不通过的处罚）
+        /// </summary>
+        public void DeductUserUUFictitiouCount(long userId, decimal money)
+        {
+            dal.DeductMoney(userId, money);
+        }
     }
 }

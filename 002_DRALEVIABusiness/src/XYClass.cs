@@ -20,5 +20,14 @@ namespace DRALEVIA.Business
             ModuleInfo module = Module.Instance.GetItem(moduleName);
             return dal.GetClassPath(module != null && module.PEName != "" ? module.PEName : moduleName, typeId);
         }
+
+        /// <summary>
+        /// 模块的全部类别（列 ID、Name、ParentID），供发布信息时选择；下级模块用其上级模块的类别
+        /// </summary>
+        public static DataTable GetClasses(string moduleName)
+        {
+            ModuleInfo module = Module.Instance.GetItem(moduleName);
+            return dal.GetClasses(module != null && module.PEName != "" ? module.PEName : moduleName);
+        }
     }
 }

@@ -27,5 +27,16 @@ namespace DRALEVIA.Model
         public string M_Moblie { get; set; } = "";
         public string M_Email { get; set; } = "";
         public string M_Adress { get; set; } = "";
+        /// <summary>发送者、接收者的类别（如 user、administrator），以及表单的其余联系项（表中暂无这些列）</summary>
+        public string M_SenderType { get; set; } = "";
+        public string M_RecverType { get; set; } = "";
+        public bool M_UserType { get; set; }
+        public bool M_Restore { get; set; }
+        public string M_Phone { get; set; } = "";
+        public string M_PQHao { get; set; } = "";
+        public string M_PFHao { get; set; } = "";
+        public string M_FQH { get; set; } = "";
+        public string M_FGH { get; set; } = "";
+        public string M_FFHM { get; set; } = "";
     }
 }

@@ -19,5 +19,7 @@ namespace DRALEVIA.Model
         public DateTime EndTime { get; set; } = DateTime.Now;
         /// <summary>信息有效天数</summary>
         public double SHI_EndDate { get; set; }
+        /// <summary>审核状态</summary>
+        public AuditingState State { get; set; } = AuditingState.Wait;
     }
 }

@@ -16,9 +16,13 @@ namespace DRALEVIA.SQLServer
             return rows.Insert(info.MT_Name, info.MT_ParentID, info.MT_BID, info.ModuleName);
         }
 
+        /// <summary>
+        /// 修改类别名称（后台的加工类别编辑只给编号与名称），上级、MT_BID 与模块保持原值
+        /// </summary>
         public int Update(MachiningTypeInfo info)
         {
-            return rows.Update(info.MT_ID, info.MT_Name, info.MT_ParentID, info.MT_BID, info.ModuleName);
+            MachiningTypeInfo old = GetItem(info.MT_ID);
+            return old == null ? 0 : rows.Update(info.MT_ID, info.MT_Name, old.MT_ParentID, old.MT_BID, old.ModuleName);
         }
 
         /// <summary>

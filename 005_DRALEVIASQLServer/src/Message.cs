@@ -1,5 +1,7 @@
 using System;
 using System.Data;
+using System.Data.SqlClient;
+using DRALEVIA.Core.Data;
 using DRALEVIA.IDateAccess;
 using DRALEVIA.Model;
 
@@ -32,6 +34,18 @@ namespace DRALEVIA.SQLServer
             info.M_Email = MemberRows.Str(row, "M_Email");
             info.M_Adress = MemberRows.Str(row, "M_Adress");
             return info;
+        }
+
+        public int Insert(MessageInfo info)
+        {
+            SqlParameter[] parms = {
+                new SqlParameter("@U_ID", info.U_ID), new SqlParameter("@UR_ID", info.UR_ID),
+                new SqlParameter("@M_Title", info.M_Title ?? ""), new SqlParameter("@M_Content", info.M_Content ?? ""),
+                new SqlParameter("@M_CompanyName", info.M_CompanyName ?? ""), new SqlParameter("@M_UserName", info.M_UserName ?? ""),
+                new SqlParameter("@M_Sex", info.M_Sex), new SqlParameter("@M_PHMa", info.M_PHMa ?? ""), new SqlParameter("@M_FHM", info.M_FHM ?? ""),
+                new SqlParameter("@M_Moblie", info.M_Moblie ?? ""), new SqlParameter("@M_Email", info.M_Email ?? ""), new SqlParameter("@M_Adress", info.M_Adress ?? "")
+            };
+            return SqlHelper.ExecuteNonQuery(CommandType.StoredProcedure, "XYP_InsertMessage", parms);
         }
     }
 }

@@ -29,6 +29,7 @@ namespace DRALEVIA.SQLServer
             info.BeginTime = Convert.ToDateTime(row["SHI_BeginTime"]);
             info.EndTime = Convert.ToDateTime(row["SHI_EndTime"]);
             info.SHI_EndDate = Convert.ToDouble(row["SHI_EndDate"]);
+            info.State = LeadRows.State(row);
             return info;
         }
 

@@ -39,5 +39,14 @@ namespace DRALEVIA.SQLServer
                 "insert into u_UserFictitiouCount (U_ID, C_SumMoney, C_LeftMoney) values (@U_ID, @Money, @Money)",
                 new SqlParameter("@Money", money), new SqlParameter("@U_ID", userId));
         }
+
+        /// <summary>
+        /// 帐户余额减 money
+        /// </summary>
+        public int DeductMoney(long userId, decimal money)
+        {
+            return SqlHelper.ExecuteNonQuery(CommandType.Text, "update u_UserFictitiouCount set C_LeftMoney=C_LeftMoney-@Money where U_ID=@U_ID",
+                new SqlParameter("@Money", money), new SqlParameter("@U_ID", userId));
+        }
     }
 }

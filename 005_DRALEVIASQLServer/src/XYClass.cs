@@ -1,5 +1,6 @@
 using System.Collections.Generic;
 using System.Data;
+using DRALEVIA.Core.Data;
 using DRALEVIA.IDateAccess;
 
 namespace DRALEVIA.SQLServer
@@ -39,6 +40,17 @@ namespace DRALEVIA.SQLServer
                 typeId = MemberRows.Long(row, t[1] + "_ParentID");
             }
             return path;
+        }
+
+        /// <summary>
+        /// 模块的全部类别（列 ID、Name、ParentID），按编号排序；模块未知时为空表
+        /// </summary>
+        public DataTable GetClasses(string moduleName)
+        {
+            string[] t;
+            if (!tables.TryGetValue(moduleName ?? "", out t))
+                return new DataTable();
+            return SqlHelper.ExecuteTable("select " + t[1] + "_ID as ID, " + t[1] + "_Name as Name, " + t[1] + "_ParentID as ParentID from " + t[0] + " order by " + t[1] + "_ID");
         }
     }
 }

@@ -4,7 +4,6 @@ using System.Web.UI;
 using System.Web.UI.WebControls;
 using System.Web.UI.HtmlControls;
 using DRALEVIA.Core;
-using DRALEVIA.SQLServer;
 
 using DRALEVIA.Model;
 using DRALEVIA.Business;
@@ -184,6 +183,7 @@ public partial class xymanage_basic_PicUpload : ManagePage
         string filepath = serpath + "WebInfo\\" + urlpathengher + "\\" + picname; //服务器物理路径
       
         string relativPath = (serpath + "WebInfo\\" + urlpathengher + "\\" + picname).Replace("\\", "/"); //页面显示的虚拟路径
+        relativPath = relativPath.Substring(relativPath.IndexOf("Upload/"));
         FileUpload.PostedFile.SaveAs(filepath);
        
         return relativPath;

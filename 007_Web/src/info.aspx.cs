@@ -12,7 +12,6 @@ using DRALEVIA.Model;
 using DRALEVIA.Web.BasePage;
 using Function = DRALEVIA.Core.Function;
 using SEOInfo = DRALEVIA.Business.SEOInfo;
-using DRALEVIA.Web.UserControl;
 
 public partial class xymanage_SEO_info : ManagePage
 {

@@ -205,6 +205,7 @@ public partial class xymanage_news_upload : ManagePage
         path = fPath + "\\n_News\\" + S_ID + "\\" + fname;
 
 
+        fPath = fPath.Replace('/', '\\');
         fl_path1 = fPath.Substring(fPath.IndexOf("Upload\\")) + "n_News\\" + S_ID + "\\" + fname;
         fl_path1 = fl_path1.Replace("\\", "/");
         // The posted file field must be named "fileData".

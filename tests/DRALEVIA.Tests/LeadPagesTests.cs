@@ -29,7 +29,7 @@ namespace DRALEVIA.Tests
         };
 
         /// <summary>A browser with its own cookies; redirects are left to the test.</summary>
-        class Browser : IDisposable
+        internal class Browser : IDisposable
         {
             readonly HttpClient client;
             public readonly CookieContainer Cookies = new CookieContainer();
@@ -67,7 +67,7 @@ namespace DRALEVIA.Tests
         }
 
         /// <summary>Registers an audited company member through the register page; the browser stays logged in.</summary>
-        static long NewMember(Browser browser, string name)
+        internal static long NewMember(Browser browser, string name)
         {
             browser.Get("/register.aspx");
             browser.Get("/Common/webservice.ashx?AC=xy001");
@@ -259,6 +259,7 @@ namespace DRALEVIA.Tests
             SqlHelper.ExecuteNonQuery(CommandType.Text, "insert into i_ShowInfo (U_ID, SHT_ID, SHI_Title, SHI_Content, SHI_Place, SHI_BeginTime, SHI_EndTime, SHI_InfoEndTime)" +
                 " values (1, 2, @p, '展会介绍', '会展中心', getdate(), getdate(), getdate())", new SqlParameter("@p", title));
             long id = Convert.ToInt64(Scalar("select SHI_ID from i_ShowInfo where SHI_Title=@p", title));
+            new Show().AddIsAditing(id, true, "", "");
             new Attachment().Insert(new AttachmentInfo { DescTabName = "i_ShowInfo", DescTabID = id, At_Path = "Upload/i_ShowInfo/" + title + ".png",
                 At_FileType = "image", S_ID = new DRALEVIA.Business.Server().GetCurrentServerID() }, out long atId);
             using (var browser = new Browser())

@@ -9,5 +9,6 @@ namespace DRALEVIA.IDateAccess
     /// </summary>
     public interface IAdmin
     {
+        int Login(string name, string password);
     }
 }

@@ -9,5 +9,8 @@ namespace DRALEVIA.IDateAccess
     /// </summary>
     public interface IFaithSet
     {
+        int Insert(FaithSetInfo info);
+        int Update(FaithSetInfo info);
+        DataTable GetDataTable();
     }
 }

@@ -10,5 +10,6 @@ namespace DRALEVIA.IDateAccess
     public interface IMessage
     {
         MessageInfo GetItem(long id);
+        int Insert(MessageInfo info);
     }
 }

@@ -9,5 +9,6 @@ namespace DRALEVIA.IDateAccess
     /// </summary>
     public interface IRole
     {
+        string GetPopedom(int adminId);
     }
 }

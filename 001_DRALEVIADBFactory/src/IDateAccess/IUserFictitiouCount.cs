@@ -11,5 +11,6 @@ namespace DRALEVIA.IDateAccess
     {
         UserFictitiouCountInfo GetItem(long userId);
         int AddMoney(long userId, decimal money);
+        int DeductMoney(long userId, decimal money);
     }
 }

@@ -10,5 +10,6 @@ namespace DRALEVIA.IDateAccess
     public interface IXYClass
     {
         DataTable GetClassPath(string moduleName, long typeId);
+        DataTable GetClasses(string moduleName);
     }
 }

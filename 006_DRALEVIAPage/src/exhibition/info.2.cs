@@ -30,7 +30,7 @@ namespace DRALEVIA.Page.exhibition
                 return;
             }
                 showinfo = new DRALEVIA.Business.Show().GetItem(Convert.ToInt64(XYRequest.GetQueryString("infoid")));
-                if (showinfo == null)
+                if (showinfo == null || showinfo.State != AuditingState.Pass)
                 {
                     GotoMsgBoxPage("信息不存在或已被删除！", 5, HttpContext.Current.Request.UrlReferrer + "");
                     return;

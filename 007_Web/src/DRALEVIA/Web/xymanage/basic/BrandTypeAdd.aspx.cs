@@ -17,10 +17,10 @@ namespace DRALEVIA.Web.xymanage.basic
     public class BrandTypeAdd : ManagePage
     {
         protected HtmlForm form1;
-        protected Label lbPath;
+        protected System.Web.UI.WebControls.Label lbPath;
         protected HtmlGenericControl title;
         protected TextBox txtName;
-        protected Label lbremark;
+        protected System.Web.UI.WebControls.Label lbremark;
         protected Button btnok;
 
         protected string backUrl = "BrandTypelist.aspx";

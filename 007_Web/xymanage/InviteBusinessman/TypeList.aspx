@@ -1,0 +1,23 @@
+<%@ Page Language="C#" AutoEventWireup="false" Inherits="xymanage_InviteBusinessman_TypeList" %>
+<%@ Register TagPrefix="xy" TagName="page" Src="~/xymanage/UserControl/page.ascx" %>
+<!DOCTYPE html>
+<html><head><title>招商代理类别</title><!-- #include virtual="/inc/admin.inc" -->
+<form id="form1" runat="server">
+<h1 id="caption" runat="server">招商代理类别列表</h1>
+<p><asp:Button ID="lnkAdd" runat="server" Text="添加类别" OnClick="lnkAdd_Click" />
+<asp:Button ID="lnkA" runat="server" Text="添加子类别" Visible="false" OnClick="lnkA_Click" /></p>
+<asp:GridView ID="gvlist" runat="server" AutoGenerateColumns="false" DataKeyNames="IT_ID" OnRowDataBound="gvlist_RowDataBound">
+<Columns>
+<asp:TemplateField><ItemTemplate><asp:CheckBox ID="chkExport" runat="server" /></ItemTemplate></asp:TemplateField>
+<asp:BoundField DataField="IT_ID" HeaderText="编号" />
+<asp:HyperLinkField DataTextField="IT_Name" DataNavigateUrlFields="IT_ID" DataNavigateUrlFormatString="TypeList.aspx?IT_ParentID={0}" HeaderText="类别名称（下级类别）" />
+<asp:HyperLinkField Text="添加子类别" DataNavigateUrlFields="IT_ID" DataNavigateUrlFormatString="TyepInfo.aspx?Type=0&IT_ID={0}" />
+<asp:BoundField DataField="ModuleName" HeaderText="所属模块" />
+<asp:HyperLinkField Text="编辑" DataNavigateUrlFields="IT_ID" DataNavigateUrlFormatString="TyepInfo.aspx?Type=1&IT_ID={0}" />
+</Columns>
+</asp:GridView>
+<asp:Label ID="lblMessage" runat="server" />
+<p><input type="checkbox" id="chkAll" runat="server" onclick="checkall(this)" />全选
+<asp:Button ID="lnkDel" runat="server" Text="删除" OnClick="lnkDel_Click" /></p>
+<xy:page ID="page1" runat="server" />
+</form></body></html>

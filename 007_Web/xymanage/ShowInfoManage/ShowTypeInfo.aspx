@@ -1,0 +1,10 @@
+<%@ Page Language="C#" Inherits="xymanage_ShowInfoManage_ShowTypeInfo" %>
+<!DOCTYPE html>
+<html><head><title>展会类别</title><!-- #include virtual="/inc/admin.inc" -->
+<form id="form1" runat="server">
+<h1>展会类别</h1>
+<p>上级类别 <asp:TextBox ID="tbpctname" runat="server" /><input type="hidden" id="hdctid" runat="server" /><input type="hidden" id="hdmtid" runat="server" /></p>
+<p>类别名称 <asp:TextBox ID="tbctname" runat="server" TextMode="MultiLine" /> <asp:Label ID="lbremark" runat="server" Text="添加多个类别时以逗号分隔" /></p>
+<p>所属模块 <asp:DropDownList ID="ddlmodul" runat="server" /></p>
+<p><asp:Button ID="btadd" runat="server" Text="确定" OnClick="btadd_Click" /> <input type="button" id="btcancol" runat="server" value="返回" onclick="history.back()" /></p>
+</form></body></html>

@@ -1,0 +1,28 @@
+<%@ Page Language="C#" Inherits="xymanage_index" %>
+<!DOCTYPE html>
+<html><head><title>后台管理</title><!-- #include virtual="/inc/admin.inc" -->
+<h1>后台管理</h1>
+<h2>信息类别与审核</h2>
+<ul>
+<li><a href="InviteBusinessman/TypeList.aspx">招商代理类别</a></li>
+<li><a href="Demand/MachiningTypeList.aspx">加工类别</a></li>
+<li><a href="Surrogate/ServiceTypeList.aspx">服务类别</a></li>
+<li><a href="ShowInfoManage/ShowTypeList.aspx">展会类别</a></li>
+<li><a href="ShowInfoManage/ShowInfoList.aspx">展会信息审核</a></li>
+<li><a href="basic/BrandTypeList.aspx">品牌类别</a></li>
+<li><a href="basic/Post.aspx">工种</a></li>
+</ul>
+<h2>资讯与消息</h2>
+<ul>
+<li><a href="news/AnomulyNewsList.aspx">不规则新闻</a></li>
+<li><a href="MessageManage/SysMessageList.aspx">系统留言</a></li>
+</ul>
+<h2>系统设置</h2>
+<ul>
+<li><a href="SEO/Default.aspx">网站与模块首页SEO</a></li>
+<li><a href="SEO/info.aspx">列表页与详细页SEO</a></li>
+<li><a href="basic/FaithSet.aspx">诚信值与虚拟币设置</a></li>
+<li><a href="Define_BBS.aspx">论坛整合</a></li>
+<li><a href="LogManage/LogList.aspx">操作日志</a></li>
+</ul>
+</body></html>
