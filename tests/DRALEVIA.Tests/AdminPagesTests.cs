@@ -11,34 +11,24 @@ using DRALEVIA.Business;
 using DRALEVIA.Core.Data;
 using DRALEVIA.Model;
 using Xunit;
+using static DRALEVIA.Tests.TestData;
 
 namespace DRALEVIA.Tests
 {
     /// <summary>The back office on the started site: login and rights, categories, exhibition audit, SEO, log and the other admin pages.</summary>
     public class AdminPagesTests
     {
-        static string Unique(string prefix) => prefix + Guid.NewGuid().ToString("N").Substring(0, 10);
-
-        static object Scalar(string sql, object p) =>
-            SqlHelper.ExecuteTable(CommandType.Text, sql, new SqlParameter("@p", p)).Rows[0][0];
-
         /// <summary>A browser on the back office: it opens a page and submits its form as a browser does (the page's own fields and values, some changed, and the button pressed).</summary>
-        class Admin : IDisposable
+        class Admin : Browser
         {
-            readonly HttpClient client = new HttpClient(new HttpClientHandler { AllowAutoRedirect = false, CookieContainer = new CookieContainer() }) { BaseAddress = new Uri(Site.Url) };
-            public HttpResponseMessage Last;
             public string Path, Html;
 
-            /// <summary>Logs in with name and password (the seeded administrator by default).</summary>
+            /// <summary>Logs in with name and password (the seeded administrator by default; none when name is null).</summary>
             public Admin(string name = "admin", string password = "admin123")
             {
                 if (name != null)
                     Html = Post("/xymanage/login.aspx", new Dictionary<string, string> { ["username"] = name, ["password"] = password });
             }
-
-            public string Location => Last.Headers.Location == null ? "" : Last.Headers.Location.ToString();
-
-            public string Get(string path) => Read(client.GetAsync(path).Result);
 
             /// <summary>Opens a page, following redirects.</summary>
             public string Open(string path)
@@ -54,29 +44,13 @@ namespace DRALEVIA.Tests
                 Dictionary<string, string> form = FormFields(Html);
                 if (button != null)
                     form[button] = "ok";
-                string file = null;
+                string[] file = null;
                 foreach (string f in fields)
                     if (f.StartsWith("file:"))
-                        file = f.Substring(5);
+                        file = f.Substring(5).Split('=');
                     else
                         form[f.Substring(0, f.IndexOf('='))] = f.Substring(f.IndexOf('=') + 1);
-                return Html = Post(Path, form, file?.Split('=')[0], file?.Split('=')[1]);
-            }
-
-            public string Post(string path, Dictionary<string, string> fields, string fileField = null, string fileName = null)
-            {
-                var content = new MultipartFormDataContent();
-                foreach (var f in fields)
-                    content.Add(new StringContent(f.Value, Encoding.UTF8), f.Key);
-                if (fileField != null)
-                    content.Add(new ByteArrayContent(new byte[] { 0x89, 0x50, 0x4E, 0x47, 1, 2, 3 }), fileField, fileName);
-                return Read(client.PostAsync(path, content).Result);
-            }
-
-            string Read(HttpResponseMessage response)
-            {
-                Last = response;
-                return Encoding.UTF8.GetString(response.Content.ReadAsByteArrayAsync().Result);
+                return Html = file == null ? Post(Path, form) : PostMultipart(Path, form, null, file[1], file[0]);
             }
 
             static Dictionary<string, string> FormFields(string html)
@@ -106,8 +80,6 @@ namespace DRALEVIA.Tests
                 Match m = Regex.Match(tag, "\\s" + name + "=\"([^\"]*)\"");
                 return m.Success ? WebUtility.HtmlDecode(m.Groups[1].Value) : null;
             }
-
-            public void Dispose() => client.Dispose();
         }
 
         /// <summary>The name of the row checkbox in the open list page whose row holds text.</summary>
@@ -143,9 +115,9 @@ namespace DRALEVIA.Tests
         /// <summary>The category is offered on the member centre's posting form of the module.</summary>
         static void OnPostingForm(string module, string category)
         {
-            using (var member = new LeadPagesTests.Browser())
+            using (var member = new Browser())
             {
-                LeadPagesTests.NewMember(member, Unique("cm"));
+                NewMember(member, Unique("cm"));
                 Assert.Contains(">" + category + "</option>", member.Get("/user/dis_post_step.aspx?ename=" + module));
             }
         }
@@ -231,6 +203,35 @@ namespace DRALEVIA.Tests
         }
 
         [Fact]
+        public void JobPositionsReachTheJobAdForm()
+        {
+            string first = Unique("j1"), second = Unique("j2");
+            using (var admin = new Admin())
+            {
+                foreach (string name in new[] { first, second })
+                {
+                    admin.Open("/xymanage/basic/Post.aspx");
+                    admin.Submit("btnOk", "txtName=" + name);
+                    Assert.Equal(HttpStatusCode.Found, admin.Last.StatusCode);
+                }
+                admin.Open("/xymanage/basic/Post.aspx");
+                int row = int.Parse(Regex.Match(CheckboxFor(admin.Html, first), "ctl(\\d+)").Groups[1].Value) - 2;
+                Assert.Contains("value=\"" + first + "\"", admin.Submit(null, "__EVENTTARGET=gvList", "__EVENTARGUMENT=up$" + row));
+                admin.Submit("Button2", "Textbox1=" + first + "x");
+                admin.Open("/xymanage/basic/Post.aspx");
+                admin.Submit("btndelete", CheckboxFor(admin.Html, second) + "=on");
+                Assert.Equal(HttpStatusCode.Found, admin.Last.StatusCode);
+            }
+            using (var member = new Browser())
+            {
+                NewMember(member, Unique("jm"));
+                string form = member.Get("/user/engageadd.aspx");
+                Assert.Contains(">" + first + "x</option>", form);
+                Assert.DoesNotContain(second, form);
+            }
+        }
+
+        [Fact]
         public void ACategoryWithSubcategoriesIsNotDeleted()
         {
             string parent = Unique("p"), child = Unique("k");
@@ -269,8 +270,8 @@ namespace DRALEVIA.Tests
         /// <summary>An exhibition of a new member, not yet audited; returns its id.</summary>
         static long NewExhibition(string title, out long memberId)
         {
-            using (var member = new LeadPagesTests.Browser())
-                memberId = LeadPagesTests.NewMember(member, Unique("ex"));
+            using (var member = new Browser())
+                memberId = NewMember(member, Unique("ex"));
             SqlHelper.ExecuteNonQuery(CommandType.Text, "insert into i_ShowInfo (U_ID, SHT_ID, SHI_Title, SHI_BeginTime, SHI_EndTime, SHI_InfoEndTime)" +
                 " values (@u, 1, @p, getdate(), getdate(), getdate())", new SqlParameter("@p", title), new SqlParameter("@u", memberId));
             return Convert.ToInt64(Scalar("select SHI_ID from i_ShowInfo where SHI_Title=@p", title));
@@ -415,7 +416,7 @@ namespace DRALEVIA.Tests
                 Match saved = Regex.Match(admin.Submit("btadd", "file:FileUpload=logo.png"), "returnValue='/(Upload/WebInfo/[^$]+)\\$(\\d+)'");
                 Assert.True(File.Exists(System.IO.Path.Combine(site, saved.Groups[1].Value)));
                 Assert.Equal("b_WebInfo", new Attachment().GetItem(long.Parse(saved.Groups[2].Value)).DescTabName);
-                Match inserted = Regex.Match(admin.Post("/xymanage/news/upload.aspx", new Dictionary<string, string> { ["fileName"] = "p.png", ["imgWidth"] = "40", ["imgHeight"] = "30", ["imgBorder"] = "0" }, "fileData", "p.png"),
+                Match inserted = Regex.Match(admin.PostMultipart("/xymanage/news/upload.aspx", new Dictionary<string, string> { ["fileName"] = "p.png", ["imgWidth"] = "40", ["imgHeight"] = "30", ["imgBorder"] = "0" }, null, "p.png", "fileData"),
                     "draleviaInsertImage\\('/(Upload/n_News/[^']+)','40','30','0'\\)");
                 Assert.True(File.Exists(System.IO.Path.Combine(site, inserted.Groups[1].Value)));
             }

@@ -9,5 +9,9 @@ namespace DRALEVIA.IDateAccess
     /// </summary>
     public interface IPost
     {
+        PostInfo GetItem(int id);
+        int Insert(PostInfo info);
+        int Update(PostInfo info);
+        int Delete(string ids);
     }
 }
