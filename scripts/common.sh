@@ -19,6 +19,7 @@ install_missing() {
 # and the site's own address in its settings (the code builds links and checks referrers with it).
 write_config() {
   sed -i "s#<WebDomain>.*</WebDomain>#<WebDomain>$SITE_URL/</WebDomain>#" "$ROOT/007_Web/config/webinfo.config"
+  sed -i "s#<BBSURL>.*</BBSURL>#<BBSURL>http://127.0.0.1:$FORUM_PORT</BBSURL>#" "$ROOT/007_Web/config/config.config"
   cat > "$ROOT/007_Web/connectionStrings.config" <<EOF
 <connectionStrings>
   <add name="ConnectionString" connectionString="Data Source=127.0.0.1,$TDS_PORT;Initial Catalog=dralevia;User ID=sa;Password=dralevia;Pooling=false" />
@@ -56,6 +57,16 @@ start_sqlserver() {
   return 1
 }
 
+# The forum stand-in (stubs/Forum) on FORUM_PORT, the BBSURL of config.config (forum integration is off there).
+start_forum() {
+  mkdir -p "$RUN_DIR"
+  nohup python3 "$ROOT/stubs/Forum/forum.py" --port "$FORUM_PORT" > "$RUN_DIR/forum.log" 2>&1 &
+  echo $! > "$RUN_DIR/forum.pid"
+  for i in $(seq 1 20); do grep -q listening "$RUN_DIR/forum.log" && return 0; sleep 0.5; done
+  cat "$RUN_DIR/forum.log" >&2
+  return 1
+}
+
 start_site() {
   mkdir -p "$RUN_DIR"
   sed -e "s#@SITE_PORT@#$SITE_PORT#g" -e "s#@FASTCGI_PORT@#$FASTCGI_PORT#g" -e "s#@ROOT@#$ROOT/007_Web#g" -e "s#@RUN_DIR@#$RUN_DIR#g" \
@@ -73,6 +84,7 @@ stop_all() {
   [ -f "$RUN_DIR/nginx.pid" ] && nginx -c "$RUN_DIR/nginx.conf" -s stop 2>/dev/null || true
   [ -f "$RUN_DIR/fastcgi.pid" ] && kill "$(cat "$RUN_DIR/fastcgi.pid")" 2>/dev/null || true
   [ -f "$RUN_DIR/sqlserver.pid" ] && kill "$(cat "$RUN_DIR/sqlserver.pid")" 2>/dev/null || true
+  [ -f "$RUN_DIR/forum.pid" ] && kill "$(cat "$RUN_DIR/forum.pid")" 2>/dev/null || true
   local bin; bin=$(ls -d /usr/lib/postgresql/*/bin 2>/dev/null | tail -1)
   [ -d "$RUN_DIR/pg" ] && su postgres -s /bin/sh -c "$bin/pg_ctl -D $RUN_DIR/pg -m fast stop >/dev/null" 2>/dev/null || true
   rm -f "$RUN_DIR"/*.pid

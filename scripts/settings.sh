@@ -3,6 +3,7 @@
 : "${FASTCGI_PORT:=9000}"     # fastcgi-mono-server4 behind nginx
 : "${PG_PORT:=5433}"          # PostgreSQL used by the SQL Server stand-in
 : "${TDS_PORT:=14330}"        # SQL Server stand-in (stubs/SqlServer)
+: "${FORUM_PORT:=$((SITE_PORT + 20000))}"  # forum stand-in (stubs/Forum)
 : "${RUN_DIR:=/tmp/dralevia-run}"
-export SITE_PORT FASTCGI_PORT PG_PORT TDS_PORT RUN_DIR
+export SITE_PORT FASTCGI_PORT PG_PORT TDS_PORT FORUM_PORT RUN_DIR
 export SITE_URL="http://127.0.0.1:$SITE_PORT"

@@ -8,6 +8,7 @@ build
 stop_all
 start_postgres
 start_sqlserver
+start_forum
 start_site
 echo "Site: $SITE_URL/"
 echo "Stop: bash -c '. $ROOT/scripts/common.sh; stop_all'"

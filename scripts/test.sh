@@ -9,5 +9,6 @@ stop_all
 trap stop_all EXIT
 start_postgres
 start_sqlserver
+start_forum
 start_site
 cd "$ROOT" && dotnet test tests/DRALEVIA.Tests/DRALEVIA.Tests.csproj -nologo -v q
