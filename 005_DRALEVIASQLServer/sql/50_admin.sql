@@ -79,13 +79,3 @@ INSERT INTO b_Role (R_Name, R_Popedom) VALUES (N'超级管理员',
     'bid,b_Post,b_log,b_Label,b_HTMLPageSet,b_IndexSEO,b_FaithSet,b_AdInfo,b_AdPlaceType,htmlpage,i_ShowInfo,i_ShowType,i_InviteBusinessType,i_MachiningType,i_ServiceType,n_AnomulyNewsInfo,u_SysMessage,u_BrandType')
 INSERT INTO b_Admin (UM_Name, UM_PassWord, R_ID) VALUES ('admin', 'af236fd62ae79f756a71027d8d651023', 1)
 GO
--- 留言（信息审核结果通知会员时用）
-CREATE PROCEDURE XYP_InsertMessage @U_ID bigint, @UR_ID bigint, @M_Title nvarchar(200), @M_Content nvarchar(max),
-    @M_CompanyName nvarchar(200), @M_UserName nvarchar(200), @M_Sex bit, @M_PHMa nvarchar(50), @M_FHM nvarchar(50),
-    @M_Moblie nvarchar(50), @M_Email nvarchar(50), @M_Adress nvarchar(50)
-AS
-BEGIN
-    INSERT INTO u_Message (U_ID, UR_ID, M_Title, M_Content, M_CompanyName, M_UserName, M_Sex, M_PHMa, M_FHM, M_Moblie, M_Email, M_Adress)
-    VALUES (@U_ID, @UR_ID, @M_Title, @M_Content, @M_CompanyName, @M_UserName, @M_Sex, @M_PHMa, @M_FHM, @M_Moblie, @M_Email, @M_Adress)
-END
-GO

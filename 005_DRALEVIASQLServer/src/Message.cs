@@ -45,7 +45,8 @@ namespace DRALEVIA.SQLServer
                 new SqlParameter("@M_Sex", info.M_Sex), new SqlParameter("@M_PHMa", info.M_PHMa ?? ""), new SqlParameter("@M_FHM", info.M_FHM ?? ""),
                 new SqlParameter("@M_Moblie", info.M_Moblie ?? ""), new SqlParameter("@M_Email", info.M_Email ?? ""), new SqlParameter("@M_Adress", info.M_Adress ?? "")
             };
-            return SqlHelper.ExecuteNonQuery(CommandType.StoredProcedure, "XYP_InsertMessage", parms);
+            return SqlHelper.ExecuteNonQuery(CommandType.Text, "insert into u_Message (U_ID, UR_ID, M_Title, M_Content, M_CompanyName, M_UserName, M_Sex, M_PHMa, M_FHM, M_Moblie, M_Email, M_Adress)" +
+                " values (@U_ID, @UR_ID, @M_Title, @M_Content, @M_CompanyName, @M_UserName, @M_Sex, @M_PHMa, @M_FHM, @M_Moblie, @M_Email, @M_Adress)", parms);
         }
     }
 }
