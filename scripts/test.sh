@@ -10,5 +10,6 @@ trap stop_all EXIT
 start_postgres
 start_sqlserver
 start_gateway
+start_forum
 start_site
 cd "$ROOT" && dotnet test tests/DRALEVIA.Tests/DRALEVIA.Tests.csproj -nologo -v q --logger "console;verbosity=normal"

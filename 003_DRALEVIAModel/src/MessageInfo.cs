@@ -38,5 +38,11 @@ namespace DRALEVIA.Model
         public bool M_Restore { get; set; }
         public string M_RTitle { get; set; } = "";
         public string M_RContent { get; set; } = "";
+        public string M_Phone { get; set; } = "";
+        public string M_PQHao { get; set; } = "";
+        public string M_PFHao { get; set; } = "";
+        public string M_FQH { get; set; } = "";
+        public string M_FGH { get; set; } = "";
+        public string M_FFHM { get; set; } = "";
     }
 }

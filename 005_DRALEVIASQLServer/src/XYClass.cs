@@ -53,5 +53,16 @@ namespace DRALEVIA.SQLServer
         {
             SqlHelper.ExecuteNonQuery(CommandType.StoredProcedure, "XYP_UpdateUserTypeInfoCount", new SqlParameter("@UT_ID", typeId));
         }
+
+        /// <summary>
+        /// 模块的全部类别（列 ID、Name、ParentID），按编号排序；模块未知时为空表
+        /// </summary>
+        public DataTable GetClasses(string moduleName)
+        {
+            string[] t;
+            if (!tables.TryGetValue(moduleName ?? "", out t))
+                return new DataTable();
+            return SqlHelper.ExecuteTable("select " + t[1] + "_ID as ID, " + t[1] + "_Name as Name, " + t[2] + " as ParentID from " + t[0] + " order by " + t[1] + "_ID");
+        }
     }
 }

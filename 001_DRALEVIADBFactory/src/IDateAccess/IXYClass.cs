@@ -11,5 +11,6 @@ namespace DRALEVIA.IDateAccess
     {
         DataTable GetClassPath(string moduleName, long typeId);
         void UpdateInfoCount(SortType sortType, long typeId);
+        DataTable GetClasses(string moduleName);
     }
 }
