@@ -9,5 +9,6 @@ namespace DRALEVIA.IDateAccess
     /// </summary>
     public interface IAdPlace
     {
+        int Delete(string ids);
     }
 }

@@ -9,5 +9,10 @@ namespace DRALEVIA.IDateAccess
     /// </summary>
     public interface IAdPlaceType
     {
+        int Insert(AdPlaceTypeInfo info, ref int id);
+        int Update(AdPlaceTypeInfo info);
+        int Delete(string ids);
+        int GetSonType(string ids);
+        DataTable GetDataTable(string where, string order);
     }
 }

@@ -9,5 +9,10 @@ namespace DRALEVIA.IDateAccess
     /// </summary>
     public interface IKeyword
     {
+        int Insert(KeywordInfo info);
+        int Update(KeywordInfo info);
+        int Delete(string ids);
+        int GetEstate(int id);
+        KeywordInfo GetItem(int id);
     }
 }

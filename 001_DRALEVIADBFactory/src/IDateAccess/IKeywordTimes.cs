@@ -9,5 +9,12 @@ namespace DRALEVIA.IDateAccess
     /// </summary>
     public interface IKeywordTimes
     {
+        int Insert(KeywordTimesInfo info);
+        int Update(KeywordTimesInfo info);
+        int Delete(string ids);
+        int GetEstate(long id);
+        KeywordTimesInfo GetItem(long id);
+        DataTable GetDataTable(string where, string order, string fields, int top);
+        int SetKeywordTimesEnd(long id, bool cash, ref string result);
     }
 }

@@ -9,5 +9,9 @@ namespace DRALEVIA.IDateAccess
     /// </summary>
     public interface IUsercontestTimes
     {
+        int Insert(UsercontestTimesInfo info, bool cash);
+        DataTable GetTopDataTable(string where, string order, string fields, int top);
+        DataTable ExecuteTable(string sql);
+        DataTable GetSuccessTable(string where, string order);
     }
 }

@@ -3,14 +3,11 @@ using System.Data;
 using System.Data.SqlClient;
 using System.Web;
 using System.Web.UI;
-using DRALEVIA.Base;
 using DRALEVIA.Core;
 using DRALEVIA.Business ;
 using DRALEVIA.Configuration ;
 using DRALEVIA.Template;
 using DRALEVIA.Model;
-using DRALEVIA.Common;
-using DRALEVIA.Enums;
 namespace DRALEVIA.Page.user
 {
 public class searchkeyword: UserBasePage 

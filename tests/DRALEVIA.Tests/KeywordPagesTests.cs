@@ -1,0 +1,68 @@
+using System;
+using System.Collections.Generic;
+using System.Data;
+using System.Data.SqlClient;
+using System.Text.RegularExpressions;
+using DRALEVIA.Core.Data;
+using Xunit;
+using static DRALEVIA.Tests.TestData;
+
+namespace DRALEVIA.Tests
+{
+    /// <summary>Keyword bidding: the dictionary, rounds, members' bids, the market pages and settling.</summary>
+    public class KeywordPagesTests
+    {
+        static void SetBalance(long userId, decimal money) =>
+            SqlHelper.ExecuteNonQuery(CommandType.Text, "update u_UserGradeRelation set UGR_LeftMoney=@m where U_ID=@u",
+                new SqlParameter("@m", money), new SqlParameter("@u", userId));
+
+        static decimal Balance(long userId) => Convert.ToDecimal(Scalar("select UGR_LeftMoney from u_UserGradeRelation where U_ID=@p", userId));
+
+        /// <summary>A running round (base 100, steps 10..50, fixed price as given) for a new keyword.</summary>
+        static long OpenRound(string keyword, decimal fixedPrice)
+        {
+            SqlHelper.ExecuteNonQuery(CommandType.Text, "insert into k_KeywordInfo (KI_Name, KI_Sign) values (@p, 1)", new SqlParameter("@p", keyword));
+            SqlHelper.ExecuteNonQuery(CommandType.Text, "insert into k_KeywordTimes (KT_Title, KI_ID, KT_BasePrice, KT_FixedPrice, KT_BeginTime, KT_EndTime, KT_AddMin, KT_AddMax, KT_PutTime, KT_PutEndTime)" +
+                " select @p, KI_ID, 100, @f, @b, @e, 10, 50, @e, @e from k_KeywordInfo where KI_Name=@p", new SqlParameter("@p", keyword),
+                new SqlParameter("@f", fixedPrice), new SqlParameter("@b", DateTime.Now.AddHours(-1)), new SqlParameter("@e", DateTime.Now.AddDays(1)));
+            return Convert.ToInt64(Scalar("select KT_ID from k_KeywordTimes where KT_Title=@p", keyword));
+        }
+
+        static string Bid(Browser member, long ktid, string add)
+        {
+            string url = "/user/keywordtimesinfo.aspx?ktid=" + ktid;
+            member.Get(url);
+            return member.Post(url, new Dictionary<string, string> { ["addmoney"] = add, ["add"] = "点此加价" });
+        }
+
+        [Fact]
+        public void MembersBidWithinTheStepsAndTheirBalanceAndTheMarketShowsTheLeader()
+        {
+            using (var a = new Browser())
+            using (var b = new Browser())
+            using (var visitor = new Browser())
+            {
+                string word = Unique("kw");
+                long ktid = OpenRound(word, 0);
+                long ua = NewMember(a, Unique("ka")), ub = NewMember(b, Unique("kb"));
+                SetBalance(ua, 1000);
+                SetBalance(ub, 115);
+
+                Assert.Contains(word, b.Post("/user/searchkeyword.aspx", new Dictionary<string, string> { ["keyword"] = word }));
+                Assert.Contains("参与竞价成功", Bid(b, ktid, "10"));
+                Assert.Contains("参与竞价失败", Bid(a, ktid, "5"));
+                Assert.Contains("参与竞价失败", Bid(a, ktid, "60"));
+                Assert.Contains("参与竞价成功", Bid(a, ktid, "20"));
+                Assert.Contains("余额不足", Bid(b, ktid, "10"));
+                Assert.Contains("<span class=\"price\">130</span>", a.Get("/user/keywordtimesinfo.aspx?ktid=" + ktid));
+                Assert.Contains(word, b.Get("/user/keywordjoinnow.aspx"));
+
+                string market = visitor.Get("/keyword/info.aspx?ktid=" + ktid);
+                var leaders = Regex.Matches(market, "<li class=\"leader\">(\\S+) ");
+                Assert.Equal(2, leaders.Count);
+                Assert.Equal(Scalar("select U_Name from u_User where U_ID=@p", ua), leaders[0].Groups[1].Value);
+                Assert.Contains(word, visitor.Post("/keyword/list.aspx", new Dictionary<string, string> { ["keyword"] = word }));
+            }
+        }
+    }
+}
