@@ -64,5 +64,35 @@ namespace DRALEVIA.Tests
                 Assert.Contains(word, visitor.Post("/keyword/list.aspx", new Dictionary<string, string> { ["keyword"] = word }));
             }
         }
+
+        static Dictionary<string, string> Period() => new Dictionary<string, string>
+            { ["begintime"] = DateTime.Now.AddDays(-1).ToString("yyyy-MM-dd"), ["endtime"] = DateTime.Now.AddDays(1).ToString("yyyy-MM-dd") };
+
+        [Fact]
+        public void FixedPriceEndsTheRoundChargingTheBuyerOnceAndMailingIt()
+        {
+            using (var a = new Browser())
+            using (var b = new Browser())
+            {
+                string word = Unique("kf");
+                long ktid = OpenRound(word, 300);
+                string name = Unique("kf");
+                long ua = NewMember(a, name), ub = NewMember(b, Unique("kg"));
+                SetBalance(ua, 1000);
+                SetBalance(ub, 1000);
+                string mails = System.IO.Path.Combine(AppDomain.CurrentDomain.BaseDirectory, "../../../../../007_Web/App_Data/mail");
+
+                string url = "/user/keywordtimesinfo.aspx?ktid=" + ktid;
+                a.Get(url);
+                Assert.Contains("一口价竞价成功", a.Post(url, new Dictionary<string, string> { ["fiexd"] = "一口价" }));
+                Assert.Equal(700m, Balance(ua));
+                Assert.Contains("参与竞价失败", Bid(b, ktid, "10"));
+                Assert.Equal(1000m, Balance(ub));
+                Assert.Contains(System.IO.Directory.GetFiles(mails), f => System.IO.File.ReadAllText(f).Contains("To: " + name + "@example.com"));
+
+                Assert.Contains(word, a.Post("/user/userkeywordinfo.aspx", Period()));
+                Assert.DoesNotContain(word, a.Get("/user/keywordjoinnow.aspx"));
+            }
+        }
     }
 }
