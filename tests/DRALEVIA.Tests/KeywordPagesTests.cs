@@ -65,6 +65,22 @@ namespace DRALEVIA.Tests
             }
         }
 
+        [Fact]
+        public void HotKeywordsHandlerWritesTheMostSearchedTermsOfAModuleFirst()
+        {
+            string module = Unique("m"), rare = Unique("hr"), hot = Unique("hh"), warm = Unique("hw");
+            foreach (var t in new[] { Tuple.Create(rare, 1), Tuple.Create(hot, 9), Tuple.Create(warm, 5) })
+                SqlHelper.ExecuteNonQuery(CommandType.Text, "insert into b_SearchKey (SK_Name, SK_Sort, SK_Number) values (@n, @s, @c)",
+                    new SqlParameter("@n", t.Item1), new SqlParameter("@s", module), new SqlParameter("@c", t.Item2));
+            using (var visitor = new Browser())
+            {
+                string js = visitor.Get("/Common/webservice.ashx?AC=xy004&module=" + module);
+                Assert.StartsWith("document.write(", js);
+                Assert.Contains("seller_search.aspx?flag=" + module + "&keyword=" + hot, js);
+                Assert.True(js.IndexOf(hot) < js.IndexOf(warm) && js.IndexOf(warm) < js.IndexOf(rare));
+            }
+        }
+
         static Dictionary<string, string> Period() => new Dictionary<string, string>
             { ["begintime"] = DateTime.Now.AddDays(-1).ToString("yyyy-MM-dd"), ["endtime"] = DateTime.Now.AddDays(1).ToString("yyyy-MM-dd") };
 
