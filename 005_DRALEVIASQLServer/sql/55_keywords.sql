@@ -138,10 +138,16 @@ BEGIN
             BEGIN
                 SET @state = '0'
                 IF @Cash = 1
+                BEGIN
                     UPDATE u_UserGradeRelation SET UGR_LeftMoney = UGR_LeftMoney - @money
                     WHERE UGR_ID = (SELECT max(UGR_ID) FROM u_UserGradeRelation WHERE U_ID = @uid)
+                    INSERT INTO u_AccountConsumptionInfo (U_ID, AC_Count, AC_Explain) VALUES (@uid, 0 - @money, '关键字竞价')
+                END
                 ELSE
+                BEGIN
                     UPDATE u_UserFictitiouCount SET C_LeftMoney = C_LeftMoney - @money WHERE U_ID = @uid
+                    INSERT INTO u_FictitiouConsumption (U_ID, FC_Count, FC_Explain) VALUES (@uid, @money, '关键字竞价')
+                END
                 IF @n = 1 SET @u1 = @uid
                 IF @n = 2 SET @u2 = @uid
                 IF @n = 3 SET @u3 = @uid
