@@ -98,12 +98,16 @@ namespace DRALEVIA.Tests
                 SetBalance(ub, 1000);
                 string mails = System.IO.Path.Combine(AppDomain.CurrentDomain.BaseDirectory, "../../../../../007_Web/App_Data/mail");
 
+                Assert.Contains("参与竞价成功", Bid(a, ktid, "10"));
+                Assert.Contains("参与竞价成功", Bid(b, ktid, "10"));
                 string url = "/user/keywordtimesinfo.aspx?ktid=" + ktid;
-                a.Get(url);
                 Assert.Contains("一口价竞价成功", a.Post(url, new Dictionary<string, string> { ["fiexd"] = "一口价" }));
+                // the three top bids are a's 300, b's 120 and a's 110: each member pays its best bid once
                 Assert.Equal(700m, Balance(ua));
+                Assert.Equal(880m, Balance(ub));
+                Assert.Equal(-300m, Convert.ToDecimal(Scalar("select sum(AC_Count) from u_AccountConsumptionInfo where U_ID=@p", ua)));
                 Assert.Contains("参与竞价失败", Bid(b, ktid, "10"));
-                Assert.Equal(1000m, Balance(ub));
+                Assert.Equal(880m, Balance(ub));
                 Assert.Contains(System.IO.Directory.GetFiles(mails), f => System.IO.File.ReadAllText(f).Contains("To: " + name + "@example.com"));
 
                 Assert.Contains(word, a.Post("/user/userkeywordinfo.aspx", Period()));
