@@ -38,5 +38,12 @@ namespace DRALEVIA.Model
         public bool M_Restore { get; set; }
         public string M_RTitle { get; set; } = "";
         public string M_RContent { get; set; } = "";
+        /// <summary>表单的其余联系项（表中暂无这些列）</summary>
+        public string M_Phone { get; set; } = "";
+        public string M_PQHao { get; set; } = "";
+        public string M_PFHao { get; set; } = "";
+        public string M_FQH { get; set; } = "";
+        public string M_FGH { get; set; } = "";
+        public string M_FFHM { get; set; } = "";
     }
 }

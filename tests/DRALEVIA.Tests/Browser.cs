@@ -31,14 +31,14 @@ namespace DRALEVIA.Tests
         public string Post(string path, Dictionary<string, string> form, string referer = null) =>
             Send(path, new FormUrlEncodedContent(form), referer);
 
-        /// <summary>Posts the fields, and a picture as upfile1 when given, as multipart/form-data.</summary>
-        public string PostMultipart(string path, Dictionary<string, string> fields, string referer = null, string picture = null)
+        /// <summary>Posts the fields, and a picture as upfile1 (or fileField) when given, as multipart/form-data.</summary>
+        public string PostMultipart(string path, Dictionary<string, string> fields, string referer = null, string picture = null, string fileField = "upfile1")
         {
             var content = new MultipartFormDataContent();
             foreach (var f in fields)
                 content.Add(new StringContent(f.Value, Encoding.UTF8), f.Key);
             if (picture != null)
-                content.Add(new ByteArrayContent(Picture), "upfile1", picture);
+                content.Add(new ByteArrayContent(Picture), fileField, picture);
             return Send(path, content, referer);
         }
 

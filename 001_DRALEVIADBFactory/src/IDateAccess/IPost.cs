@@ -10,5 +10,8 @@ namespace DRALEVIA.IDateAccess
     public interface IPost
     {
         PostInfo GetItem(int id);
+        int Insert(PostInfo info);
+        int Update(PostInfo info);
+        int Delete(string ids);
     }
 }
