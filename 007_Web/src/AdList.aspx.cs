@@ -11,7 +11,6 @@ using DRALEVIA.Configuration;
 using DRALEVIA.Model;
 using DRALEVIA.Web.BasePage;
 using Function = DRALEVIA.Core.Function;
-using DRALEVIA.Web.UserControl;
 using Utils = DRALEVIA.Core.Utils;
 
 public partial class advertising_AdList : ManagePage

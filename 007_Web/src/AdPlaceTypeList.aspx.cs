@@ -11,7 +11,6 @@ using DRALEVIA.Configuration;
 using DRALEVIA.Model;
 using DRALEVIA.Web.BasePage;
 using Function = DRALEVIA.Core.Function;
-using DRALEVIA.Web.UserControl;
 
 public partial class xymanage_advertising_AdPlaceTypeList : ManagePage
 {

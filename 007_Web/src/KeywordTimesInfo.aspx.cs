@@ -3,11 +3,9 @@ using System.Web.UI;
 using System.Web.UI.HtmlControls;
 using System.Web.UI.WebControls;
 using DRALEVIA.Core;
-using DRALEVIA.SQLServer;
 using DRALEVIA.Web.BasePage;
 using DRALEVIA.Business;
 using DRALEVIA.Model;
-using DRALEVIA.Cache;
 
 
 public partial class xymanage_KeyWord_KeywordTimesInfo : ManagePage

@@ -4,12 +4,10 @@ using System.Web.UI;
 using System.Web.UI.HtmlControls;  
 using System.Web.UI.WebControls; 
 using DRALEVIA.Core;
-using DRALEVIA.SQLServer;
 using DRALEVIA.Web.BasePage;
 using DRALEVIA.Business;
 using Utils = DRALEVIA.Core.Utils;
 using DRALEVIA.Model;
-using DRALEVIA.Cache;
 
 
 public partial class xymanage_KeyWord_UsercontestTimesInfo : ManagePage

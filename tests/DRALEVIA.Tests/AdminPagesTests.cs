@@ -19,7 +19,7 @@ namespace DRALEVIA.Tests
     public class AdminPagesTests
     {
         /// <summary>A browser on the back office: it opens a page and submits its form as a browser does (the page's own fields and values, some changed, and the button pressed).</summary>
-        class Admin : Browser
+        internal class Admin : Browser
         {
             public string Path, Html;
 
@@ -83,7 +83,7 @@ namespace DRALEVIA.Tests
         }
 
         /// <summary>The name of the row checkbox in the open list page whose row holds text.</summary>
-        static string CheckboxFor(string html, string text)
+        internal static string CheckboxFor(string html, string text)
         {
             foreach (string row in html.Split(new[] { "<tr" }, StringSplitOptions.None))
                 if (row.Contains(">" + text + "<"))

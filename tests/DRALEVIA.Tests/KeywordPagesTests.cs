@@ -81,6 +81,79 @@ namespace DRALEVIA.Tests
             }
         }
 
+        [Fact]
+        public void AdministratorOpensARoundAndSettlingChargesEachWinnerOnce()
+        {
+            using (var admin = new AdminPagesTests.Admin())
+            using (var a = new Browser())
+            using (var b = new Browser())
+            using (var visitor = new Browser())
+            {
+                string word = Unique("ka"), nameA = Unique("ka");
+                admin.Open("/xymanage/KeyWord/KeywordList.aspx");
+                admin.Submit("btadd", "tbname=" + word);
+                Assert.Equal("/xymanage/KeyWord/KeywordList.aspx", admin.Location);
+                admin.Open("/xymanage/KeyWord/KeywordList.aspx");
+                Assert.Contains("已存在相同关键字", admin.Submit("btadd", "tbname=" + word));
+                object kiid = Scalar("select KI_ID from k_KeywordInfo where KI_Name=@p", word);
+                admin.Open("/xymanage/KeyWord/KeywordTimesInfo.aspx?kiid=" + kiid);
+                string day = DateTime.Now.AddDays(-1).ToString("yyyy-MM-dd"), later = DateTime.Now.AddDays(2).ToString("yyyy-MM-dd");
+                Assert.Contains("竞价批次初始化成功", admin.Submit("btadd", "tbkwtitle=" + word, "tbbaseprice=100", "tbfiexdprice=0", "begintime=" + day,
+                    "endtime=" + later, "tbaddmin=10", "tbaddmax=50", "puttime=" + later, "putendtime=" + later));
+                long ktid = Convert.ToInt64(Scalar("select KT_ID from k_KeywordTimes where KT_Title=@p", word));
+
+                long ua = NewMember(a, nameA), ub = NewMember(b, Unique("kb"));
+                SetBalance(ua, 1000);
+                SetBalance(ub, 1000);
+                Assert.Contains("参与竞价成功", Bid(b, ktid, "10"));
+                for (int i = 0; i < 3; i++)
+                    Assert.Contains("参与竞价成功", Bid(a, ktid, "10"));
+                Assert.Contains("<li class=\"leader\">" + nameA + " 140", visitor.Get("/keyword/info.aspx?ktid=" + ktid));
+
+                // the three top bids are all a's: a pays 140 once, b's bid is lost
+                admin.Open("/xymanage/KeyWord/KeywordTimesList.aspx?id=" + kiid);
+                Assert.Contains("设置竞价批次结束成功", admin.Submit(null, "__EVENTTARGET=gvlist", "__EVENTARGUMENT=end$0"));
+                Assert.Equal(860m, Balance(ua));
+                Assert.Equal(1000m, Balance(ub));
+                Assert.Contains("已经结束", admin.Open("/xymanage/KeyWord/KeywordTimesList.aspx?id=" + kiid));
+
+                Assert.Contains(nameA, admin.Open("/xymanage/KeyWord/KeywordTimesShow.aspx?id=" + ktid));
+                Assert.Equal(4, Regex.Matches(admin.Open("/xymanage/KeyWord/UsercontestTimesInfo.aspx?KT_ID=" + ktid), ">" + word + "</a>").Count);
+                Assert.Contains(word, a.Post("/user/userkeywordinfo.aspx", Period()));
+                Assert.Contains(word, b.Post("/user/keywordabortedinfo.aspx", Period()));
+                Assert.DoesNotContain(word, a.Post("/user/keywordabortedinfo.aspx", Period()));
+            }
+        }
+
+        [Fact]
+        public void AdministratorKeepsAdSlotCategoriesAndDeletesAds()
+        {
+            using (var admin = new AdminPagesTests.Admin())
+            {
+                string root = Unique("ar"), child = Unique("ac"), ad = Unique("ad");
+                Func<string, object> id = name => Scalar("select AT_ID from b_AdPlaceType where AT_Name=@p", name);
+                admin.Open("/xymanage/advertising/AdPlaceType.aspx");
+                admin.Submit("btadd", "tbadtypename=" + root, "tbadtypeexp=说明");
+                Assert.Contains("已经存在", admin.Submit("btadd", "tbadtypename=" + root));
+                admin.Open("/xymanage/advertising/AdPlaceType.aspx?Type=0&AT_ID=" + id(root));
+                admin.Submit("btadd", "tbadtypename=" + child);
+                Assert.Equal(id(root), Scalar("select AT_PID from b_AdPlaceType where AT_Name=@p", child));
+                admin.Open("/xymanage/advertising/AdPlaceType.aspx?Type=1&AT_ID=" + id(child));
+                admin.Submit("btadd", "tbadtypename=" + child + "x");
+
+                admin.Open("/xymanage/advertising/AdPlaceTypeList.aspx");
+                Assert.Contains("请先删除子类别", admin.Submit("lnkDel", AdminPagesTests.CheckboxFor(admin.Html, root) + "=on"));
+                admin.Open("/xymanage/advertising/AdPlaceTypeList.aspx?AT_PID=" + id(root));
+                admin.Submit("lnkDel", AdminPagesTests.CheckboxFor(admin.Html, child + "x") + "=on");
+                Assert.Equal(0, Convert.ToInt32(Scalar("select count(*) from b_AdPlaceType where AT_PID=@p", id(root))));
+
+                SqlHelper.ExecuteNonQuery(CommandType.Text, "insert into b_AdInfo (AP_ID, AD_Name) values (0, @p)", new SqlParameter("@p", ad));
+                admin.Open("/xymanage/advertising/AdList.aspx");
+                admin.Submit("lnkDel", AdminPagesTests.CheckboxFor(admin.Html, ad) + "=on");
+                Assert.Equal(0, Convert.ToInt32(Scalar("select count(*) from b_AdInfo where AD_Name=@p", ad)));
+            }
+        }
+
         static Dictionary<string, string> Period() => new Dictionary<string, string>
             { ["begintime"] = DateTime.Now.AddDays(-1).ToString("yyyy-MM-dd"), ["endtime"] = DateTime.Now.AddDays(1).ToString("yyyy-MM-dd") };
 
