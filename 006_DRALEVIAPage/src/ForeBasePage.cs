@@ -35,6 +35,16 @@ namespace DRALEVIA.Page
         }
 
         /// <summary>
+        /// 输出时把页面中的标签 {XY_名称} 换为标签生成的HTML
+        /// </summary>
+        protected override void Render(System.Web.UI.HtmlTextWriter writer)
+        {
+            System.IO.StringWriter html = new System.IO.StringWriter();
+            base.Render(new System.Web.UI.HtmlTextWriter(html));
+            writer.Write(DRALEVIA.Label.LabelManager.Replace(html.ToString(), Request.QueryString));
+        }
+
+        /// <summary>
         /// 无图片时显示的图片
         /// </summary>
         protected string SYS_NOIMAGE_PATH

@@ -5,7 +5,10 @@ using System.Data.SqlClient;
 using System.Net;
 using System.Net.Http;
 using System.Text;
+using DRALEVIA.Business;
 using DRALEVIA.Core.Data;
+using DRALEVIA.Model;
+using Xunit;
 
 namespace DRALEVIA.Tests
 {
@@ -72,5 +75,21 @@ namespace DRALEVIA.Tests
 
         public static object Scalar(string sql, object p) =>
             SqlHelper.ExecuteTable(CommandType.Text, sql, new SqlParameter("@p", p)).Rows[0][0];
+
+        /// <summary>Registers an audited company member through the register page; the browser stays logged in.</summary>
+        public static long NewMember(Browser browser, string name)
+        {
+            browser.Get("/register.aspx");
+            string code = browser.Captcha();
+            Assert.Contains("注册成功", browser.PostMultipart("/register.aspx", new Dictionary<string, string>
+            {
+                ["usertype"] = "enterprise", ["loginname"] = name, ["password"] = "secret1", ["repassword"] = "secret1",
+                ["question"] = "my question", ["answer"] = "my answer", ["email"] = name + "@example.com", ["vcode"] = code,
+                ["enterprisename"] = "公司" + name, ["linkman"] = "张三", ["sex"] = "1", ["areaid"] = "201"
+            }));
+            long id = Convert.ToInt64(Scalar("select U_ID from u_User where U_Name=@p", name));
+            new Auditing().UpdatesAuditing(id, "u_User", AuditingState.Pass);
+            return id;
+        }
     }
 }

@@ -27,22 +27,6 @@ namespace DRALEVIA.Tests
             ["service"] = new[] { "i_ServiceInfo", "S_ID", "S_Title", "sellservice" }
         };
 
-        /// <summary>Registers an audited company member through the register page; the browser stays logged in.</summary>
-        static long NewMember(Browser browser, string name)
-        {
-            browser.Get("/register.aspx");
-            string code = browser.Captcha();
-            Assert.Contains("注册成功", browser.PostMultipart("/register.aspx", new Dictionary<string, string>
-            {
-                ["usertype"] = "enterprise", ["loginname"] = name, ["password"] = "secret1", ["repassword"] = "secret1",
-                ["question"] = "my question", ["answer"] = "my answer", ["email"] = name + "@example.com", ["vcode"] = code,
-                ["enterprisename"] = "公司" + name, ["linkman"] = "张三", ["sex"] = "1", ["areaid"] = "201"
-            }));
-            long id = Convert.ToInt64(Scalar("select U_ID from u_User where U_Name=@p", name));
-            new Auditing().UpdatesAuditing(id, "u_User", AuditingState.Pass);
-            return id;
-        }
-
         static long LeadId(string module, string title) =>
             Convert.ToInt64(Scalar("select " + Modules[module][1] + " from " + Modules[module][0] + " where " + Modules[module][2] + "=@p", title));
 

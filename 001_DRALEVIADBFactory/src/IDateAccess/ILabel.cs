@@ -9,5 +9,7 @@ namespace DRALEVIA.IDateAccess
     /// </summary>
     public interface ILabel
     {
+        LabelInfo GetItem(string name);
+        int Save(LabelInfo info);
     }
 }

@@ -2,7 +2,6 @@ using System;
 using DRALEVIA.Business;
 using DRALEVIA.Core;
 using DRALEVIA.Configuration;
-using DRALEVIA.Plugin.Payment;
 
 namespace DRALEVIA.Page.brand
 {

@@ -6,7 +6,6 @@ using System.Web.UI.WebControls;
 using System.Web.UI.WebControls.WebParts;
 using System.Web.UI.HtmlControls;
 using DRALEVIA.Configuration;
-using DRALEVIA.Page.heel;
 
 using DRALEVIA.Template;
 

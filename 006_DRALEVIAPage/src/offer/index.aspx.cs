@@ -8,7 +8,6 @@ using System.Web.UI.HtmlControls;
 
 using DRALEVIA.Configuration;
 using DRALEVIA.Template;
-using DRALEVIA.Page.heel;
 namespace DRALEVIA.Page.offer
 {
     public class index : ForeBasePage

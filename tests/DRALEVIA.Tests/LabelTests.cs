@@ -1,0 +1,124 @@
+using System;
+using System.Collections.Specialized;
+using System.Data;
+using System.Data.SqlClient;
+using System.Text.RegularExpressions;
+using DRALEVIA.Business;
+using DRALEVIA.Core;
+using DRALEVIA.Core.Data;
+using DRALEVIA.Label;
+using DRALEVIA.Model;
+using Xunit;
+using static DRALEVIA.Tests.TestData;
+
+namespace DRALEVIA.Tests
+{
+    /// <summary>Labels: the lists of the home, module and category pages, and the label engine's rules.</summary>
+    public class LabelTests
+    {
+        /// <summary>A product category of the test's own (under parent), so a category list holds only the test's leads.</summary>
+        static long NewProductType(string name, long parent = 0)
+        {
+            SqlHelper.ExecuteNonQuery(CommandType.Text, "insert into i_ProductType (PT_Name, PT_ParentID) values (@p, " + parent + ")", new SqlParameter("@p", name));
+            return Convert.ToInt64(Scalar("select PT_ID from i_ProductType where PT_Name=@p", name));
+        }
+
+        /// <summary>An audited offer valid for the given days (negative: already expired).</summary>
+        static long NewSupply(long user, long category, string title, int days)
+        {
+            new Supply().Insert(new SupplyInfo { UserID = user, Title = title, InfoContent = "说明", SortID = category, InfoType = 1,
+                EndTime = DateTime.Now.AddDays(days), UseFulDate = 30 }, out long id);
+            new Auditing().UpdatesAuditing(id, "i_Supply", AuditingState.Pass);
+            return id;
+        }
+
+        static void NewShow(string title, bool paused, int days)
+        {
+            SqlHelper.ExecuteNonQuery(CommandType.Text, "insert into i_ShowInfo (U_ID, SHT_ID, SHI_Title, SHI_BeginTime, SHI_EndTime, SHI_InfoEndTime, SHI_Pause)" +
+                " values (1, 1, @p, getdate(), getdate(), @end, @pause)", new SqlParameter("@p", title),
+                new SqlParameter("@end", DateTime.Now.AddDays(days)), new SqlParameter("@pause", !paused));
+            new Show().AddIsAditing(Convert.ToInt64(Scalar("select SHI_ID from i_ShowInfo where SHI_Title=@p", title)), true, "", "");
+        }
+
+        static void NewBrand(long user, string title, AuditingState state)
+        {
+            new Brand().Insert(new BrandInfo { UserID = user, Title = title, SortID = 1 }, out long id);
+            new Auditing().UpdatesAuditing(id, "u_Barnd", state);
+        }
+
+        [Fact]
+        public void HomeModuleAndCategoryPagesListAuditedCurrentInfoOnly()
+        {
+            using (var browser = new Browser())
+            {
+                string name = Unique("lb");
+                long user = NewMember(browser, name);
+                string category = Unique("cat"), child = Unique("sub");
+                long type = NewProductType(category);
+                NewProductType(child, type);
+                string offer = Unique("of"), paused = Unique("of"), expired = Unique("of"), waiting = Unique("of");
+                NewSupply(user, type, offer, 30);
+                Function.UpdateSD_Pause("i_Supply", "where SD_ID=" + NewSupply(user, type, paused, 30), "SD_IsSupply=0");
+                NewSupply(user, type, expired, -1);
+                new Auditing().UpdatesAuditing(NewSupply(user, type, waiting, 30), "i_Supply", AuditingState.Wait);
+                string show = Unique("ex"), showPaused = Unique("ex"), showExpired = Unique("ex");
+                NewShow(show, false, 30);
+                NewShow(showPaused, true, 30);
+                NewShow(showExpired, false, -1);
+                string brand = Unique("br"), brandRefused = Unique("br");
+                NewBrand(user, brand, AuditingState.Pass);
+                NewBrand(user, brandRefused, AuditingState.NoPass);
+
+                string[] hidden = { paused, expired, waiting, showPaused, showExpired, brandRefused };
+                string home = browser.Get("/");
+                foreach (string title in new[] { offer, show, brand, "公司" + name })
+                    Assert.Contains("\">" + title + "</a>", home);
+                string sort = browser.Get("/offer/sort.aspx?typeid=" + type);
+                Assert.Contains(offer, sort);
+                Assert.Contains(child, sort);
+                Assert.DoesNotContain(category, sort);
+                string shows = browser.Get("/exhibition/index.aspx"), brands = browser.Get("/brand/index.aspx");
+                Assert.Contains(show, shows);
+                Assert.Contains(brand, brands);
+                Assert.Contains(category, browser.Get("/offer/index.aspx"));
+                Assert.Contains("公司" + name, browser.Get("/company/index.aspx"));
+                string pages = home + sort + shows + brands;
+                foreach (string title in hidden)
+                    Assert.DoesNotContain(title, pages);
+            }
+        }
+
+        [Fact]
+        public void DefinitionIsReadAsTheDialogsWriteIt()
+        {
+            var p = LabelManager.GetParameters("{XY$SupplyList┆调用数量$5┆日期格式$yyyy$MM┆no pair┆打开方式$}");
+            Assert.Equal("SupplyList", p["XY"]);
+            Assert.Equal("5", p["调用数量"]);
+            Assert.Equal("yyyy$MM", p["日期格式"]);
+            Assert.Equal("", p["打开方式"]);
+            Assert.Equal(4, p.Count);
+            Assert.Equal("TopicList", LabelManager.GetParameters("XY$TopicList┆调用数量$5")["XY"]);
+        }
+
+        [Fact]
+        public void ListTakesItsCountOrderTitleLengthDateTargetAndRecommendation()
+        {
+            long type = NewProductType(Unique("cat"));
+            string[] titles = { Unique("t"), Unique("t"), Unique("t") };
+            long last = 0;
+            foreach (string title in titles)
+                last = NewSupply(Math.Abs(Guid.NewGuid().GetHashCode()), type, title, 30);
+            string html = LabelManager.CreateHTML("{XY$SupplyList┆信息类型$new┆信息类别$" + type + "┆调用数量$2┆标题字数$4┆排序字段$SD_ID┆排序方式$asc" +
+                "┆打开方式$_blank┆标签样式$date┆日期格式$yyyy.MM.dd}", new NameValueCollection());
+            Assert.Equal(2, Regex.Matches(html, "<li>").Count);
+            Assert.Matches("target=\"_blank\" title=\"" + titles[0] + "\">" + titles[0].Substring(0, 4) + "\\.\\.\\.</a> <span class=\"date\">"
+                + DateTime.Now.ToString("yyyy.MM.dd") + "</span></li><li>.*" + titles[1], html);
+            Assert.DoesNotContain(titles[2], html);
+
+            SqlHelper.ExecuteNonQuery("update i_Supply set SD_Vouch=1 where SD_ID=" + last);
+            html = LabelManager.CreateHTML("{XY$SupplyList┆信息类型$SD_Vouch┆信息类别$" + type + "}", new NameValueCollection());
+            Assert.Equal(1, Regex.Matches(html, "<li>").Count);
+            Assert.Contains(">" + titles[2] + "</a>", html);
+        }
+    }
+}
