@@ -15,6 +15,8 @@
 <ul class="label">{XY_brand_list}</ul>
 <h2><a href="/company/index.aspx">企业</a></h2>
 <ul class="label">{XY_company_list}</ul>
+<h2><a href="/job/index.aspx">招聘</a></h2>
+<ul class="label">{XY_job_list}</ul>
 <h2>专题</h2>
 <ul class="label">{XY_topic_list}</ul>
 <!-- #include virtual="/inc/bottom.inc" -->

@@ -45,6 +45,7 @@ namespace DRALEVIA.Label
             { "BrandList", new Source("XYV_Barnd", "B_ID", "B_Type", "Addtime", "UI_Name", "shop/brandinfo.{Suffix}?u_name={U_Name}&id={B_ID}") },
             { "CorporationList", new Source("XYV_Corporation", "U_ID", "UI_Name", "U_RegDate", "UI_Name", "company/info.{Suffix}?ui={U_ID}") },
             { "AddressList", new Source("XYV_Corporation", "U_ID", "UI_Name", "U_RegDate", "UI_Name", "shop/introduction.{Suffix}?u_name={U_Name}", "CorporationList") },
+            { "EngageList", new Source("XYV_Engageinfo", "EI_ID", "EI_Job", "EI_AddDate", "UI_Name", "shop/job.{Suffix}?u_name={U_Name}&id={EI_ID}") },
             { "TopicList", new Source("XY_Topic", "ID", "CName", "AddTime", "", Topic) },
             { "TopicPageList", new Source("XY_Topic", "ID", "CName", "AddTime", "", Topic) },
             { "CompanyType", new Source("u_UserType", "UT_ID", "UT_Type", "", "", "company/index.{Suffix}?typeid={UT_ID}") },
@@ -53,6 +54,7 @@ namespace DRALEVIA.Label
             { "InvestmentType", new Source("i_InviteBusinessType", "IT_ID", "IT_Name", "", "", "investment/sort.{Suffix}?typeid={IT_ID}") },
             { "ServiceType", new Source("i_ServiceType", "ST_ID", "ST_Name", "", "", "service/sort.{Suffix}?typeid={ST_ID}") },
             { "ExhibitionType", new Source("i_ShowType", "SHT_ID", "SHT_Name", "", "", "exhibition/sort.{Suffix}?typeid={SHT_ID}") },
+            { "PostType", new Source("b_Post", "P_ID", "P_Name", "", "", "job/list.{Suffix}?typeid={P_ID}") },
             { "Province", new Source("XY_Area", "ID", "Name", "", "", "") },
         };
 

@@ -46,5 +46,7 @@ INSERT INTO XY_Label (L_Name, L_Content) VALUES (N'exhibition_type', N'{XY$Exhib
 INSERT INTO XY_Label (L_Name, L_Content) VALUES (N'brand_list', N'{XY$BrandList┆信息类型$new┆调用数量$12┆标题字数$16┆公司名称字数$┆点击次数$┆排序字段$B_ID┆排序方式$desc┆打开方式$_blank┆标签样式$image}')
 INSERT INTO XY_Label (L_Name, L_Content) VALUES (N'company_list', N'{XY$CorporationList┆信息类型$new┆调用数量$10┆标题字数$30┆公司名称字数$┆点击次数$┆排序字段$U_RegDate┆排序方式$desc┆打开方式$_blank┆标签样式$date}')
 INSERT INTO XY_Label (L_Name, L_Content) VALUES (N'company_type', N'{XY$CompanyType┆信息类型$1┆调用数量$30}')
+INSERT INTO XY_Label (L_Name, L_Content) VALUES (N'job_list', N'{XY$EngageList┆信息类型$new┆调用数量$10┆标题字数$30┆公司名称字数$12┆点击次数$┆排序字段$EI_AddDate┆排序方式$desc┆打开方式$_blank┆标签样式$company}')
+INSERT INTO XY_Label (L_Name, L_Content) VALUES (N'job_type', N'{XY$PostType┆信息类型$1┆调用数量$30}')
 INSERT INTO XY_Label (L_Name, L_Content) VALUES (N'topic_list', N'{XY$TopicList┆信息类别$┆调用数量$5┆标题字数$20┆点击次数$┆排序字段$AddTime┆排序方式$desc┆日期格式$┆是否推荐$┆是否显示缩略图$}')
 GO

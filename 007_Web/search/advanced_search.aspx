@@ -13,4 +13,6 @@
 <ul class="label">{XY_exhibition_type}</ul>
 <h2>企业分类</h2>
 <ul class="label">{XY_company_type}</ul>
+<h2>职位类别</h2>
+<ul class="label">{XY_job_type}</ul>
 <!-- #include virtual="/inc/bottom.inc" -->

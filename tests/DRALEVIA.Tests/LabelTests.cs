@@ -46,6 +46,13 @@ namespace DRALEVIA.Tests
             new Auditing().UpdatesAuditing(id, "u_Barnd", state);
         }
 
+        static long NewJob(long user, string title)
+        {
+            new Business.Engageinfo().Insert(new Model.Engageinfo { U_ID = user, P_ID = 1, EI_Job = title }, out long id);
+            new Auditing().UpdatesAuditing(id, "i_Engageinfo", AuditingState.Pass);
+            return id;
+        }
+
         [Fact]
         public void HomeModuleAndCategoryPagesListAuditedCurrentInfoOnly()
         {
@@ -69,20 +76,25 @@ namespace DRALEVIA.Tests
                 NewBrand(user, brand, AuditingState.Pass);
                 NewBrand(user, brandRefused, AuditingState.NoPass);
 
-                string[] hidden = { paused, expired, waiting, showPaused, showExpired, brandRefused };
+                string job = Unique("jb"), jobPaused = Unique("jb");
+                NewJob(user, job);
+                Function.UpdateSD_Pause("i_Engageinfo", "where EI_ID=" + NewJob(user, jobPaused), "EI_Puach=0");
+
+                string[] hidden = { paused, expired, waiting, showPaused, showExpired, brandRefused, jobPaused };
                 string home = browser.Get("/");
-                foreach (string title in new[] { offer, show, brand, "公司" + name })
+                foreach (string title in new[] { offer, show, brand, job, "公司" + name })
                     Assert.Contains("\">" + title + "</a>", home);
                 string sort = browser.Get("/offer/sort.aspx?typeid=" + type);
                 Assert.Contains(offer, sort);
                 Assert.Contains(child, sort);
                 Assert.DoesNotContain(category, sort);
-                string shows = browser.Get("/exhibition/index.aspx"), brands = browser.Get("/brand/index.aspx");
+                string shows = browser.Get("/exhibition/index.aspx"), brands = browser.Get("/brand/index.aspx"), jobs = browser.Get("/job/index.aspx");
                 Assert.Contains(show, shows);
                 Assert.Contains(brand, brands);
+                Assert.Contains(job, jobs);
                 Assert.Contains(category, browser.Get("/offer/index.aspx"));
                 Assert.Contains("公司" + name, browser.Get("/company/index.aspx"));
-                string pages = home + sort + shows + brands;
+                string pages = home + sort + shows + brands + jobs;
                 foreach (string title in hidden)
                     Assert.DoesNotContain(title, pages);
             }
