@@ -5,7 +5,7 @@ using DRALEVIA.IDateAccess;
 namespace DRALEVIA.SQLServer
 {
     /// <summary>
-    /// 各模块信息类别的共同读取；模块（offer、machining、investment、service、exhibition）对应的类别表与列前缀见 tables
+    /// 各模块信息类别的共同读取；模块（offer、machining、investment、service、exhibition、job、news）对应的类别表、列前缀（及上级列）见 tables
     /// </summary>
     public class XYClass : IXYClass
     {
@@ -15,7 +15,8 @@ namespace DRALEVIA.SQLServer
             { "investment", new[] { "i_InviteBusinessType", "IT" } },
             { "service", new[] { "i_ServiceType", "ST" } },
             { "exhibition", new[] { "i_ShowType", "SHT" } },
-            { "job", new[] { "b_Post", "P" } }
+            { "job", new[] { "b_Post", "P" } },
+            { "news", new[] { "n_NewsTitleInfo", "NT", "NT_PID" } }
         };
 
         /// <summary>
@@ -37,7 +38,7 @@ namespace DRALEVIA.SQLServer
                 path.Rows.InsertAt(path.NewRow(), 0);
                 path.Rows[0]["ID"] = typeId;
                 path.Rows[0]["Name"] = MemberRows.Str(row, t[1] + "_Name");
-                typeId = MemberRows.Long(row, t[1] + "_ParentID");
+                typeId = MemberRows.Long(row, t.Length > 2 ? t[2] : t[1] + "_ParentID");
             }
             return path;
         }
