@@ -17,6 +17,8 @@
 <ul class="label">{XY_company_list}</ul>
 <h2><a href="/job/index.aspx">招聘</a></h2>
 <ul class="label">{XY_job_list}</ul>
+<h2><a href="/news/index.aspx">资讯</a></h2>
+<ul class="label">{XY_news_list}</ul>
 <h2>专题</h2>
 <ul class="label">{XY_topic_list}</ul>
 <!-- #include virtual="/inc/bottom.inc" -->

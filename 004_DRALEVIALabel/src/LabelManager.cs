@@ -23,15 +23,18 @@ namespace DRALEVIA.Label
         /// </summary>
         private class Source
         {
-            public string Table, Id, Title, Date, Company, Url, Flag;
+            public string Table, Id, Title, Date, Company, Url, Flag, Key;
 
-            public Source(string table, string id, string title, string date, string company, string url, string flag = null)
+            /// <param name="flag">ConditionManager 中的标签类型（与本类型不同时）</param>
+            /// <param name="key">分类页地址中类别编号的参数名</param>
+            public Source(string table, string id, string title, string date, string company, string url, string flag = null, string key = "typeid")
             {
-                Table = table; Id = id; Title = title; Date = date; Company = company; Url = url; Flag = flag;
+                Table = table; Id = id; Title = title; Date = date; Company = company; Url = url; Flag = flag; Key = key;
             }
         }
 
         private const string Lead = "search/sell.{Suffix}?flag={ModuleName}&infoid=";
+        private const string News = "news/content.{Suffix}?ns_id={NS_ID}";
         // 专题的静态页：topic/英文名/index.后缀名
         private const string Topic = "topic/{EName}/index.{URL}";
 
@@ -46,6 +49,12 @@ namespace DRALEVIA.Label
             { "CorporationList", new Source("XYV_Corporation", "U_ID", "UI_Name", "U_RegDate", "UI_Name", "company/info.{Suffix}?ui={U_ID}") },
             { "AddressList", new Source("XYV_Corporation", "U_ID", "UI_Name", "U_RegDate", "UI_Name", "shop/introduction.{Suffix}?u_name={U_Name}", "CorporationList") },
             { "EngageList", new Source("XYV_Engageinfo", "EI_ID", "EI_Job", "EI_AddDate", "UI_Name", "shop/job.{Suffix}?u_name={U_Name}&id={EI_ID}") },
+            { "NewsList", new Source("XYV_News", "NS_ID", "NS_NewsName", "NS_AddTime", "", News) },
+            { "hotspotNewsList", new Source("XYV_News", "NS_ID", "NS_NewsName", "NS_AddTime", "", News) },
+            { "indexNewsList", new Source("XYV_News", "NS_ID", "NS_NewsName", "NS_AddTime", "", News) },
+            { "commendNewsList", new Source("XYV_News", "NS_ID", "NS_NewsName", "NS_AddTime", "", News) },
+            { "correlationNewsList", new Source("XYV_News", "NS_ID", "NS_NewsName", "NS_AddTime", "", News) },
+            { "NewsPageList", new Source("XYV_News", "NS_ID", "NS_NewsName", "NS_AddTime", "", News, "NewsList", "nt_id") },
             { "TopicList", new Source("XY_Topic", "ID", "CName", "AddTime", "", Topic) },
             { "TopicPageList", new Source("XY_Topic", "ID", "CName", "AddTime", "", Topic) },
             { "CompanyType", new Source("u_UserType", "UT_ID", "UT_Type", "", "", "company/index.{Suffix}?typeid={UT_ID}") },
@@ -55,11 +64,12 @@ namespace DRALEVIA.Label
             { "ServiceType", new Source("i_ServiceType", "ST_ID", "ST_Name", "", "", "service/sort.{Suffix}?typeid={ST_ID}") },
             { "ExhibitionType", new Source("i_ShowType", "SHT_ID", "SHT_Name", "", "", "exhibition/sort.{Suffix}?typeid={SHT_ID}") },
             { "PostType", new Source("b_Post", "P_ID", "P_Name", "", "", "job/list.{Suffix}?typeid={P_ID}") },
+            { "NewsType", new Source("n_NewsTitleInfo", "NT_ID", "NT_Name", "", "", "news/channel.{Suffix}?nt_id={NT_ID}") },
             { "Province", new Source("XY_Area", "ID", "Name", "", "", "") },
         };
 
         /// <summary>
-        /// 把 html 中的每个 {XY_名称} 换为该标签生成的HTML；没有该名称的标签时原样保留。
+        /// 把 html 中的每个 {XY_名称} 换为该标签生成的HTML（投票标签为该名称的投票表单）；没有该名称的标签时原样保留。
         /// query 为页面地址的参数（分类页的 typeid、分页标签的 pageindex、next、previous）
         /// </summary>
         public static string Replace(string html, NameValueCollection query)
@@ -68,7 +78,10 @@ namespace DRALEVIA.Label
             return Regex.Replace(html, "{" + Function.LabelPrefix + "(.*?)}", m =>
             {
                 LabelInfo li = labels.GetItem(m.Groups[1].Value);
-                return li == null ? m.Value : CreateHTML(li.L_Content, query);
+                if (li == null)
+                    return m.Value;
+                return Get(GetParameters(li.L_Content), Function.LabelPrefix.TrimEnd('_')) == "Poll"
+                    ? PollLabelManager.GetInstance(li.L_Name).CreateHTML() : CreateHTML(li.L_Content, query);
             });
         }
 
@@ -108,10 +121,10 @@ namespace DRALEVIA.Label
             string commend = Get(p, "是否推荐");
             if (commend == "" && (kind == "vouch" || kind == "SD_Vouch"))
                 commend = "1";
-            // 信息类别为空时取页面地址的 typeid（分类页）
+            // 信息类别为空时取页面地址的类别（分类页的 typeid，资讯频道的 nt_id）
             string typeId = Get(p, "信息类别");
             if (typeId == "")
-                typeId = query["typeid"] ?? "";
+                typeId = query[src.Key] ?? "";
             string where = ConditionManager.GetCondition(src.Flag ?? type, typeId, Get(p, "点击次数"), commend,
                 Get(p, "是否显示缩略图"), Regex.IsMatch(kind, @"^\d+$") ? kind : "0");
 

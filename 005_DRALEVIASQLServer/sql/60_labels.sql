@@ -28,6 +28,11 @@ FROM xyv_userinfo c
 LEFT JOIN pl_Attachment a ON a.At_ID = (SELECT MIN(x.At_ID) FROM pl_Attachment x WHERE x.DescTabName = 'u_User' AND x.DescTabID = c.U_ID)
 LEFT JOIN b_Server s ON s.S_ID = a.S_ID
 GO
+-- 资讯列表标签：资讯与其标题图片 NS_PicUrl（At_Id 在有图片时为资讯编号，没有时为 NULL）
+CREATE VIEW XYV_News AS
+SELECT n.*, CASE WHEN n.NS_PicUrl <> '' THEN n.NS_ID END AS At_Id, n.NS_PicUrl AS At_Path, '' AS S_URL
+FROM n_News n
+GO
 
 -- 首页、各模块首页与分类页、高级搜索使用的标签。信息类别为空的列表在分类页（地址带 typeid）只列该类别的信息，
 -- 分类标签在分类页列出该类别的下级
@@ -48,5 +53,6 @@ INSERT INTO XY_Label (L_Name, L_Content) VALUES (N'company_list', N'{XY$Corporat
 INSERT INTO XY_Label (L_Name, L_Content) VALUES (N'company_type', N'{XY$CompanyType┆信息类型$1┆调用数量$30}')
 INSERT INTO XY_Label (L_Name, L_Content) VALUES (N'job_list', N'{XY$EngageList┆信息类型$new┆调用数量$10┆标题字数$30┆公司名称字数$12┆点击次数$┆排序字段$EI_AddDate┆排序方式$desc┆打开方式$_blank┆标签样式$company}')
 INSERT INTO XY_Label (L_Name, L_Content) VALUES (N'job_type', N'{XY$PostType┆信息类型$1┆调用数量$30}')
+INSERT INTO XY_Label (L_Name, L_Content) VALUES (N'news_list', N'{XY$NewsList┆信息类别$┆调用数量$10┆标题字数$30┆点击次数$┆排序字段$NS_AddTime┆排序方式$desc┆日期格式$yyyy-MM-dd┆是否推荐$┆是否显示缩略图$}')
 INSERT INTO XY_Label (L_Name, L_Content) VALUES (N'topic_list', N'{XY$TopicList┆信息类别$┆调用数量$5┆标题字数$20┆点击次数$┆排序字段$AddTime┆排序方式$desc┆日期格式$┆是否推荐$┆是否显示缩略图$}')
 GO

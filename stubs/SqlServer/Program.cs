@@ -92,6 +92,8 @@ sealed class Server
         CREATE FUNCTION len(text) RETURNS int LANGUAGE sql IMMUTABLE AS 'SELECT char_length(rtrim($1))';
         CREATE FUNCTION charindex(text, text, integer DEFAULT 1) RETURNS int LANGUAGE sql IMMUTABLE AS $$SELECT CASE WHEN $3 <= 1
           THEN strpos(lower($2), lower($1)) ELSE coalesce(nullif(strpos(lower(substr($2, $3)), lower($1)), 0) + $3 - 1, 0) END$$;
+        CREATE FUNCTION patindex(text, text) RETURNS int LANGUAGE sql IMMUTABLE AS $$SELECT CASE WHEN $2 ILIKE $1
+          THEN greatest(strpos(lower($2), lower(split_part(trim(both '%' from $1), '%', 1))), 1) ELSE 0 END$$;
         CREATE FUNCTION tsql_unit(text) RETURNS text LANGUAGE sql IMMUTABLE AS $$SELECT CASE lower($1) WHEN 'yy' THEN 'year'
           WHEN 'yyyy' THEN 'year' WHEN 'q' THEN 'quarter' WHEN 'qq' THEN 'quarter' WHEN 'm' THEN 'month' WHEN 'mm' THEN 'month'
           WHEN 'dy' THEN 'doy' WHEN 'y' THEN 'doy' WHEN 'dayofyear' THEN 'doy' WHEN 'd' THEN 'day' WHEN 'dd' THEN 'day'

@@ -80,9 +80,13 @@ namespace DRALEVIA.Tests
                 NewJob(user, job);
                 Function.UpdateSD_Pause("i_Engageinfo", "where EI_ID=" + NewJob(user, jobPaused), "EI_Puach=0");
 
-                string[] hidden = { paused, expired, waiting, showPaused, showExpired, brandRefused, jobPaused };
+                int channel = NewsDataTests.NewChannel();
+                string news = (string)Scalar("select NS_NewsName from n_News where NS_ID=@p", NewsDataTests.NewArticle(channel, "正文", AuditingState.Pass));
+                string newsWaiting = (string)Scalar("select NS_NewsName from n_News where NS_ID=@p", NewsDataTests.NewArticle(channel, "正文", AuditingState.Wait));
+
+                string[] hidden = { paused, expired, waiting, showPaused, showExpired, brandRefused, jobPaused, newsWaiting };
                 string home = browser.Get("/");
-                foreach (string title in new[] { offer, show, brand, job, "公司" + name })
+                foreach (string title in new[] { offer, show, brand, job, news, "公司" + name })
                     Assert.Contains("\">" + title + "</a>", home);
                 string sort = browser.Get("/offer/sort.aspx?typeid=" + type);
                 Assert.Contains(offer, sort);
@@ -131,6 +135,20 @@ namespace DRALEVIA.Tests
             html = LabelManager.CreateHTML("{XY$SupplyList┆信息类型$SD_Vouch┆信息类别$" + type + "}", new NameValueCollection());
             Assert.Equal(1, Regex.Matches(html, "<li>").Count);
             Assert.Contains(">" + titles[2] + "</a>", html);
+        }
+
+        [Fact]
+        public void PageListShowsTheRequestedPageOfTheChannelInTheAddress()
+        {
+            int channel = NewsDataTests.NewChannel();
+            long older = NewsDataTests.NewArticle(channel, "正文", AuditingState.Pass);
+            NewsDataTests.NewArticle(channel, "正文", AuditingState.Pass);
+            var query = new NameValueCollection { ["nt_id"] = channel.ToString(), ["pageindex"] = "2" };
+            string html = LabelManager.CreateHTML("{XY$NewsPageList┆调用数量$1┆排序字段$NS_ID┆排序方式$desc}", query);
+            Assert.Equal(1, Regex.Matches(html, "<li>").Count);
+            Assert.Contains("ns_id=" + older + "\"", html);
+            Assert.Contains("href=\"?nt_id=" + channel + "&amp;pageindex=1\">上一页</a>", html);
+            Assert.DoesNotContain("下一页", html);
         }
     }
 }
