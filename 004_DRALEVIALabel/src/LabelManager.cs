@@ -54,6 +54,7 @@ namespace DRALEVIA.Label
             { "indexNewsList", new Source("XYV_News", "NS_ID", "NS_NewsName", "NS_AddTime", "", News) },
             { "commendNewsList", new Source("XYV_News", "NS_ID", "NS_NewsName", "NS_AddTime", "", News) },
             { "correlationNewsList", new Source("XYV_News", "NS_ID", "NS_NewsName", "NS_AddTime", "", News) },
+            { "anomulyNewsList", new Source("XYV_AnomulyNews", "AI_ID", "AI_Title", "AI_AddTime", "", "{AI_Link}") },
             { "NewsPageList", new Source("XYV_News", "NS_ID", "NS_NewsName", "NS_AddTime", "", News, "NewsList", "nt_id") },
             { "TopicList", new Source("XY_Topic", "ID", "CName", "AddTime", "", Topic) },
             { "TopicPageList", new Source("XY_Topic", "ID", "CName", "AddTime", "", Topic) },
@@ -189,10 +190,12 @@ namespace DRALEVIA.Label
         }
 
         /// <summary>
-        /// 行的链接：网站地址加 pattern，其中 {列名} 换为该行的值
+        /// 行的链接：网站地址加 pattern，其中 {列名} 换为该行的值；pattern 只是 {列名} 时为该列的地址（站外资讯）
         /// </summary>
         private static string Link(string pattern, DataRow row)
         {
+            if (pattern.StartsWith("{"))
+                return row[pattern.Trim('{', '}')].ToString();
             return WebInfo.Instance.WebDomain + Regex.Replace(pattern, @"\{(\w+)\}", m => m.Groups[1].Value == "Suffix"
                 ? WebInfo.Instance.WebSuffix : Uri.EscapeDataString(row[m.Groups[1].Value].ToString()));
         }

@@ -33,6 +33,10 @@ CREATE VIEW XYV_News AS
 SELECT n.*, CASE WHEN n.NS_PicUrl <> '' THEN n.NS_ID END AS At_Id, n.NS_PicUrl AS At_Path, '' AS S_URL
 FROM n_News n
 GO
+-- 站外资讯标签（anomulyNewsList）：站外资讯的标题与地址
+CREATE VIEW XYV_AnomulyNews AS
+SELECT a.*, 1 AS NS_IsAnomaly FROM n_AnomulyNewsInfo a
+GO
 
 -- 首页、各模块首页与分类页、高级搜索使用的标签。信息类别为空的列表在分类页（地址带 typeid）只列该类别的信息，
 -- 分类标签在分类页列出该类别的下级

@@ -135,6 +135,11 @@ namespace DRALEVIA.Tests
             html = LabelManager.CreateHTML("{XY$SupplyList┆信息类型$SD_Vouch┆信息类别$" + type + "}", new NameValueCollection());
             Assert.Equal(1, Regex.Matches(html, "<li>").Count);
             Assert.Contains(">" + titles[2] + "</a>", html);
+
+            string outside = Unique("ai");
+            new AnomulyNews().Insert(new AnomulyNewsInfo(0, outside, "http://example.com/" + outside, DateTime.Now, true));
+            Assert.Contains("<a href=\"http://example.com/" + outside + "\" title=\"" + outside + "\">",
+                LabelManager.CreateHTML("{XY$anomulyNewsList┆是否推荐$1┆调用数量$1┆排序字段$AI_ID}", new NameValueCollection()));
         }
 
         [Fact]
