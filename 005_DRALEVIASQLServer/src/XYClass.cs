@@ -5,18 +5,18 @@ using DRALEVIA.IDateAccess;
 namespace DRALEVIA.SQLServer
 {
     /// <summary>
-    /// 各模块信息类别的共同读取；模块（offer、machining、investment、service、exhibition、job、news）对应的类别表、列前缀（及上级列）见 tables
+    /// 各模块信息类别的共同读取；模块（offer、machining、investment、service、exhibition，资讯频道 news）对应的类别表、列前缀与上级列见 tables
     /// </summary>
     public class XYClass : IXYClass
     {
         private static readonly Dictionary<string, string[]> tables = new Dictionary<string, string[]>(System.StringComparer.OrdinalIgnoreCase) {
-            { "offer", new[] { "i_ProductType", "PT" } },
-            { "machining", new[] { "i_MachiningType", "MT" } },
-            { "investment", new[] { "i_InviteBusinessType", "IT" } },
-            { "service", new[] { "i_ServiceType", "ST" } },
-            { "exhibition", new[] { "i_ShowType", "SHT" } },
-            { "job", new[] { "b_Post", "P" } },
-            { "news", new[] { "n_NewsTitleInfo", "NT", "NT_PID" } }
+            { "offer", new[] { "i_ProductType", "PT", "PT_ParentID" } },
+            { "machining", new[] { "i_MachiningType", "MT", "MT_ParentID" } },
+            { "investment", new[] { "i_InviteBusinessType", "IT", "IT_ParentID" } },
+            { "service", new[] { "i_ServiceType", "ST", "ST_ParentID" } },
+            { "exhibition", new[] { "i_ShowType", "SHT", "SHT_ParentID" } },
+            { "news", new[] { "n_NewsTitleInfo", "NT", "NT_PID" } },
+            { "job", new[] { "b_Post", "P", "P_ParentID" } }
         };
 
         /// <summary>
@@ -38,7 +38,7 @@ namespace DRALEVIA.SQLServer
                 path.Rows.InsertAt(path.NewRow(), 0);
                 path.Rows[0]["ID"] = typeId;
                 path.Rows[0]["Name"] = MemberRows.Str(row, t[1] + "_Name");
-                typeId = MemberRows.Long(row, t.Length > 2 ? t[2] : t[1] + "_ParentID");
+                typeId = MemberRows.Long(row, t[2]);
             }
             return path;
         }
