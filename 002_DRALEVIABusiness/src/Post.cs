@@ -18,5 +18,26 @@ namespace DRALEVIA.Business
         {
             return dal.GetItem(id);
         }
+
+        /// <summary>
+        /// 添加职位类别：成功返回 1，同一上级下已有同名类别时返回 -1
+        /// </summary>
+        public int Insert(PostInfo info)
+        {
+            return dal.Insert(info);
+        }
+
+        public int Update(PostInfo info)
+        {
+            return dal.Update(info);
+        }
+
+        /// <summary>
+        /// 删除逗号分隔的职位类别，返回删除的条数
+        /// </summary>
+        public int Delete(string ids)
+        {
+            return dal.Delete(ids);
+        }
     }
 }

@@ -18,9 +18,9 @@ namespace DRALEVIA.Web.xymanage.basic
     public class BrandTypeList : ManagePage
     {
         protected HtmlForm form1;
-        protected Label lbPath;
+        protected System.Web.UI.WebControls.Label lbPath;
         protected GridView gvList;
-        protected Label lblMessage;
+        protected System.Web.UI.WebControls.Label lblMessage;
         protected HtmlInputCheckBox chkAll;
         protected Button lnkDel;
         protected xymanage_UserControl_page Page1;
