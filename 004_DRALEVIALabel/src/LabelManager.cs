@@ -48,7 +48,7 @@ namespace DRALEVIA.Label
             { "BrandList", new Source("XYV_Barnd", "B_ID", "B_Type", "Addtime", "UI_Name", "shop/brandinfo.{Suffix}?u_name={U_Name}&id={B_ID}") },
             { "CorporationList", new Source("XYV_Corporation", "U_ID", "UI_Name", "U_RegDate", "UI_Name", "company/info.{Suffix}?ui={U_ID}") },
             { "AddressList", new Source("XYV_Corporation", "U_ID", "UI_Name", "U_RegDate", "UI_Name", "shop/introduction.{Suffix}?u_name={U_Name}", "CorporationList") },
-            { "EngageList", new Source("XYV_Engageinfo", "EI_ID", "EI_Job", "EI_AddDate", "UI_Name", "shop/job.{Suffix}?u_name={U_Name}&id={EI_ID}") },
+            { "EngageList", new Source("XYV_EngageLabel", "EI_ID", "EI_Job", "EI_AddDate", "UI_Name", "shop/job.{Suffix}?u_name={U_Name}&id={EI_ID}") },
             { "NewsList", new Source("XYV_News", "NS_ID", "NS_NewsName", "NS_AddTime", "", News) },
             { "hotspotNewsList", new Source("XYV_News", "NS_ID", "NS_NewsName", "NS_AddTime", "", News) },
             { "indexNewsList", new Source("XYV_News", "NS_ID", "NS_NewsName", "NS_AddTime", "", News) },

@@ -28,6 +28,10 @@ FROM xyv_userinfo c
 LEFT JOIN pl_Attachment a ON a.At_ID = (SELECT MIN(x.At_ID) FROM pl_Attachment x WHERE x.DescTabName = 'u_User' AND x.DescTabID = c.U_ID)
 LEFT JOIN b_Server s ON s.S_ID = a.S_ID
 GO
+-- 招聘列表标签（EngageList）：招聘信息没有点击数与推荐，EI_ClickNum、EI_Vouch 为 0
+CREATE VIEW XYV_EngageLabel AS
+SELECT e.*, 0 AS EI_ClickNum, 0 AS EI_Vouch FROM XYV_Engageinfo e
+GO
 -- 资讯列表标签：资讯与其标题图片 NS_PicUrl（At_Id 在有图片时为资讯编号，没有时为 NULL）
 CREATE VIEW XYV_News AS
 SELECT n.*, CASE WHEN n.NS_PicUrl <> '' THEN n.NS_ID END AS At_Id, n.NS_PicUrl AS At_Path, '' AS S_URL

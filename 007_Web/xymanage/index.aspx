@@ -21,6 +21,7 @@
 <ul>
 <li><a href="SEO/Default.aspx">网站与模块首页SEO</a></li>
 <li><a href="SEO/info.aspx">列表页与详细页SEO</a></li>
+<li><a href="LabelManage/LabelEdit.aspx">标签</a></li>
 <li><a href="basic/FaithSet.aspx">诚信值与虚拟币设置</a></li>
 <li><a href="Define_BBS.aspx">论坛整合</a></li>
 <li><a href="LogManage/LogList.aspx">操作日志</a></li>

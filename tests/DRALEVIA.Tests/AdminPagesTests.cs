@@ -19,7 +19,7 @@ namespace DRALEVIA.Tests
     public class AdminPagesTests
     {
         /// <summary>A browser on the back office: it opens a page and submits its form as a browser does (the page's own fields and values, some changed, and the button pressed).</summary>
-        class Admin : Browser
+        internal class Admin : Browser
         {
             public string Path, Html;
 

@@ -155,5 +155,29 @@ namespace DRALEVIA.Tests
             Assert.Contains("href=\"?nt_id=" + channel + "&amp;pageindex=1\">上一页</a>", html);
             Assert.DoesNotContain("下一页", html);
         }
+
+        [Fact]
+        public void LabelWrittenWithTheAdminDialogsChangesThePage()
+        {
+            NewSupply(1, 1, Unique("offer"), 30);
+            using (var admin = new AdminPagesTests.Admin())
+            {
+                admin.Open("/xymanage/LabelManage/AddressSet.aspx");
+                Assert.Contains("parent.setLabelValue(\"XY$AddressList┆调用数量$10┆", admin.Submit("Button1"));
+                admin.Open("/xymanage/LabelManage/TopicSet.aspx");
+                Assert.Contains("parent.setLabelValue(\"XY$TopicPageList┆调用数量$20┆", admin.Submit("Button3"));
+
+                // the recommended-offers list of the offer home becomes the newest offer, its title cut to 3 characters
+                admin.Open("/xymanage/LabelManage/Infoset.aspx?type=supply");
+                string script = admin.Submit("Button1", "tbnum=1", "tbtitlenum=3", "ddlLabelStyle=list");
+                string label = Regex.Unescape(Regex.Match(script, "window.returnValue=\"(.*?)\";").Groups[1].Value);
+                Assert.StartsWith("XY$SupplyList┆信息类型$new┆调用数量$1┆标题字数$3┆", label);
+                admin.Open("/xymanage/LabelManage/LabelEdit.aspx?name=offer_vouch");
+                Assert.Contains("XY$SupplyList┆信息类型$SD_Vouch", admin.Html);
+                Assert.Contains("标签已保存", admin.Submit("btnsave", "tbcontent={" + label + "}"));
+            }
+            using (var visitor = new Browser())
+                Assert.Matches("<h2>推荐供求</h2>\\s*<ul class=\"label\"><li><a [^>]*>[^<]{3}\\.\\.\\.</a></li></ul>", visitor.Get("/offer/index.aspx"));
+        }
     }
 }
