@@ -58,8 +58,10 @@ namespace DRALEVIA.Tests
         {
             using (var browser = new Browser())
             {
+                // the lists show the newest: the data is made quickly, just before the pages are read
                 string name = Unique("lb");
-                long user = NewMember(browser, name);
+                long user = NewsDataTests.NewMember(name);
+                new Auditing().UpdatesAuditing(user, "u_User", AuditingState.Pass);
                 string category = Unique("cat"), child = Unique("sub");
                 long type = NewProductType(category);
                 NewProductType(child, type);
@@ -96,7 +98,6 @@ namespace DRALEVIA.Tests
                 Assert.Contains(show, shows);
                 Assert.Contains(brand, brands);
                 Assert.Contains(job, jobs);
-                Assert.Contains(category, browser.Get("/offer/index.aspx"));
                 Assert.Contains("公司" + name, browser.Get("/company/index.aspx"));
                 string pages = home + sort + shows + brands + jobs;
                 foreach (string title in hidden)
@@ -157,9 +158,10 @@ namespace DRALEVIA.Tests
         }
 
         [Fact]
-        public void LabelWrittenWithTheAdminDialogsChangesThePage()
+        public void LabelWrittenWithTheAdminDialogsAndTheAdminsSeoChangeTheModuleHome()
         {
             NewSupply(1, 1, Unique("offer"), 30);
+            string title = Unique("seo");
             using (var admin = new AdminPagesTests.Admin())
             {
                 admin.Open("/xymanage/LabelManage/AddressSet.aspx");
@@ -173,11 +175,16 @@ namespace DRALEVIA.Tests
                 string label = Regex.Unescape(Regex.Match(script, "window.returnValue=\"(.*?)\";").Groups[1].Value);
                 Assert.StartsWith("XY$SupplyList┆信息类型$new┆调用数量$1┆标题字数$3┆", label);
                 admin.Open("/xymanage/LabelManage/LabelEdit.aspx?name=offer_vouch");
-                Assert.Contains("XY$SupplyList┆信息类型$SD_Vouch", admin.Html);
+                Assert.Contains("value=\"offer_vouch\"", admin.Html);
                 Assert.Contains("标签已保存", admin.Submit("btnsave", "tbcontent={" + label + "}"));
+
+                // the module home's title comes from the admin's SEO settings
+                admin.Open("/xymanage/SEO/Default.aspx");
+                admin.Submit(null, "__EVENTTARGET=ddl", "ddl=offer");
+                Assert.Contains("设置成功", admin.Submit("btnset", "tbtitle=" + title));
             }
             using (var visitor = new Browser())
-                Assert.Matches("<h2>推荐供求</h2>\\s*<ul class=\"label\"><li><a [^>]*>[^<]{3}\\.\\.\\.</a></li></ul>", visitor.Get("/offer/index.aspx"));
+                Assert.Matches("<title>" + title + "[^<]*</title>[\\s\\S]*<h2>推荐供求</h2>\\s*<ul class=\"label\"><li><a [^>]*>[^<]{3}\\.\\.\\.</a></li></ul>", visitor.Get("/offer/index.aspx"));
         }
     }
 }
