@@ -14,7 +14,7 @@ public class xymanage_InviteBusinessman_TyepInfo : ManagePage
     protected System.Web.UI.HtmlControls.HtmlForm form1;
     protected TextBox tbitname;
     protected System.Web.UI.HtmlControls.HtmlInputHidden hdbid;
-    protected Label lbremark;
+    protected System.Web.UI.WebControls.Label lbremark;
     protected TextBox tbpitname;
     protected System.Web.UI.HtmlControls.HtmlInputHidden hditid;
     protected DropDownList ddlmodul;
