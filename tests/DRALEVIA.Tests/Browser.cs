@@ -2,6 +2,7 @@ using System;
 using System.Collections.Generic;
 using System.Data;
 using System.Data.SqlClient;
+using System.IO;
 using System.Net;
 using System.Net.Http;
 using System.Text;
@@ -92,6 +93,35 @@ namespace DRALEVIA.Tests
             long id = Convert.ToInt64(Scalar("select U_ID from u_User where U_Name=@p", name));
             new Auditing().UpdatesAuditing(id, "u_User", AuditingState.Pass);
             return id;
+        }
+
+        /// <summary>The started site's root folder (007_Web).</summary>
+        public static string SiteRoot
+        {
+            get
+            {
+                string dir = AppDomain.CurrentDomain.BaseDirectory;
+                while (!Directory.Exists(Path.Combine(dir, "007_Web")))
+                    dir = Path.GetDirectoryName(dir.TrimEnd('/'));
+                return Path.Combine(dir, "007_Web");
+            }
+        }
+
+        /// <summary>Runs the action with the site's webinfo.config setting name set to value.</summary>
+        public static void WithSiteSetting(string name, bool value, Action action)
+        {
+            string path = Path.Combine(SiteRoot, "config", "webinfo.config");
+            string original = File.ReadAllText(path);
+            try
+            {
+                File.WriteAllText(path, original.Replace("<" + name + ">false<", "<" + name + ">" + (value ? "true" : "false") + "<"));
+                File.SetLastWriteTimeUtc(path, DateTime.UtcNow.AddSeconds(value ? 3 : 5));
+                action();
+            }
+            finally
+            {
+                File.WriteAllText(path, original);
+            }
         }
     }
 }

@@ -57,26 +57,6 @@ namespace DRALEVIA.Tests
             return browser.Location;
         }
 
-        /// <summary>Runs the action with the site's webinfo.config setting name set to value.</summary>
-        static void WithSiteSetting(string name, bool value, Action action)
-        {
-            string dir = AppDomain.CurrentDomain.BaseDirectory;
-            while (!Directory.Exists(Path.Combine(dir, "007_Web")))
-                dir = Path.GetDirectoryName(dir.TrimEnd('/'));
-            string path = Path.Combine(dir, "007_Web", "config", "webinfo.config");
-            string original = File.ReadAllText(path);
-            try
-            {
-                File.WriteAllText(path, original.Replace("<" + name + ">false<", "<" + name + ">" + (value ? "true" : "false") + "<"));
-                File.SetLastWriteTimeUtc(path, DateTime.UtcNow.AddSeconds(value ? 3 : 5));
-                action();
-            }
-            finally
-            {
-                File.WriteAllText(path, original);
-            }
-        }
-
         [Fact]
         public void MemberPostsALeadOfEachModuleWithAPictureSeenOnlyOnceAudited()
         {

@@ -1,4 +1,5 @@
 using System;
+using System.Collections.Generic;
 using System.Data;
 using DRALEVIA.Model;
 
@@ -9,5 +10,8 @@ namespace DRALEVIA.IDateAccess
     /// </summary>
     public interface IHtmlSetURL
     {
+        List<HtmlSetURLInfo> GetList(string root);
+        HtmlSetURLInfo GetItem(string root, string name);
+        int Update(string root, HtmlSetURLInfo info);
     }
 }

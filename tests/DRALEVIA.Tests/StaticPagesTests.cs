@@ -1,0 +1,56 @@
+using System;
+using DRALEVIA.Business;
+using DRALEVIA.Model;
+using Xunit;
+using static DRALEVIA.Tests.NewsDataTests;
+using static DRALEVIA.Tests.TestData;
+
+namespace DRALEVIA.Tests
+{
+    /// <summary>Pseudo-static addresses (HtmlSetURL.config rules), rule editing and static HTML pages, on the started site.</summary>
+    [Collection("webinfo.config")]
+    public class StaticPagesTests
+    {
+        static long NewLead(long user, string title)
+        {
+            new Supply().Insert(new SupplyInfo
+            {
+                UserID = user, Title = title, InfoContent = "说明" + title, SortID = 1, InfoType = 1,
+                EndTime = DateTime.Now.AddDays(30), UseFulDate = 30, Price = 1m, Unit = "台", LeastNum = 1, CountNum = 1
+            }, out long id);
+            return id;
+        }
+
+        /// <summary>The first href in page that starts with start.</summary>
+        static string Link(string page, string start)
+        {
+            int i = page.IndexOf("href=\"" + start, StringComparison.OrdinalIgnoreCase);
+            Assert.True(i >= 0, start + " not linked");
+            return page.Substring(i + 6).Split('"')[0];
+        }
+
+        [Fact]
+        public void PseudoStaticLinksOfALeadAndANewsChannelOpenTheirPages()
+        {
+            using (var browser = new Browser())
+            {
+                long user = NewMember(browser, Unique("ps"));
+                string first = Unique("甲"), second = Unique("乙");
+                long id = NewLead(user, first);
+                long other = NewLead(user, second);
+                int channel = NewChannel();
+                NewArticle(channel, "x", AuditingState.Pass);
+                WithSiteSetting("IsBogusStatic", true, () =>
+                {
+                    string lead = Link(browser.Get("/search/sell.aspx?flag=offer&infoid=" + id), Site.Url + "/search/sell-offer-" + other + ".aspx");
+                    Assert.Contains("<h1>" + second + "</h1>", browser.Get(lead));
+
+                    string name = Scalar("select NT_Name from n_NewsTitleInfo where NT_ID=@p", channel).ToString();
+                    string page = browser.Get(Link(browser.Get("/news/channel.aspx?nt_id=" + channel), Site.Url + "/news/channel-" + channel + ".aspx"));
+                    Assert.Contains(">" + name + "</a>", page);
+                    Assert.Contains("共1条", page);
+                });
+            }
+        }
+    }
+}
