@@ -25,7 +25,8 @@ CREATE TABLE i_Engageinfo (
     EI_EndDate datetime NOT NULL DEFAULT getdate(),
     WorkAreaID int NOT NULL DEFAULT 0,
     EI_AddDate datetime NOT NULL DEFAULT getdate(),
-    EI_Puach bit NOT NULL DEFAULT 1
+    EI_Puach bit NOT NULL DEFAULT 1,
+    EI_HTMLPage nvarchar(255) NOT NULL DEFAULT ''
 )
 GO
 -- 个人会员的简历：RE_Intentadd 意向工作地区（XY_Area），RE_Intentpay 期望月薪

@@ -9,5 +9,8 @@ namespace DRALEVIA.IDateAccess
     /// </summary>
     public interface IHTMLPageSet
     {
+        int Insert(HtmlPageSetInfo info);
+        int Update(HtmlPageSetInfo info);
+        DataTable GetDataTable(string strWhere, string strOrderBy);
     }
 }
