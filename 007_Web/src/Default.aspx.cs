@@ -135,9 +135,9 @@ public partial class xymanage_HtmlPageManage_Default : DRALEVIA.Web.BasePage.Man
     /// </summary>
     private void DeleteHTML(string filePath)
     {
-        if (Utils.FileExists(strMapPath + filePath.Replace("/", "\\")))
+        if (Utils.FileExists(strMapPath + filePath.Replace('/', Path.DirectorySeparatorChar)))
         {
-            File.Delete(strMapPath + filePath.Replace("/", "\\"));
+            File.Delete(strMapPath + filePath.Replace('/', Path.DirectorySeparatorChar));
         }
         Reload();
     }

@@ -4,7 +4,6 @@ using System.Web.UI;
 using System.Web.UI.WebControls;
 using System.Web.UI.HtmlControls;
 using DRALEVIA.Core;
-using DRALEVIA.SQLServer;
 using DRALEVIA.Business;
 using DRALEVIA.Model;
 using DRALEVIA.Web.BasePage;
