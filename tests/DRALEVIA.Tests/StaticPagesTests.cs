@@ -1,4 +1,8 @@
 using System;
+using System.Collections.Generic;
+using System.IO;
+using System.Data;
+using DRALEVIA.Core;
 using DRALEVIA.Business;
 using DRALEVIA.Model;
 using Xunit;
@@ -50,6 +54,62 @@ namespace DRALEVIA.Tests
                     Assert.Contains(">" + name + "</a>", page);
                     Assert.Contains("共1条", page);
                 });
+            }
+        }
+
+        [Fact]
+        public void GeneratedModuleHomeIsTheLivePageAndDeletingRemovesIt()
+        {
+            string file = Path.Combine(SiteRoot, "job", "index.html");
+            using (var admin = new AdminPagesTests.Admin())
+            {
+                Assert.True(Function.CreateHTMLPage("job", SiteRoot, Site.Url + "/job/index.aspx", "index.html"));
+                Assert.Equal(admin.Get("/job/index.aspx"), File.ReadAllText(file));
+                Assert.Contains("重新生成人才首页", admin.Open("/xymanage/HtmlPageManage/Default.aspx"));
+                admin.Submit("btndeljob");
+                Assert.False(File.Exists(file));
+                Assert.Contains("\"生成人才首页\"", admin.Open("/xymanage/HtmlPageManage/Default.aspx"));
+            }
+        }
+
+        [Fact]
+        public void EditedRuleIsSavedAndAnswersItsNewAddresses()
+        {
+            string rules = Path.Combine(SiteRoot, "HtmlSetURL.config"), original = File.ReadAllText(rules);
+            int channel = NewChannel();
+            try
+            {
+                using (var admin = new AdminPagesTests.Admin())
+                {
+                    Assert.Contains("value=\"/news/channel.aspx\"", admin.Open("/xymanage/HtmlPageManage/HTMLSetEdit.aspx?name=newschannel"));
+                    admin.Submit("btnok", "tbpattern=lanmu(\\d+)\\.aspx");
+                    Assert.Equal("lanmu(\\d+)\\.aspx", new HtmlSetURL().GetItem(SiteRoot, "newschannel").Pattern);
+                    string name = Scalar("select NT_Name from n_NewsTitleInfo where NT_ID=@p", channel).ToString();
+                    Assert.Contains(">" + name + "</a>", admin.Get("/news/lanmu" + channel + ".aspx"));
+                }
+            }
+            finally
+            {
+                File.WriteAllText(rules, original);
+            }
+        }
+
+        [Fact]
+        public void RegenerationSettingsAreSavedInOneRow()
+        {
+            const string set = "/xymanage/HtmlPageManage/set.aspx";
+            using (var admin = new AdminPagesTests.Admin())
+            {
+                foreach (string minutes in new[] { "30", "45" })
+                {
+                    admin.Open(set);
+                    Assert.Contains("设置成功！", admin.Submit("btnok", "index=rbindexyes", "tbindex=" + minutes, "supply=rbsupplyno"));
+                }
+                DataTable rows = new HTMLPageSet().GetDataTable(" where 1=1 ", "");
+                Assert.Equal(new object[] { 1, true, 45, false }, new[] { rows.Rows.Count, rows.Rows[0]["HPS_Index"], rows.Rows[0]["HPS_Indextime"], rows.Rows[0]["HPS_Supply"] });
+                string shown = admin.Open(set);
+                Assert.Contains("value=\"45\"", shown);
+                Assert.Contains("value=\"rbindexyes\" checked=\"checked\"", shown);
             }
         }
     }

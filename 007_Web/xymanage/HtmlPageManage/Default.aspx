@@ -1,9 +1,6 @@
 <%@ Page Language="C#" Inherits="xymanage_HtmlPageManage_Default" %>
 <!DOCTYPE html>
-<html>
-<head>
-<meta charset="utf-8">
-<title>静态页管理</title>
+<html><head><title>静态页管理</title>
 <script>
 // 生成 folder（index 为网站首页）的首页静态页，显示结果后刷新
 function createindex(folder) {
@@ -14,8 +11,7 @@ function createindex(folder) {
     location.reload();
 }
 </script>
-</head>
-<body>
+<!-- #include virtual="/inc/admin.inc" -->
 <form id="form1" runat="server">
 <table>
 <tr><td>网站首页</td><td><asp:Label ID="lblindexdate" runat="server" /></td>
@@ -31,6 +27,4 @@ function createindex(folder) {
 <tr><td><asp:DropDownList ID="ddlmodule" runat="server" AutoPostBack="true" OnSelectedIndexChanged="ddlmodule_SelectedIndexChanged" /></td><td><asp:Label ID="lblmoduleindex" runat="server" /></td>
 <td><input type="button" id="btnmodule" runat="server" /> <asp:Button ID="btndelmodule" runat="server" Text="删除" OnClick="btndelmodule_Click" /> <asp:HyperLink ID="hlmodule" runat="server" Target="_blank">查看</asp:HyperLink></td></tr>
 </table>
-</form>
-</body>
-</html>
+</form></body></html>

@@ -1,11 +1,7 @@
 <%@ Page Language="C#" Inherits="xymanage_HtmlPageManage_HTMLSetEdit" %>
 <!DOCTYPE html>
-<html>
-<head>
-<meta charset="utf-8">
-<title>伪静态地址规则</title>
-</head>
-<body>
+<html><head><title>伪静态地址规则</title>
+<!-- #include virtual="/inc/admin.inc" -->
 <form id="form1" runat="server">
 <table>
 <tr><td>名称</td><td><asp:TextBox ID="tbname" runat="server" /></td></tr>
@@ -15,6 +11,4 @@
 <tr><td>参数</td><td><asp:TextBox ID="tbquerystring" runat="server" Columns="60" /></td></tr>
 </table>
 <asp:Button ID="btnok" runat="server" Text="修改" OnClick="btnok_Click" />
-</form>
-</body>
-</html>
+</form></body></html>

@@ -1,11 +1,7 @@
 <%@ Page Language="C#" Inherits="xymanage_HtmlPageManage_set" EnableEventValidation="false" %>
 <!DOCTYPE html>
-<html>
-<head>
-<meta charset="utf-8">
-<title>静态页自动生成设置</title>
-</head>
-<body>
+<html><head><title>静态页自动生成设置</title>
+<!-- #include virtual="/inc/admin.inc" -->
 <form id="form1" runat="server">
 <table>
 <tr><td>网站首页</td><td><asp:RadioButton ID="rbindexyes" runat="server" GroupName="index" Text="是" /><asp:RadioButton ID="rbindexno" runat="server" GroupName="index" Text="否" /></td><td>间隔 <asp:TextBox ID="tbindex" runat="server" /> 分钟</td></tr>
@@ -17,6 +13,4 @@
 <tr><td>地区</td><td><asp:RadioButton ID="rbaddressyes" runat="server" GroupName="address" Text="是" /><asp:RadioButton ID="rbaddressno" runat="server" GroupName="address" Text="否" /></td><td>间隔 <asp:TextBox ID="tbaddress" runat="server" /> 分钟</td></tr>
 </table>
 <asp:Button ID="btnok" runat="server" Text="保存" OnClick="btnok_Click" />
-</form>
-</body>
-</html>
+</form></body></html>
