@@ -1,5 +1,9 @@
 using System;
 using System.Net.Http;
+using Xunit;
+
+// The tests share one site and one database, and some count rows or switch site settings: run them one by one.
+[assembly: CollectionBehavior(DisableTestParallelization = true)]
 
 namespace DRALEVIA.Tests
 {
