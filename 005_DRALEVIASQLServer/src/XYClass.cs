@@ -1,7 +1,9 @@
 using System.Collections.Generic;
 using System.Data;
+using System.Data.SqlClient;
 using DRALEVIA.Core.Data;
 using DRALEVIA.IDateAccess;
+using DRALEVIA.Model;
 
 namespace DRALEVIA.SQLServer
 {
@@ -53,6 +55,14 @@ namespace DRALEVIA.SQLServer
             if (!tables.TryGetValue(moduleName ?? "", out t))
                 return new DataTable();
             return SqlHelper.ExecuteTable("select " + t[1] + "_ID as ID, " + t[1] + "_Name as Name, " + t[1] + "_ParentID as ParentID from " + t[0] + " order by " + t[1] + "_ID");
+        }
+
+        /// <summary>
+        /// 重新统计类别下的信息数：公司类别（u_UserType.UT_InfoNum）数其企业会员
+        /// </summary>
+        public void UpdateInfoCount(SortType sortType, long typeId)
+        {
+            SqlHelper.ExecuteNonQuery(CommandType.StoredProcedure, "XYP_UpdateUserTypeInfoCount", new SqlParameter("@UT_ID", typeId));
         }
     }
 }
