@@ -34,13 +34,17 @@ namespace DRALEVIA.Tests
         }
 
         [Fact]
-        public void PseudoStaticLinksOfALeadAndANewsChannelOpenTheirPages()
+        public void PseudoStaticLinksOfALeadAShopAndANewsChannelOpenTheirPages()
         {
             using (var browser = new Browser())
             {
-                long user = NewMember(browser, Unique("ps"));
-                string first = Unique("甲"), second = Unique("乙");
-                long id = NewLead(user, first);
+                string member = Unique("ps");
+                long user = NewMember(browser, member);
+                string oldest = Unique("丙"), second = Unique("乙");
+                NewLead(user, oldest);
+                for (int i = 0; i < 18; i++)
+                    NewLead(user, Unique("丁"));
+                long id = NewLead(user, Unique("甲"));
                 long other = NewLead(user, second);
                 int channel = NewChannel();
                 NewArticle(channel, "x", AuditingState.Pass);
@@ -48,6 +52,11 @@ namespace DRALEVIA.Tests
                 {
                     string lead = Link(browser.Get("/search/sell.aspx?flag=offer&infoid=" + id), Site.Url + "/search/sell-offer-" + other + ".aspx");
                     Assert.Contains("<h1>" + second + "</h1>", browser.Get(lead));
+
+                    string shop = browser.Get("/shop/" + member + "/offer");
+                    Assert.Contains("公司" + member, shop);
+                    Assert.DoesNotContain(oldest, shop);
+                    Assert.Contains(oldest, browser.Get(Link(shop, Site.Url + "/shop/" + member + "/offer-2.aspx")));
 
                     string name = Scalar("select NT_Name from n_NewsTitleInfo where NT_ID=@p", channel).ToString();
                     string page = browser.Get(Link(browser.Get("/news/channel.aspx?nt_id=" + channel), Site.Url + "/news/channel-" + channel + ".aspx"));
@@ -58,17 +67,17 @@ namespace DRALEVIA.Tests
         }
 
         [Fact]
-        public void GeneratedModuleHomeIsTheLivePageAndDeletingRemovesIt()
+        public void GeneratedHomePageIsTheLivePageAndDeletingRemovesIt()
         {
-            string file = Path.Combine(SiteRoot, "job", "index.html");
+            string file = Path.Combine(SiteRoot, "index.html");
             using (var admin = new AdminPagesTests.Admin())
             {
-                Assert.True(Function.CreateHTMLPage("job", SiteRoot, Site.Url + "/job/index.aspx", "index.html"));
-                Assert.Equal(admin.Get("/job/index.aspx"), File.ReadAllText(file));
-                Assert.Contains("重新生成人才首页", admin.Open("/xymanage/HtmlPageManage/Default.aspx"));
-                admin.Submit("btndeljob");
+                Assert.True(Function.CreateHTMLPage("", SiteRoot, Site.Url + "/index.aspx", "index.html"));
+                Assert.Equal(admin.Get("/index.aspx"), File.ReadAllText(file));
+                Assert.Contains("重新生成网站首页", admin.Open("/xymanage/HtmlPageManage/Default.aspx"));
+                admin.Submit("btnDelDef");
                 Assert.False(File.Exists(file));
-                Assert.Contains("\"生成人才首页\"", admin.Open("/xymanage/HtmlPageManage/Default.aspx"));
+                Assert.Contains("\"生成网站首页\"", admin.Open("/xymanage/HtmlPageManage/Default.aspx"));
             }
         }
 
