@@ -22,20 +22,20 @@ namespace DRALEVIA.Business
         }
 
         /// <summary>
+        /// 重新统计类别下的信息数（公司类别：其企业会员数）
+        /// </summary>
+        public static void UpdateInfoCount(DRALEVIA.Model.SortType sortType, long typeId)
+        {
+            dal.UpdateInfoCount(sortType, typeId);
+        }
+
+        /// <summary>
         /// 模块的全部类别（列 ID、Name、ParentID），供发布信息时选择；下级模块用其上级模块的类别
         /// </summary>
         public static DataTable GetClasses(string moduleName)
         {
             ModuleInfo module = Module.Instance.GetItem(moduleName);
             return dal.GetClasses(module != null && module.PEName != "" ? module.PEName : moduleName);
-        }
-
-        /// <summary>
-        /// 重新统计类别下的信息数（公司类别：其企业会员数）
-        /// </summary>
-        public static void UpdateInfoCount(DRALEVIA.Model.SortType sortType, long typeId)
-        {
-            dal.UpdateInfoCount(sortType, typeId);
         }
     }
 }

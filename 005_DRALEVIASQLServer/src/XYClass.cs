@@ -47,6 +47,14 @@ namespace DRALEVIA.SQLServer
         }
 
         /// <summary>
+        /// 重新统计类别下的信息数：公司类别（u_UserType.UT_InfoNum）数其企业会员
+        /// </summary>
+        public void UpdateInfoCount(SortType sortType, long typeId)
+        {
+            SqlHelper.ExecuteNonQuery(CommandType.StoredProcedure, "XYP_UpdateUserTypeInfoCount", new SqlParameter("@UT_ID", typeId));
+        }
+
+        /// <summary>
         /// 模块的全部类别（列 ID、Name、ParentID），按编号排序；模块未知时为空表
         /// </summary>
         public DataTable GetClasses(string moduleName)
@@ -54,15 +62,7 @@ namespace DRALEVIA.SQLServer
             string[] t;
             if (!tables.TryGetValue(moduleName ?? "", out t))
                 return new DataTable();
-            return SqlHelper.ExecuteTable("select " + t[1] + "_ID as ID, " + t[1] + "_Name as Name, " + t[1] + "_ParentID as ParentID from " + t[0] + " order by " + t[1] + "_ID");
-        }
-
-        /// <summary>
-        /// 重新统计类别下的信息数：公司类别（u_UserType.UT_InfoNum）数其企业会员
-        /// </summary>
-        public void UpdateInfoCount(SortType sortType, long typeId)
-        {
-            SqlHelper.ExecuteNonQuery(CommandType.StoredProcedure, "XYP_UpdateUserTypeInfoCount", new SqlParameter("@UT_ID", typeId));
+            return SqlHelper.ExecuteTable("select " + t[1] + "_ID as ID, " + t[1] + "_Name as Name, " + t[2] + " as ParentID from " + t[0] + " order by " + t[1] + "_ID");
         }
     }
 }

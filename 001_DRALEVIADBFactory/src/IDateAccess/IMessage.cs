@@ -11,5 +11,8 @@ namespace DRALEVIA.IDateAccess
     {
         MessageInfo GetItem(long id);
         int Insert(MessageInfo info);
+        int Deletes(string ids);
+        int Update(long id);
+        int UpdateMess(long id);
     }
 }

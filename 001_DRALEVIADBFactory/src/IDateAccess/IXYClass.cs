@@ -10,7 +10,7 @@ namespace DRALEVIA.IDateAccess
     public interface IXYClass
     {
         DataTable GetClassPath(string moduleName, long typeId);
-        DataTable GetClasses(string moduleName);
         void UpdateInfoCount(SortType sortType, long typeId);
+        DataTable GetClasses(string moduleName);
     }
 }
