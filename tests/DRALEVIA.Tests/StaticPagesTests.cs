@@ -72,7 +72,7 @@ namespace DRALEVIA.Tests
             string file = Path.Combine(SiteRoot, "index.html");
             using (var admin = new AdminPagesTests.Admin())
             {
-                Assert.True(Function.CreateHTMLPage("", SiteRoot, Site.Url + "/index.aspx", "index.html"));
+                Assert.Contains("生成成功", admin.Get("/xymanage/HtmlPageManage/CreateHtmlPage.aspx?type=index"));
                 Assert.Equal(admin.Get("/index.aspx"), File.ReadAllText(file));
                 Assert.Contains("重新生成网站首页", admin.Open("/xymanage/HtmlPageManage/Default.aspx"));
                 admin.Submit("btnDelDef");
