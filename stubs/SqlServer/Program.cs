@@ -58,8 +58,8 @@ sealed class Server
         }
     }
 
-    // PostgreSQL side of T-SQL: case-insensitive text (citext), string +, bit compared with numbers,
-    // T-SQL's integer sum and avg (public comes before pg_catalog on the search path), the T-SQL functions the code uses, the catalog views that schema scripts query, and the stand-in's own tables.
+    // PostgreSQL side of T-SQL: case-insensitive text (citext), string +, bit compared with numbers and assigned or
+    // compared text, a datetime difference (an interval) compared with a number of days, T-SQL's integer sum and avg (public comes before pg_catalog on the search path), the T-SQL functions the code uses, the catalog views that schema scripts query, and the stand-in's own tables.
     const string Init = """
         CREATE EXTENSION citext;
         UPDATE pg_cast SET castcontext = 'a' WHERE castsource = 'integer'::regtype AND casttarget = 'boolean'::regtype;
@@ -75,12 +75,25 @@ sealed class Server
         CREATE OPERATOR <> (LEFTARG = boolean, RIGHTARG = integer, FUNCTION = tsql_ne, COMMUTATOR = <>, NEGATOR = =);
         CREATE OPERATOR = (LEFTARG = integer, RIGHTARG = boolean, FUNCTION = tsql_eq, COMMUTATOR = =, NEGATOR = <>);
         CREATE OPERATOR <> (LEFTARG = integer, RIGHTARG = boolean, FUNCTION = tsql_ne, COMMUTATOR = <>, NEGATOR = =);
+        CREATE FUNCTION tsql_bit(citext) RETURNS boolean LANGUAGE sql IMMUTABLE STRICT AS
+          $$SELECT CASE WHEN btrim($1) ~* '^(true|false)$' THEN btrim($1)::boolean ELSE btrim($1)::numeric <> 0 END$$;
+        CREATE CAST (citext AS boolean) WITH FUNCTION tsql_bit AS ASSIGNMENT;
+        CREATE FUNCTION tsql_eq(boolean, citext) RETURNS boolean LANGUAGE sql IMMUTABLE STRICT AS 'SELECT $1 = tsql_bit($2)';
+        CREATE FUNCTION tsql_ne(boolean, citext) RETURNS boolean LANGUAGE sql IMMUTABLE STRICT AS 'SELECT $1 <> tsql_bit($2)';
+        CREATE FUNCTION tsql_eq(citext, boolean) RETURNS boolean LANGUAGE sql IMMUTABLE STRICT AS 'SELECT tsql_bit($1) = $2';
+        CREATE FUNCTION tsql_ne(citext, boolean) RETURNS boolean LANGUAGE sql IMMUTABLE STRICT AS 'SELECT tsql_bit($1) <> $2';
+        CREATE OPERATOR = (LEFTARG = boolean, RIGHTARG = citext, FUNCTION = tsql_eq, COMMUTATOR = =, NEGATOR = <>);
+        CREATE OPERATOR <> (LEFTARG = boolean, RIGHTARG = citext, FUNCTION = tsql_ne, COMMUTATOR = <>, NEGATOR = =);
+        CREATE OPERATOR = (LEFTARG = citext, RIGHTARG = boolean, FUNCTION = tsql_eq, COMMUTATOR = =, NEGATOR = <>);
+        CREATE OPERATOR <> (LEFTARG = citext, RIGHTARG = boolean, FUNCTION = tsql_ne, COMMUTATOR = <>, NEGATOR = =);
         CREATE FUNCTION getdate() RETURNS timestamp LANGUAGE sql STABLE AS 'SELECT localtimestamp(3)';
         CREATE FUNCTION getutcdate() RETURNS timestamp LANGUAGE sql STABLE AS $$SELECT (now() AT TIME ZONE 'utc')::timestamp(3)$$;
         CREATE FUNCTION tsql_addd(timestamp, integer) RETURNS timestamp LANGUAGE sql IMMUTABLE STRICT AS $$SELECT $1 + $2 * interval '1 day'$$;
         CREATE FUNCTION tsql_subd(timestamp, integer) RETURNS timestamp LANGUAGE sql IMMUTABLE STRICT AS $$SELECT $1 - $2 * interval '1 day'$$;
         CREATE OPERATOR + (LEFTARG = timestamp, RIGHTARG = integer, FUNCTION = tsql_addd);
         CREATE OPERATOR - (LEFTARG = timestamp, RIGHTARG = integer, FUNCTION = tsql_subd);
+        CREATE FUNCTION tsql_lt(interval, integer) RETURNS boolean LANGUAGE sql IMMUTABLE STRICT AS $$SELECT $1 < $2 * interval '1 day'$$;
+        CREATE OPERATOR < (LEFTARG = interval, RIGHTARG = integer, FUNCTION = tsql_lt);
         CREATE AGGREGATE sum(integer) (SFUNC = int4pl, STYPE = integer);
         CREATE FUNCTION tsql_sum2(integer, smallint) RETURNS integer LANGUAGE sql IMMUTABLE AS 'SELECT CASE WHEN $2 IS NULL THEN $1 ELSE coalesce($1, 0) + $2 END';
         CREATE AGGREGATE sum(smallint) (SFUNC = tsql_sum2, STYPE = integer);

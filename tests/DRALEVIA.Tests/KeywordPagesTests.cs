@@ -187,5 +187,36 @@ namespace DRALEVIA.Tests
                 Assert.DoesNotContain(word, a.Get("/user/keywordjoinnow.aspx"));
             }
         }
+    
+
+        [Fact]
+        public void WithOnlyAnEndDateTheMembersWonAndLostRoundsThatEndedBeforeItAreListed()
+        {
+            using (var member = new Browser())
+            {
+                long u = NewMember(member, Unique("ke"));
+                // a round that ended the given number of days ago, bid on by the member and won by winner (or by nobody)
+                Func<int, long, string> round = (endedDaysAgo, winner) =>
+                {
+                    string title = Unique("kr");
+                    SqlHelper.ExecuteNonQuery(CommandType.Text, "insert into k_KeywordTimes (KT_Title, KI_ID, KT_BeginTime, KT_EndTime, KT_PutTime, KT_PutEndTime, KT_EndSign, U_ID1)" +
+                        " values (@t, 0, @e, @e, @e, @e, 1, @w)", new SqlParameter("@t", title), new SqlParameter("@e", DateTime.Now.AddDays(-endedDaysAgo)), new SqlParameter("@w", winner));
+                    SqlHelper.ExecuteNonQuery(CommandType.Text, "insert into k_UserContestTimes (KT_ID, U_ID, UT_Money) select KT_ID, @u, 110 from k_KeywordTimes where KT_Title=@t",
+                        new SqlParameter("@u", u), new SqlParameter("@t", title));
+                    return title;
+                };
+                string wonBefore = round(10, u), lostBefore = round(10, 0);
+                round(1, u);
+                round(1, 0);
+                var endOnly = new Dictionary<string, string> { ["begintime"] = "", ["endtime"] = DateTime.Now.AddDays(-5).ToString("yyyy-MM-dd") };
+
+                string won = member.Post("/user/userkeywordinfo.aspx", endOnly);
+                Assert.Contains("已成功竞价1个关键字", won);
+                Assert.Contains(wonBefore, won);
+                string lost = member.Post("/user/keywordabortedinfo.aspx", endOnly);
+                Assert.Contains("中有1个关键字没有竞价成功", lost);
+                Assert.Contains(lostBefore, lost);
+            }
+        }
     }
 }

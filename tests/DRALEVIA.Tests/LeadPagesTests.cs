@@ -233,5 +233,22 @@ namespace DRALEVIA.Tests
                 Assert.Equal(HttpStatusCode.NotFound, browser.Last.StatusCode);
             }
         }
+    
+
+        [Fact]
+        public void MemberRecommendsAnOfferToItsShopsFrontPage()
+        {
+            using (var browser = new Browser())
+            {
+                NewMember(browser, Unique("rs"));
+                string title = Unique("rs");
+                PostFromCentre(browser, "offer", LeadForm("offer", title));
+                long id = LeadId("offer", title);
+                Assert.Contains(title, browser.Get("/user/supplylist.aspx?ename=offer"));
+                string reply = browser.Post("/user/supplylist.aspx?ename=offer", new Dictionary<string, string> { ["SD_ID"] = id.ToString(), ["Supply"] = "推荐到网店首页" });
+                Assert.Contains("您选择中的信息已被推荐到网店", reply);
+                Assert.True(Convert.ToBoolean(Scalar("select isshop from i_Supply where SD_ID=@p", id)));
+            }
+        }
     }
 }
