@@ -32,5 +32,14 @@ namespace DRALEVIA.Business
                 return -2;
             return dal.IsPaid(userId, newsId) ? 1 : 0;
         }
+
+        /// <summary>
+        /// 会员为收费资讯付费：从虚拟币与现金帐户扣除所需金额（记为消费）并存付费记录，已付过的不再扣款。
+        /// 返回：0 已付费；-1 余额不足；-2 不是收费资讯
+        /// </summary>
+        public int Pay(long userId, long newsId)
+        {
+            return dal.Pay(userId, newsId);
+        }
     }
 }

@@ -72,6 +72,39 @@ CREATE TABLE n_ChargeNewsPay (
     CP_AddTime datetime NOT NULL DEFAULT getdate()
 )
 GO
+-- 会员为收费资讯付费：虚拟币帐户扣 CN_ConsumeWebMoney，现金帐户扣 CN_ConsumeMoney，各记一笔消费，并存付费记录。
+-- 返回 0 已付费（付过的不再扣款），-1 余额不足，-2 不是收费资讯
+CREATE PROCEDURE XYP_PayChargeNews
+    @U_ID bigint, @NS_ID bigint
+AS
+BEGIN
+    DECLARE @WebMoney money, @Money money, @WebLeft money, @Left money
+    SELECT @WebMoney = CN_ConsumeWebMoney, @Money = CN_ConsumeMoney FROM n_ChargeNews WHERE NS_ID = @NS_ID
+    IF @WebMoney IS NULL
+        RETURN -2
+    IF EXISTS (SELECT CP_ID FROM n_ChargeNewsPay WHERE U_ID = @U_ID AND NS_ID = @NS_ID)
+        RETURN 0
+    EXEC XYP_GetBidBalance @U_ID, 0, @WebLeft OUTPUT
+    EXEC XYP_GetBidBalance @U_ID, 1, @Left OUTPUT
+    IF @WebLeft < @WebMoney OR @Left < @Money
+        RETURN -1
+    BEGIN TRAN
+    IF @WebMoney > 0
+    BEGIN
+        UPDATE u_UserFictitiouCount SET C_LeftMoney = C_LeftMoney - @WebMoney WHERE U_ID = @U_ID
+        INSERT INTO u_FictitiouConsumption (U_ID, FC_Count, FC_Explain) VALUES (@U_ID, @WebMoney, '查看收费资讯')
+    END
+    IF @Money > 0
+    BEGIN
+        UPDATE u_UserGradeRelation SET UGR_LeftMoney = UGR_LeftMoney - @Money
+        WHERE UGR_ID = (SELECT max(UGR_ID) FROM u_UserGradeRelation WHERE U_ID = @U_ID)
+        INSERT INTO u_AccountConsumptionInfo (U_ID, AC_Count, AC_Explain) VALUES (@U_ID, 0 - @Money, '查看收费资讯')
+    END
+    INSERT INTO n_ChargeNewsPay (NS_ID, U_ID) VALUES (@NS_ID, @U_ID)
+    COMMIT
+    RETURN 0
+END
+GO
 -- 企业会员的公司动态
 CREATE TABLE u_News (
     N_ID int IDENTITY(1,1) NOT NULL PRIMARY KEY,

@@ -33,5 +33,13 @@ namespace DRALEVIA.SQLServer
                 new SqlParameter("@U_ID", userId), new SqlParameter("@NS_ID", newsId));
             return dt.Rows.Count > 0;
         }
+
+        /// <summary>
+        /// 会员为收费资讯付费（XYP_PayChargeNews）：0 已付费，-1 余额不足，-2 不是收费资讯
+        /// </summary>
+        public int Pay(long userId, long newsId)
+        {
+            return KeywordTimes.Run("XYP_PayChargeNews", new SqlParameter("@U_ID", userId), new SqlParameter("@NS_ID", newsId));
+        }
     }
 }

@@ -209,8 +209,110 @@ namespace DRALEVIA.Tests
                 Assert.Equal("新正文", edited.Content);
                 Assert.Equal(AuditingState.Wait, edited.State);
 
+                Assert.Contains(title, member.Post("/user/contributenewslist.aspx", new Dictionary<string, string> { ["new"] = "删除" }));
                 member.Post("/user/contributenewslist.aspx", new Dictionary<string, string> { ["new"] = "删除", ["sd_id"] = id.ToString() });
                 Assert.Null(new News().GetItem(id));
+            }
+        }
+
+        /// <summary>A member with 20 of virtual money and 10 of cash; its id.</summary>
+        static Browser WithMoney(out long memberId)
+        {
+            var member = LoggedIn(out memberId);
+            new UserFictitiouCount().UpdateUserFictitiouCount(memberId, 20);
+            SqlHelper.ExecuteNonQuery("update u_UserGradeRelation set UGR_LeftMoney = 10 where U_ID = " + memberId);
+            return member;
+        }
+
+        static decimal[] Balances(long memberId) => new[] { new UserFictitiouCount().GetItem(memberId).C_LeftMoney,
+            Convert.ToDecimal(Scalar("select UGR_LeftMoney from u_UserGradeRelation where U_ID = " + memberId)) };
+
+        /// <summary>What Showok() (js/news.js) posts from the charged article's prompt; where it sends the member.</summary>
+        static string Showok(Browser member, long article)
+        {
+            string page = member.Get("/news/content.aspx?ns_id=" + article);
+            Func<string, string> hidden = id => WebUtility.HtmlDecode(System.Text.RegularExpressions.Regex.Match(page, "id=\"" + id + "\" value=\"([^\"]*)\"").Groups[1].Value);
+            member.Post("/news/redirect.aspx?type=0&nsid=" + hidden("NID") + "&old=" + Uri.EscapeDataString(hidden("geturl"))
+                + "&new=" + Uri.EscapeDataString(hidden("newurl")), new Dictionary<string, string>());
+            return member.Location;
+        }
+
+        [Fact]
+        public void MemberPaysOnceForAChargedArticleAndReadsIt()
+        {
+            long article = NewArticle(NewChannel(), "付费正文", AuditingState.Pass);
+            Charge(article, 0, 7, 3);
+            using (var member = WithMoney(out long memberId))
+            {
+                Assert.Equal("/news/content.aspx?ns_id=" + article, Showok(member, article));
+                Assert.Contains("<div class=\"content\">付费正文</div>", member.Get(member.Location));
+                Assert.Equal(new[] { 13m, 7m }, Balances(memberId));
+                Assert.Equal(-3m, Convert.ToDecimal(Scalar("select AC_Count from u_AccountConsumptionInfo where U_ID = " + memberId)));
+                Assert.Equal(7m, Convert.ToDecimal(Scalar("select FC_Count from u_FictitiouConsumption where U_ID = " + memberId)));
+
+                member.Post("/news/redirect.aspx?type=0&nsid=" + article, new Dictionary<string, string>());
+                Assert.Contains("付费正文", member.Get("/news/content.aspx?ns_id=" + article));
+                Assert.Equal(new[] { 13m, 7m }, Balances(memberId));
+            }
+        }
+
+        [Fact]
+        public void MemberWithoutEnoughMoneyIsSentToTopUpAndPaysNothing()
+        {
+            long article = NewArticle(NewChannel(), "贵的正文", AuditingState.Pass);
+            Charge(article, 0, 1, 11);
+            using (var member = WithMoney(out long memberId))
+            {
+                string location = Showok(member, article);
+                Assert.StartsWith("/news/redirect.aspx?type=1&ret=-1", location);
+                Assert.Contains("user/inputmoney.aspx", member.Get(location));
+                Assert.Equal(new[] { 20m, 10m }, Balances(memberId));
+                Assert.DoesNotContain("贵的正文", member.Get("/news/content.aspx?ns_id=" + article));
+            }
+        }
+
+        [Fact]
+        public void MembersCommentAndTheCommentsListOnTheCommentPageAndTheArticle()
+        {
+            long article = NewArticle(NewChannel(), "z", AuditingState.Pass);
+            string page = "/news/comment.aspx?ns_id=" + article, first = Unique("评论"), second = Unique("评论");
+            using (var one = LoggedIn(out _))
+            using (var two = LoggedIn(out _))
+            using (var visitor = new Browser())
+            {
+                Assert.Contains("该资讯不允许评论", one.Post(page, new Dictionary<string, string> { ["content"] = first }));
+                SqlHelper.ExecuteNonQuery("update n_News set NS_IsAllowComment = 1 where NS_ID = " + article);
+                Assert.Contains("name=\"content\"", one.Get(page));
+                one.Post(page, new Dictionary<string, string> { ["content"] = first });
+                Assert.Equal(page, one.Location);
+                two.Post(page, new Dictionary<string, string> { ["content"] = second });
+                Assert.Contains("评论内容不能为空", two.Post(page, new Dictionary<string, string> { ["content"] = " " }));
+
+                Assert.Contains("请先登录再发表评论", visitor.Post(page, new Dictionary<string, string> { ["content"] = "游客" }));
+                string list = visitor.Get(page);
+                Assert.Contains("login.aspx?surl=", list);
+                Assert.True(list.IndexOf(second) >= 0 && list.IndexOf(second) < list.IndexOf(first));
+                Assert.Equal(2L, Convert.ToInt64(Scalar("select count(*) from n_NewsDiscuss where NS_ID = " + article)));
+
+                // 资讯页加载时 GetDiscuss() 把评论页的 #discusslist 放进 #discuss
+                Assert.Contains("<div id=\"discuss\" data-nsid=\"" + article + "\">", visitor.Get("/news/content.aspx?ns_id=" + article));
+                Assert.Contains("\"/news/comment.aspx?ns_id=\"", visitor.Get("/js/news.js"));
+                Assert.Contains("<div id=\"discusslist\">", list);
+            }
+        }
+
+        [Fact]
+        public void RelatedNewsLinkOpensTheArticlesFirstChannel()
+        {
+            int channel = NewChannel();
+            long article = NewArticle(channel, "a", AuditingState.Pass);
+            NewArticle(channel, "b", AuditingState.Pass);
+            using (var visitor = new Browser())
+            {
+                string script = visitor.Get("/Common/webservice.ashx?AC=xy002&NewsID=" + article);
+                string link = System.Text.RegularExpressions.Regex.Match(script, @"/news/channel\.aspx\?nt_id=[^\\']*").Value;
+                Assert.Equal("/news/channel.aspx?nt_id=" + channel, link);
+                Assert.DoesNotContain("频道已被删除或不存在", visitor.Get(link));
             }
         }
     }

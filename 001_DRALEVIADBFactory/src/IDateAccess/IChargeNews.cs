@@ -11,5 +11,6 @@ namespace DRALEVIA.IDateAccess
     {
         bool GetCharge(long newsId, out short visitPopedom, out int consumeWebMoney, out int consumeMoney);
         bool IsPaid(long userId, long newsId);
+        int Pay(long userId, long newsId);
     }
 }

@@ -9,5 +9,6 @@ namespace DRALEVIA.IDateAccess
     /// </summary>
     public interface INewsDiscuss
     {
+        int Insert(long newsId, long userId, string content);
     }
 }

@@ -18,11 +18,17 @@ namespace DRALEVIA.Page.news
         public string NDUserName = "";
         public string NewsID = "";
         public string strMsg = "";
+        public bool IsAllowComment = false;
 
 
         protected override void OnLoad(EventArgs e)
         {
             base.OnLoad(e);
+            if (pageinfo.IsPost)
+            {
+                this.AddDiscuss(MyConvert.GetInt64(XYRequest.GetQueryString("ns_id")));
+                return;
+            }
             if (!pageinfo.IsPost)
             {
 
@@ -37,11 +43,16 @@ namespace DRALEVIA.Page.news
                     seo.Description = nsinfo.Leadin;
                     seo.Keywords = nsinfo.Keyword;
                     seo.Robots = true;
-                    // The user fields stay empty for anonymous readers.
+                    this.IsAllowComment = nsinfo.IsAllowComment;
+                    // The user fields stay empty for anonymous readers, who get the login link instead.
                     if (CheckUser.CheckUserLogin())
                     {
                         this.NDUserID = userinfo.userid.ToString();
                         this.NDUserName = userinfo.loginname;
+                    }
+                    else
+                    {
+                        this.Geturl = this.LoginUrl(newsId);
                     }
                     // Only the first type id of the article drives the navigation trail.
                     string[] array = DRALEVIA.Core.Utils.RemoveComma(nsinfo.TypeIds).Split(',');
@@ -84,6 +95,47 @@ namespace DRALEVIA.Page.news
                 }
 
             }
+        }
+
+        /// <summary>
+        /// Stores a posted comment for the logged-in member on an article that allows comments;
+        /// an empty comment is refused. Back to the comment list afterwards.
+        /// </summary>
+        private void AddDiscuss(long newsId)
+        {
+            string url = config.WebURL + "news/comment." + config.Suffix + "?ns_id=" + newsId;
+            NewsInfo nsinfo = new News().GetItem(newsId);
+            string content = XYRequest.GetFormString("content").Trim();
+            if (nsinfo == null)
+            {
+                this.GotoMsgBoxPage("资讯不存在或已被删除！", 5, config.WebURL + "news/");
+            }
+            else if (!CheckUser.CheckUserLogin())
+            {
+                this.GotoMsgBoxPage("请先登录再发表评论！", 5, this.LoginUrl(newsId));
+            }
+            else if (!nsinfo.IsAllowComment)
+            {
+                this.GotoMsgBoxPage("该资讯不允许评论！", 5, url);
+            }
+            else if (content.Equals(""))
+            {
+                this.GotoMsgBoxPage("评论内容不能为空！", 5, url);
+            }
+            else
+            {
+                new NewsDiscuss().Insert(newsId, userinfo.userid, content);
+                this.GotoPage(url);
+            }
+        }
+
+        /// <summary>
+        /// The login page, coming back to this article's comments.
+        /// </summary>
+        private string LoginUrl(long newsId)
+        {
+            return config.WebURL + "login." + config.Suffix + "?surl="
+                + DRALEVIA.Core.Utils.JSEscape(config.WebURL + "news/comment." + config.Suffix + "?ns_id=" + newsId);
         }
 
         /// <summary>

@@ -72,6 +72,13 @@ namespace DRALEVIA.Page.news
 					}
 					System.Int32 result = bll_cn.GetIsCharged(this.userId,this.newsId,out this.cnconsumewebmoney,out this.cnconsumemoney);
 
+					//确定付费（Showok 提交）：付费后回到资讯，已付过的不再扣款
+					if(pageinfo.IsPost && result >= 0)
+					{
+						this.PayNews(bll_cn, result, prvurl, nexturl);
+						return;
+					}
+
 					if(result<0)
 					{
 						//if not login
@@ -188,6 +195,25 @@ namespace DRALEVIA.Page.news
 				cueinfo = "<p>您的权限不足以查看此条资讯！<br/><br/><a href=\" "+HttpUtility.HtmlAttributeEncode(prvurl) +" \">点此返回</a></p>";
 			}
         }
+
+		/// <summary>
+		/// 扣款成功回到资讯 nexturl，否则转到扣款结果提示（type=1：ret=-1 余额不足，ret=0 参数错误）
+		/// </summary>
+		private void PayNews(ChargeNews bll_cn, int result, string prvurl, string nexturl)
+		{
+			int ret = result == 1 ? 0 : bll_cn.Pay(this.userId, this.newsId);
+			if(ret == 0)
+			{
+				if(nexturl == "#")
+				{
+					nexturl = config.WebURL + "news/content." + config.Suffix + "?ns_id=" + this.newsId;
+				}
+				GotoPage(nexturl);
+				return;
+			}
+			GotoPage(config.WebURL + "news/redirect." + config.Suffix + "?type=1&ret=" + (ret == -1 ? -1 : 0)
+				+ "&old=" + HttpUtility.UrlEncode(prvurl));
+		}
 
 		private static string GetLinkUrl(string url, string fallback)
 		{

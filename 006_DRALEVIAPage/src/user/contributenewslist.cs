@@ -51,6 +51,11 @@ namespace DRALEVIA.Page.user
                             GotoMsgBoxPage("删除失败！", 3, "" + config.WebURL + "user/contributenewslist." + config.Suffix + "");
                         }
                     }
+                    else
+                    {
+                        //未选中时仍列出投稿
+                        NEWlsit(userinfo.userid);
+                    }
                 }
                 else
                 {

@@ -158,11 +158,13 @@ namespace DRALEVIA.Web.Common
             StringBuilder strHtml = new StringBuilder("<ul>");
             foreach (DataRow dr in dt.Rows)
             {
+                //资讯的第一个栏目
+                string typeId = Utils.RemoveComma(dr["nt_id"].ToString()).Split(',')[0];
                 if (WebInfo.Instance.IsBogusStatic)
                 {
                     strHtml.Append("<li>");
                     strHtml.Append("[");
-                    strHtml.Append("<a href='/news/channel-").Append(dr["nt_id"]+"."+ WebInfo.Instance.WebSuffix +"'>");
+                    strHtml.Append("<a href='/news/channel-").Append(typeId+"."+ WebInfo.Instance.WebSuffix +"'>");
                     strHtml.Append(HttpUtility.HtmlEncode(dr["NT_Name"].ToString()));
                     strHtml.Append("</a>");
                     strHtml.Append("]&nbsp;");
@@ -177,7 +179,7 @@ namespace DRALEVIA.Web.Common
                 {
                     strHtml.Append("<li>");
                     strHtml.Append("[");
-                    strHtml.Append("<a href='/news/channel."+ WebInfo.Instance.WebSuffix +"?nt_id=").Append(dr["nt_id"] + "'>");
+                    strHtml.Append("<a href='/news/channel."+ WebInfo.Instance.WebSuffix +"?nt_id=").Append(typeId + "'>");
                     strHtml.Append(HttpUtility.HtmlEncode(dr["NT_Name"].ToString()));
                     strHtml.Append("</a>");
                     strHtml.Append("]&nbsp;");
