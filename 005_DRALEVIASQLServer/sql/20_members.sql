@@ -133,7 +133,9 @@ CREATE TABLE u_userinfo (
     UI_EmployeeTotal nvarchar(50) NOT NULL DEFAULT '',
     UI_SupplyPro nvarchar(255) NOT NULL DEFAULT '',
     UI_BuyPro nvarchar(255) NOT NULL DEFAULT '',
-    UI_MainProduct nvarchar(255) NOT NULL DEFAULT ''
+    UI_MainProduct nvarchar(255) NOT NULL DEFAULT '',
+    -- 主营产品的另一列名：会员中心的公司搜索（user/companys）按它查找，随 UI_MainProduct 写入
+    U_PType nvarchar(255) NOT NULL DEFAULT ''
 )
 GO
 -- 个人会员资料
@@ -248,11 +250,11 @@ BEGIN
     INSERT INTO u_userinfo (U_ID, UI_Name, UI_LinkMan, UI_Sex, UI_Section, UI_Post, UI_Telephone, UI_Fax, UI_Mobil,
         UI_IM, UI_Address, UI_Postcode, UI_HomePage, UI_Character, UI_License, UI_Synopsis, Area_ID, UI_RegAreaID,
         UT_ID, UI_TradeIds, UI_SupplyOrBuy, UI_Mode, UI_RegisteredCapital, UI_MoneyType, UI_RegYear,
-        UI_BusinessAddress, UI_EmployeeTotal, UI_SupplyPro, UI_BuyPro, UI_MainProduct)
+        UI_BusinessAddress, UI_EmployeeTotal, UI_SupplyPro, UI_BuyPro, UI_MainProduct, U_PType)
     VALUES (@U_ID, @UI_Name, @UI_LinkMan, @UI_Sex, @UI_Section, @UI_Post, @UI_Telephone, @UI_Fax, @UI_Mobil,
         @UI_IM, @UI_Address, @UI_Postcode, @UI_HomePage, @UI_Character, @UI_License, @UI_Synopsis, @Area_ID, @UI_RegAreaID,
         @UT_ID, @UI_TradeIds, @UI_SupplyOrBuy, @UI_Mode, @UI_RegisteredCapital, @UI_MoneyType, @UI_RegYear,
-        @UI_BusinessAddress, @UI_EmployeeTotal, @UI_SupplyPro, @UI_BuyPro, @UI_MainProduct)
+        @UI_BusinessAddress, @UI_EmployeeTotal, @UI_SupplyPro, @UI_BuyPro, @UI_MainProduct, @UI_MainProduct)
 END
 GO
 -- 更新企业资料，帐号的邮箱一并更新
@@ -274,7 +276,7 @@ BEGIN
         UT_ID = @UT_ID, UI_TradeIds = @UI_TradeIds, UI_SupplyOrBuy = @UI_SupplyOrBuy, UI_Mode = @UI_Mode,
         UI_RegisteredCapital = @UI_RegisteredCapital, UI_MoneyType = @UI_MoneyType, UI_RegYear = @UI_RegYear,
         UI_BusinessAddress = @UI_BusinessAddress, UI_EmployeeTotal = @UI_EmployeeTotal, UI_SupplyPro = @UI_SupplyPro,
-        UI_BuyPro = @UI_BuyPro, UI_MainProduct = @UI_MainProduct
+        UI_BuyPro = @UI_BuyPro, UI_MainProduct = @UI_MainProduct, U_PType = @UI_MainProduct
     WHERE U_ID = @U_ID
     UPDATE u_User SET U_Email = @U_Email WHERE U_ID = @U_ID
 END

@@ -1,6 +1,6 @@
 <%@ Page Language="C#" Inherits="DRALEVIA.Page.job.list" %>
 <!-- #include virtual="/inc/top.inc" -->
-<script>function SetJobSearchDefaultValue() {}</script>
+<script src="/js/forms.js"></script>
 <%-- 页面类拼好条件 pageinfo.StrPageSeachWhere（列表标签所用），此处按它分页列出 XYV_Engageinfo（回发时没有条件，不列出） --%>
 <% string where = pageinfo.StrPageSeachWhere == "" ? "1=0" : pageinfo.StrPageSeachWhere; int total;
    System.Data.DataTable jobs = DRALEVIA.Business.Utils.GetPaginationData("XYV_Engageinfo", "EI_ID", "*", "EI_AddDate desc", where, 20, pageinfo.PageIndex, out total);

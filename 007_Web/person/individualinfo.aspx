@@ -1,6 +1,6 @@
 <%@ Page Language="C#" Inherits="DRALEVIA.Page.person.individualinfo" %>
 <!-- #include virtual="/inc/top.inc" -->
-<script>function IndividualLoad(sex) {}</script>
+<script src="/js/forms.js"></script>
 <h1><%: pageinfo.PageTitle %></h1>
 <form method="post" action="individualinfo.aspx" enctype="multipart/form-data">
 <p>真实姓名 <input name="txtname" value="<%: userinfo.realname %>">

@@ -1,6 +1,7 @@
 <%@ Page Language="C#" Inherits="DRALEVIA.Page.user.adv_post" %>
 <!-- #include virtual="/inc/top.inc" -->
-<script>function InitEndDate(date, days) {} function getsurrogateproductname() {} function pageInit() {}</script>
+<script src="/js/forms.js"></script>
+<script>function pageInit() {}</script>
 <h1>修改<%: module.CName %>信息</h1>
 <% string kind = module.PEName != "" ? module.PEName : module.EName;
    System.Collections.Generic.List<DRALEVIA.Configuration.ModuleItemInfo> items = module.Item;

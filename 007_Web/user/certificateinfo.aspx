@@ -1,6 +1,6 @@
 <%@ Page Language="C#" Inherits="DRALEVIA.Page.user.certificateinfo" %>
 <!-- #include virtual="/inc/top.inc" -->
-<script>function certificateLoad(type) {}</script>
+<script src="/js/forms.js"></script>
 <h1><%: pageinfo.PageTitle %></h1>
 <% if (mce != null) { %>
 <% if (isaudited == "False") { %><p>审核：<%: causation %> <%: advice %></p><% } %>

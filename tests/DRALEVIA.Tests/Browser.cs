@@ -5,7 +5,9 @@ using System.Data.SqlClient;
 using System.IO;
 using System.Net;
 using System.Net.Http;
+using System.Linq;
 using System.Text;
+using System.Text.RegularExpressions;
 using DRALEVIA.Business;
 using DRALEVIA.Core.Data;
 using DRALEVIA.Model;
@@ -67,6 +69,40 @@ namespace DRALEVIA.Tests
         }
 
         public void Dispose() => client.Dispose();
+
+        /// <summary>The named fields of the page's first form as a browser posts them unchanged (scripts not run): inputs but
+        /// files and buttons, the checked radios and checkboxes, each select's chosen option (else its first), textareas.</summary>
+        public static Dictionary<string, string> FormFields(string page)
+        {
+            string form = page.Substring(page.IndexOf("<form"));
+            form = form.Substring(0, form.IndexOf("</form>"));
+            var fields = new Dictionary<string, string>();
+            foreach (Match m in Regex.Matches(form, @"<input\b([^>]*)>|<select\b([^>]*)>(.*?)</select>|<textarea\b([^>]*)>(.*?)</textarea>", RegexOptions.Singleline))
+            {
+                string attributes = m.Groups[1].Value + m.Groups[2].Value + m.Groups[4].Value, name = Attribute(attributes, "name"), type = Attribute(attributes, "type");
+                if (name == null || type == "file" || type == "submit" || (type == "radio" || type == "checkbox") && !Regex.IsMatch(attributes, @"\schecked\b"))
+                    continue;
+                if (m.Groups[2].Success)
+                {
+                    var options = Regex.Matches(m.Groups[3].Value, "<option\\b([^>]*)>([^<]*)").Cast<Match>().ToList();
+                    Match chosen = options.FirstOrDefault(o => Regex.IsMatch(o.Groups[1].Value, @"\sselected\b")) ?? options.FirstOrDefault();
+                    if (chosen != null)
+                        fields[name] = Attribute(chosen.Groups[1].Value, "value") ?? WebUtility.HtmlDecode(chosen.Groups[2].Value);
+                }
+                else
+                    fields[name] = m.Groups[4].Success ? WebUtility.HtmlDecode(m.Groups[5].Value) : Attribute(attributes, "value") ?? "";
+            }
+            return fields;
+        }
+
+        static string Attribute(string attributes, string name)
+        {
+            Match m = Regex.Match(attributes, "\\s" + name + "=\"([^\"]*)\"");
+            return m.Success ? WebUtility.HtmlDecode(m.Groups[1].Value) : null;
+        }
+
+        /// <summary>The script the page runs on load (body onload), decoded.</summary>
+        public static string OnLoad(string page) => WebUtility.HtmlDecode(Regex.Match(page, "<body onload=\"([^\"]*)\"").Groups[1].Value);
     }
 
     /// <summary>Data helpers shared by the tests.</summary>
@@ -76,6 +112,10 @@ namespace DRALEVIA.Tests
 
         public static object Scalar(string sql, object p) =>
             SqlHelper.ExecuteTable(CommandType.Text, sql, new SqlParameter("@p", p)).Rows[0][0];
+
+        /// <summary>The values of the first row the query returns.</summary>
+        public static object[] Row(string sql, object p) =>
+            SqlHelper.ExecuteTable(CommandType.Text, sql, new SqlParameter("@p", p)).Rows[0].ItemArray;
 
         /// <summary>Registers an audited company member (or personal member, named 李四) through the register page;
         /// the browser stays logged in. Returns the member's id.</summary>

@@ -193,5 +193,41 @@ namespace DRALEVIA.Tests
                 Assert.Contains("没有选择记录，无法进行操作。", company.Get("/user/resumeinfo.aspx"));
             }
         }
+
+        [Fact]
+        public void ResumeFormAndJobPagesCallTheirScriptHooksWithTheStoredOrSearchedValues()
+        {
+            long id;
+            using (var person = new Browser())
+            {
+                id = NewMember(person, Unique("jh"), false);
+                Assert.Equal("IndividualLoad('1');", Browser.OnLoad(person.Get("/person/individualinfo.aspx")));
+                Assert.Contains("修改成功", person.Post("/person/resume.aspx", new Dictionary<string, string>
+                {
+                    ["schoolname"] = "深圳大学", ["Speciality"] = "计算机", ["Gyear"] = "2012-07-01", ["Schoolage"] = "本科", ["JobYear"] = "3",
+                    ["Intentjob"] = "程序员", ["Intentpay"] = "9000", ["areatypeid"] = "201", ["Experience"] = "写程序", ["txtResume"] = "踏实"
+                }));
+                object[] stored = Row("select * from u_Resume where U_ID=@p", id);
+                string page = person.Get("/person/resume.aspx");
+                Assert.Contains("<script src=\"/js/forms.js\">", page);
+                Assert.Matches(@"Loadresume\('[^']+','本科','3','[^']*深圳','201'\)", Browser.OnLoad(page));
+                Assert.Contains("修改成功", person.Post("/person/resume.aspx", Browser.FormFields(page)));
+                Assert.Equal(stored, Row("select * from u_Resume where U_ID=@p", id));
+            }
+
+            string list = Visitor("/job/list.aspx?keyword=x&date=7");
+            Assert.Equal("SetJobSearchDefaultValue();", Browser.OnLoad(list));
+            Assert.Contains("<option value=\"7\">", list);
+            string resumes = Visitor("/job/resumelist.aspx?Schoolage=本科");
+            Assert.Equal("SetResumeSearchDefaultValue();", Browser.OnLoad(resumes));
+            Assert.Contains("name=\"Schoolage\"", resumes);
+            string shown = Visitor("/job/resume.aspx?id=" + id);
+            Assert.Equal("GetResume('" + id + "');", Browser.OnLoad(shown));
+            Assert.Contains("<div id=\"resume\">", shown);
+            string script = Visitor("/js/forms.js");
+            foreach (string hook in new[] { "InitUserInfo", "InitUserMoreInfo", "IndividualLoad", "Loadresume", "certificateLoad", "InitEndDate",
+                "getsurrogateproductname", "SetJobSearchDefaultValue", "SetResumeSearchDefaultValue", "GetResume" })
+                Assert.Matches(@"function " + hook + @"\([^)]*\) \{\s*[^\s}]", script);
+        }
     }
 }

@@ -233,5 +233,75 @@ namespace DRALEVIA.Tests
                 Assert.Equal(HttpStatusCode.NotFound, browser.Last.StatusCode);
             }
         }
+
+        [Fact]
+        public void EditFormShowsTheLeadsStoredTypeAndProductCategorySoSavingItUnchangedKeepsThem()
+        {
+            using (var browser = new Browser())
+            {
+                long user = NewMember(browser, Unique("et"));
+                string category = Unique("分类");
+                SqlHelper.ExecuteNonQuery(CommandType.Text, "insert into XY_CompanyProductType (UserId, Ptname) values (" + user + ", @p)", new SqlParameter("@p", category));
+                string cat = Scalar("select ID from XY_CompanyProductType where Ptname=@p", category).ToString();
+                Assert.Contains("\">" + category + "</option>", browser.Get("/user/dis_post_step.aspx?ename=offer"));
+                string title = Unique("offer");
+                var form = LeadForm("offer", title);
+                form["items"] = "2";
+                form["upt"] = cat;
+                PostFromCentre(browser, "offer", form);
+                long id = LeadId("offer", title);
+                string columns = "select SD_Title, SD_Description, SD_Flag, PT_ID, SD_EndDate, SD_UseFulDate, SD_Price, SD_Unit, SD_LeastNum, SD_CountNum, companyproducttypeid from i_Supply where SD_ID=@p";
+                object[] stored = Row(columns, id);
+
+                string edit = "/user/adv_post.aspx?ename=offer&info_ID=" + id + "&flag=0";
+                string page = browser.Get(edit);
+                Assert.Matches(@"^InitEndDate\('[^']+',30\)$", Browser.OnLoad(page));
+                var fields = Browser.FormFields(page);
+                Assert.Equal(new[] { "2", cat }, new[] { fields["items"], fields["upt"] });
+                Assert.Contains("更新成功", browser.PostMultipart(edit, fields, edit));
+                Assert.Equal(stored, Row(columns, id));
+                fields["items"] = "1";
+                browser.PostMultipart(edit, fields, edit);
+                Assert.Equal(1, Convert.ToInt32(Scalar("select SD_Flag from i_Supply where SD_ID=@p", id)));
+            }
+        }
+
+        [Fact]
+        public void InvestmentAreaIsNationwideOrTheTypedCityInTheCentreTheEditFormAndTheWizard()
+        {
+            using (var browser = new Browser())
+            {
+                NewMember(browser, Unique("ia"));
+                string page = browser.Get("/user/dis_post_step.aspx?ename=investment");
+                Assert.Contains("name=\"rbcity\" value=\"\"", page);
+                string city = Unique("investment"), nationwide = Unique("investment");
+                var form = Browser.FormFields(page);
+                form["hidTypeId"] = "1";
+                form["infotitle"] = nationwide;
+                form["city"] = "深圳";
+                PostFromCentre(browser, "investment", form);
+                form["infotitle"] = city;
+                form["rbcity"] = "";
+                PostFromCentre(browser, "investment", form);
+                string area = "select IBI_Area from i_InviteBusinessmanInfo where IBI_Title=@p";
+                Assert.Equal(new object[] { "全国", "深圳" }, new[] { Scalar(area, nationwide), Scalar(area, city) });
+
+                string edit = "/user/adv_post.aspx?ename=investment&info_ID=" + LeadId("investment", city);
+                page = browser.Get(edit);
+                Assert.EndsWith(",'1','深圳');pageInit();", Browser.OnLoad(page));
+                var fields = Browser.FormFields(page);
+                Assert.Equal(new[] { "", "深圳" }, new[] { fields["rbcity"], fields["city"] });
+                Assert.Contains("更新成功", browser.PostMultipart(edit, fields, edit));
+                Assert.Equal("深圳", Scalar(area, city));
+
+                string wizard = Unique("investment");
+                fields = Browser.FormFields(browser.Get("/post_input.aspx?module=investment"));
+                Assert.Equal(new[] { "全国", "" }, new[] { fields["ckarea"], fields["city"] });
+                fields["hidTypeId"] = "1";
+                fields["infotitle"] = wizard;
+                Assert.Contains("信息发布成功", browser.PostMultipart("/post_result.aspx", fields, "/post_input.aspx?module=investment"));
+                Assert.Equal("全国", Scalar(area, wizard));
+            }
+        }
     }
 }

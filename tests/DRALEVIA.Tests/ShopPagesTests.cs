@@ -265,5 +265,86 @@ namespace DRALEVIA.Tests
                 Assert.Contains("<img src=\"" + u + "\">", Visitor("/shop/certificateinfo.aspx?u_name=" + name + "&id=" + u));
             }
         }
+
+        [Fact]
+        public void ProfileFormsShowTheStoredProfileSoSavingThemUnchangedKeepsIt()
+        {
+            using (var member = new Browser())
+            {
+                long id = NewMember(member, Unique("pf"));
+                Assert.Contains("资料完善成功", member.Post("/user/edituserinfo.aspx", new Dictionary<string, string>
+                {
+                    ["companyname"] = Unique("公司"), ["companyid"] = "2", ["utype"] = "私营企业", ["linkman"] = "王五", ["sext"] = "0", ["section"] = "销售部",
+                    ["post"] = "经理", ["telephone"] = "0755-1", ["fax"] = "0755-2", ["lbMobile"] = "139", ["email"] = Unique("pf") + "@example.com",
+                    ["areatypeid"] = "20101", ["txtarea"] = "科技园", ["txtpostcard"] = "518000", ["homepage"] = "http://example.com/",
+                    ["supplyorbuy"] = "2", ["supplyproduct"] = "机床", ["buyproduct"] = "钢材", ["tradeid"] = "3,5"
+                }));
+                var more = new Dictionary<string, string>
+                {
+                    ["modetype"] = "贸易型", ["money"] = "500", ["moneytype"] = "人民币", ["companynian"] = "2001", ["employeetotal"] = "50",
+                    ["areatypeid"] = "201", ["address"] = "南山", ["lbjianjie"] = "简介 <b>&"
+                };
+                for (int i = 0; i < 6; i++)
+                    more["pt" + (i > 0 ? i.ToString() : "")] = "产品" + i;
+                Assert.Contains("资料完善成功", member.Post("/user/edituserinfomore.aspx", more));
+                object[] stored = Row("select * from u_userinfo where U_ID=@p", id);
+
+                string page = member.Get("/user/edituserinfo.aspx");
+                Assert.Contains("<script src=\"/js/forms.js\">", page);
+                Assert.Equal("InitUserInfo('0','2','私营企业')", Browser.OnLoad(page));
+                Assert.Contains("资料完善成功", member.Post("/user/edituserinfo.aspx", Browser.FormFields(page)));
+                page = member.Get("/user/edituserinfomore.aspx");
+                Assert.Equal("InitUserMoreInfo('贸易型','50')", Browser.OnLoad(page));
+                Assert.Contains("资料完善成功", member.Post("/user/edituserinfomore.aspx", Browser.FormFields(page)));
+                Assert.Equal(stored, Row("select * from u_userinfo where U_ID=@p", id));
+
+                var form = Browser.FormFields(member.Get("/user/edituserinfo.aspx"));
+                form["buyproduct"] = "铝材";
+                member.Post("/user/edituserinfo.aspx", form);
+                Assert.Equal("铝材", Scalar("select UI_BuyPro from u_userinfo where U_ID=@p", id));
+            }
+        }
+
+        [Fact]
+        public void CompanySearchFindsACompanyByItsMainProduct()
+        {
+            string product = Unique("产品");
+            long id;
+            using (var owner = new Browser())
+            {
+                id = NewMember(owner, Unique("cp"));
+                var form = Browser.FormFields(owner.Get("/user/edituserinfo.aspx"));
+                form["supplyproduct"] = "机床," + product;
+                Assert.Contains("资料完善成功", owner.Post("/user/edituserinfo.aspx", form));
+            }
+            using (var member = new Browser())
+            {
+                NewMember(member, Unique("cs"));
+                Assert.Contains("name=\"product\"", member.Get("/user/companys.aspx"));
+                Assert.Contains("companysee.aspx?seeuid=" + id + "\"", member.Post("/user/companys.aspx", new Dictionary<string, string> { ["product"] = product }));
+                Assert.DoesNotContain("companysee.aspx?seeuid=", member.Post("/user/companys.aspx", new Dictionary<string, string> { ["product"] = Unique("无") }));
+            }
+        }
+
+        [Fact]
+        public void CertificateFormChoosesTheStoredTypeSoSavingItUnchangedKeepsIt()
+        {
+            string cert = Unique("证书");
+            using (var member = new Browser())
+            {
+                NewMember(member, Unique("ct"));
+                var form = new Dictionary<string, string> { ["txtname"] = cert, ["txtorgan"] = "质检局", ["txttype"] = "3", ["txtbegin"] = "2020-01-01", ["txtupto"] = "2030-01-01" };
+                Assert.Contains("添加成功", member.PostMultipart("/user/certificateadd.aspx", form, null, "cert.png"));
+                long ce = Convert.ToInt64(Scalar("select CE_ID from u_Certificate where CE_Name=@p", cert));
+                object[] stored = Row("select CE_Name, CE_Organ, CE_Type, CE_Begin, CE_Upto from u_Certificate where CE_ID=@p", ce);
+
+                string page = member.Get("/user/certificateinfo.aspx?ce_id=" + ce);
+                Assert.Contains("<script src=\"/js/forms.js\">", page);
+                Assert.Equal("certificateLoad(3)", Browser.OnLoad(page).Trim());
+                Assert.Equal("3", Browser.FormFields(page)["txttype"]);
+                Assert.Contains("修改成功", member.PostMultipart("/user/certificateinfo.aspx?ce_id=" + ce, Browser.FormFields(page)));
+                Assert.Equal(stored, Row("select CE_Name, CE_Organ, CE_Type, CE_Begin, CE_Upto from u_Certificate where CE_ID=@p", ce));
+            }
+        }
     }
 }

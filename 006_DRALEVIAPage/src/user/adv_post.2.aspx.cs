@@ -113,6 +113,7 @@ namespace DRALEVIA.Page.user
                     this.companyprotype = suplyInfo.CompanyProductTypeId.ToString();
                     filedinnerhtml = "";
                     this.typeid = suplyInfo.SortID.ToString();
+                    flag = suplyInfo.InfoType;
                     pageinfo.OnLoadEvents = "InitEndDate('" + suplyInfo.EndTime.ToShortDateString() + "'," + suplyInfo.UseFulDate + ")";
                 }
 
@@ -139,6 +140,7 @@ namespace DRALEVIA.Page.user
                     this.title = demandInfo.Title.ToString();
                     this.filedinnerhtml = "";
                     typeid = demandInfo.SortID.ToString();
+                    flag = demandInfo.InfoType;
                     pageinfo.OnLoadEvents = "InitEndDate('" + demandInfo.EndTime.ToShortDateString() + "'," + demandInfo.UseFulDate + ")";
                 }
                 //招商
@@ -168,6 +170,7 @@ namespace DRALEVIA.Page.user
                         this.area = "";
                     }
                     this.typeid = ei.SortID.ToString();
+                    flag = ei.InfoType;
                     pageinfo.OnLoadEvents = "getsurrogateproductname('" + ei.SortID.ToString() + "','" + ei.SortName.ToString() + "','" + ei.EndTime.ToShortDateString() + "'," + ei.UseFulDate + ",'" + ei.InfoType + "','" + ei.A_Area + "');";
                     pageinfo.OnLoadEvents += "pageInit();";
 
@@ -190,6 +193,7 @@ namespace DRALEVIA.Page.user
                     this.title = serviceInfo.Title.ToString();
                     this.filedinnerhtml = "";
                     this.typeid = serviceInfo.SortID.ToString();
+                    flag = serviceInfo.InfoType;
                     pageinfo.OnLoadEvents = "InitEndDate('" + serviceInfo.EndTime.ToShortDateString() + "'," + serviceInfo.UseFulDate + ")";
 
                 }

@@ -20,6 +20,8 @@ namespace DRALEVIA.Page.user
             
             if (!XYRequest.IsPost())
             {
+                //表单显示存储的资料（采购产品、行业、类别等不在 userinfo 中）
+                eui = ui.GetItem(userinfo.userid) ?? eui;
                 if (FreeCode.Instance.IM.IsEnabled)
                 {                    
                     imtoolname = FreeCode.Instance.IM.Name;
