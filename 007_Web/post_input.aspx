@@ -8,6 +8,7 @@
 <form method="post" action="post_result.aspx" enctype="multipart/form-data">
 <input type="hidden" name="hidModuleName" value="<%: module.EName %>">
 <!-- #include virtual="/inc/leadfields.inc" -->
+<!-- #include virtual="/inc/showfields.inc" -->
 <% if (kind == "offer" && ispayment) { %><p><label><input type="checkbox" name="rbIsPayMent" value="1">支持担保交易</label></p><% } %>
 <% if (webInfo.IsEnabledValidateCode(DRALEVIA.Configuration.ValidateCodeItem.InfoPost)) { %><p>验证码 <input name="vcode"> <img src="/Common/webservice.ashx?AC=xy001" alt="验证码"></p><% } %>
 <!-- #include virtual="/inc/upload.inc" -->

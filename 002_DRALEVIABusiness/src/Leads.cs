@@ -4,7 +4,7 @@ using DRALEVIA.Model;
 namespace DRALEVIA.Business
 {
     /// <summary>
-    /// 供应、加工、招商、服务、品牌信息共用的规则
+    /// 供应、加工、招商、服务、展会、品牌信息共用的规则
     /// </summary>
     internal static class Leads
     {

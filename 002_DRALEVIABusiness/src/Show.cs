@@ -21,6 +21,18 @@ namespace DRALEVIA.Business
             return dal.GetItem(id);
         }
 
+        /// <summary>
+        /// 发布展会，id 返回新编号：标题为空或没有分类时返回 -2，同一会员已有同名展会时返回 -1，否则返回保存的行数。
+        /// 新展会没有审核记录，等待后台审核（xymanage/ShowInfoManage/ShowInfoShow）
+        /// </summary>
+        public int Insert(ShowInfo info, out long id)
+        {
+            id = 0;
+            if (!Leads.IsValid(info.Infotitle, info.Typeid))
+                return Leads.Invalid;
+            return dal.Insert(info, out id);
+        }
+
         public int Delete(string ids)
         {
             return dal.Delete(ids);

@@ -2,6 +2,7 @@ using System.Data;
 using System.Text;
 using System.Net;
 using DRALEVIA.Configuration;
+using DRALEVIA.Core;
 using DRALEVIA.DBFactory;
 using DRALEVIA.IDateAccess;
 
@@ -45,6 +46,16 @@ namespace DRALEVIA.Business
         {
             string[] modules = { "offer", "machining", "investment", "service", "job" };
             return dal.RefreshInfo(modules[(int)infoType], userId, infoId) > 0 ? "刷新成功" : "刷新失败";
+        }
+    
+        /// <summary>
+        /// 信息详细页、商铺页载入时取点击数（add 时先加一）：页面所属的 module（company 为商铺）、
+        /// 模块 flag（商铺中为空或 job）、信息编号 id（商铺本身为空）与发布者 userId；没有该信息时为 -1
+        /// </summary>
+        public static int GetClickNum(string module, string flag, string id, long userId, bool add)
+        {
+            bool shop = module == "company" && flag == "";
+            return dal.GetClickNum(shop ? "company" : flag, userId, shop ? userId : MyConvert.GetInt64(id), add);
         }
     }
 }

@@ -19,6 +19,8 @@ namespace DRALEVIA.Model
         public DateTime EndTime { get; set; } = DateTime.Now;
         /// <summary>信息有效天数</summary>
         public double SHI_EndDate { get; set; }
+        /// <summary>信息截止时间</summary>
+        public DateTime InfoEndTime { get; set; } = DateTime.Now;
         /// <summary>审核状态</summary>
         public AuditingState State { get; set; } = AuditingState.Wait;
     }

@@ -133,7 +133,8 @@ CREATE TABLE u_userinfo (
     UI_EmployeeTotal nvarchar(50) NOT NULL DEFAULT '',
     UI_SupplyPro nvarchar(255) NOT NULL DEFAULT '',
     UI_BuyPro nvarchar(255) NOT NULL DEFAULT '',
-    UI_MainProduct nvarchar(255) NOT NULL DEFAULT ''
+    UI_MainProduct nvarchar(255) NOT NULL DEFAULT '',
+    U_ClickNum int NOT NULL DEFAULT 0
 )
 GO
 -- 个人会员资料

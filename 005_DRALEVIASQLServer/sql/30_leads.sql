@@ -379,6 +379,27 @@ BEGIN
     WHERE S_ID = @ID
 END
 GO
+-- 发布展会：同一会员已有同名展会时 @ID 为 -1；没有审核记录，等待后台审核
+CREATE PROCEDURE XYP_InsertShowInfo
+    @U_ID bigint, @SHT_ID bigint, @SHI_Title nvarchar(200), @SHI_Content nvarchar(max), @SHI_Place nvarchar(200),
+    @SHI_Sponsor nvarchar(200), @SHI_BeginTime datetime, @SHI_EndTime datetime, @SHI_InfoEndTime datetime,
+    @SHI_EndDate float, @ID bigint OUTPUT
+AS
+BEGIN
+    IF EXISTS (SELECT SHI_ID FROM i_ShowInfo WHERE U_ID = @U_ID AND SHI_Title = @SHI_Title)
+    BEGIN
+        SET @ID = -1
+    END
+    ELSE
+    BEGIN
+        INSERT INTO i_ShowInfo (U_ID, SHT_ID, SHI_Title, SHI_Content, SHI_Place, SHI_Sponsor, SHI_BeginTime, SHI_EndTime,
+            SHI_InfoEndTime, SHI_EndDate)
+        VALUES (@U_ID, @SHT_ID, @SHI_Title, @SHI_Content, @SHI_Place, @SHI_Sponsor, @SHI_BeginTime, @SHI_EndTime,
+            @SHI_InfoEndTime, @SHI_EndDate)
+        SET @ID = SCOPE_IDENTITY()
+    END
+END
+GO
 CREATE PROCEDURE XYP_InsertBrand
     @U_ID bigint, @PT_ID bigint, @B_Type nvarchar(200), @B_Remark nvarchar(max), @B_ID bigint OUTPUT
 AS

@@ -26,7 +26,8 @@ CREATE TABLE i_Engageinfo (
     WorkAreaID int NOT NULL DEFAULT 0,
     EI_AddDate datetime NOT NULL DEFAULT getdate(),
     EI_Puach bit NOT NULL DEFAULT 1,
-    EI_HTMLPage nvarchar(255) NOT NULL DEFAULT ''
+    EI_HTMLPage nvarchar(255) NOT NULL DEFAULT '',
+    EI_ClickNum int NOT NULL DEFAULT 0
 )
 GO
 -- 个人会员的简历：RE_Intentadd 意向工作地区（XY_Area），RE_Intentpay 期望月薪

@@ -21,16 +21,16 @@ BEGIN
 END
 GO
 -- 企业列表标签（CorporationList、AddressList）：企业会员及其审核状态、标志图片（u_User 的第一张图片）；
--- U_Puach 为帐号是否启用，企业没有点击数与推荐，U_ClickNum、U_Vouch 为 0
+-- U_Puach 为帐号是否启用，U_ClickNum 为商铺的点击数；企业没有推荐，U_Vouch 为 0
 CREATE VIEW XYV_Corporation AS
-SELECT c.*, c.U_Flag AS U_Puach, 0 AS U_ClickNum, 0 AS U_Vouch, a.At_ID, a.At_Path, s.S_URL
+SELECT c.*, c.U_Flag AS U_Puach, 0 AS U_Vouch, a.At_ID, a.At_Path, s.S_URL
 FROM xyv_userinfo c
 LEFT JOIN pl_Attachment a ON a.At_ID = (SELECT MIN(x.At_ID) FROM pl_Attachment x WHERE x.DescTabName = 'u_User' AND x.DescTabID = c.U_ID)
 LEFT JOIN b_Server s ON s.S_ID = a.S_ID
 GO
--- 招聘列表标签（EngageList）：招聘信息没有点击数与推荐，EI_ClickNum、EI_Vouch 为 0
+-- 招聘列表标签（EngageList）：招聘信息没有推荐，EI_Vouch 为 0
 CREATE VIEW XYV_EngageLabel AS
-SELECT e.*, 0 AS EI_ClickNum, 0 AS EI_Vouch FROM XYV_Engageinfo e
+SELECT e.*, 0 AS EI_Vouch FROM XYV_Engageinfo e
 GO
 -- 资讯列表标签：资讯与其标题图片 NS_PicUrl（At_Id 在有图片时为资讯编号，没有时为 NULL）
 CREATE VIEW XYV_News AS

@@ -1,5 +1,7 @@
 using System;
 using System.Data;
+using System.Data.SqlClient;
+using DRALEVIA.Core.Data;
 using DRALEVIA.IDateAccess;
 using DRALEVIA.Model;
 
@@ -31,6 +33,22 @@ namespace DRALEVIA.SQLServer
             info.SHI_EndDate = Convert.ToDouble(row["SHI_EndDate"]);
             info.State = LeadRows.State(row);
             return info;
+        }
+
+        /// <summary>
+        /// 发布展会，id 返回新编号；同一会员已有同名展会时 id 与返回值为 -1
+        /// </summary>
+        public int Insert(ShowInfo info, out long id)
+        {
+            SqlParameter newId = new SqlParameter("@ID", SqlDbType.BigInt) { Direction = ParameterDirection.Output };
+            int result = SqlHelper.ExecuteNonQuery(CommandType.StoredProcedure, "XYP_InsertShowInfo",
+                new SqlParameter("@U_ID", info.UserID), new SqlParameter("@SHT_ID", info.Typeid),
+                new SqlParameter("@SHI_Title", info.Infotitle ?? ""), new SqlParameter("@SHI_Content", info.Contents ?? ""),
+                new SqlParameter("@SHI_Place", info.Place ?? ""), new SqlParameter("@SHI_Sponsor", info.Sponsor ?? ""),
+                new SqlParameter("@SHI_BeginTime", info.BeginTime), new SqlParameter("@SHI_EndTime", info.EndTime),
+                new SqlParameter("@SHI_InfoEndTime", info.InfoEndTime), new SqlParameter("@SHI_EndDate", info.SHI_EndDate), newId);
+            id = newId.Value == DBNull.Value ? 0 : Convert.ToInt64(newId.Value);
+            return id < 0 ? -1 : result;
         }
 
         public int Delete(string ids)

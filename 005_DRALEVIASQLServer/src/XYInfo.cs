@@ -11,14 +11,16 @@ namespace DRALEVIA.SQLServer
     /// </summary>
     public class XYInfo : IXYInfo
     {
-        // 模块 -> 表、视图、编号列、标题列、发布时间列
+        // 模块 -> 表、视图、编号列、标题列、发布时间列、点击数列
         private static readonly Dictionary<string, string[]> modules = new Dictionary<string, string[]>(System.StringComparer.OrdinalIgnoreCase) {
-            { "offer", new[] { "i_Supply", "XYV_Supply", "SD_ID", "SD_Title", "SD_PublishDate" } },
-            { "machining", new[] { "i_Demand", "XYV_Demand", "SD_ID", "SD_Title", "SD_PublishDate" } },
-            { "investment", new[] { "i_InviteBusinessmanInfo", "XYV_InviteBusinessmanInfo", "IBI_ID", "IBI_Title", "IBI_PublishDate" } },
-            { "service", new[] { "i_ServiceInfo", "XYV_ServiceInfo", "S_ID", "S_Title", "S_AddTime" } },
-            { "job", new[] { "i_Engageinfo", "XYV_Engageinfo", "EI_ID", "EI_Job", "EI_AddDate" } }
+            { "offer", new[] { "i_Supply", "XYV_Supply", "SD_ID", "SD_Title", "SD_PublishDate", "SD_ClickNum" } },
+            { "machining", new[] { "i_Demand", "XYV_Demand", "SD_ID", "SD_Title", "SD_PublishDate", "SD_ClickNum" } },
+            { "investment", new[] { "i_InviteBusinessmanInfo", "XYV_InviteBusinessmanInfo", "IBI_ID", "IBI_Title", "IBI_PublishDate", "IBI_ClickNum" } },
+            { "service", new[] { "i_ServiceInfo", "XYV_ServiceInfo", "S_ID", "S_Title", "S_AddTime", "S_ClickNum" } },
+            { "job", new[] { "i_Engageinfo", "XYV_Engageinfo", "EI_ID", "EI_Job", "EI_AddDate", "EI_ClickNum" } }
         };
+        // 企业会员的商铺：资料表、编号列、点击数列
+        private static readonly string[] company = { "u_userinfo", "", "U_ID", "", "", "U_ClickNum" };
 
         /// <summary>
         /// 会员在模块中最新的 num 条已审核信息（列 InfoID、Title），模块未知时为空表
@@ -45,6 +47,24 @@ namespace DRALEVIA.SQLServer
             return SqlHelper.ExecuteNonQuery(CommandType.Text,
                 "update " + m[0] + " set " + m[4] + "=getdate() where " + m[2] + "=@ID and U_ID=@U_ID",
                 new SqlParameter("@ID", infoId), new SqlParameter("@U_ID", userId));
+        }
+    
+        /// <summary>
+        /// 会员 userId 的一条信息（模块 company 为会员的商铺，infoId 即 userId）的点击数，add 时先加一；
+        /// 没有该信息或模块未知时为 -1
+        /// </summary>
+        public int GetClickNum(string moduleName, long userId, long infoId, bool add)
+        {
+            string[] m = company;
+            if (moduleName != "company" && !modules.TryGetValue(moduleName ?? "", out m))
+                return -1;
+            string where = " where " + m[2] + "=@ID and U_ID=@U_ID";
+            if (add)
+                SqlHelper.ExecuteNonQuery(CommandType.Text, "update " + m[0] + " set " + m[5] + "=" + m[5] + "+1" + where,
+                    new SqlParameter("@ID", infoId), new SqlParameter("@U_ID", userId));
+            DataTable dt = SqlHelper.ExecuteTable(CommandType.Text, "select " + m[5] + " from " + m[0] + where,
+                new SqlParameter("@ID", infoId), new SqlParameter("@U_ID", userId));
+            return dt.Rows.Count == 0 ? -1 : System.Convert.ToInt32(dt.Rows[0][0]);
         }
     }
 }

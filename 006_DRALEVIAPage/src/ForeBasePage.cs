@@ -150,6 +150,34 @@ namespace DRALEVIA.Page
             DataTable dt = new Attachment().GetDataTable(infoId.ToString(), tableName, UploadFileType.Image);
             return dt.Rows.Count > 0 ? dt.Rows[0]["S_URL"].ToString() + dt.Rows[0]["At_Path"].ToString() : SYS_NOIMAGE_PATH;
         }
+
+        /// <summary>
+        /// 发布展会的表单（inc/leadfields.inc 与 inc/showfields.inc）中会员 userId 的展会：分类 hidTypeId、标题 infotitle、
+        /// 内容 dralevia、信息有效天数 rad（config.DateType 时）或截止日期 EndDate、展期 txtbegintime 至 txtendtime、
+        /// 地点 txtplace、主办单位 txtsponsor
+        /// </summary>
+        protected ShowInfo GetShowForm(long userId)
+        {
+            ShowInfo info = new ShowInfo();
+            info.UserID = userId;
+            info.Typeid = MyConvert.GetInt64(XYRequest.GetFormString("hidTypeId"));
+            info.Infotitle = DRALEVIA.Core.Utils.RemoveHTMLForEditor(XYRequest.GetFormString("infotitle"));
+            info.Contents = DRALEVIA.Core.Utils.RemoveHTMLForEditor(XYRequest.GetFormString("dralevia"));
+            info.Place = DRALEVIA.Core.Utils.RemoveHTMLForEditor(XYRequest.GetFormString("txtplace"));
+            info.Sponsor = DRALEVIA.Core.Utils.RemoveHTMLForEditor(XYRequest.GetFormString("txtsponsor"));
+            info.BeginTime = MyConvert.GetDateTime(XYRequest.GetFormString("txtbegintime"));
+            info.EndTime = MyConvert.GetDateTime(XYRequest.GetFormString("txtendtime"));
+            if (config.DateType)
+            {
+                info.SHI_EndDate = XYRequest.GetFormInt("rad", webInfo.BusinessSetTime);
+                info.InfoEndTime = DateTime.Now.AddDays(info.SHI_EndDate);
+            }
+            else
+            {
+                info.InfoEndTime = MyConvert.GetDateTime(XYRequest.GetFormString("EndDate"));
+            }
+            return info;
+        }
         #endregion
         #region 导航与快捷留言
         /// <summary>
@@ -199,6 +227,52 @@ namespace DRALEVIA.Page
             while (dt.Rows.Count > Math.Max(0, webInfo.SystemMessageNumber))
                 dt.Rows.RemoveAt(dt.Rows.Count - 1);
             return dt;
+        }
+
+        /// <summary>
+        /// 留言框（inc/inquiry.inc）提交的留言存为访客或登录的会员给会员 receiverId 的留言，结果以消息框显示：
+        /// 标题 messtitle、内容 messcontent、验证码 vcode（webInfo 要求时，/Common/webservice.ashx?AC=xy001&amp;value=mess 生成），
+        /// 访客的联系方式 companyname、linkman、telephone、email
+        /// </summary>
+        protected void SendInquiry(long receiverId)
+        {
+            pageinfo.OnLoadEvents = "";
+            string title = XYRequest.GetFormString("messtitle").Trim(), content = XYRequest.GetFormString("messcontent").Trim();
+            if (webInfo.IsEnabledValidateCode(ValidateCodeItem.Message) && !CheckCode(XYRequest.GetFormString("vcode")))
+            {
+                GotoMsgBoxPage("验证码不正确！", Request.RawUrl);
+                return;
+            }
+            if (title == "" || content == "")
+            {
+                GotoMsgBoxPage("留言标题和内容不能为空！", Request.RawUrl);
+                return;
+            }
+            MessageInfo info = new MessageInfo { UR_ID = receiverId, M_Title = title, M_Content = content, M_RecverType = "user" };
+            if (userinfo != null)
+            {
+                info.U_ID = userinfo.userid;
+                info.M_SenderType = "user";
+                info.M_UserType = userinfo.usertype;
+                info.M_CompanyName = userinfo.unitname;
+                info.M_UserName = userinfo.usertype ? userinfo.linkman : userinfo.realname;
+                info.M_Sex = userinfo.sexbool;
+                info.M_PHMa = userinfo.telephone;
+                info.M_FHM = userinfo.fax;
+                info.M_Moblie = userinfo.mobile;
+                info.M_Email = userinfo.email;
+                info.M_Adress = userinfo.areaname;
+                info.Area_ID = userinfo.areaid;
+            }
+            else
+            {
+                info.M_SenderType = "guest";
+                info.M_CompanyName = XYRequest.GetFormString("companyname");
+                info.M_UserName = XYRequest.GetFormString("linkman");
+                info.M_PHMa = XYRequest.GetFormString("telephone");
+                info.M_Email = XYRequest.GetFormString("email");
+            }
+            GotoMsgBoxPage(new Message().Insert(info) >= 0 ? "留言成功，发布者会在会员中心看到您的留言！" : "留言失败！", Request.RawUrl);
         }
         #endregion
     }

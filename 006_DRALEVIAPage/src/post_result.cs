@@ -72,7 +72,7 @@ namespace DRALEVIA.Page
 		}
 		/// <summary>
 		/// Maps the module to its picture kind by English name or parent English name, in the order
-		/// offer, machining, investment, service; anything else, or null, gets the general
+		/// offer, machining, investment, service, exhibition; anything else, or null, gets the general
 		/// attachment kind.
 		/// </summary>
 		private AttachmentItem GetAttachmentItem(ModuleInfo module)
@@ -96,6 +96,10 @@ namespace DRALEVIA.Page
 			if (module.EName.Equals("service") || module.PEName.Equals("service"))
 			{
 				return AttachmentItem.ZImg;
+			}
+			if (module.EName.Equals("exhibition") || module.PEName.Equals("exhibition"))
+			{
+				return AttachmentItem.ShowInfo;
 			}
 			return AttachmentItem.Attachment;
 		}
@@ -389,6 +393,23 @@ namespace DRALEVIA.Page
                                     return;
                                 }
                                 this.message += "信息发布失败,请您重新发布信息";
+                            }
+                        }
+                        else if (module.EName.Equals("exhibition") || module.PEName.Equals("exhibition"))//展会，等待后台审核
+                        {
+                            int Count = new Show().Insert(GetShowForm(userId), out ParseInfoID);
+                            if (Count >= 0)
+                            {
+                                if (webInfo.IssueInfoAddWebMoney > 0)
+                                {
+                                    new UserFictitiouCount().UpdateUserFictitiouCount(userId, webInfo.IssueInfoAddWebMoney);
+                                }
+                                infoID = ParseInfoID;
+                                this.message += "信息发布成功,您的信息已提交审核";
+                            }
+                            else
+                            {
+                                this.message += Count == -1 ? "信息发布失败，存在重名信息,请您重新发布" : "信息发布失败,请您重新发布信息";
                             }
                         }
                     }

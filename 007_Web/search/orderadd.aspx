@@ -8,5 +8,6 @@
 <form method="post">
 <p><%: titleinfo %></p>
 <p>数量 <input name="num"> 联系人 <input name="linkman" value="<%: LinkMan %>"> 电话 <input name="linktel" value="<%: LinkTel %>"> 地址 <input name="linkaddress" value="<%: LinkAddress %>"></p>
+<p><input type="submit" value="提交订单"></p>
 </form>
 <!-- #include virtual="/inc/bottom.inc" -->

@@ -1,8 +1,9 @@
 <%@ Page Language="C#" Inherits="DRALEVIA.Page.shop.job" %>
 <!-- #include virtual="/inc/top.inc" -->
 <!-- #include virtual="/inc/shop.inc" -->
-<script>function GetClickNum() {}</script>
+<script src="/js/leads.js"></script>
 <h2><%: jobinfo.JobTitle %></h2>
+<p>浏览次数：<span id="clicknum"></span></p>
 <p>职位 <%: jobinfo.PostName %> 部门 <%: jobinfo.JobBranch %> 人数 <%: jobinfo.Number %> 性别 <%: jobinfo.Sex %> 年龄 <%: jobinfo.Age %> 学历 <%: jobinfo.Education %></p>
 <p>经验 <%: jobinfo.Experience %> 月薪 <%: jobinfo.Pay %> 性质 <%: jobinfo.JobType %> 截止 <%: jobinfo.EndDate.ToShortDateString() %></p>
 <div class="content"><%: jobinfo.Request %></div>

@@ -572,7 +572,7 @@ public partial class xymanage_HtmlPageManage_CreateHtmlPage : ManagePage
                 }
                 else
                 {
-                    ids += "," + dt.Rows[i]["SD_ID"].ToString();
+                    ids += "," + dt.Rows[i][0].ToString();
                     Errcout++;
                 }
             }

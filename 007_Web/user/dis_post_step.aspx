@@ -8,6 +8,7 @@
    v_price = "", v_unit = "", v_least = "", v_count = "", v_upt = "0", v_city = "", v_brand = "", v_url = "", v_demand = "", v_support = ""; %>
 <form method="post" action="dis_post_step.aspx?ename=<%: module.EName %>" enctype="multipart/form-data">
 <!-- #include virtual="/inc/leadfields.inc" -->
+<!-- #include virtual="/inc/showfields.inc" -->
 <%= fieldinnerhtml %>
 <!-- #include virtual="/inc/upload.inc" -->
 <p><input type="submit" value="发布"></p>

@@ -6,8 +6,9 @@
 <h2><%: title %></h2>
 <p><%: messagetime %></p>
 <div class="content"><%: content %></div>
-<% if (nousermessinfo == "") { %>
+<% if (nousermessinfo == "" || linman != "") { %>
 <p>公司 <%: companyname %> 联系人 <%: linman %> <%: sex %> 电话 <%: linkphone %> 传真 <%: linkfax %> 手机 <%: moblie %> 地址 <%: address %> 邮箱 <%: email %></p>
+<% } if (nousermessinfo == "") { %>
 <form method="post" action="receivemessageinfo.aspx?M_ID=<%: Request.QueryString["M_ID"] %>">
 <p>标题 <input type="text" name="messageinfotitle" value="<%: rtitle %>"></p>
 <p><textarea name="rcontent"></textarea></p>

@@ -59,11 +59,12 @@ namespace DRALEVIA.Tests
         /// <summary>Where the last response sends the browser, as a path on this site ("" when nowhere).</summary>
         public string Location => Last.Headers.Location == null ? "" : Last.Headers.Location.IsAbsoluteUri ? Last.Headers.Location.PathAndQuery : Last.Headers.Location.OriginalString;
 
-        /// <summary>The captcha as the register page shows it: the handler's code in the VNum cookie.</summary>
-        public string Captcha()
+        /// <summary>The captcha as the register page shows it: the handler's code in the VNum cookie
+        /// (as the message form shows it: in the MessVNum cookie).</summary>
+        public string Captcha(bool message = false)
         {
-            Get("/Common/webservice.ashx?AC=xy001");
-            return Cookies.GetCookies(new Uri(Site.Url))["VNum"].Value;
+            Get("/Common/webservice.ashx?AC=xy001" + (message ? "&value=mess" : ""));
+            return Cookies.GetCookies(new Uri(Site.Url))[message ? "MessVNum" : "VNum"].Value;
         }
 
         public void Dispose() => client.Dispose();

@@ -6,6 +6,7 @@ using System.IO;
 using System.Net;
 using System.Net.Http;
 using System.Text;
+using System.Text.RegularExpressions;
 using DRALEVIA.Business;
 using DRALEVIA.Core.Data;
 using DRALEVIA.Model;
@@ -209,7 +210,12 @@ namespace DRALEVIA.Tests
                 PostFromCentre(owner, "offer", LeadForm("offer", second, "2"));
                 long id = LeadId("offer", first);
 
-                Assert.Contains("infoid=" + LeadId("offer", second), buyer.Get("/Common/webservice.ashx?AC=xy003&InfoID=" + id));
+                string page = buyer.Get("/search/sell.aspx?flag=offer&infoid=" + id);
+                string related = WebUtility.HtmlDecode(Regex.Match(page, "<script src=\"(/Common/webservice.ashx\\?AC=xy003[^\"]*)\"").Groups[1].Value);
+                Assert.Contains("infoid=" + LeadId("offer", second), buyer.Get(related));
+                string machining = Unique("m");
+                PostFromCentre(owner, "machining", LeadForm("machining", machining, "2"));
+                Assert.DoesNotContain("AC=xy003", buyer.Get("/search/sell.aspx?flag=machining&infoid=" + LeadId("machining", machining)));
                 Assert.Contains(first, buyer.Get("/search/orderadd.aspx?flag=offer&infoid=" + id));
                 Assert.Contains("您不能订购自己的商品", owner.Get("/search/orderadd.aspx?flag=offer&infoid=" + id));
             }
@@ -231,6 +237,149 @@ namespace DRALEVIA.Tests
                 Assert.Null(new Attachment().GetItem(long.Parse(parts[1])));
                 browser.Get("/" + parts[0]);
                 Assert.Equal(HttpStatusCode.NotFound, browser.Last.StatusCode);
+            }
+        }
+
+        /// <summary>The inquiry form of a lead or shop page, with the message captcha of the browser.</summary>
+        static Dictionary<string, string> Inquiry(Browser browser, string title, string content, string code = null) =>
+            new Dictionary<string, string> { ["messtitle"] = title, ["messcontent"] = content, ["vcode"] = code ?? browser.Captcha(true),
+                ["companyname"] = "访客公司", ["linkman"] = "王五", ["telephone"] = "0755-1234", ["email"] = "v@example.com" };
+
+        [Fact]
+        public void InquiriesFromALeadAndAShopReachThePosterWhoseReplyReachesTheMember()
+        {
+            using (var poster = new Browser())
+            using (var member = new Browser())
+            using (var visitor = new Browser())
+            {
+                string name = Unique("iq"), title = Unique("o");
+                NewMember(poster, name);
+                PostFromCentre(poster, "offer", LeadForm("offer", title));
+                string lead = "/search/sell.aspx?flag=offer&infoid=" + LeadId("offer", title);
+                MessagePagesTests.NewPerson(member, Unique("iqp"));
+                string page = member.Get(lead);
+                Assert.Contains("name=\"messtitle\" value=\"我对您在", page);
+                Assert.Contains("AC=xy001&amp;value=mess", page);
+                Assert.Contains("验证码不正确", member.Post(lead, Inquiry(member, "询价" + title, "请报价", "wrong")));
+                Assert.Contains("留言标题和内容不能为空", member.Post(lead, Inquiry(member, "询价" + title, " ")));
+                Assert.Contains("留言成功", member.Post(lead, Inquiry(member, "询价" + title, "请报价")));
+
+                string contact = "/shop/contact.aspx?u_name=" + name;
+                Assert.Contains("name=\"linkman\"", visitor.Get(contact));
+                Assert.Contains("留言成功", visitor.Post(contact, Inquiry(visitor, "商铺" + title, "想合作")));
+
+                string inbox = poster.Get("/user/receivemessagelist.aspx");
+                Assert.Contains("询价" + title, inbox);
+                Assert.Contains("商铺" + title, inbox);
+                Assert.Contains("王五", poster.Get("/user/receivemessageinfo.aspx?M_ID=" + Scalar("select M_ID from u_Message where M_Title=@p", "商铺" + title)));
+                long asked = Convert.ToInt64(Scalar("select M_ID from u_Message where M_Title=@p", "询价" + title));
+                Assert.Contains("请报价", poster.Get("/user/receivemessageinfo.aspx?M_ID=" + asked));
+                Assert.Contains("回复成功", poster.Post("/user/receivemessageinfo.aspx?M_ID=" + asked,
+                    new Dictionary<string, string> { ["messageinfotitle"] = "回复：询价" + title, ["rcontent"] = "单价12元" }));
+                Assert.Contains("回复：询价" + title, member.Get("/person/receivemessagelist.aspx"));
+            }
+        }
+
+        /// <summary>Calls what the page's onload script GetClickNum(module, flag, id, uid) calls (js/leads.js); returns the click number.</summary>
+        static string ClickNum(Browser browser, string page)
+        {
+            Assert.Contains("<script src=\"/js/leads.js\"></script>", page);
+            Match m = Regex.Match(WebUtility.HtmlDecode(page), "onload=\"[^\"]*GetClickNum\\('([^']*)','([^']*)','([^']*)','([^']*)'\\)");
+            Assert.True(m.Success, "no GetClickNum on load");
+            return browser.Get("/Common/webservice.ashx?AC=xy005&module=" + m.Groups[1].Value + "&flag=" + m.Groups[2].Value
+                + "&id=" + m.Groups[3].Value + "&uid=" + m.Groups[4].Value + "&add=1");
+        }
+
+        [Fact]
+        public void EachViewOfALeadOrAShopAddsOneToItsClickNumber()
+        {
+            using (var poster = new Browser())
+            using (var visitor = new Browser())
+            {
+                string name = Unique("cn"), title = Unique("s");
+                long posterId = NewMember(poster, name);
+                PostFromCentre(poster, "service", LeadForm("service", title));
+                long id = LeadId("service", title);
+                foreach (string view in new[] { "1", "2" })
+                    Assert.Equal(view, ClickNum(visitor, visitor.Get("/search/buy.aspx?flag=service&infoid=" + id)));
+                Assert.Equal(2, Scalar("select S_ClickNum from i_ServiceInfo where S_ID=@p", id));
+                Assert.Equal("1", ClickNum(visitor, visitor.Get("/shop/contact.aspx?u_name=" + name)));
+                Assert.Equal(1, Scalar("select U_ClickNum from XYV_Corporation where U_ID=@p", posterId));
+            }
+        }
+
+        [Fact]
+        public void AVisitorSentToLogInComesBackToTheOrderPageAndOrders()
+        {
+            using (var owner = new Browser())
+            using (var buyer = new Browser())
+            {
+                long ownerId = NewMember(owner, Unique("so"));
+                string name = Unique("bu"), title = Unique("o");
+                long buyerId;
+                using (var signup = new Browser())
+                    buyerId = NewMember(signup, name);
+                PostFromCentre(owner, "offer", LeadForm("offer", title));
+                long id = LeadId("offer", title);
+                string order = "/search/orderadd.aspx?flag=offer&infoid=" + id;
+
+                buyer.Get(order);
+                string surl = WebUtility.HtmlDecode(Regex.Match(buyer.Get(buyer.Location), "name=\"surl\" value=\"([^\"]*)\"").Groups[1].Value);
+                Assert.EndsWith(order, surl);
+                buyer.Post("/login.aspx", new Dictionary<string, string> { ["username"] = name, ["userpwd"] = "secret1", ["surl"] = surl });
+                Assert.EndsWith(order, buyer.Location);
+                Assert.Contains("type=\"submit\"", buyer.Get(order));
+                Assert.Contains("订单已发送", buyer.Post(order, new Dictionary<string, string>
+                    { ["num"] = "5", ["linkman"] = "赵六", ["linktel"] = "0755-8888", ["linkaddress"] = "深圳" }));
+                var row = SqlHelper.ExecuteTable(CommandType.Text, "select * from u_OrderForm where SD_ID=@p", new SqlParameter("@p", id)).Rows[0];
+                Assert.Equal(new object[] { buyerId, ownerId, 5, "赵六", "0755-8888", "深圳" },
+                    new[] { row["U_ID"], row["UR_ID"], row["OF_Num"], row["OF_LinkMan"], row["OF_LinkTel"], row["OF_LinkAddress"] });
+            }
+        }
+
+        [Fact]
+        public void ExhibitionsPostedByAMemberWaitForTheAuditAndShowOncePassed()
+        {
+            using (var member = new Browser())
+            using (var admin = new AdminPagesTests.Admin())
+            {
+                NewMember(member, Unique("ex"));
+                string first = Unique("展"), second = Unique("展");
+                var form = LeadForm("exhibition", first, "2");
+                foreach (var f in new[] { "txtbegintime=2030-05-01", "txtendtime=2030-05-03", "txtplace=会展中心", "txtsponsor=主办协会" })
+                    form[f.Split('=')[0]] = f.Split('=')[1];
+                Assert.Contains("name=\"txtplace\"", member.Get("/user/dis_post_step.aspx?ename=exhibition"));
+                Assert.EndsWith("type=success", PostFromCentre(member, "exhibition", form));
+                form["infotitle"] = second;
+                form["hidModuleName"] = "exhibition";
+                Assert.Contains("信息发布成功", member.PostMultipart("/post_result.aspx", form, "/post_input.aspx?module=exhibition"));
+
+                string waiting = member.Get("/user/showisauditing.aspx");
+                Assert.Contains(first, waiting);
+                Assert.Contains(second, waiting);
+                long id = Convert.ToInt64(Scalar("select SHI_ID from i_ShowInfo where SHI_Title=@p", first));
+                Assert.Contains("信息不存在或已被删除", member.Get("/exhibition/info.aspx?infoid=" + id));
+                admin.Open("/xymanage/ShowInfoManage/ShowInfoShow.aspx?SHI_ID=" + id);
+                admin.Submit("btAuditing");
+                string page = member.Get("/exhibition/info.aspx?infoid=" + id);
+                Assert.Contains("<h1>" + first + "</h1>", page);
+                Assert.Contains("2030", page);
+                Assert.Contains("主办：主办协会", page);
+                Assert.Contains("信息不存在或已被删除", member.Get("/exhibition/info.aspx?infoid=" + Scalar("select SHI_ID from i_ShowInfo where SHI_Title=@p", second)));
+            }
+        }
+
+        [Fact]
+        public void BuyPageShowsAMachiningLead()
+        {
+            using (var browser = new Browser())
+            {
+                NewMember(browser, Unique("bp"));
+                string title = Unique("m");
+                var form = LeadForm("machining", title);
+                form["items"] = "2";
+                PostFromCentre(browser, "machining", form);
+                Assert.Contains("<h1>" + title + "</h1>", browser.Get("/search/buy.aspx?flag=machining&infoid=" + LeadId("machining", title)));
             }
         }
     }

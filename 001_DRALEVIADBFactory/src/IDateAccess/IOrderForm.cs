@@ -9,5 +9,6 @@ namespace DRALEVIA.IDateAccess
     /// </summary>
     public interface IOrderForm
     {
+        int Insert(OrderFormInfo info);
     }
 }

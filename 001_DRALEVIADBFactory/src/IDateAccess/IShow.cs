@@ -10,6 +10,7 @@ namespace DRALEVIA.IDateAccess
     public interface IShow
     {
         ShowInfo GetItem(long id);
+        int Insert(ShowInfo info, out long id);
         int Delete(string ids);
         DataTable GetDataTable(string where, string order);
     }

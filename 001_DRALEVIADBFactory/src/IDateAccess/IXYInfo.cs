@@ -11,5 +11,6 @@ namespace DRALEVIA.IDateAccess
     {
         DataTable GetUserInfo(string moduleName, long userId, int num);
         int RefreshInfo(string moduleName, long userId, long infoId);
+        int GetClickNum(string moduleName, long userId, long infoId, bool add);
     }
 }

@@ -44,8 +44,8 @@ namespace DRALEVIA.Page.search
             #region 检查用户是否登录
             if (!CheckUser.CheckUserLogin())
             {
-                string url = this.config.WebURL + System.Web.HttpContext.Current.Request.RawUrl + "";
-                System.Web.HttpContext.Current.Response.Redirect("/Login." + config.suffix + "?surl=" + url + "");
+                string url = this.config.WebURL + System.Web.HttpContext.Current.Request.RawUrl.TrimStart('/');
+                System.Web.HttpContext.Current.Response.Redirect("/Login." + config.suffix + "?surl=" + HttpUtility.UrlEncode(url));
                 return;
             }
             #endregion
@@ -158,6 +158,27 @@ namespace DRALEVIA.Page.search
                     UserReg ur = new UserReg();
                     eu = ur.GetItem(ids);
                 }
+            }
+            else
+            {
+                #region 提交订单
+                OrderFormInfo order = new OrderFormInfo();
+                order.SD_ID = infoid;
+                order.U_ID = ucode;
+                order.UR_ID = offerinfo.UserID;
+                order.OF_Num = MyConvert.GetInt32(XYRequest.GetFormString("num"));
+                order.OF_LinkMan = XYRequest.GetFormString("linkman");
+                order.OF_LinkTel = XYRequest.GetFormString("linktel");
+                order.OF_LinkAddress = XYRequest.GetFormString("linkaddress");
+                if (new OrderForm().Insert(order) >= 0)
+                {
+                    GotoMsgBoxPage("订单已发送，供应商会与您联系！", config.WebURL + "search/sell." + config.Suffix + "?flag=offer&infoid=" + infoid);
+                }
+                else
+                {
+                    GotoMsgBoxPage("订单发送失败！", System.Web.HttpContext.Current.Request.RawUrl);
+                }
+                #endregion
             }
            
         }

@@ -51,7 +51,7 @@ namespace DRALEVIA.Page.search
         {
             base.OnLoad(e);
             seo.Robots = true;
-            if (!pageinfo.IsPost)
+            // 提交的是给发布者的留言时同样先读出信息，以取得发布者
             {
 
                 es = offerinfo;
@@ -261,6 +261,11 @@ namespace DRALEVIA.Page.search
                 UpdateNavigation(module.EName, sortid);
                 if (uids != "")
                 {
+                    if (pageinfo.IsPost)
+                    {
+                        SendInquiry(Convert.ToInt64(uids));
+                        return;
+                    }
                     string str1 = "GetClickNum('"+linkmodule+"','" + pageinfo.ModuleFlag + "','" + infoid + "','" + uids + "')";
                     string str2 = "GetClickNum('" + linkmodule + "','" + pageinfo.ModuleFlag + "','" + infoid + "','" + uids + "','0')";
                     str2 = str2.Replace("'", "\\'");

@@ -30,6 +30,11 @@ namespace DRALEVIA.Page.shop
 
                 if (shopuserinfo != null)
                 {
+                    if (pageinfo.IsPost)
+                    {
+                        SendInquiry(shopuserinfo.userid);
+                        return;
+                    }
                     pageinfo.OnLoadEvents += "GetClickNum('company','" + infotype + "','" + infoid + "','" + shopuserinfo.userid + "');";
 
                     titleinfo = "我对您在" + config.WebName + "开设的网店中发布的信息很感兴趣";

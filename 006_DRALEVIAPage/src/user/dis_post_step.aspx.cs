@@ -465,6 +465,22 @@ namespace DRALEVIA.Page.user
                     GotoPage(config.WebURL + "user/dis_post_step_2." + config.Suffix + "?type=defeate");
                 }
             }
+            else if (this.module.EName.Equals("exhibition") || this.module.PEName.Equals("exhibition"))
+            {
+                //展会没有审核记录，等待后台审核
+                Int64 lastid = 0;
+                int result = new Show().Insert(GetShowForm(userinfo.userid), out lastid);
+                if (result >= 0)
+                {
+                    if (webInfo.IssueInfoAddWebMoney > 0)
+                    {
+                        (new UserFictitiouCount()).UpdateUserFictitiouCount(this.userinfo.userid, webInfo.IssueInfoAddWebMoney);
+                    }
+                    infoID = lastid;
+                    Upload.UploadManage.Upload(this, AttachmentItem.ShowInfo, 0, true, infoID);
+                }
+                GotoPage(config.WebURL + "user/dis_post_step_2." + config.Suffix + "?type=" + (result >= 0 ? "success" : result == -1 ? "yes" : "defeate"));
+            }
 
         }
 

@@ -110,6 +110,8 @@ namespace DRALEVIA.Configuration
         FrontSubInfo,
         News,
         资讯投稿,
-        UserFeedback
+        UserFeedback,
+        /// <summary>给信息发布者、商铺留言</summary>
+        Message
     }
 }

@@ -52,6 +52,9 @@ namespace DRALEVIA.Web.Common
                 case "xy004":
                     GetHotSearchKey();
                     break;
+                case "xy005":
+                    GetClickNum();
+                    break;
                 default:
                     OnError();
                     break;
@@ -339,6 +342,18 @@ namespace DRALEVIA.Web.Common
             }
             strHtml.Append("</ul>");
             ResponseWrite(strHtml.ToString());
+        }
+
+        /// <summary>
+        /// 信息详细页、商铺页的点击数（页面脚本 GetClickNum 调用）：module、flag、id、uid 为页面给出的值，
+        /// add=0 时只取不加；返回点击数的文字
+        /// </summary>
+        private void GetClickNum()
+        {
+            int num = XYInfo.GetClickNum(XYRequest.GetQueryString("module"), XYRequest.GetQueryString("flag"), XYRequest.GetQueryString("id"),
+                MyConvert.GetInt64(XYRequest.GetQueryString("uid")), XYRequest.GetQueryString("add") != "0");
+            context.Response.ContentType = "text/plain";
+            context.Response.Write(num < 0 ? "" : num.ToString());
         }
         #endregion
     }

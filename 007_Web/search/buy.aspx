@@ -1,0 +1,4 @@
+<%@ Page Language="C#" Inherits="DRALEVIA.Page.search.sell" %>
+<!-- #include virtual="/inc/top.inc" -->
+<!-- #include virtual="/inc/leaddetail.inc" -->
+<!-- #include virtual="/inc/bottom.inc" -->
