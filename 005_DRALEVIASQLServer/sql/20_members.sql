@@ -135,7 +135,8 @@ CREATE TABLE u_userinfo (
     UI_BuyPro nvarchar(255) NOT NULL DEFAULT '',
     UI_MainProduct nvarchar(255) NOT NULL DEFAULT '',
     -- 主营产品的另一列名：会员中心的公司搜索（user/companys）按它查找，随 UI_MainProduct 写入
-    U_PType nvarchar(255) NOT NULL DEFAULT ''
+    U_PType nvarchar(255) NOT NULL DEFAULT '',
+    U_ClickNum int NOT NULL DEFAULT 0
 )
 GO
 -- 个人会员资料
