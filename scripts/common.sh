@@ -2,6 +2,8 @@
 ROOT="$(cd "$(dirname "${BASH_SOURCE[0]}")/.." && pwd)"
 . "$ROOT/scripts/settings.sh"
 export MONO_IOMAP=all
+# Uri.TryCreate(..., RelativeOrAbsolute) reads "/news/index.aspx" as relative, as .NET does (not as a file path)
+export MONO_URI_DOTNETRELATIVEORABSOLUTE=true
 
 install_missing() {
   local need=()

@@ -24,13 +24,14 @@ namespace DRALEVIA.Page
         protected string tablename = "";
 
         /// <summary>
-        /// 读取登录的会员、是否POST与页码
+        /// 读取登录的会员、是否POST、页码与本页地址
         /// </summary>
         protected override void OnLoad(EventArgs e)
         {
             userinfo = CheckUser.UserInfo;
             pageinfo.IsPost = XYRequest.IsPost();
             pageinfo.PageIndex = XYRequest.GetInt("pageindex", 1);
+            pageinfo.PageURL = Request.RawUrl;
             base.OnLoad(e);
         }
 
@@ -54,12 +55,11 @@ namespace DRALEVIA.Page
 
         #region 消息框与跳转
         /// <summary>
-        /// 以消息框代替页面内容显示 msg
+        /// 以消息框代替页面内容显示 msg（见 ShowMsgBox）
         /// </summary>
         protected void GotoMsgBoxPage(string msg)
         {
-            pageinfo.PageError = 1;
-            pageinfo.MsgboxText = msg;
+            ShowMsgBox(msg, pageinfo.MsgboxURL, "");
         }
 
         /// <summary>
@@ -67,8 +67,7 @@ namespace DRALEVIA.Page
         /// </summary>
         protected void GotoMsgBoxPage(string msg, string url)
         {
-            GotoMsgBoxPage(msg);
-            pageinfo.MsgboxURL = url;
+            ShowMsgBox(msg, url, "");
         }
 
         /// <summary>
@@ -76,8 +75,21 @@ namespace DRALEVIA.Page
         /// </summary>
         protected void GotoMsgBoxPage(string msg, int seconds, string url)
         {
-            GotoMsgBoxPage(msg, url);
-            pageinfo.Meta += "<meta http-equiv=\"refresh\" content=\"" + seconds + "; url=" + System.Web.HttpUtility.HtmlAttributeEncode(url) + "\">";
+            ShowMsgBox(msg, url, "<meta http-equiv=\"refresh\" content=\"" + seconds + "; url=" + System.Web.HttpUtility.HtmlAttributeEncode(url) + "\">");
+        }
+
+        /// <summary>
+        /// 页面（pageinfo.PageError 为 1，只显示消息框）立即输出，本次请求随之结束（Response.End），
+        /// 其后的代码（基类之后页面自己的 OnLoad、事件处理）不再执行
+        /// </summary>
+        private void ShowMsgBox(string msg, string url, string meta)
+        {
+            pageinfo.PageError = 1;
+            pageinfo.MsgboxText = msg;
+            pageinfo.MsgboxURL = url;
+            pageinfo.Meta += meta;
+            RenderControl(CreateHtmlTextWriter(Response.Output));
+            Response.End();
         }
 
         /// <summary>

@@ -5,9 +5,9 @@ using DRALEVIA.Template;
 namespace DRALEVIA.Page
 {
 	/// <summary>
-	/// Page with no logic of its own; all behaviour comes from ForeBasePage.
+	/// 找回密码；表单的处理见 getpassword.form.cs
 	/// </summary>
-	public class getpassword : ForeBasePage
+	public partial class getpassword : ForeBasePage
 	{
         public getpassword()
 		{

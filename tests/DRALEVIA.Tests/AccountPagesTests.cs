@@ -9,6 +9,7 @@ using static DRALEVIA.Tests.TestData;
 namespace DRALEVIA.Tests
 {
     /// <summary>Registering, logging in and out and the two member centres, driven over HTTP on the started site.</summary>
+    [Collection("webinfo.config")]
     public class AccountPagesTests
     {
 
@@ -45,7 +46,9 @@ namespace DRALEVIA.Tests
                 Assert.Equal(HttpStatusCode.OK, browser.Last.StatusCode);
                 Assert.Contains("企业会员中心", page);
                 Assert.Contains("公司" + name, page);
-                Assert.Contains("您的帐号还未被审核", page);
+                // Members are audited on registration (UserRegisterAuditingType): the centre's other pages open
+                Assert.DoesNotContain("您的帐号还未被审核", page);
+                Assert.Contains("添加招聘信息", browser.Get("/user/engageadd.aspx"));
             }
         }
 
@@ -140,14 +143,34 @@ namespace DRALEVIA.Tests
         }
 
         [Fact]
-        public void CompanyMemberNotYetAuditedIsSentFromOtherCentrePagesToItsProfile()
+        public void MessageBoxEndsTheRequestSoAnUnauditedMembersPostStoresNothing()
         {
-            using (var browser = new Browser())
+            WithSiteSetting("UserRegisterAuditingType", false, () =>
             {
-                Register(browser, Unique("au"), true);
-                string page = browser.Get("/user/userfirendlink.aspx");
-                Assert.Contains("抱歉你还没有通过审核", page);
-                Assert.Contains("url=" + Site.Url + "/user/edituserinfo.aspx", page);
+                using (var browser = new Browser())
+                {
+                    Register(browser, Unique("au"), true);
+                    string page = browser.Get("/user/userfirendlink.aspx");
+                    Assert.Contains("抱歉你还没有通过审核", page);
+                    Assert.Contains("url=" + Site.Url + "/user/edituserinfo.aspx", page);
+                    string job = Unique("job");
+                    Assert.Contains("抱歉你还没有通过审核", browser.Post("/user/engageadd.aspx", JobPagesTests.AdForm(job)));
+                    Assert.Equal(0, Convert.ToInt32(Scalar("select count(*) from i_Engageinfo where EI_Job=@p", job)));
+                }
+            });
+            using (var member = new Browser())
+            {
+                NewMember(member, Unique("ap"));
+                Assert.Contains("信息不存在或已被删除", member.Get("/user/adv_post.aspx?ename=offer&info_ID=99999999"));
+                Assert.Equal(HttpStatusCode.OK, member.Last.StatusCode);
+
+                // A list page shows its message once every selected ad is handled
+                string job = Unique("job");
+                member.Post("/user/engageadd.aspx", JobPagesTests.AdForm(job));
+                member.Post("/user/engageadd.aspx", JobPagesTests.AdForm(job));
+                string ids = Scalar("select min(EI_ID) from i_Engageinfo where EI_Job=@p", job) + "," + Scalar("select max(EI_ID) from i_Engageinfo where EI_Job=@p", job);
+                Assert.Contains("您选择的信息已被暂停！", member.Post("/user/engagelist.aspx", new Dictionary<string, string> { ["SD_ID"] = ids, ["engage"] = "暂停" }));
+                Assert.Equal(2, Convert.ToInt32(Scalar("select count(*) from i_Engageinfo where EI_Puach=0 and EI_Job=@p", job)));
             }
         }
 
@@ -156,8 +179,13 @@ namespace DRALEVIA.Tests
         {
             using (var browser = new Browser())
             {
-                Register(browser, Unique("ac"), true);
+                string name = Unique("ac");
+                Register(browser, name, true);
                 Assert.Contains("激活码发送成功", browser.Get("/user/index.aspx?sendcode=true"));
+                // The mail holds the code stored for the member and asks for nothing the site has no page for
+                string mail = MailTo(name + "@example.com");
+                Assert.Contains("<b>" + Scalar("select U_Activation from u_User where U_Name=@p", name) + "</b>", mail);
+                Assert.DoesNotContain("输入激活码", mail);
             }
         }
 
@@ -170,6 +198,32 @@ namespace DRALEVIA.Tests
                 Assert.Contains("该信息已被删除", browser.Get("/redirect.aspx?msg=-1"));
                 Assert.Contains("出错了", browser.Get("/error.aspx"));
                 Assert.Contains("页面不存在", browser.Get("/404.aspx"));
+            }
+        }
+
+        [Fact]
+        public void PasswordRecoveryMailsAWorkingNewPasswordAndRefusesAWrongAnswer()
+        {
+            string name = Unique("gp");
+            using (var first = new Browser())
+                Register(first, name, true);
+            using (var browser = new Browser())
+            {
+                Assert.Contains("name=\"answer\"", browser.Get("/getpassword.aspx"));
+                var form = new Dictionary<string, string> { ["username"] = name, ["answer"] = "not my answer", ["email"] = name + "@example.com" };
+                Assert.Contains("问题答案或邮箱不正确", browser.Post("/getpassword.aspx", form));
+                Login(browser, name, "secret1");
+                Assert.Equal("/user/index.aspx", browser.Location);
+            }
+            using (var browser = new Browser())
+            {
+                // Registration stores the answer and the e-mail trimmed and in lower case
+                var form = new Dictionary<string, string> { ["username"] = name, ["answer"] = " My Answer", ["email"] = name + "@Example.com" };
+                Assert.Contains("新密码已发到", browser.Post("/getpassword.aspx", form));
+                string password = System.Text.RegularExpressions.Regex.Match(MailTo(name + "@example.com"), "新密码是：<b>(\\w+)</b>").Groups[1].Value;
+                Assert.Contains("用户名或密码错误", Login(browser, name, "secret1"));
+                Login(browser, name, password);
+                Assert.Equal("/user/index.aspx", browser.Location);
             }
         }
     }

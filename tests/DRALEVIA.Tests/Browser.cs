@@ -3,6 +3,7 @@ using System.Collections.Generic;
 using System.Data;
 using System.Data.SqlClient;
 using System.IO;
+using System.Linq;
 using System.Net;
 using System.Net.Http;
 using System.Text;
@@ -107,6 +108,18 @@ namespace DRALEVIA.Tests
             }
         }
 
+        /// <summary>The body of the newest mail the site wrote (pickup directory App_Data/mail) to address.</summary>
+        public static string MailTo(string address)
+        {
+            foreach (var file in new DirectoryInfo(Path.Combine(SiteRoot, "App_Data", "mail")).GetFiles("*.eml").OrderByDescending(f => f.LastWriteTimeUtc))
+            {
+                string[] mail = File.ReadAllText(file.FullName).Replace("\r\n", "\n").Split(new[] { "\n\n" }, 2, StringSplitOptions.None);
+                if (mail[0].Contains("\nTo: " + address + "\n"))
+                    return mail[0].Contains("Content-Transfer-Encoding: base64") ? Encoding.UTF8.GetString(Convert.FromBase64String(mail[1])) : mail[1];
+            }
+            return "";
+        }
+
         /// <summary>Runs the action with the site's webinfo.config setting name set to value.</summary>
         public static void WithSiteSetting(string name, bool value, Action action)
         {
@@ -114,7 +127,7 @@ namespace DRALEVIA.Tests
             string original = File.ReadAllText(path);
             try
             {
-                File.WriteAllText(path, original.Replace("<" + name + ">false<", "<" + name + ">" + (value ? "true" : "false") + "<"));
+                File.WriteAllText(path, original.Replace("<" + name + ">" + (value ? "false" : "true") + "<", "<" + name + ">" + (value ? "true" : "false") + "<"));
                 File.SetLastWriteTimeUtc(path, DateTime.UtcNow.AddSeconds(value ? 3 : 5));
                 action();
             }

@@ -17,7 +17,7 @@ namespace DRALEVIA.Tests
     {
         // Seeded positions (35_jobs.sql): 1 计算机/互联网 with sub-position 3 软件工程师; 2 销售/市场.
         // Seeded areas (20_members.sql): 2 广东 > 201 深圳 > 20101 南山区; 1 北京.
-        static Dictionary<string, string> AdForm(string job) => new Dictionary<string, string>
+        internal static Dictionary<string, string> AdForm(string job) => new Dictionary<string, string>
         {
             ["EI_Job"] = job, ["engageaid"] = "3", ["EI_Branch"] = "研发部", ["EI_Number"] = "2", ["EI_Sex"] = "不限", ["EI_Age"] = "20-35",
             ["EI_Eb"] = "本科", ["EI_Experience"] = "两年", ["EI_Pay"] = "8000", ["EI_Type"] = "全职", ["EI_Nationality"] = "不限",

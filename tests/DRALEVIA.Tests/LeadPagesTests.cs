@@ -227,7 +227,11 @@ namespace DRALEVIA.Tests
                 Assert.Equal(HttpStatusCode.OK, browser.Last.StatusCode);
                 Assert.Equal(1, new Attachment().GetItem(long.Parse(parts[1])).At_Index);
 
-                Assert.Contains("WelcomeInfro_32.gif", browser.Get("/ForUpload.aspx?flag=delete&At_ID=" + parts[1]));
+                // The reply is the template's default picture, which the site ships
+                string placeholder = browser.Get("/ForUpload.aspx?flag=delete&At_ID=" + parts[1]).Trim();
+                Assert.EndsWith("/images/WelcomeInfro_32.gif", placeholder);
+                browser.Get(placeholder);
+                Assert.Equal("image/gif", browser.Last.Content.Headers.ContentType.MediaType);
                 Assert.Null(new Attachment().GetItem(long.Parse(parts[1])));
                 browser.Get("/" + parts[0]);
                 Assert.Equal(HttpStatusCode.NotFound, browser.Last.StatusCode);

@@ -40,7 +40,7 @@ namespace DRALEVIA.Tests
             UserRegInfo login = new UserReg().Login(name, "secret1", false);
             Assert.Equal(id, login.UserId);
             Assert.True(login.Type);
-            Assert.Equal(AuditingState.Wait, login.AuditingState);
+            Assert.Equal(AuditingState.Pass, login.AuditingState); // audited on registration (UserRegisterAuditingType)
             Assert.Equal(3, login.GradePopedomInfo.UploadPicNum);
             Assert.Equal(id, new UserReg().Login(name, login.Password, true).UserId);
             Assert.Equal("公司" + name, new DRALEVIA.Business.UserInfo().GetItem(id).Name);
@@ -121,14 +121,7 @@ namespace DRALEVIA.Tests
         {
             long id = RegisterCompany(Unique("au"), "审核公司");
             string passed = "AuditingState=1 and U_ID=" + id;
-            Assert.Equal(0, DRALEVIA.Business.Utils.GetTotalRecotd("xyv_userinfo", "U_ID", passed));
-
             var auditing = new Auditing();
-            auditing.UpdatesAuditing(id, "u_user", AuditingState.Y);
-            Assert.Equal(1, DRALEVIA.Business.Utils.GetTotalRecotd("xyv_userinfo", "U_ID", passed));
-            Assert.Equal(1, DRALEVIA.Business.Utils.GetTotalRecotd("xyv_userinfo", "U_ID", "A_IsAudited=1 and U_ID=" + id));
-            Assert.Equal(AuditingState.Pass, new UserReg().GetItem(id).AuditingState);
-
             auditing.UpdatesAuditing(id, "u_User", AuditingState.NoPass);
             AuditingInfo info = auditing.GetItem(id.ToString(), "u_User");
             info.A_Reason = "资料不全";
@@ -137,6 +130,11 @@ namespace DRALEVIA.Tests
             Assert.Equal(1, DRALEVIA.Business.Utils.GetTotalRecotd("xyv_userinfo", "U_ID", "AuditingState=0 and U_ID=" + id));
             Assert.Equal("资料不全", auditing.GetItem(id.ToString(), "u_User").A_Reason);
             Assert.False(auditing.GetItem(id.ToString(), "u_User").A_IsAudited);
+
+            auditing.UpdatesAuditing(id, "u_user", AuditingState.Y);
+            Assert.Equal(1, DRALEVIA.Business.Utils.GetTotalRecotd("xyv_userinfo", "U_ID", passed));
+            Assert.Equal(1, DRALEVIA.Business.Utils.GetTotalRecotd("xyv_userinfo", "U_ID", "A_IsAudited=1 and U_ID=" + id));
+            Assert.Equal(AuditingState.Pass, new UserReg().GetItem(id).AuditingState);
         }
 
         [Fact]

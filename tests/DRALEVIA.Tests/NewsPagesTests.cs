@@ -213,5 +213,36 @@ namespace DRALEVIA.Tests
                 Assert.Null(new News().GetItem(id));
             }
         }
+
+        [Fact]
+        public void CommentPagerLeadsToTheOlderComments()
+        {
+            long article = NewArticle(NewChannel(), "c", AuditingState.Pass);
+            string oldest = Unique("最早");
+            SqlHelper.ExecuteNonQuery("insert into n_NewsDiscuss (NS_ID, ND_Content, ND_IsShow) values (" + article + ", N'" + oldest + "', 1)");
+            for (int i = 0; i < 20; i++)
+                SqlHelper.ExecuteNonQuery("insert into n_NewsDiscuss (NS_ID, ND_Content, ND_IsShow) values (" + article + ", N'后来', 1)");
+            using (var visitor = new Browser())
+            {
+                string page1 = visitor.Get("/news/comment.aspx?ns_id=" + article);
+                Assert.DoesNotContain(oldest, page1);
+                string next = System.Text.RegularExpressions.Regex.Match(page1, "<a href=\"([^\"]*)\">下一页</a>").Groups[1].Value;
+                Assert.Contains(oldest, visitor.Get(WebUtility.HtmlDecode(next)));
+                Assert.Equal(HttpStatusCode.OK, visitor.Last.StatusCode);
+            }
+        }
+
+        [Fact]
+        public void RedirectPageKeepsTheSitesOwnAddresses()
+        {
+            long article = NewArticle(NewChannel(), "r", AuditingState.Pass);
+            Charge(article, 0, 1, 1);
+            using (var visitor = new Browser())
+            {
+                string page = visitor.Get("/news/redirect.aspx?type=0&nsid=" + article + "&old=/news/index.aspx&new=" + Uri.EscapeDataString("/news/content.aspx?ns_id=" + article));
+                Assert.Contains("surl=/news/content.aspx%3Fns_id%3D" + article + "'", page);
+                Assert.Contains("href=\" /news/index.aspx \"", page);
+            }
+        }
     }
 }

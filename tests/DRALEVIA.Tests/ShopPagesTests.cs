@@ -42,13 +42,16 @@ namespace DRALEVIA.Tests
             {
                 id = NewMember(member, name);
                 Assert.Contains("公司" + name, member.Get("/user/registerinfo.aspx"));
-                Assert.Contains("资料完善成功", member.Post("/user/edituserinfo.aspx", new Dictionary<string, string>
+                // Where the site reviews members (UserRegisterAuditingType false), an edited profile waits for the administrator again
+                WithSiteSetting("UserRegisterAuditingType", false, () =>
                 {
-                    ["companyname"] = company, ["linkman"] = "王五", ["sext"] = "1", ["telephone"] = "0755-7654321", ["email"] = name + "@example.com",
-                    ["areatypeid"] = "20101", ["txtarea"] = "科技园", ["supplyorbuy"] = "1", ["supplyproduct"] = "机床,刀具"
-                }));
-                // The site reviews members (UserRegisterAuditingType false): an edited profile waits for the administrator again
-                Assert.Contains("没有通过审核", member.Get("/user/certificatelist.aspx"));
+                    Assert.Contains("资料完善成功", member.Post("/user/edituserinfo.aspx", new Dictionary<string, string>
+                    {
+                        ["companyname"] = company, ["linkman"] = "王五", ["sext"] = "1", ["telephone"] = "0755-7654321", ["email"] = name + "@example.com",
+                        ["areatypeid"] = "20101", ["txtarea"] = "科技园", ["supplyorbuy"] = "1", ["supplyproduct"] = "机床,刀具"
+                    }));
+                    Assert.Contains("没有通过审核", member.Get("/user/certificatelist.aspx"));
+                });
                 Assert.Contains("资料完善成功", member.Post("/user/edituserinfomore.aspx", new Dictionary<string, string>
                 {
                     ["lbjianjie"] = "简介" + name, ["companynian"] = "2001", ["modetype"] = "生产型", ["employeetotal"] = "50"

@@ -42,6 +42,8 @@ namespace DRALEVIA.Page.user
         protected string area = "";
         public ModuleInfo module;
         public DRALEVIA.Configuration.InfoType Infotype;
+        /// <summary>信息已修改：图片保存后显示“更新成功”</summary>
+        private bool updated;
 
         protected override void OnLoad(EventArgs e)
         {
@@ -219,6 +221,10 @@ namespace DRALEVIA.Page.user
                 picnum = 1;
             }
             UploadManage.Upload(this, Site, picnum, true, info_ID);
+            if (updated)
+            {
+                GotoMsgBoxPage("更新成功！", "" + config.WebURL + "user/dis_post_step_2." + config.Suffix + "?type=editsuccess");
+            }
         }
 
         /// <summary>
@@ -297,7 +303,7 @@ namespace DRALEVIA.Page.user
                 {
                     new Auditing().UpdatesAuditing(infoId, "i_Supply", AuditingState.Pass);
                 }
-                GotoMsgBoxPage("更新成功！", "" + config.WebURL + "user/dis_post_step_2." + config.Suffix + "?type=editsuccess");
+                updated = true;
             }
             else
             {
@@ -337,7 +343,7 @@ namespace DRALEVIA.Page.user
                 {
                     new Auditing().UpdatesAuditing(infoId, "i_InviteBusinessmanInfo", AuditingState.Pass);
                 }
-                GotoMsgBoxPage("更新成功！", "" + config.WebURL + "user/dis_post_step_2." + config.Suffix + "?type=editsuccess");
+                updated = true;
             }
             else
             {
@@ -381,7 +387,7 @@ namespace DRALEVIA.Page.user
                 {
                     new Auditing().UpdatesAuditing(infoId, "i_Demand", AuditingState.Pass);
                 }
-                GotoMsgBoxPage("更新成功！", "" + config.WebURL + "user/dis_post_step_2." + config.Suffix + "?type=editsuccess");
+                updated = true;
             }
             else
             {
@@ -407,7 +413,7 @@ namespace DRALEVIA.Page.user
                 {
                     new Auditing().UpdatesAuditing(infoId, "i_ServiceInfo", AuditingState.Pass);
                 }
-                GotoMsgBoxPage("更新成功！", "" + config.WebURL + "user/dis_post_step_2." + config.Suffix + "?type=editsuccess");
+                updated = true;
             }
             else
             {
@@ -437,7 +443,7 @@ namespace DRALEVIA.Page.user
 
         private void PageError()
         {
-            string referceUrl = HttpContext.Current.Request.UrlReferrer.ToString();
+            string referceUrl = HttpContext.Current.Request.UrlReferrer + "";
             GotoMsgBoxPage("更新失败，信息不存在或已被删除！", referceUrl);
         }
     }

@@ -18,6 +18,8 @@ namespace DRALEVIA.Page.user
 		private DRALEVIA.Business.UserInfo userBLL = new DRALEVIA.Business.UserInfo();
 		private UserGradePopedom ugpBLL = new UserGradePopedom();
 		private UserGradePopedomInfo ugpinfo = new UserGradePopedomInfo();
+		/// <summary>添加的结果，图片保存后以消息框显示</summary>
+		private string addmsg = "";
 		#endregion
 
 		#region Page_Load和Init动作
@@ -37,6 +39,10 @@ namespace DRALEVIA.Page.user
 				num=1;
 			}
 			DRALEVIA.Page.Upload.UploadManage.Upload(this,DRALEVIA.Model.AttachmentItem.Brand,num,false,infoID);
+			if(addmsg != "")
+			{
+				GotoMsgBoxPage(addmsg,config.WebURL + "user/brandlist." + config.Suffix);
+			}
 			
 
 			ugpinfo = ugpBLL.GetItem(userinfo.gradeid);
@@ -79,11 +85,11 @@ namespace DRALEVIA.Page.user
 					DRALEVIA.Business.Auditing auditBLL = new DRALEVIA.Business.Auditing();
 					auditBLL.UpdatesAuditing(ID ,"u_Barnd" ,DRALEVIA.Model.AuditingState.Auditing);
 				}
-				GotoMsgBoxPage("添加成功！",config.WebURL + "user/brandlist." + config.Suffix);
+				addmsg = "添加成功！";
 			}
 			else
 			{
-				GotoMsgBoxPage("添加失败！",config.WebURL + "user/brandlist." + config.Suffix);
+				addmsg = "添加失败！";
 			}
 		}
 		#endregion

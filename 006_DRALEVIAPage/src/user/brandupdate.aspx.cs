@@ -33,6 +33,9 @@ namespace DRALEVIA.Page.user
             // The same B_ID also ties the uploaded attachments below to this entry, on both first
             // view and postback.
             long infoid = MyConvert.GetInt64(XYRequest.GetQueryString("B_ID"));
+            // This runs on every request, before the view branch or the save branch, whose message
+            // box ends the request.
+            Upload.UploadManage.Upload(this, AttachmentItem.产品图片公司LOGO, 3, false, infoid);
             if (!XYRequest.IsPost())
             {
                 if (XYRequest.GetQueryString("B_ID").ToString() != "")
@@ -55,9 +58,6 @@ namespace DRALEVIA.Page.user
                 // default.
                 editBarnd();
             }
-
-            // This runs on every request, after either the view branch or the save branch.
-            Upload.UploadManage.Upload(this, AttachmentItem.产品图片公司LOGO, 3, false, infoid);
         }
         //信息修改
         private void editBarnd()

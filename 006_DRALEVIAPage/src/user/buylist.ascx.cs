@@ -78,13 +78,14 @@ namespace DRALEVIA.Page.user
                                 userupdate = Function.UpdateSD_Pause("i_Demand", " where SD_ID=" + MyConvert.GetInt64(ids[i]), " SD_IsSupply=0");
                                 if (userupdate >= 0) { message = "您选择中的信息已被暂停！"; }
                                 else { message = "您选择中的信息暂停失败！"; }
-                                GotoMsgBoxPage("<a href=\"" + config.WebURL + "user/buylist." + config.Suffix + "?ename=" + pageinfo.ModuleFlag + "\">" + message + "</a>", config.WebURL + "user/buylist." + config.Suffix + "?ename=" + pageinfo.ModuleFlag);
                             }
                             else
                             {
-                                GotoPage("<a href=\"" + config.WebURL + "user/buylist." + config.Suffix + "\">没有通过审核的信息是不能暂停的！</a>");
+                                message = "没有通过审核的信息是不能暂停的！";
                             }
                         }
+                        // 各条处理完后显示消息（消息框结束本次请求）
+                        GotoMsgBoxPage("<a href=\"" + config.WebURL + "user/buylist." + config.Suffix + "?ename=" + pageinfo.ModuleFlag + "\">" + message + "</a>", config.WebURL + "user/buylist." + config.Suffix + "?ename=" + pageinfo.ModuleFlag);
                     }
                 }
                 else if (XYRequest.GetFormString("submit_search") == "查询")
@@ -105,13 +106,14 @@ namespace DRALEVIA.Page.user
                                 userupdate = Function.UpdateSD_Pause("i_Demand", " where SD_ID=" + MyConvert.GetInt64(ids[i]), " SD_IsSupply=1 ");
                                 if (userupdate >= 0) { message = "您选择中的信息已被启用！"; }
                                 else { message = "您选择的信息启用失败！"; }
-                                GotoMsgBoxPage("<a href=\"" + config.WebURL + "user/buylist." + config.Suffix + "?ename=" + pageinfo.ModuleFlag + "\">" + message + "</a>", config.WebURL + "user/buylist." + config.Suffix + "?ename=" + pageinfo.ModuleFlag);
                             }
                             else
                             {
-                                GotoPage("<a href=\"" + config.WebURL + "user/buylist." + config.Suffix + "\">没有通过审核的是信息不能取消暂停的！</a>");
+                                message = "没有通过审核的是信息不能取消暂停的！";
                             }
                         }
+                        // 各条处理完后显示消息（消息框结束本次请求）
+                        GotoMsgBoxPage("<a href=\"" + config.WebURL + "user/buylist." + config.Suffix + "?ename=" + pageinfo.ModuleFlag + "\">" + message + "</a>", config.WebURL + "user/buylist." + config.Suffix + "?ename=" + pageinfo.ModuleFlag);
                     }
                 }
                 else if (XYRequest.GetFormString("refurbish") == "刷新")

@@ -31,6 +31,8 @@ namespace DRALEVIA.Page.user
             pageinfo.TabName = "u_Certificate";
 
             Int64 id = XYRequest.GetQueryInt64("ce_id");
+            // 图片在修改的消息框（结束本次请求）之前保存
+            UploadManage.Upload(this, AttachmentItem.产品详细图, 1, true, id, false);
 
             if (XYRequest.IsPost() == false)
             {
@@ -75,8 +77,6 @@ namespace DRALEVIA.Page.user
                 }
             }
 
-            UploadManage.Upload(this, AttachmentItem.产品详细图, 1, true, id, false);
-           
 
         }
 

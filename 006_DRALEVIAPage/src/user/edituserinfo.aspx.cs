@@ -181,6 +181,7 @@ namespace DRALEVIA.Page.user
             if (count > 0)
             {
                 UpdateSessionUserInfo();
+                Business.XYClass.UpdateInfoCount(SortType.TraDeCategory, eui.UserTypeId);
                 int PerfectPercent = 0;
                 PerfectPercent = new DRALEVIA.Business.UserReg().UpdateUserPerfectPercent(U_ID);
                 if (PerfectPercent == 0)
@@ -203,7 +204,6 @@ namespace DRALEVIA.Page.user
                     }
                     GotoMsgBoxPage("资料完善成功！", config.WebURL + "user/index." + config.Suffix);
                 }
-                Business.XYClass.UpdateInfoCount(SortType.TraDeCategory, eui.UserTypeId);
                 
             }
             else

@@ -71,14 +71,15 @@ namespace DRALEVIA.Page.user
                                 {
                                     strMsg = "您选择的信息启用失败！";
                                 }
-                                GotoMsgBoxPage("<a href=\"" + config.WebURL + "user/engagelist." + config.Suffix + "\">" + strMsg + "</a>",
-                                config.WebURL + "user/engagelist." + config.Suffix);
                             }
                             else
                             {
-                                GotoPage("<a href=\"" + config.WebURL + "user/engagelist." + config.Suffix + "\">" + "没有通过审核的信息是不能取消暂停的！" + "</a>");
+                                strMsg = "没有通过审核的信息是不能取消暂停的！";
                             }
                         }
+                        // 各条处理完后显示消息（消息框结束本次请求）
+                        GotoMsgBoxPage("<a href=\"" + config.WebURL + "user/engagelist." + config.Suffix + "\">" + strMsg + "</a>",
+                        config.WebURL + "user/engagelist." + config.Suffix);
                         BindData();
                         return;
                     }
@@ -106,14 +107,15 @@ namespace DRALEVIA.Page.user
                                 {
                                     strMsg = "您选择中的信息暂停失败！";
                                 }
-                                GotoMsgBoxPage("<a href=\"" + config.WebURL + "user/engagelist." + config.Suffix + "\">" + strMsg + "</a>",
-                                config.WebURL + "user/engagelist." + config.Suffix);
                             }
                             else
                             {
-                                GotoPage("<a href=\"" + config.WebURL + "user/engagelist." + config.Suffix + "\">" + "没有通过审核的信息是不能暂停的！" + "</a>");
+                                strMsg = "没有通过审核的信息是不能暂停的！";
                             }
                         }
+                        // 各条处理完后显示消息（消息框结束本次请求）
+                        GotoMsgBoxPage("<a href=\"" + config.WebURL + "user/engagelist." + config.Suffix + "\">" + strMsg + "</a>",
+                        config.WebURL + "user/engagelist." + config.Suffix);
                         BindData();
                         return;
                     }

@@ -102,14 +102,15 @@ namespace DRALEVIA.Page.user
                                 {
                                     message = "您选择的信息暂停失败！";
                                 }
-                                GotoMsgBoxPage("<a href=\"" + config.WebURL + "user/surrogatelist." + config.Suffix + "?ename=" + pageinfo.ModuleFlag + "\">" + message + "</a>",
-                                   "" + config.WebURL + "user/surrogatelist." + config.Suffix + "?ename=" + pageinfo.ModuleFlag + "");
                             }
                             else
                             {
-                                GotoPage("<a href=\"" + config.WebURL + "user/surrogatelist." + config.Suffix + "\">没有通过审核的信息是不能暂停的！</a>");
+                                message = "没有通过审核的信息是不能暂停的！";
                             }
                         }
+                        // 各条处理完后显示消息（消息框结束本次请求）
+                        GotoMsgBoxPage("<a href=\"" + config.WebURL + "user/surrogatelist." + config.Suffix + "?ename=" + pageinfo.ModuleFlag + "\">" + message + "</a>",
+                           "" + config.WebURL + "user/surrogatelist." + config.Suffix + "?ename=" + pageinfo.ModuleFlag + "");
                         BindData();
                     }
                 }
@@ -135,15 +136,15 @@ namespace DRALEVIA.Page.user
                                 {
                                     message = "您选择的信息启用失败！";
                                 }
-                                GotoMsgBoxPage("<a href=\"" + config.WebURL + "user/surrogatelist." + config.Suffix + "?ename=" + pageinfo.ModuleFlag + "\">" + message + "</a>",
-                                    "" + config.WebURL + "user/surrogatelist." + config.Suffix + "?ename=" + pageinfo.ModuleFlag + "");
-
                             }
                             else
                             {
-                                GotoPage("<a href=\"" + config.WebURL + "user/surrogatelist." + config.Suffix + "\">没有通过审核的信息是不能启用的！</a>");
+                                message = "没有通过审核的信息是不能启用的！";
                             }
                         }
+                        // 各条处理完后显示消息（消息框结束本次请求）
+                        GotoMsgBoxPage("<a href=\"" + config.WebURL + "user/surrogatelist." + config.Suffix + "?ename=" + pageinfo.ModuleFlag + "\">" + message + "</a>",
+                            "" + config.WebURL + "user/surrogatelist." + config.Suffix + "?ename=" + pageinfo.ModuleFlag + "");
                         BindData();
                     }
 

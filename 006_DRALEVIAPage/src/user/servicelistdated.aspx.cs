@@ -95,10 +95,11 @@ namespace DRALEVIA.Page.user
                             {
                                 message = "您选择的信息重发失败！";
                             }
-                            GotoMsgBoxPage("<a href=\"" + config.WebURL + "user/servicelistdated." + config.Suffix + "?ename="
+                        }
+                        // 各条处理完后显示消息（消息框结束本次请求）
+                        GotoMsgBoxPage("<a href=\"" + config.WebURL + "user/servicelistdated." + config.Suffix + "?ename="
                 + pageinfo.ModuleFlag + "\">" + message + "</a>", config.WebURL + "user/servicelistdated." + config.Suffix + "?ename="
                 + pageinfo.ModuleFlag + "");
-                        }
                     }
                     BindData();
                     return;

@@ -104,9 +104,9 @@ namespace DRALEVIA.Page.user
                                     {
                                         strMessage = "您选择的信息重发失败！";
                                     }
-                                    GotoMsgBoxPage("<a href=\"" + config.WebURL + "user/supplylistdated." + config.Suffix + "?ename=" + pageinfo.ModuleFlag + "\">" + strMessage + "</a>", config.WebURL + "user/supplylistdated." + config.Suffix + "?ename=" + pageinfo.ModuleFlag);
-
                                 }
+                                // 各条处理完后显示消息（消息框结束本次请求）
+                                GotoMsgBoxPage("<a href=\"" + config.WebURL + "user/supplylistdated." + config.Suffix + "?ename=" + pageinfo.ModuleFlag + "\">" + strMessage + "</a>", config.WebURL + "user/supplylistdated." + config.Suffix + "?ename=" + pageinfo.ModuleFlag);
                                 BindData(this.userinfo.userid);
                             }
                         }
