@@ -75,6 +75,7 @@ namespace DRALEVIA.Business
                     if (p != null)
                     {
                         u.realname = p.UI_Name;
+                        u.email = p.U_Email;
                         u.idcode = p.UI_Code;
                         u.sexbool = p.UI_Sex;
                         u.sex = p.UI_Sex ? "先生" : "女士";

@@ -61,6 +61,14 @@ namespace DRALEVIA.Business
         }
 
         /// <summary>
+        /// 个人会员 userId 应聘招聘信息 engageId，返回影响的行数
+        /// </summary>
+        public int Insert(long userId, long engageId)
+        {
+            return dal.Insert(userId, engageId);
+        }
+
+        /// <summary>
         /// 投递的第pageIndex页（从1开始）：where、order 含关键字，key 保证分页顺序唯一
         /// </summary>
         public DataTable GetDataTable(int pageSize, int pageIndex, string where, string order, string table, string columns, string key)

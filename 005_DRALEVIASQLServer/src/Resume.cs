@@ -57,6 +57,15 @@ namespace DRALEVIA.SQLServer
             return MemberRows.Delete("u_JobResume", "where ER_ID in (" + MemberRows.IdList(ids) + ")");
         }
 
+        /// <summary>
+        /// 个人会员应聘招聘信息：新的投递未处理、企业未查看
+        /// </summary>
+        public int Insert(long userId, long engageId)
+        {
+            return SqlHelper.ExecuteNonQuery(CommandType.Text, "insert into u_JobResume (U_ID, EI_ID) values (@U_ID, @EI_ID)",
+                new SqlParameter("@U_ID", userId), new SqlParameter("@EI_ID", engageId));
+        }
+
         public DataTable GetDataTable(long id)
         {
             return MemberRows.Select("u_JobResume", "where ER_ID=" + id, "");

@@ -1,12 +1,11 @@
 <%@ Page Language="C#" Inherits="DRALEVIA.Page.shop.exhibition" %>
 <!-- #include virtual="/inc/top.inc" -->
-<% if (eu != null) { %>
-<h1><%: eui == null ? "" : eui.Name %></h1>
+<!-- #include virtual="/inc/shop.inc" -->
 <p><% if (gradeimgurl != "") { %><img src="<%: gradeimgurl %>" alt="等级"> <% } %>第 <%: year %> 年 <a href="<%: config.WebURL %>shop/introduction.<%: config.Suffix %>?u_name=<%: HttpUtility.UrlEncode(eu.LoginName) %>">公司介绍</a></p>
 <h2>展会</h2>
 <% foreach (System.Data.DataRow r in dt.Rows) { %>
 <p><a href="<%: config.WebURL %>exhibition/info.<%: config.Suffix %>?infoid=<%: r["SHI_ID"] %>"><%: r["SHI_Title"] %></a> <%: Convert.ToDateTime(r["SHI_Addtime"]).ToShortDateString() %></p>
 <% } %>
 <!-- #include virtual="/inc/pager.inc" -->
-<% } else { %><p>该商铺不存在。</p><% } %>
+<!-- #include virtual="/inc/shopbottom.inc" -->
 <!-- #include virtual="/inc/bottom.inc" -->

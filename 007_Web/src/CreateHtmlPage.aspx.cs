@@ -779,11 +779,11 @@ public partial class xymanage_HtmlPageManage_CreateHtmlPage : ManagePage
                 {
                     string domain = Request.Url.Host;
                     domain = domain.Substring(domain.IndexOf("."));
-                    url = "http://" + dt.Rows[i]["U_Name"].ToString() + domain + "/job." + webInfo.WebSuffix + "?ei_id=" + dt.Rows[i]["EI_ID"].ToString();
+                    url = "http://" + dt.Rows[i]["U_Name"].ToString() + domain + "/job." + webInfo.WebSuffix + "?id=" + dt.Rows[i]["EI_ID"].ToString();
                 }
                 else
                 {
-                    url=webInfo.WebDomain + "shop/" + dt.Rows[i]["U_Name"].ToString() + "/job." + webInfo.WebSuffix + "?ei_id=" + dt.Rows[i]["EI_ID"].ToString();
+                    url=webInfo.WebDomain + "shop/" + dt.Rows[i]["U_Name"].ToString() + "/job." + webInfo.WebSuffix + "?id=" + dt.Rows[i]["EI_ID"].ToString();
                 }
                 if (Function.CreateHTMLPage(file[0], strSavePath, url, file[1]))
                 {

@@ -172,5 +172,21 @@ namespace DRALEVIA.Tests
                 Assert.Contains("页面不存在", browser.Get("/404.aspx"));
             }
         }
+
+        [Fact]
+        public void PersonalMemberChangesItsEmailThatTheFormAndDetailsThenShow()
+        {
+            using (var browser = new Browser())
+            {
+                NewMember(browser, Unique("em"), false);
+                string email = Unique("new") + "@example.com";
+                Assert.Contains("修改成功", browser.PostMultipart("/person/individualinfo.aspx", new Dictionary<string, string>
+                {
+                    ["txtname"] = "李四", ["sext"] = "1", ["email"] = email, ["areatypeid"] = "201", ["type"] = "update"
+                }));
+                Assert.Contains("name=\"email\" value=\"" + email + "\"", browser.Get("/person/individualinfo.aspx"));
+                Assert.Contains("电子邮箱：" + email, browser.Get("/person/individuallist.aspx"));
+            }
+        }
     }
 }

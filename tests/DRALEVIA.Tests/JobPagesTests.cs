@@ -1,9 +1,6 @@
 using System;
 using System.Collections.Generic;
-using System.Data;
-using System.Data.SqlClient;
 using DRALEVIA.Business;
-using DRALEVIA.Core.Data;
 using DRALEVIA.Model;
 using Xunit;
 using static DRALEVIA.Tests.TestData;
@@ -25,7 +22,7 @@ namespace DRALEVIA.Tests
         };
 
         /// <summary>Posts a job ad from the company centre and returns its id.</summary>
-        static long PostAd(Browser company, string job)
+        internal static long PostAd(Browser company, string job)
         {
             company.Post("/user/engageadd.aspx", AdForm(job));
             Assert.Equal("/user/engagelist.aspx", company.Location);
@@ -146,32 +143,43 @@ namespace DRALEVIA.Tests
         }
 
         [Fact]
-        public void CompanyMemberReviewsAnApplicationThatThePersonThenWithdraws()
+        public void PersonalMemberAppliesToTwoAdsWithdrawsOneAndSeesTheCompanysAnswerToTheOther()
         {
-            string job = Unique("job");
+            string shop = Unique("ja"), first = Unique("job"), second = Unique("job");
             using (var company = new Browser())
             using (var person = new Browser())
             {
-                NewMember(company, Unique("ja"));
-                long ad = PostAd(company, job);
+                NewMember(company, shop);
+                long[] ads = { PostAd(company, first), PostAd(company, second) };
+                string[] pages = Array.ConvertAll(ads, ad => "/shop/job.aspx?u_name=" + shop + "&id=" + ad);
+                Assert.DoesNotContain("应聘该职位", company.Get(pages[0]));
+                Assert.DoesNotContain("应聘该职位", Visitor(pages[0]));
                 long personId = NewMember(person, Unique("jq"), false);
-                new Resume().Update(new ResumeInfo { U_ID = personId, RE_School = "中山大学", RE_Intentjob = "程序员", RE_Intentadd = "201" });
-                // Applying is not among the project's pages (the code calls it by script): the application is written as it would be.
-                SqlHelper.ExecuteNonQuery(CommandType.Text, "insert into u_JobResume (U_ID, EI_ID) values (@u, @e)",
-                    new SqlParameter("@u", personId), new SqlParameter("@e", ad));
-                long application = Convert.ToInt64(Scalar("select ER_ID from u_JobResume where EI_ID=@p", ad));
+                Assert.Contains("应聘该职位", person.Get(pages[0]));
+                string noResume = person.Post(pages[0], new Dictionary<string, string>());
+                Assert.Contains("请先填写简历", noResume);
+                Assert.Contains("/person/resume.aspx", noResume);
 
-                Assert.Contains("resumeinfo.aspx?RE_ID=" + application, company.Get("/user/resumelist.aspx?ei_id=" + ad));
-                string review = company.Get("/user/resumeinfo.aspx?RE_ID=" + application);
+                new Resume().Update(new ResumeInfo { U_ID = personId, RE_School = "中山大学", RE_Intentjob = "程序员", RE_Intentadd = "201" });
+                foreach (string page in pages)
+                    Assert.Contains("应聘成功", person.Post(page, new Dictionary<string, string>()));
+                string sent = person.Get("/person/resumesend.aspx");
+                Assert.Contains(first, sent);
+                Assert.Contains(second, sent);
+                Assert.Contains("投递简历 2 份", person.Get("/person/index.aspx"));
+                long[] applications = Array.ConvertAll(ads, ad => Convert.ToInt64(Scalar("select ER_ID from u_JobResume where EI_ID=@p", ad)));
+                Assert.Contains("删除成功", person.Post("/person/resumesend.aspx", new Dictionary<string, string> { ["SD_ID"] = applications[0].ToString() }));
+                Assert.DoesNotContain(first, person.Get("/person/resumesend.aspx"));
+
+                string received = company.Get("/user/resumelist.aspx?ei_id=" + ads[1]);
+                Assert.Contains("resumeinfo.aspx?RE_ID=" + applications[1], received);
+                Assert.Contains("<td>0</td><td>未查看</td>", received);
+                string review = company.Get("/user/resumeinfo.aspx?RE_ID=" + applications[1]);
                 Assert.Contains("中山大学", review);
                 Assert.Contains("广东深圳", review);
-                Assert.Equal(2, Convert.ToInt32(Scalar("select ER_LookType from u_JobResume where ER_ID=@p", application)));
-                Assert.Contains("修改成功", company.Post("/user/resumeinfo.aspx?RE_ID=" + application, new Dictionary<string, string> { ["Type"] = "4" }));
-                Assert.Equal(4, Convert.ToInt32(Scalar("select RE_Estate from u_JobResume where ER_ID=@p", application)));
-
-                Assert.Contains(job, person.Get("/person/resumesend.aspx"));
-                Assert.Contains("删除成功", person.Post("/person/resumesend.aspx", new Dictionary<string, string> { ["SD_ID"] = application.ToString() }));
-                Assert.Equal(0, Convert.ToInt32(Scalar("select count(*) from u_JobResume where EI_ID=@p", ad)));
+                Assert.Contains("修改成功", company.Post("/user/resumeinfo.aspx?RE_ID=" + applications[1], new Dictionary<string, string> { ["Type"] = "4" }));
+                Assert.Contains(second + "</td><td>公司" + shop + "</td>", sent = person.Get("/person/resumesend.aspx"));
+                Assert.Contains("<td>4</td><td>企业已查看</td>", sent);
             }
         }
 

@@ -252,7 +252,11 @@ namespace DRALEVIA.Tests
                 string news = Scalar("select N_ID from u_News where N_title=@p", t + "news").ToString();
 
                 foreach (string page in new[] { "offer", "machining", "investment", "service", "exhibition" })
-                    Assert.Contains(t + page, Visitor("/shop/" + page + ".aspx?u_name=" + name));
+                {
+                    string shown = Visitor("/shop/" + page + ".aspx?u_name=" + name);
+                    Assert.Contains(t + page, shown);
+                    Assert.Contains("class=\"shopnav\"", shown);
+                }
                 Assert.Contains(t + "brand", Visitor("/shop/brandlist.aspx?u_name=" + name));
                 Assert.Contains("品牌介绍", Visitor("/shop/brandinfo.aspx?u_name=" + name + "&id=" + brand));
                 Assert.Contains(t + "news", Visitor("/shop/newslist.aspx?u_name=" + name));

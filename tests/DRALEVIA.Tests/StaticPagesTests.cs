@@ -121,5 +121,37 @@ namespace DRALEVIA.Tests
                 Assert.Contains("value=\"rbindexyes\" checked=\"checked\"", shown);
             }
         }
+
+        [Fact]
+        public void ShopAddressesThatTheCodeBuildsOpenTheShopsPages()
+        {
+            using (var company = new Browser())
+            using (var admin = new AdminPagesTests.Admin())
+            {
+                string member = Unique("sa"), job = Unique("job"), oldest = Unique("丙");
+                long user = NewMember(company, member);
+                long ad = JobPagesTests.PostAd(company, job);
+                NewLead(user, oldest);
+                for (int i = 0; i < 20; i++)
+                    NewLead(user, Unique("丁"));
+
+                // The static copies of a job ad and of a shop are fetched from /shop/<member>/job.aspx?id= and /shop/<member>/index.aspx
+                string Generate(string query, string sql, long id)
+                {
+                    Assert.Contains("生成成功1个文件", admin.Get("/xymanage/HtmlPageManage/CreateHtmlPage.aspx?type=" + query + id + "$"));
+                    string file = Path.Combine(SiteRoot, Scalar(sql, id).ToString());
+                    string html = File.ReadAllText(file);
+                    File.Delete(file);
+                    return html;
+                }
+                Assert.Contains("<h2>" + job + "</h2>", Generate("job&strWhere=EI_ID=", "select EI_HTMLPage from i_Engageinfo where EI_ID=@p", ad));
+                Assert.Contains("<h2>公司介绍</h2>", Generate("company&strWhere=U_ID=", "select U_HTMLPage from u_User where U_ID=@p", user));
+                foreach (string home in new[] { "/shop/" + member, "/shop/" + member + "/" })
+                    Assert.Contains("<h1>公司" + member + "</h1>", company.Get(home));
+
+                WithSiteSetting("IsBogusStatic", true, () =>
+                    Assert.Contains(oldest, company.Get(Link(company.Get("/shop/" + member + "/product"), Site.Url + "/shop/" + member + "/product---2.aspx"))));
+            }
+        }
     }
 }

@@ -15,5 +15,6 @@ namespace DRALEVIA.IDateAccess
         int UpdateType(long id, int state);
         int Update(ResumeInfo info);
         int Deletes(string ids);
+        int Insert(long userId, long engageId);
     }
 }

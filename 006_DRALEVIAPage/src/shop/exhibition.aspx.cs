@@ -7,7 +7,7 @@ using DRALEVIA.Model;
 using DRALEVIA.Business;
 namespace DRALEVIA.Page.shop
 {
-    public class exhibition:BasePage
+    public class exhibition:ShopBasePage
     {
         public DRALEVIA.Model.UserInfo eui = new DRALEVIA.Model.UserInfo();
         public UserRegInfo eu = new UserRegInfo();

@@ -17,6 +17,8 @@ namespace DRALEVIA.Page.shop
     {
         public DRALEVIA.Model.Engageinfo jobinfo = new DRALEVIA.Model.Engageinfo();
         public DataTable listinfo = new DataTable();
+        /// <summary>登录的是个人会员时显示应聘按钮</summary>
+        public bool canapply;
         protected override void OnLoad(EventArgs e)
         {
             base.OnLoad(e);
@@ -67,11 +69,42 @@ namespace DRALEVIA.Page.shop
                         seo.Title = jobinfo.JobTitle;
                     }
                     pageinfo.OnLoadEvents = "GetClickNum('company','"+infotype+"','"+jobId+"','"+shopuserinfo.userid+"');";
+                    canapply = userinfo != null && !userinfo.usertype;
                 }
+            }
+            else
+            {
+                Apply();
             }
             #endregion
 
         }
+        /// <summary>
+        /// 登录的个人会员应聘本职位（u_JobResume 新增一条投递）；还没有简历时请其先填写简历
+        /// </summary>
+        private void Apply()
+        {
+            if (userinfo == null || userinfo.usertype)
+            {
+                GotoMsgBoxPage("请以个人会员登录后应聘！", config.WebURL + "login." + config.Suffix);
+                return;
+            }
+            long jobId = XYRequest.GetQueryInt64("id");
+            if (shopuserinfo == null || jobId <= 0 || new DRALEVIA.Business.Engageinfo().GetItem(jobId) == null)
+            {
+                GotoMsgBoxPage("信息不存在或已经被删除！");
+                return;
+            }
+            Resume resume = new Resume();
+            if (resume.GetItem(userinfo.userid) == null)
+            {
+                GotoMsgBoxPage("您还没有填写简历，请先填写简历！", config.WebURL + "person/resume." + config.Suffix);
+                return;
+            }
+            resume.Insert(userinfo.userid, jobId);
+            GotoMsgBoxPage("应聘成功！", config.WebURL + "person/resumesend." + config.Suffix);
+        }
+
         protected DataTable GetOtherJob()
         {
             string id = XYRequest.GetQueryString("id");
