@@ -1,6 +1,7 @@
 <%@ Page Language="C#" Inherits="DRALEVIA.Page.index" %>
 <!-- #include virtual="/inc/top.inc" -->
 <h1><%: webInfo.WebName %></h1>
+<ul class="ad">{XY_index_ad}</ul>
 <h2><a href="/offer/index.aspx">供求信息</a></h2>
 <ul class="label">{XY_offer_list}</ul>
 <h2><a href="/machining/index.aspx">加工信息</a></h2>
@@ -21,4 +22,6 @@
 <ul class="label">{XY_news_list}</ul>
 <h2>专题</h2>
 <ul class="label">{XY_topic_list}</ul>
+<h2>友情链接</h2>
+<ul class="label">{XY_friend_link}</ul>
 <!-- #include virtual="/inc/bottom.inc" -->

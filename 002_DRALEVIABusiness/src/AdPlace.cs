@@ -1,5 +1,6 @@
 using DRALEVIA.DBFactory;
 using DRALEVIA.IDateAccess;
+using DRALEVIA.Model;
 
 namespace DRALEVIA.Business
 {
@@ -16,6 +17,14 @@ namespace DRALEVIA.Business
         public int Delete(string ids)
         {
             return dal.Delete(ids);
+        }
+
+        /// <summary>
+        /// 添加广告条；名称为空或没有选广告位类别时返回 -2
+        /// </summary>
+        public int Insert(AdPlaceInfo info)
+        {
+            return string.IsNullOrEmpty(info.AD_Name) || info.AP_ID <= 0 ? -2 : dal.Insert(info);
         }
     }
 }

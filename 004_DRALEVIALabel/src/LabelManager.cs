@@ -24,6 +24,8 @@ namespace DRALEVIA.Label
         private class Source
         {
             public string Table, Id, Title, Date, Company, Url, Flag, Key;
+            /// <summary>行的HTML由此生成（不用标题、链接的通用写法）；参数为行与 target 属性</summary>
+            public Func<DataRow, string, string> Html;
 
             /// <param name="flag">ConditionManager 中的标签类型（与本类型不同时）</param>
             /// <param name="key">分类页地址中类别编号的参数名</param>
@@ -67,6 +69,8 @@ namespace DRALEVIA.Label
             { "PostType", new Source("b_Post", "P_ID", "P_Name", "", "", "job/list.{Suffix}?typeid={P_ID}") },
             { "NewsType", new Source("n_NewsTitleInfo", "NT_ID", "NT_Name", "", "", "news/channel.{Suffix}?nt_id={NT_ID}") },
             { "Province", new Source("XY_Area", "ID", "Name", "", "", "") },
+            { "advertisingList", new Source("XYV_AdInfo", "AD_ID", "AD_Name", "", "", "{AD_LinkURL}", null, "ap_id") { Html = Ad } },
+            { "FriendLink", new Source("XY_FriendLink", "FL_ID", "FL_Name", "", "", "{FL_URL}") },
         };
 
         /// <summary>
@@ -166,6 +170,11 @@ namespace DRALEVIA.Label
             StringBuilder sb = new StringBuilder();
             foreach (DataRow row in dt.Rows)
             {
+                if (src.Html != null)
+                {
+                    sb.Append("<li>").Append(src.Html(row, target)).Append("</li>");
+                    continue;
+                }
                 string title = row[src.Title].ToString();
                 string text = Encode(titleLength > 0 ? DRALEVIA.Core.Utils.IsLength(titleLength, title) : title);
                 string url = src.Url == "" ? "" : Encode(Link(src.Url, row));
@@ -187,6 +196,21 @@ namespace DRALEVIA.Label
                 sb.Append("</li>");
             }
             return sb.ToString();
+        }
+
+        /// <summary>
+        /// 广告条：AD_Type 1 文字广告为链接文字 AD_NoteText，2 图片广告为图片 AD_PicURL（提示 AD_Alt），3 为 AD_PicURL 的 Flash
+        /// </summary>
+        private static string Ad(DataRow row, string target)
+        {
+            string link = "<a href=\"" + Encode(row["AD_LinkURL"].ToString()) + "\"" + target + " title=\"" + Encode(row["AD_Alt"].ToString()) + "\">";
+            string pic = Encode(row["AD_PicURL"].ToString());
+            switch (Convert.ToInt32(row["AD_Type"]))
+            {
+                case 2: return link + "<img src=\"" + pic + "\" alt=\"" + Encode(row["AD_Alt"].ToString()) + "\"></a>";
+                case 3: return "<embed src=\"" + pic + "\" type=\"application/x-shockwave-flash\">";
+                default: return link + Encode(row["AD_NoteText"].ToString()) + "</a>";
+            }
         }
 
         /// <summary>

@@ -171,12 +171,10 @@ CREATE TABLE b_AdPlaceType (
     AT_Alt nvarchar(500) NOT NULL DEFAULT ''
 )
 GO
-CREATE TABLE b_AdPlace (
-    AP_ID int IDENTITY(1,1) NOT NULL PRIMARY KEY,
-    AP_Name nvarchar(100) NOT NULL
-)
+-- 首页的广告位（首页 {XY_index_ad} 标签列出其中启用的广告条）
+INSERT INTO b_AdPlaceType (AT_Name, AT_PID, AT_Alt) VALUES (N'首页广告', 0, N'网站首页')
 GO
--- 广告条：AD_Type 1 文字，2 图片，3 Flash
+-- 广告条：AP_ID 为所在的广告位类别（b_AdPlaceType 的 AT_ID），AD_Type 1 文字，2 图片，3 Flash；AD_Isuse 为是否启用
 CREATE TABLE b_AdInfo (
     AD_ID int IDENTITY(1,1) NOT NULL PRIMARY KEY,
     AP_ID int NOT NULL,
@@ -185,10 +183,11 @@ CREATE TABLE b_AdInfo (
     AD_Type int NOT NULL DEFAULT 1,
     AD_NoteText nvarchar(500) NOT NULL DEFAULT '',
     AD_PicURL nvarchar(255) NOT NULL DEFAULT '',
-    AD_Alt nvarchar(200) NOT NULL DEFAULT ''
+    AD_Alt nvarchar(200) NOT NULL DEFAULT '',
+    AD_Isuse bit NOT NULL DEFAULT 1
 )
 GO
 CREATE VIEW XYV_AdInfo AS
-SELECT a.AD_ID, a.AD_Name, p.AP_Name, a.AD_LinkURL, a.AD_Type, a.AD_NoteText, a.AD_PicURL, a.AD_Alt
-FROM b_AdInfo a LEFT JOIN b_AdPlace p ON p.AP_ID = a.AP_ID
+SELECT a.AD_ID, a.AP_ID, a.AD_Name, p.AT_Name AS AP_Name, a.AD_LinkURL, a.AD_Type, a.AD_NoteText, a.AD_PicURL, a.AD_Alt, a.AD_Isuse
+FROM b_AdInfo a LEFT JOIN b_AdPlaceType p ON p.AT_ID = a.AP_ID
 GO

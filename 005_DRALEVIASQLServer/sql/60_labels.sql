@@ -64,3 +64,18 @@ INSERT INTO XY_Label (L_Name, L_Content) VALUES (N'job_type', N'{XY$PostType┆�
 INSERT INTO XY_Label (L_Name, L_Content) VALUES (N'news_list', N'{XY$NewsList┆信息类别$┆调用数量$10┆标题字数$30┆点击次数$┆排序字段$NS_ID┆排序方式$desc┆日期格式$yyyy-MM-dd┆是否推荐$┆是否显示缩略图$}')
 INSERT INTO XY_Label (L_Name, L_Content) VALUES (N'topic_list', N'{XY$TopicList┆信息类别$┆调用数量$5┆标题字数$20┆点击次数$┆排序字段$AddTime┆排序方式$desc┆日期格式$┆是否推荐$┆是否显示缩略图$}')
 GO
+-- 友情链接标签（FriendLink）：本站的友情链接；FL_Type 为链接类别，FL_Auditing 为已审核，FL_Flag 为显示
+CREATE TABLE XY_FriendLink (
+    FL_ID int IDENTITY(1,1) NOT NULL PRIMARY KEY,
+    FL_Name nvarchar(100) NOT NULL,
+    FL_URL nvarchar(255) NOT NULL DEFAULT '',
+    FL_Type int NOT NULL DEFAULT 0,
+    FL_Auditing bit NOT NULL DEFAULT 0,
+    FL_Flag bit NOT NULL DEFAULT 1
+)
+GO
+-- 首页的广告（广告位类别 1 首页广告，新的在前）与友情链接；资讯频道静态页模板的分页列表（每页条数同 news/channel.aspx）
+INSERT INTO XY_Label (L_Name, L_Content) VALUES (N'index_ad', N'{XY$advertisingList┆信息类别$1┆调用数量$5┆排序字段$AD_ID┆排序方式$desc┆打开方式$_blank}')
+INSERT INTO XY_Label (L_Name, L_Content) VALUES (N'friend_link', N'{XY$FriendLink┆调用数量$50┆打开方式$_blank}')
+INSERT INTO XY_Label (L_Name, L_Content) VALUES (N'news_page', N'{XY$NewsPageList┆调用数量$20┆标题字数$30┆排序字段$NS_ID┆排序方式$desc┆日期格式$yyyy-MM-dd}')
+GO

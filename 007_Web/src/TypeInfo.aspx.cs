@@ -116,9 +116,9 @@ public class xymanage_InviteBusinessman_TyepInfo : ManagePage
 
             cti.IT_Name = tbName.Trim();
             cti.ModuleName = ddlmodul.SelectedValue.ToString();
-            if (Session["CT_BID"] != null)
+            if (Session["IT_BID"] != null)
             {
-                cti.IT_BID = long.Parse(Session["CT_BID"].ToString());
+                cti.IT_BID = long.Parse(Session["IT_BID"].ToString());
             }
             cti.IT_ParentID = Request.QueryString["IT_ID"] == null ? 0 : Convert.ToInt64(Request.QueryString["IT_ID"]);
             num = ibruo.Insert(cti);

@@ -183,7 +183,7 @@ public partial class xymanage_HtmlPageManage_set : DRALEVIA.Web.BasePage.ManageP
         {
             htmlset.HPS_Corporation = true;
         }
-        else if (!rbcorporationno.Checked)
+        else if (rbcorporationno.Checked)
         {
             htmlset.HPS_Corporation = false;
         }

@@ -17,6 +17,20 @@
 <li><a href="news/AnomulyNewsList.aspx">不规则新闻</a></li>
 <li><a href="MessageManage/SysMessageList.aspx">系统留言</a></li>
 </ul>
+<h2>关键字竞价与广告</h2>
+<ul>
+<li><a href="KeyWord/KeywordList.aspx">关键字</a></li>
+<li><a href="KeyWord/KeywordTimesList.aspx">竞价批次</a></li>
+<li><a href="advertising/AdList.aspx">广告条</a></li>
+<li><a href="advertising/AdPlaceTypeList.aspx">广告位类别</a></li>
+</ul>
+<h2>静态页与伪静态地址</h2>
+<ul>
+<li><a href="HtmlPageManage/Default.aspx">首页静态页</a></li>
+<li><a href="HtmlPageManage/business.aspx">信息静态页</a></li>
+<li><a href="HtmlPageManage/set.aspx">自动生成设置</a></li>
+<li><a href="HtmlPageManage/HTMLSet.aspx">伪静态地址规则</a></li>
+</ul>
 <h2>系统设置</h2>
 <ul>
 <li><a href="SEO/Default.aspx">网站与模块首页SEO</a></li>

@@ -421,5 +421,133 @@ namespace DRALEVIA.Tests
                 Assert.True(File.Exists(System.IO.Path.Combine(site, inserted.Groups[1].Value)));
             }
         }
+
+        [Fact]
+        public void MessageTemplatesWrittenInTheBackOfficeAreTheLeadPagesQuickMessages()
+        {
+            string first = Unique("qm"), second = Unique("qm");
+            long user = NewsDataTests.NewMember(Unique("qm"));
+            long lead = LabelTests.NewSupply(user, 1, Unique("offer"), 30);
+            using (var admin = new Admin())
+            {
+                admin.Open("/xymanage/MessageManage/SysMessageList.aspx");
+                admin.Submit("lnkAdd");
+                Assert.EndsWith("/SysMessageInfo.aspx", admin.Location);
+                foreach (string title in new[] { first + "x", second })
+                {
+                    admin.Open("/xymanage/MessageManage/SysMessageInfo.aspx");
+                    admin.Submit("btok", "ddlSmType=0", "tbtitle=" + title, "tbcontent=您好，" + title);
+                    Assert.EndsWith("/SysMessageList.aspx", admin.Location);
+                }
+                object id = Scalar("select SM_ID from u_sysmessage where SM_Title=@p", first + "x");
+                Assert.Contains("SysMessageInfo.aspx?SM_ID=" + id, admin.Open("/xymanage/MessageManage/SysMessageList.aspx"));
+                Assert.Contains(first + "x", admin.Open("/xymanage/MessageManage/SysMessageInfo.aspx?SM_ID=" + id));
+                admin.Submit("btok", "tbtitle=" + first);
+                Assert.Equal("您好，" + first + "x", new SysMessage().GetItem(Convert.ToInt32(id)).SM_Content);
+            }
+            string page = new Browser().Get("/search/sell.aspx?flag=offer&infoid=" + lead);
+            Assert.Contains("<p>" + first + "</p>", page);
+            Assert.Contains("<p>" + second + "</p>", page);
+        }
+
+        [Fact]
+        public void AnAdMadeInASlotShowsWhereItsLabelIsPlacedWhileItIsOn()
+        {
+            string shown = Unique("ad"), off = Unique("ad");
+            using (var admin = new Admin())
+            {
+                admin.Open("/xymanage/advertising/AdList.aspx");
+                admin.Submit("lnkAdd");
+                Assert.EndsWith("/AdAdd.aspx", admin.Location);
+                admin.Open("/xymanage/advertising/AdAdd.aspx");
+                admin.Submit("btadd", "ddlplace=1", "tbname=" + shown, "ddltype=2", "tblinkurl=http://example.com/" + shown,
+                    "tbpicurl=/Upload/" + shown + ".png", "tbalt=提示" + shown);
+                Assert.EndsWith("/AdList.aspx", admin.Location);
+                new AdPlace().Insert(new AdPlaceInfo { AP_ID = 1, AD_Name = off, AD_NoteText = off, AD_Isuse = false });
+                Assert.Contains(">首页广告<", admin.Open("/xymanage/advertising/AdList.aspx"));
+                admin.Get("/xymanage/advertising/AdPtList.aspx?AT_PID=1");
+                Assert.Equal("/xymanage/advertising/AdPlaceTypeList.aspx?AT_PID=1", admin.Location);
+            }
+            string home = new Browser().Get("/index.aspx");
+            Assert.Contains("<li><a href=\"http://example.com/" + shown + "\" target=\"_blank\" title=\"提示" + shown + "\"><img src=\"/Upload/" + shown + ".png\"", home);
+            Assert.DoesNotContain(off, home);
+        }
+
+        [Fact]
+        public void ForumSettingsAreShownAndSavedInConfigConfig()
+        {
+            string file = System.IO.Path.Combine(SiteRoot, "config", "config.config"), original = File.ReadAllText(file);
+            try
+            {
+                using (var admin = new Admin())
+                {
+                    Assert.Contains("value=\"" + DRALEVIA.Plugin.DZ.Config.Instance.BBSURL + "\"", admin.Open("/xymanage/Define_BBS.aspx"));
+                    Assert.Contains("设置成功", admin.Submit("btnok", "state=rbstate", "tbid=7", "tbdomain=.example.com", "tbconnectionstring=server=bbs",
+                        "tbpasswordkey=k1", "tburl=http://127.0.0.1:1/bbs/"));
+                    string saved = File.ReadAllText(file);
+                    foreach (string setting in new[] { "<IsEnabled>true<", "<ID>7<", "<Domain>.example.com<", "<ConnectionString>server=bbs<",
+                        "<PasswordKey>k1<", "<BBSURL>http://127.0.0.1:1/bbs<" })
+                        Assert.Contains(setting, saved);
+                    Assert.Contains("value=\"rbstate\" checked=\"checked\"", admin.Open("/xymanage/Define_BBS.aspx"));
+                    Assert.Contains("value=\".example.com\"", admin.Html);
+                }
+            }
+            finally
+            {
+                File.WriteAllText(file, original);
+            }
+        }
+
+        [Fact]
+        public void AnInvestmentSubcategoryStoresTheBigCategoryItIsAddedUnder()
+        {
+            string big = Unique("ib"), sub = Unique("is");
+            new InviteBusinessType().Insert(new InviteBusinessTypeInfo { IT_Name = big, ModuleName = "investment" });
+            object bigId = Scalar("select IT_ID from i_InviteBusinessType where IT_Name=@p", big);
+            using (var admin = new Admin())
+            {
+                admin.Open("/xymanage/InviteBusinessman/TypeList.aspx?IT_ParentID=" + bigId);
+                admin.Open("/xymanage/InviteBusinessman/TyepInfo.aspx?Type=0&IT_ID=" + bigId);
+                admin.Submit("btadd", "tbitname=" + sub);
+            }
+            Assert.Equal(new[] { bigId, bigId }, new[] { Scalar("select IT_ParentID from i_InviteBusinessType where IT_Name=@p", sub), Scalar("select IT_BID from i_InviteBusinessType where IT_Name=@p", sub) });
+        }
+
+        [Fact]
+        public void ButtonsCallChecksThatThePagesDefine()
+        {
+            using (var admin = new Admin())
+            {
+                string script = admin.Get("/xymanage/js/admin.js");
+                foreach (string page in new[] { "KeyWord/KeywordTimesInfo.aspx", "KeyWord/KeywordList.aspx", "basic/Post.aspx", "basic/FaithSet.aspx", "basic/PicUpload.aspx",
+                    "news/AnomulyNewsInfo.aspx", "InviteBusinessman/TyepInfo.aspx", "advertising/AdPlaceType.aspx", "LabelManage/Infoset.aspx?type=supply" })
+                {
+                    string html = admin.Open("/xymanage/" + page);
+                    foreach (Match call in Regex.Matches(html, "return (\\w+)\\("))
+                        Assert.True(Regex.IsMatch(script + html, "function " + call.Groups[1].Value + "\\("), page + " calls " + call.Groups[1].Value + "()");
+                }
+            }
+        }
+
+        [Fact]
+        public void TheHomePageLinksEverySectionAndEachLinkOpens()
+        {
+            using (var admin = new Admin())
+            {
+                string home = admin.Get("/xymanage/index.aspx");
+                foreach (string folder in Directory.GetDirectories(System.IO.Path.Combine(SiteRoot, "xymanage")))
+                {
+                    string name = System.IO.Path.GetFileName(folder);
+                    if (name != "js" && name != "UserControl")
+                        Assert.Contains("href=\"" + name + "/", home);
+                }
+                foreach (Match link in Regex.Matches(home, "<li><a href=\"([^\"]+)\""))
+                {
+                    admin.Open("/xymanage/" + link.Groups[1].Value);
+                    Assert.Equal(HttpStatusCode.OK, admin.Last.StatusCode);
+                    Assert.StartsWith("/xymanage/" + link.Groups[1].Value, admin.Path);
+                }
+            }
+        }
     }
 }

@@ -187,5 +187,23 @@ namespace DRALEVIA.Tests
                 Assert.DoesNotContain(word, a.Get("/user/keywordjoinnow.aspx"));
             }
         }
+
+        [Fact]
+        public void ARefusedBidLinksBackToTheRoundsBiddingPage()
+        {
+            using (var member = new Browser())
+            {
+                string word = Unique("kw");
+                long ktid = OpenRound(word, 0);
+                NewMember(member, Unique("kr"));
+                string url = "/user/keywordtimesinfo.aspx?ktid=" + ktid;
+                member.Get(url);
+                string refused = member.Post(url, new Dictionary<string, string> { ["fiexd"] = "一口价" });
+                Assert.Contains("参与竞价失败", refused);
+                member.Get(new Uri(Regex.Match(refused, "href=\"([^\"]*/user/keywordinfo\\.aspx[^\"]*)\"").Groups[1].Value).PathAndQuery);
+                Assert.Equal(url, member.Location);
+                Assert.Contains(word, member.Get(member.Location));
+            }
+        }
     }
 }

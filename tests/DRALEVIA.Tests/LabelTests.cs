@@ -24,7 +24,7 @@ namespace DRALEVIA.Tests
         }
 
         /// <summary>An audited offer valid for the given days (negative: already expired).</summary>
-        static long NewSupply(long user, long category, string title, int days)
+        internal static long NewSupply(long user, long category, string title, int days)
         {
             new Supply().Insert(new SupplyInfo { UserID = user, Title = title, InfoContent = "说明", SortID = category, InfoType = 1,
                 EndTime = DateTime.Now.AddDays(days), UseFulDate = 30 }, out long id);
@@ -185,6 +185,21 @@ namespace DRALEVIA.Tests
             }
             using (var visitor = new Browser())
                 Assert.Matches("<title>" + title + "[^<]*</title>[\\s\\S]*<h2>推荐供求</h2>\\s*<ul class=\"label\"><li><a [^>]*>[^<]{3}\\.\\.\\.</a></li></ul>", visitor.Get("/offer/index.aspx"));
+        }
+
+        [Fact]
+        public void FriendLinksShowOnTheHomePageOnlyAuditedAndShown()
+        {
+            string shown = Unique("fl"), waiting = Unique("fl"), hidden = Unique("fl");
+            foreach (var link in new[] { (shown, 1, 1), (waiting, 0, 1), (hidden, 1, 0) })
+                SqlHelper.ExecuteNonQuery(CommandType.Text, "insert into XY_FriendLink (FL_Name, FL_URL, FL_Auditing, FL_Flag) values (@p, @u, " + link.Item2 + ", " + link.Item3 + ")",
+                    new SqlParameter("@p", link.Item1), new SqlParameter("@u", "http://example.com/" + link.Item1));
+            string home = new Browser().Get("/index.aspx");
+            Assert.Contains("<a href=\"http://example.com/" + shown + "\" target=\"_blank\" title=\"" + shown + "\">" + shown + "</a>", home);
+            Assert.DoesNotContain(waiting, home);
+            Assert.DoesNotContain(hidden, home);
+            Assert.Contains(">" + shown + "</a>", LabelManager.CreateHTML("{XY$FriendLink┆点击次数$0}", new NameValueCollection()));
+            Assert.DoesNotContain(shown, LabelManager.CreateHTML("{XY$FriendLink┆点击次数$2}", new NameValueCollection()));
         }
     }
 }

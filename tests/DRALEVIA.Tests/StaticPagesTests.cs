@@ -3,6 +3,7 @@ using System.Collections.Generic;
 using System.IO;
 using System.Data;
 using DRALEVIA.Core;
+using DRALEVIA.Core.Data;
 using DRALEVIA.Business;
 using DRALEVIA.Model;
 using Xunit;
@@ -120,6 +121,61 @@ namespace DRALEVIA.Tests
                 Assert.Contains("value=\"45\"", shown);
                 Assert.Contains("value=\"rbindexyes\" checked=\"checked\"", shown);
             }
+        }
+
+        [Fact]
+        public void TheRuleListLinksEachRuleToTheEditPageThatReturnsToIt()
+        {
+            string rules = Path.Combine(SiteRoot, "HtmlSetURL.config"), original = File.ReadAllText(rules);
+            try
+            {
+                using (var admin = new AdminPagesTests.Admin())
+                {
+                    string list = admin.Open("/xymanage/HtmlPageManage/HTMLSet.aspx");
+                    foreach (HtmlSetURLInfo rule in new HtmlSetURL().GetList(SiteRoot))
+                        Assert.Contains("<td>" + rule.Name + "</td><td>" + rule.Path + "</td>", list);
+                    admin.Open("/xymanage/HtmlPageManage/" + Link(list, "HTMLSetEdit.aspx?name=newscomment"));
+                    Assert.Contains("alertmsg(\"修改成功！\",\"HTMLSet.aspx\")", admin.Submit("btnok", "tbquerystring=ns_id=$1&pageindex=$2&x=1"));
+                    Assert.Contains("<td>ns_id=$1&amp;pageindex=$2&amp;x=1</td>", admin.Open("/xymanage/HtmlPageManage/HTMLSet.aspx"));
+                }
+            }
+            finally
+            {
+                File.WriteAllText(rules, original);
+            }
+        }
+
+        [Fact]
+        public void NewsChannelPagesAreGeneratedFromTheChannelTemplate()
+        {
+            int channel = NewChannel();
+            string folder = Unique("ch"), dir = Path.Combine(SiteRoot, "news", folder);
+            SqlHelper.ExecuteNonQuery("update n_NewsTitleInfo set NT_EnName='" + folder + "' where NT_ID=" + channel);
+            long article = NewArticle(channel, "正文", AuditingState.Pass);
+            try
+            {
+                using (var admin = new AdminPagesTests.Admin())
+                    Assert.Contains("生成成功1栏目", admin.Get("/xymanage/HtmlPageManage/CreateHtmlPage.aspx?type=newstype&strWhere=" + channel));
+                Assert.Contains("ns_id=" + article, File.ReadAllText(Path.Combine(dir, "index.html")));
+                Assert.Equal("news/" + folder + "/index.html", Scalar("select NT_HTMLPage from n_NewsTitleInfo where NT_ID=@p", channel));
+            }
+            finally
+            {
+                if (Directory.Exists(dir))
+                    Directory.Delete(dir, true);
+            }
+        }
+
+        [Fact]
+        public void CorporationPagesAreSwitchedOffWithNo()
+        {
+            using (var admin = new AdminPagesTests.Admin())
+                foreach (string choice in new[] { "rbcorporationyes", "rbcorporationno" })
+                {
+                    admin.Open("/xymanage/HtmlPageManage/set.aspx");
+                    Assert.Contains("设置成功！", admin.Submit("btnok", "corporation=" + choice));
+                }
+            Assert.Equal(false, new HTMLPageSet().GetDataTable(" where 1=1 ", "").Rows[0]["HPS_Corporation"]);
         }
     }
 }

@@ -10,5 +10,6 @@ namespace DRALEVIA.IDateAccess
     public interface IAdPlace
     {
         int Delete(string ids);
+        int Insert(AdPlaceInfo info);
     }
 }

@@ -16,6 +16,7 @@
 <asp:TemplateField HeaderText="类型"><ItemTemplate><%# GetType(Eval("SM_Type").ToString()) %></ItemTemplate></asp:TemplateField>
 <asp:BoundField DataField="SM_Title" HeaderText="标题" />
 <asp:BoundField DataField="SM_Content" HeaderText="内容" />
+<asp:HyperLinkField Text="修改" DataNavigateUrlFields="SM_ID" DataNavigateUrlFormatString="SysMessageInfo.aspx?SM_ID={0}" />
 </Columns>
 </asp:GridView>
 <asp:Label ID="lblMessage" runat="server" />

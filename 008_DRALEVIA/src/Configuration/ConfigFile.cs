@@ -43,5 +43,20 @@ namespace DRALEVIA.Configuration
                 }
             }
         }
+
+        /// <summary>
+        /// 把 info 写入配置文件，此后 Instance 为新的内容
+        /// </summary>
+        public static void Save(T info)
+        {
+            lock (locker)
+            {
+                XmlSerializerNamespaces none = new XmlSerializerNamespaces();
+                none.Add("", "");
+                using (FileStream stream = File.Create(FilePath))
+                    new XmlSerializer(typeof(T)).Serialize(stream, info, none);
+                instance = null;
+            }
+        }
     }
 }

@@ -12,6 +12,14 @@ namespace DRALEVIA.Plugin.DZ
     {
         /// <summary>是否整合论坛</summary>
         public bool IsEnabled { get; set; }
+        /// <summary>论坛编号</summary>
+        public string ID { get; set; } = "";
+        /// <summary>论坛 Cookie 的域</summary>
+        public string Domain { get; set; } = "";
+        /// <summary>论坛数据库的连接字符串</summary>
+        public string ConnectionString { get; set; } = "";
+        /// <summary>论坛密码的密钥</summary>
+        public string PasswordKey { get; set; } = "";
         /// <summary>论坛地址，不以"/"结尾</summary>
         public string BBSURL { get; set; } = "";
     }

@@ -1,0 +1,1 @@
+<%@ Page Language="C#" %><%-- 竞价失败后转到的会员竞价页：带 ktid 时为该批次的竞价页，否则为正在参与的竞价 --%><% Response.Redirect(Request.QueryString["ktid"] != null ? "keywordtimesinfo.aspx" + Request.Url.Query : "keywordjoinnow.aspx"); %>
