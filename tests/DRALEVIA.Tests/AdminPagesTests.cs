@@ -446,8 +446,8 @@ namespace DRALEVIA.Tests
                 Assert.Equal("您好，" + first + "x", new SysMessage().GetItem(Convert.ToInt32(id)).SM_Content);
             }
             string page = new Browser().Get("/search/sell.aspx?flag=offer&infoid=" + lead);
-            Assert.Contains("<p>" + first + "</p>", page);
-            Assert.Contains("<p>" + second + "</p>", page);
+            Assert.Contains(">" + first + "</option>", page);
+            Assert.Contains(">" + second + "</option>", page);
         }
 
         [Fact]
