@@ -257,6 +257,7 @@ namespace DRALEVIA.Tests
                 string reply = browser.Post("/user/supplylist.aspx?ename=offer", new Dictionary<string, string> { ["SD_ID"] = id.ToString(), ["Supply"] = "推荐到网店首页" });
                 Assert.Contains("您选择中的信息已被推荐到网店", reply);
                 Assert.True(Convert.ToBoolean(Scalar("select isshop from i_Supply where SD_ID=@p", id)));
+                Assert.Contains("已推荐到网店", browser.Get("/user/supplylist.aspx?ename=offer"));
             }
         }
 
