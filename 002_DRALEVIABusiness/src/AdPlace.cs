@@ -20,11 +20,11 @@ namespace DRALEVIA.Business
         }
 
         /// <summary>
-        /// 添加广告条；名称为空或没有选广告位类别时返回 -2
+        /// 添加广告条
         /// </summary>
         public int Insert(AdPlaceInfo info)
         {
-            return string.IsNullOrEmpty(info.AD_Name) || info.AP_ID <= 0 ? -2 : dal.Insert(info);
+            return dal.Insert(info);
         }
     }
 }

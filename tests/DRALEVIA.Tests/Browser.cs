@@ -6,7 +6,6 @@ using System.IO;
 using System.Linq;
 using System.Net;
 using System.Net.Http;
-using System.Linq;
 using System.Text;
 using System.Text.RegularExpressions;
 using DRALEVIA.Business;

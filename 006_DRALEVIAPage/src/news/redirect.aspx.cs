@@ -72,7 +72,7 @@ namespace DRALEVIA.Page.news
 					}
 					System.Int32 result = bll_cn.GetIsCharged(this.userId,this.newsId,out this.cnconsumewebmoney,out this.cnconsumemoney);
 
-					//确定付费（Showok 提交）：付费后回到资讯，已付过的不再扣款
+					// Showok posts here: pay, then back to the article; a member who has paid is not charged again.
 					if(pageinfo.IsPost && result >= 0)
 					{
 						this.PayNews(bll_cn, result, prvurl, nexturl);
@@ -197,7 +197,7 @@ namespace DRALEVIA.Page.news
         }
 
 		/// <summary>
-		/// 扣款成功回到资讯 nexturl，否则转到扣款结果提示（type=1：ret=-1 余额不足，ret=0 参数错误）
+		/// Paid: back to the article (nexturl); otherwise to the payment prompt (type=1: ret=-1 too little money, ret=0 bad request).
 		/// </summary>
 		private void PayNews(ChargeNews bll_cn, int result, string prvurl, string nexturl)
 		{

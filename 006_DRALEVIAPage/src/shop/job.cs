@@ -17,7 +17,7 @@ namespace DRALEVIA.Page.shop
     {
         public DRALEVIA.Model.Engageinfo jobinfo = new DRALEVIA.Model.Engageinfo();
         public DataTable listinfo = new DataTable();
-        /// <summary>登录的是个人会员时显示应聘按钮</summary>
+        /// <summary>Whether the apply button shows (a personal member is logged in).</summary>
         public bool canapply;
         protected override void OnLoad(EventArgs e)
         {
@@ -80,7 +80,8 @@ namespace DRALEVIA.Page.shop
 
         }
         /// <summary>
-        /// 登录的个人会员应聘本职位（u_JobResume 新增一条投递）；还没有简历时请其先填写简历
+        /// A logged-in personal member applies for this posting (one u_JobResume row); a member without a
+        /// résumé is asked to write one first.
         /// </summary>
         private void Apply()
         {

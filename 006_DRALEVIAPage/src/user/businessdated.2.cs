@@ -89,7 +89,7 @@ namespace DRALEVIA.Page.user
                                 strMsg = "您选择的信息重发失败！";
                             }
                         }
-                        // 各条处理完后显示消息（消息框结束本次请求）
+                        // The message comes once, after every item (the message box ends the request).
                         GotoMsgBoxPage("<a href=\"" + config.WebURL + "user/businessdated." + config.Suffix + "?ename=" + pageinfo.ModuleFlag + "\">" + strMsg + "</a>", config.WebURL + "user/businessdated." + config.Suffix + "?ename=" + pageinfo.ModuleFlag);
                     }
                 }

@@ -467,7 +467,7 @@ namespace DRALEVIA.Page.user
             }
             else if (this.module.EName.Equals("exhibition") || this.module.PEName.Equals("exhibition"))
             {
-                //展会没有审核记录，等待后台审核
+                // An exhibition gets no audit record: it waits for the back office to audit it.
                 Int64 lastid = 0;
                 int result = new Show().Insert(GetShowForm(userinfo.userid), out lastid);
                 if (result >= 0)

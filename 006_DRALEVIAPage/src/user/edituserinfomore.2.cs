@@ -53,7 +53,7 @@ namespace DRALEVIA.Page.user
             if (!XYRequest.IsPost())
             {
                 modelist = new Mode().GetDataTable();
-                //表单显示存储的资料（注册资金、成立年份、简介等不在 userinfo 中）
+                // The form shows the stored profile (capital, founding year, intro ... are not in userinfo).
                 eui = ui.GetItem(userinfo.userid) ?? eui;
                 
                 // When supplypro is empty, all twenty-four slots keep "".

@@ -40,7 +40,7 @@ public class xymanage_advertising_AdAdd : DRALEVIA.Web.BasePage.ManagePage
         };
         if (new AdPlace().Insert(ad) <= 0)
         {
-            Alert("请填写广告名称并选择广告位类别");
+            Alert("添加失败,可以重新操作.");
             return;
         }
         new Log().Insert(new LogInfo { L_Title = "广告模块管理", L_MF = "广告条管理", L_Content = "添加广告条" + ad.AD_Name, UM_ID = Convert.ToInt32(Session["UM_ID"]) });

@@ -31,11 +31,6 @@ public class xymanage_MessageManage_SysMessageInfo : DRALEVIA.Web.BasePage.Manag
 
     protected void btok_Click(object sender, EventArgs e)
     {
-        if (tbtitle.Text.Trim() == "" || tbcontent.Text.Trim() == "")
-        {
-            Alert("请填写标题和内容");
-            return;
-        }
         SysMessageInfo info = new SysMessageInfo(SM_ID, short.Parse(ddlSmType.SelectedValue), tbtitle.Text.Trim(), tbcontent.Text.Trim());
         SysMessage bll = new SysMessage();
         if ((SM_ID > 0 ? bll.Update(info) : bll.Insert(info)) > 0)
