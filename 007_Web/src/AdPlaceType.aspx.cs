@@ -186,17 +186,17 @@ public partial class xymanage_advertising_AdPlaceType : ManagePage
         {
             if (int.Parse(Request.QueryString["Type"]) == 0)
             {
-                ClientScript.RegisterClientScriptBlock(this.GetType(), "", "<script>window.location.href(\"AdPlaceTypeList.aspx\");</script>");
+                ClientScript.RegisterClientScriptBlock(this.GetType(), "", "<script>window.location.href=(\"AdPlaceTypeList.aspx\");</script>");
             }
             else
             {
-                ClientScript.RegisterClientScriptBlock(this.GetType(), "", "<script>window.location.href(\"AdPlaceTypeList.aspx?AT_PID=" + int.Parse(this.adtypeid.Value.Trim()) + "\");</script>");
+                ClientScript.RegisterClientScriptBlock(this.GetType(), "", "<script>window.location.href=(\"AdPlaceTypeList.aspx?AT_PID=" + int.Parse(this.adtypeid.Value.Trim()) + "\");</script>");
             }
 
         }
         else
         {
-            ClientScript.RegisterClientScriptBlock(this.GetType(), "", "<script>window.location.href(\"AdPlaceTypeList.aspx\")</script>");
+            ClientScript.RegisterClientScriptBlock(this.GetType(), "", "<script>window.location.href=(\"AdPlaceTypeList.aspx\")</script>");
         }
     }
 

@@ -110,7 +110,7 @@ public partial class xymanage_advertising_AdPlaceTypeList : ManagePage
     {
         if (Request.QueryString["AT_PID"] != null)
         {
-            ClientScript.RegisterClientScriptBlock(this.GetType(), "", "<script>window.location.href(\"AdPlaceTypeList.aspx?AT_ID=" + int.Parse(Request.QueryString["AT_PID"].ToString()) + "\")</script>");
+            ClientScript.RegisterClientScriptBlock(this.GetType(), "", "<script>window.location.href=(\"AdPlaceTypeList.aspx?AT_ID=" + int.Parse(Request.QueryString["AT_PID"].ToString()) + "\")</script>");
         }
         else
         {
@@ -169,6 +169,6 @@ public partial class xymanage_advertising_AdPlaceTypeList : ManagePage
 
     protected void lnkA_Click(object sender, EventArgs e)
     {
-        ClientScript.RegisterClientScriptBlock(this.GetType(), "", "<script>window.location.href(\"AdPlaceType.aspx?AT_ID=" + int.Parse(Request.QueryString["AT_PID"].ToString()) + "&Type=0\")</script>");
+        ClientScript.RegisterClientScriptBlock(this.GetType(), "", "<script>window.location.href=(\"AdPlaceType.aspx?AT_ID=" + int.Parse(Request.QueryString["AT_PID"].ToString()) + "&Type=0\")</script>");
     }
 }

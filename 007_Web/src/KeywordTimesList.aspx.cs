@@ -31,7 +31,7 @@ public partial class xymanage_KeyWord_KeywordTimesList : DRALEVIA.Web.BasePage.M
             // Set before BindData, which uses it for both the count and the page query.
             page1.PageSize = 10;
             BindData();
-            lnkDel.Attributes.Add("onclick", "javascript:return del");
+            lnkDel.Attributes.Add("onclick", "javascript:return del();");
         }
     }
     /// <summary>

@@ -93,14 +93,14 @@ public partial class xymanage_ShowInfoManage_ShowTypeList : DRALEVIA.Web.BasePag
     protected void lnkA_Click(object sender, EventArgs e)
     {
         // This throws when SHT_ParentID is absent from the query string.
-        this.ClientScript.RegisterClientScriptBlock(this.GetType(), "01", "<script>window.location.href(\"ShowTypeInfo.aspx?CT_ID=" + long.Parse(Request.QueryString["SHT_ParentID"].ToString()) + "&Type=0\");</script>");
+        this.ClientScript.RegisterClientScriptBlock(this.GetType(), "01", "<script>window.location.href=(\"ShowTypeInfo.aspx?CT_ID=" + long.Parse(Request.QueryString["SHT_ParentID"].ToString()) + "&Type=0\");</script>");
     }
 
     protected void lnkAdd_Click(object sender, EventArgs e)
     {
         if (Request.QueryString["SHT_ParentID"] != null)
         {
-            this.ClientScript.RegisterClientScriptBlock(this.GetType(), "01", "<script>window.location.href(\"ShowTypeList.aspx?SHT_ID=" + long.Parse(Request.QueryString["SHT_ParentID"].ToString()) + "\");</script>");
+            this.ClientScript.RegisterClientScriptBlock(this.GetType(), "01", "<script>window.location.href=(\"ShowTypeList.aspx?SHT_ID=" + long.Parse(Request.QueryString["SHT_ParentID"].ToString()) + "\");</script>");
         }
         else
         {

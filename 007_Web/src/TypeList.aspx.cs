@@ -79,13 +79,13 @@ public partial class xymanage_InviteBusinessman_TypeList : ManagePage
     }
     protected void lnkA_Click(object sender, EventArgs e)
     {
-        ClientScript.RegisterClientScriptBlock(this.GetType(), "01", "<script>window.location.href(\"InviteBusinessTyepInfo.aspx?IT_ID=" + long.Parse(Request.QueryString["IT_ParentID"].ToString()) + "&Type=0\");</script>");
+        ClientScript.RegisterClientScriptBlock(this.GetType(), "01", "<script>window.location.href=(\"InviteBusinessTyepInfo.aspx?IT_ID=" + long.Parse(Request.QueryString["IT_ParentID"].ToString()) + "&Type=0\");</script>");
     }
     protected void lnkAdd_Click(object sender, EventArgs e)
     {
         if (Request.QueryString["IT_ParentID"] != null)
         {
-            ClientScript.RegisterClientScriptBlock(this.GetType(), "01", "<script>window.location.href(\"InviteBusinessTypeList.aspx?IT_ID=" + long.Parse(Request.QueryString["IT_ParentID"].ToString()) + "\");</script>");
+            ClientScript.RegisterClientScriptBlock(this.GetType(), "01", "<script>window.location.href=(\"InviteBusinessTypeList.aspx?IT_ID=" + long.Parse(Request.QueryString["IT_ParentID"].ToString()) + "\");</script>");
         }
         else
         {

@@ -1,5 +1,6 @@
 <%@ Page Language="C#" Inherits="DRALEVIA.Page.user.contributenewslist" %>
 <!-- #include virtual="/inc/top.inc" -->
+<script>function basicinfo() {}</script>
 <h1><%: pageinfo.PageTitle %></h1>
 <form method="post"><p>标题 <input name="key" value="<%: key %>"> <input type="submit" name="new" value="搜索"></p></form>
 <form method="post">

@@ -1,5 +1,6 @@
 <%@ Page Language="C#" Inherits="DRALEVIA.Page.user.editnew" %>
 <!-- #include virtual="/inc/top.inc" -->
+<script>function basicinfo() {} function which() {} function ch() {}</script>
 <h1><%: pageinfo.PageTitle %></h1>
 <form method="post" action="editnew.aspx?NS_ID=<%: newsinfo.NewsId %>&amp;isflag=1">
 <p>标题 <input name="title" value="<%: newsinfo.Title %>"> 副标题 <input name="othertitle" value="<%: newsinfo.SubTitle %>"></p>

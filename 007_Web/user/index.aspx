@@ -1,5 +1,6 @@
 <%@ Page Language="C#" Inherits="DRALEVIA.Page.user.index" %>
 <!-- #include virtual="/inc/top.inc" -->
+<script>function indexforminfo() {}</script>
 <h1>企业会员中心</h1>
 <p><%: userinfo.loginname %>（<%: userinfo.unitname %>） <img src="<%: userinfo.gradebigimgurl %>" alt="等级"> <a href="/Logout.aspx">退出</a></p>
 <% if (!userinfo.isaudited) { %><p>审核：<%: userinfo.reason %> <%: userinfo.advice %></p><% } %>

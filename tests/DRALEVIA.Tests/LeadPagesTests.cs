@@ -309,6 +309,7 @@ namespace DRALEVIA.Tests
                 PostFromCentre(browser, "investment", form);
                 form["infotitle"] = city;
                 form["rbcity"] = "";
+                form["dralevia"] = "内容 \"引号\"";
                 PostFromCentre(browser, "investment", form);
                 string area = "select IBI_Area from i_InviteBusinessmanInfo where IBI_Title=@p";
                 Assert.Equal(new object[] { "全国", "深圳" }, new[] { Scalar(area, nationwide), Scalar(area, city) });
@@ -319,7 +320,7 @@ namespace DRALEVIA.Tests
                 var fields = Browser.FormFields(page);
                 Assert.Equal(new[] { "", "深圳" }, new[] { fields["rbcity"], fields["city"] });
                 Assert.Contains("更新成功", browser.PostMultipart(edit, fields, edit));
-                Assert.Equal("深圳", Scalar(area, city));
+                Assert.Equal(new object[] { "深圳", "内容 \"引号\"" }, Row("select IBI_Area, IBI_Content from i_InviteBusinessmanInfo where IBI_Title=@p", city));
 
                 string wizard = Unique("investment");
                 fields = Browser.FormFields(browser.Get("/post_input.aspx?module=investment"));

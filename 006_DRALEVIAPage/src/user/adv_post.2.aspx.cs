@@ -133,7 +133,7 @@ namespace DRALEVIA.Page.user
                     }
 
                     this.ptname = demandInfo.Title.ToString();
-                    this.content = demandInfo.InfoContent.Replace("\"", "\\");
+                    this.content = demandInfo.InfoContent;
                     this.price = demandInfo.Price.ToString();
                     this.unit = demandInfo.Unit.ToString();
                     smallnum = demandInfo.LeastNum.ToString();
@@ -158,7 +158,7 @@ namespace DRALEVIA.Page.user
                     }
 
                     this.ptname = ei.Title.ToString();
-                    this.content = ei.InfoContent.Replace("\"", "\\");
+                    this.content = ei.InfoContent;
                     this.beginname = ei.QuondamProduct.ToString();
                     this.txtsupport = ei.Support.ToString();
                     this.txtdemand = ei.Demand.ToString();
@@ -173,7 +173,7 @@ namespace DRALEVIA.Page.user
                     }
                     this.typeid = ei.SortID.ToString();
                     flag = ei.InfoType;
-                    pageinfo.OnLoadEvents = "getsurrogateproductname('" + ei.SortID.ToString() + "','" + ei.SortName.ToString() + "','" + ei.EndTime.ToShortDateString() + "'," + ei.UseFulDate + ",'" + ei.InfoType + "','" + ei.A_Area + "');";
+                    pageinfo.OnLoadEvents = "getsurrogateproductname('" + ei.SortID.ToString() + "','" + HttpUtility.JavaScriptStringEncode(ei.SortName.ToString()) + "','" + ei.EndTime.ToShortDateString() + "'," + ei.UseFulDate + ",'" + ei.InfoType + "','" + HttpUtility.JavaScriptStringEncode(ei.A_Area) + "');";
                     pageinfo.OnLoadEvents += "pageInit();";
 
                 }
@@ -191,7 +191,7 @@ namespace DRALEVIA.Page.user
                     }
 
                     this.ptname = serviceInfo.Title.ToString();
-                    this.content = serviceInfo.InfoContent.Replace("\"", "\\");
+                    this.content = serviceInfo.InfoContent;
                     this.title = serviceInfo.Title.ToString();
                     this.filedinnerhtml = "";
                     this.typeid = serviceInfo.SortID.ToString();

@@ -37,7 +37,7 @@ namespace DRALEVIA.Page.user
                     sex = "0";
                 }
                 
-                pageinfo.OnLoadEvents = "InitUserInfo('" + sex + "','" + userinfo.supplyorbuy + "','" + userinfo.character + "')";
+                pageinfo.OnLoadEvents = "InitUserInfo('" + sex + "','" + userinfo.supplyorbuy + "','" + System.Web.HttpUtility.JavaScriptStringEncode(userinfo.character) + "')";
             }
             else
             {
