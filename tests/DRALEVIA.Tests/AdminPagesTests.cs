@@ -52,34 +52,6 @@ namespace DRALEVIA.Tests
                         form[f.Substring(0, f.IndexOf('='))] = f.Substring(f.IndexOf('=') + 1);
                 return Html = file == null ? Post(Path, form) : PostMultipart(Path, form, null, file[1], file[0]);
             }
-
-            static Dictionary<string, string> FormFields(string html)
-            {
-                var form = new Dictionary<string, string>();
-                foreach (Match m in Regex.Matches(html, "<input\\b[^>]*>"))
-                {
-                    string type = Attr(m.Value, "type") ?? "text", name = Attr(m.Value, "name");
-                    if (name != null && type != "submit" && type != "button" && type != "file"
-                        && (type != "checkbox" && type != "radio" || m.Value.Contains("checked")))
-                        form[name] = Attr(m.Value, "value") ?? (type == "text" || type == "hidden" || type == "password" ? "" : "on");
-                }
-                foreach (Match m in Regex.Matches(html, "<textarea\\b([^>]*)>(.*?)</textarea>", RegexOptions.Singleline))
-                    form[Attr(m.Groups[1].Value, "name")] = WebUtility.HtmlDecode(m.Groups[2].Value.TrimStart('\r', '\n'));
-                foreach (Match m in Regex.Matches(html, "<select\\b([^>]*)>(.*?)</select>", RegexOptions.Singleline))
-                {
-                    Match option = Regex.Match(m.Groups[2].Value, "<option[^>]*selected[^>]*>");
-                    if (!option.Success)
-                        option = Regex.Match(m.Groups[2].Value, "<option[^>]*>");
-                    form[Attr(m.Groups[1].Value, "name")] = option.Success ? Attr(option.Value, "value") : "";
-                }
-                return form;
-            }
-
-            static string Attr(string tag, string name)
-            {
-                Match m = Regex.Match(tag, "\\s" + name + "=\"([^\"]*)\"");
-                return m.Success ? WebUtility.HtmlDecode(m.Groups[1].Value) : null;
-            }
         }
 
         /// <summary>The name of the row checkbox in the open list page whose row holds text.</summary>

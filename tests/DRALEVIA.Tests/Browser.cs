@@ -72,7 +72,8 @@ namespace DRALEVIA.Tests
         public void Dispose() => client.Dispose();
 
         /// <summary>The named fields of the page's first form as a browser posts them unchanged (scripts not run): inputs but
-        /// files and buttons, the checked radios and checkboxes, each select's chosen option (else its first), textareas.</summary>
+        /// files and buttons, the checked radios and checkboxes ("on" without a value), each select's chosen option (else its
+        /// first), textareas (less the line break after the tag).</summary>
         public static Dictionary<string, string> FormFields(string page)
         {
             string form = page.Substring(page.IndexOf("<form"));
@@ -81,7 +82,7 @@ namespace DRALEVIA.Tests
             foreach (Match m in Regex.Matches(form, @"<input\b([^>]*)>|<select\b([^>]*)>(.*?)</select>|<textarea\b([^>]*)>(.*?)</textarea>", RegexOptions.Singleline))
             {
                 string attributes = m.Groups[1].Value + m.Groups[2].Value + m.Groups[4].Value, name = Attribute(attributes, "name"), type = Attribute(attributes, "type");
-                if (name == null || type == "file" || type == "submit" || (type == "radio" || type == "checkbox") && !Regex.IsMatch(attributes, @"\schecked\b"))
+                if (name == null || type == "file" || type == "submit" || type == "button" || (type == "radio" || type == "checkbox") && !Regex.IsMatch(attributes, @"\schecked\b"))
                     continue;
                 if (m.Groups[2].Success)
                 {
@@ -91,7 +92,8 @@ namespace DRALEVIA.Tests
                         fields[name] = Attribute(chosen.Groups[1].Value, "value") ?? WebUtility.HtmlDecode(chosen.Groups[2].Value);
                 }
                 else
-                    fields[name] = m.Groups[4].Success ? WebUtility.HtmlDecode(m.Groups[5].Value) : Attribute(attributes, "value") ?? "";
+                    fields[name] = m.Groups[4].Success ? WebUtility.HtmlDecode(m.Groups[5].Value.TrimStart('\r', '\n'))
+                        : Attribute(attributes, "value") ?? (type == "checkbox" || type == "radio" ? "on" : "");
             }
             return fields;
         }

@@ -12,11 +12,11 @@ namespace DRALEVIA.Tests
     /// <summary>Keyword bidding: the dictionary, rounds, members' bids, the market pages and settling.</summary>
     public class KeywordPagesTests
     {
-        static void SetBalance(long userId, decimal money) =>
+        internal static void SetBalance(long userId, decimal money) =>
             SqlHelper.ExecuteNonQuery(CommandType.Text, "update u_UserGradeRelation set UGR_LeftMoney=@m where U_ID=@u",
                 new SqlParameter("@m", money), new SqlParameter("@u", userId));
 
-        static decimal Balance(long userId) => Convert.ToDecimal(Scalar("select UGR_LeftMoney from u_UserGradeRelation where U_ID=@p", userId));
+        internal static decimal Balance(long userId) => Convert.ToDecimal(Scalar("select UGR_LeftMoney from u_UserGradeRelation where U_ID=@p", userId));
 
         /// <summary>A running round (base 100, steps 10..50, fixed price as given) for a new keyword.</summary>
         static long OpenRound(string keyword, decimal fixedPrice)

@@ -220,12 +220,12 @@ namespace DRALEVIA.Tests
         {
             var member = LoggedIn(out memberId);
             new UserFictitiouCount().UpdateUserFictitiouCount(memberId, 20);
-            SqlHelper.ExecuteNonQuery("update u_UserGradeRelation set UGR_LeftMoney = 10 where U_ID = " + memberId);
+            KeywordPagesTests.SetBalance(memberId, 10);
             return member;
         }
 
         static decimal[] Balances(long memberId) => new[] { new UserFictitiouCount().GetItem(memberId).C_LeftMoney,
-            Convert.ToDecimal(Scalar("select UGR_LeftMoney from u_UserGradeRelation where U_ID = " + memberId)) };
+            KeywordPagesTests.Balance(memberId) };
 
         /// <summary>What Showok() (js/news.js) posts from the charged article's prompt; where it sends the member.</summary>
         static string Showok(Browser member, long article)
