@@ -55,8 +55,7 @@ function Loadresume(gyear, schoolage, jobyear, intentadd, areaid) {
     setField("JobYear", jobyear);
     setField("areatypeid", areaid);
     var area = document.getElementById("intentadd");
-    if (area) area.innerHTML = "";
-    if (area) area.appendChild(document.createTextNode(intentadd));
+    if (area) area.textContent = intentadd;
 }
 
 // user/certificateinfo：证书类别

@@ -24,11 +24,6 @@ namespace DRALEVIA.Page.news
         protected override void OnLoad(EventArgs e)
         {
             base.OnLoad(e);
-            if (pageinfo.IsPost)
-            {
-                this.AddDiscuss(MyConvert.GetInt64(XYRequest.GetQueryString("ns_id")));
-                return;
-            }
             if (!pageinfo.IsPost)
             {
 
@@ -94,6 +89,10 @@ namespace DRALEVIA.Page.news
                     this.pageinfo.PageError = 1;
                 }
 
+            }
+            else
+            {
+                this.AddDiscuss(MyConvert.GetInt64(XYRequest.GetQueryString("ns_id")));
             }
         }
 
