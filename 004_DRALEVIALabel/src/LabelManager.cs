@@ -158,8 +158,9 @@ namespace DRALEVIA.Label
 
         private static string Rows(DataTable dt, Source src, Dictionary<string, string> p)
         {
-            int titleLength = Number(p, "标题字数", 0);
             int companyLength = Number(p, "公司名称字数", Number(p, "企业名称字数", 0));
+            // 企业列表的标题就是企业名称
+            int titleLength = Number(p, "标题字数", src.Title == src.Company ? companyLength : 0);
             string style = Get(p, "标签样式");
             string dateFormat = Get(p, "日期格式");
             if (dateFormat == "" && style == "date")

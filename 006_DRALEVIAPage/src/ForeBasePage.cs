@@ -231,11 +231,13 @@ namespace DRALEVIA.Page
         }
 
         /// <summary>
-        /// 留言框的快捷留言：各模块共用的系统消息（SM_Type=0），最多 webInfo.SystemMessageNumber 条
+        /// 留言框的快捷留言：通用留言（SM_Type=0）和模块自己类型的系统消息（供求 1、加工 2、招商 3、服务 4、展会 5、品牌 6；
+        /// 网店的联系页没有自己的类型），最多 webInfo.SystemMessageNumber 条
         /// </summary>
         protected DataTable GetExpressMessage(string moduleName)
         {
-            DataTable dt = new SysMessage().GetDataTable(" where SM_Type=0", " order by SM_ID");
+            int type = Array.IndexOf(new[] { "offer", "machining", "investment", "service", "exhibition", "brand" }, (moduleName ?? "").ToLower()) + 1;
+            DataTable dt = new SysMessage().GetDataTable(" where SM_Type=0" + (type > 0 ? " or SM_Type=" + type : ""), " order by SM_ID");
             while (dt.Rows.Count > Math.Max(0, webInfo.SystemMessageNumber))
                 dt.Rows.RemoveAt(dt.Rows.Count - 1);
             return dt;

@@ -3,6 +3,6 @@
 <script>function businessinfo() {}</script>
 <h1><%: pageinfo.PageTitle %></h1>
 <% string[] tabs = { "showlist", "showisauditing", "shownotauditing", "exhibitionlistdated" }; object[] counts = { AuditedCount, IsAuditedCount, IsNotAuditedCount, exhibitionlistdateddatedcount };
-   string idcol = "SHI_ID", titlecol = "SHI_Title", datecol = "SHI_AddTime", endcol = "SHI_InfoEndTime", pausecol = "SHI_Pause", searchname = "productname", editurl = ""; System.Data.DataTable rows = DT; string[] buttons = { "show=删除", "setadd=重发" }; %>
+   string idcol = "SHI_ID", titlecol = "SHI_Title", datecol = "SHI_AddTime", endcol = "SHI_InfoEndTime", pausecol = "SHI_Pause", searchname = "productname", infotype = null, editurl = ""; System.Data.DataTable rows = DT; string[] buttons = { "show=删除", "setadd=重发" }; %>
 <!-- #include virtual="/inc/leadlist.inc" -->
 <!-- #include virtual="/inc/bottom.inc" -->

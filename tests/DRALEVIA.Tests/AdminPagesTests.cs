@@ -397,18 +397,19 @@ namespace DRALEVIA.Tests
         [Fact]
         public void MessageTemplatesWrittenInTheBackOfficeAreTheLeadPagesQuickMessages()
         {
-            string first = Unique("qm"), second = Unique("qm");
-            long user = NewsDataTests.NewMember(Unique("qm"));
+            string first = Unique("qm"), second = Unique("qm"), offerOnly = Unique("qm"), name = Unique("qm");
+            long user = NewsDataTests.NewMember(name);
             long lead = LabelTests.NewSupply(user, 1, Unique("offer"), 30);
+            new Demand().Insert(new DemandInfo { UserID = user, Title = Unique("mc"), InfoContent = "说明", SortID = 1, InfoType = 1, EndTime = DateTime.Now.AddDays(30) }, out long machining);
             using (var admin = new Admin())
             {
                 admin.Open("/xymanage/MessageManage/SysMessageList.aspx");
                 admin.Submit("lnkAdd");
                 Assert.EndsWith("/SysMessageInfo.aspx", admin.Location);
-                foreach (string title in new[] { first + "x", second })
+                foreach (string title in new[] { first + "x", second, offerOnly })
                 {
                     admin.Open("/xymanage/MessageManage/SysMessageInfo.aspx");
-                    admin.Submit("btok", "ddlSmType=0", "tbtitle=" + title, "tbcontent=您好，" + title);
+                    admin.Submit("btok", "ddlSmType=" + (title == offerOnly ? "1" : "0"), "tbtitle=" + title, "tbcontent=您好，" + title);
                     Assert.EndsWith("/SysMessageList.aspx", admin.Location);
                 }
                 object id = Scalar("select SM_ID from u_sysmessage where SM_Title=@p", first + "x");
@@ -418,8 +419,14 @@ namespace DRALEVIA.Tests
                 Assert.Equal("您好，" + first + "x", new SysMessage().GetItem(Convert.ToInt32(id)).SM_Content);
             }
             string page = new Browser().Get("/search/sell.aspx?flag=offer&infoid=" + lead);
-            Assert.Contains(">" + first + "</option>", page);
-            Assert.Contains(">" + second + "</option>", page);
+            foreach (string title in new[] { first, second, offerOnly })
+                Assert.Contains(">" + title + "</option>", page);
+            foreach (string other in new[] { "/search/sell.aspx?flag=machining&infoid=" + machining, "/shop/contact.aspx?u_name=" + name })
+            {
+                page = new Browser().Get(other);
+                Assert.Contains(">" + second + "</option>", page);
+                Assert.DoesNotContain(offerOnly, page);
+            }
         }
 
         [Fact]

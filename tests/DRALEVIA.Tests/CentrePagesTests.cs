@@ -125,6 +125,28 @@ namespace DRALEVIA.Tests
         }
 
         [Fact]
+        public void MemberListsOnlyItsLeadsOfTheChosenInfoTypeOnEveryPage()
+        {
+            Kind k = Kinds["offer"];
+            using (var me = new Browser())
+            {
+                long userId = NewMember(me, Unique("ty"));
+                string exchange = Unique("ty");
+                SqlHelper.ExecuteNonQuery(CommandType.Text, "update i_Supply set SD_Flag=2 where SD_ID=@p", new SqlParameter("@p", AddLead(k, userId, exchange, 30, AuditingState.Pass)));
+                for (int i = 0; i < 21; i++)
+                    AddLead(k, userId, Unique("ty"), 30, AuditingState.Pass);
+                string page = me.Get(Url(k, 0, "offer"));
+                Assert.Contains("<option value=\"all\">全部</option><option value=\"1\">Supply</option><option value=\"2\">Exchange</option>", page);
+                page = me.Post(Url(k, 0, "offer"), new Dictionary<string, string> { ["infotype"] = "1", ["key"] = "", ["submit_search"] = "查询" });
+                Assert.Equal(21, PagerTotal(page));
+                page = me.Get(System.Net.WebUtility.HtmlDecode(Regex.Match(page, "<a href=\"([^\"]*)\">下一页</a>").Groups[1].Value));
+                Assert.Equal(21, PagerTotal(page));
+                Assert.Contains("<option value=\"1\" selected>", page);
+                Assert.DoesNotContain(exchange, page);
+            }
+        }
+
+        [Fact]
         public void MemberAddsEditsAndDeletesItsBrandsSeenUnderTheirAuditState()
         {
             using (var me = new Browser())

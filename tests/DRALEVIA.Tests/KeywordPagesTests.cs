@@ -55,7 +55,10 @@ namespace DRALEVIA.Tests
                 Assert.Contains("参与竞价成功", Bid(a, ktid, "20"));
                 Assert.Contains("余额不足", Bid(b, ktid, "10"));
                 Assert.Contains("<span class=\"price\">130</span>", a.Get("/user/keywordtimesinfo.aspx?ktid=" + ktid));
-                Assert.Contains(word, b.Get("/user/keywordjoinnow.aspx"));
+                // the list opens the bidding page as the pop-up whose answer sets the list's field and submits it
+                string joined = b.Get("/user/keywordjoinnow.aspx");
+                Assert.Contains("keywordtimesinfo.aspx?ktid=" + ktid + "\" onclick=\"window.open(this.href, 'keywordtimesinfo'", joined);
+                Assert.Contains("<form method=\"post\"><input type=\"hidden\" name=\"keywordtimesinfoaddclick\">", joined);
 
                 string market = visitor.Get("/keyword/info.aspx?ktid=" + ktid);
                 var leaders = Regex.Matches(market, "<li class=\"leader\">(\\S+) ");

@@ -161,11 +161,15 @@ namespace DRALEVIA.Tests
         public void LabelWrittenWithTheAdminDialogsAndTheAdminsSeoChangeTheModuleHome()
         {
             NewSupply(1, 1, Unique("offer"), 30);
+            new Auditing().UpdatesAuditing(NewsDataTests.NewMember(Unique("adr")), "u_User", AuditingState.Pass);
             string title = Unique("seo");
             using (var admin = new AdminPagesTests.Admin())
             {
+                // the company list's names are cut to the 企业名称字数 given
                 admin.Open("/xymanage/LabelManage/AddressSet.aspx");
-                Assert.Contains("parent.setLabelValue(\"XY$AddressList┆调用数量$10┆", admin.Submit("Button1"));
+                string address = Regex.Unescape(Regex.Match(admin.Submit("Button1", "tbnum=1", "tbtitlenum=4"), "parent.setLabelValue\\(\"(.*?)\"\\)").Groups[1].Value);
+                Assert.StartsWith("XY$AddressList┆调用数量$1┆企业名称字数$4┆", address);
+                Assert.Matches("^<li><a [^>]*>[^<]{4}\\.\\.\\.</a></li>$", LabelManager.CreateHTML("{" + address + "}", new NameValueCollection()));
                 admin.Open("/xymanage/LabelManage/TopicSet.aspx");
                 Assert.Contains("parent.setLabelValue(\"XY$TopicPageList┆调用数量$20┆", admin.Submit("Button3"));
 

@@ -43,7 +43,11 @@ namespace DRALEVIA.Tests
                 };
                 if (centre == "user")
                     Assert.Contains("金额格式填写错误", browser.Post(page, new Dictionary<string, string>(form) { ["R_Money"] = "abc" }));
-                Assert.Contains("汇款确认信息发送成功", browser.Post(page, form));
+                string done = browser.Post(page, form);
+                Assert.Contains("汇款确认信息发送成功", done);
+                // the link as the browser reads it on the page
+                browser.Get(new Uri(new Uri(Site.Url + page), WebUtility.HtmlDecode(Regex.Match(done, "<a href=\"([^\"]*)\">继续</a>").Groups[1].Value)).PathAndQuery);
+                Assert.Equal(HttpStatusCode.OK, browser.Last.StatusCode);
                 DataRow row = SqlHelper.ExecuteTable(CommandType.Text, "select * from u_UserRemit where U_ID=@p", new SqlParameter("@p", id)).Rows.Cast<DataRow>().Single();
                 Assert.Equal(88.5m, Convert.ToDecimal(row["R_Money"]));
                 Assert.Equal("工商银行", row["R_Bank"]);
@@ -168,10 +172,10 @@ namespace DRALEVIA.Tests
         }
 
         [Theory]
-        [InlineData("alipay", "total_fee=100&", "total_fee=1000&", "Alipay")]
-        [InlineData("chinabank", "v_amount", "1000", "Chinabank")]
-        [InlineData("99bill", "payAmount=10000&", "payAmount=100000&", "99Bill")]
-        public void RechargeThroughTheGatewayCreditsOnlyAPaidOrderAndOnlyOnce(string tool, string amount, string tampered, string platform)
+        [InlineData("alipay", "100", "total_fee=100&", "total_fee=1000&", "Alipay")]
+        [InlineData("chinabank", "100", "v_amount", "1000", "Chinabank")]
+        [InlineData("99bill", "12.50", "payAmount=1250&", "payAmount=100000&", "99Bill")]
+        public void RechargeThroughTheGatewayCreditsOnlyAPaidOrderAndOnlyOnce(string tool, string recharge, string amount, string tampered, string platform)
         {
             using (var browser = new Browser())
             {
@@ -180,7 +184,7 @@ namespace DRALEVIA.Tests
                 WithGateway(tool, () =>
                 {
                     Assert.Contains("value=\"" + tool + "\"", browser.Get("/user/accountrecharge.aspx"));
-                    string form = browser.Post("/user/accountrecharge.aspx", new Dictionary<string, string> { ["txtAmount"] = "100", ["paymentTools"] = tool });
+                    string form = browser.Post("/user/accountrecharge.aspx", new Dictionary<string, string> { ["txtAmount"] = recharge, ["paymentTools"] = tool });
                     Uri redirect = browser.Last.Headers.Location;
                     string order = tool == "alipay" ? Regex.Match(redirect.Query, "out_trade_no=([^&]+)").Groups[1].Value
                         : Fields(form)[tool == "chinabank" ? "v_oid" : "orderId"];
@@ -198,11 +202,12 @@ namespace DRALEVIA.Tests
                     Assert.Contains("支付失败", forged.Follow(browser));
                     Assert.Equal(0m, Balance(id));
 
-                    Assert.Contains("支付成功，支付金额：100", back.Follow(browser));
-                    Assert.Equal(100m, Balance(id));
+                    decimal paid = decimal.Parse(recharge);
+                    Assert.Contains("支付成功，支付金额：" + paid.ToString("0.##"), back.Follow(browser));
+                    Assert.Equal(paid, Balance(id));
                     Assert.Contains("订单已经处理过", back.Follow(browser));
-                    Assert.Equal(100m, Balance(id));
-                    Assert.Contains("<td>100.00</td><td>" + platform + "</td>", browser.Get("/user/inputmoney.aspx"));
+                    Assert.Equal(paid, Balance(id));
+                    Assert.Contains("<td>" + paid.ToString("0.00") + "</td><td>" + platform + "</td>", browser.Get("/user/inputmoney.aspx"));
                 });
             }
         }

@@ -284,7 +284,7 @@ namespace DRALEVIA.Tests
                     ["companyname"] = Unique("公司"), ["companyid"] = "2", ["utype"] = "O'Brien私营", ["linkman"] = "王五", ["sext"] = "0", ["section"] = "销售部",
                     ["post"] = "经理", ["telephone"] = "0755-1", ["fax"] = "0755-2", ["lbMobile"] = "139", ["email"] = Unique("pf") + "@example.com",
                     ["areatypeid"] = "20101", ["txtarea"] = "科技园", ["txtpostcard"] = "518000", ["homepage"] = "http://example.com/",
-                    ["supplyorbuy"] = "2", ["supplyproduct"] = "机床", ["buyproduct"] = "钢材", ["tradeid"] = "3,5"
+                    ["supplyorbuy"] = "3", ["supplyproduct"] = "机床", ["buyproduct"] = "钢材", ["tradeid"] = "3,5"
                 }));
                 var more = new Dictionary<string, string>
                 {
@@ -298,7 +298,8 @@ namespace DRALEVIA.Tests
 
                 string page = member.Get("/user/edituserinfo.aspx");
                 Assert.Contains("<script src=\"/js/forms.js\">", page);
-                Assert.Equal("InitUserInfo('0','2','O\\u0027Brien私营')", Browser.OnLoad(page));
+                Assert.Equal("InitUserInfo('0','3','O\\u0027Brien私营')", Browser.OnLoad(page));
+                Assert.Contains("value=\"3\" checked>供求", page);
                 Assert.Contains("资料完善成功", member.Post("/user/edituserinfo.aspx", Browser.FormFields(page)));
                 page = member.Get("/user/edituserinfomore.aspx");
                 Assert.Equal("InitUserMoreInfo('贸易型','50')", Browser.OnLoad(page));

@@ -65,7 +65,7 @@ namespace DRALEVIA.Page.person
                 pageinfo.PageError = 1;
                 pageinfo.MsgboxText = "汇款确认信息发送成功！\n 系统会在5秒后自动跳转到指定页面！";
                 pageinfo.Meta = pageinfo.Meta + "<meta http-equiv=refresh content=\"2; url=" + config.WebURL + "person/index." + config.Suffix + "\"> ";
-                pageinfo.MsgboxURL = "person/index." + config.Suffix + "";
+                pageinfo.MsgboxURL = config.WebURL + "person/index." + config.Suffix + "";
             }
             else
             {

@@ -161,7 +161,7 @@ namespace DRALEVIA.Page.user
             signMsgVal = _99Bill.appendParam(signMsgVal, "errCode", errCode);
             signMsgVal = _99Bill.appendParam(signMsgVal, "key", key);
             string localSignMsg = _99Bill.GetMD5(signMsgVal); //获得MD5签名
-            payAmount = (MyConvert.GetInt32(payAmount) / 100) + "";
+            payAmount = (MyConvert.GetInt32(payAmount) / 100m) + "";
             if (localSignMsg.ToUpper().Equals(signMsg.ToUpper())) //验签成功
             {
                 if (payResult.Equals("10"))

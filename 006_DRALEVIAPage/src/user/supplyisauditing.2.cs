@@ -106,7 +106,7 @@ namespace DRALEVIA.Page.user
                 strWhere = strWhere + "  and SD_Title like '%" + key.Replace("'", "''") + "%'";
             }
             pageinfo.PageCount = Function.GetRows(" XYV_Supply ", "SD_ID", strWhere);
-            SetPagination(pageinfo.PageIndex, "" + config.WebURL + "user/supplyisauditing." + config.Suffix + "?ename=" + pageinfo.ModuleFlag + "", pageinfo.PageCount, pageinfo.PageSize);
+            SetPagination(pageinfo.PageIndex, "" + config.WebURL + "user/supplyisauditing." + config.Suffix + "?ename=" + pageinfo.ModuleFlag + "&infotype=" + infotype + "&key=" + Utils.JSEscape(key), pageinfo.PageCount, pageinfo.PageSize);
             infolist = Function.GetPages(pageinfo.PageSize, pageinfo.PageIndex, strWhere, " order by SD_PublishDate desc ", " XYV_Supply ", "SD_ID,SD_title,sd_publishdate,SD_Flag,SD_IsSupply,SD_ClickNum,isshop,SD_MessageNum,SD_EndDate,SD_Price,PT_Name,P_ID", " SD_ID ");
         }
         protected string GetInfoImgHref(string strInfoId)

@@ -160,7 +160,7 @@ namespace DRALEVIA.Page.user
 
             this.pageinfo.PageCount = Function.GetRows(" XYV_Supply ", "SD_ID", swhere);
 
-            this.SetPagination(this.pageinfo.PageIndex, "" + config.WebURL + "user/supplylistdated." + config.Suffix + "?ename=" + pageinfo.ModuleFlag + "", this.pageinfo.PageCount, this.pageinfo.PageSize);
+            this.SetPagination(this.pageinfo.PageIndex, "" + config.WebURL + "user/supplylistdated." + config.Suffix + "?ename=" + pageinfo.ModuleFlag + "&infotype=" + this.infotype + "&key=" + DRALEVIA.Core.Utils.JSEscape(this.key), this.pageinfo.PageCount, this.pageinfo.PageSize);
             this.infolist = Function.GetPages(this.pageinfo.PageSize, this.pageinfo.PageIndex, swhere, " order by SD_PublishDate desc ", " XYV_Supply ", "SD_ID,SD_title,sd_publishdate,SD_Flag,SD_IsSupply,SD_ClickNum,isshop,SD_MessageNum,SD_EndDate,SD_Price,PT_Name,P_ID", " SD_ID ");
         }
 
