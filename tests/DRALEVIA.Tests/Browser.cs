@@ -106,6 +106,9 @@ namespace DRALEVIA.Tests
 
         /// <summary>The script the page runs on load (body onload), decoded.</summary>
         public static string OnLoad(string page) => WebUtility.HtmlDecode(Regex.Match(page, "<body onload=\"([^\"]*)\"").Groups[1].Value);
+
+        /// <summary>The address of the page's link whose text is text, decoded ("" without one).</summary>
+        public static string Href(string page, string text) => WebUtility.HtmlDecode(Regex.Match(page, "<a href=\"([^\"]*)\">" + Regex.Escape(text) + "</a>").Groups[1].Value);
     }
 
     /// <summary>Data helpers shared by the tests.</summary>

@@ -139,7 +139,7 @@ namespace DRALEVIA.Tests
                 Assert.Contains("<option value=\"all\">全部</option><option value=\"1\">Supply</option><option value=\"2\">Exchange</option>", page);
                 page = me.Post(Url(k, 0, "offer"), new Dictionary<string, string> { ["infotype"] = "1", ["key"] = "", ["submit_search"] = "查询" });
                 Assert.Equal(21, PagerTotal(page));
-                page = me.Get(System.Net.WebUtility.HtmlDecode(Regex.Match(page, "<a href=\"([^\"]*)\">下一页</a>").Groups[1].Value));
+                page = me.Get(Browser.Href(page, "下一页"));
                 Assert.Equal(21, PagerTotal(page));
                 Assert.Contains("<option value=\"1\" selected>", page);
                 Assert.DoesNotContain(exchange, page);

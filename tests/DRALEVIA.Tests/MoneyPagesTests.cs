@@ -46,7 +46,7 @@ namespace DRALEVIA.Tests
                 string done = browser.Post(page, form);
                 Assert.Contains("汇款确认信息发送成功", done);
                 // the link as the browser reads it on the page
-                browser.Get(new Uri(new Uri(Site.Url + page), WebUtility.HtmlDecode(Regex.Match(done, "<a href=\"([^\"]*)\">继续</a>").Groups[1].Value)).PathAndQuery);
+                browser.Get(new Uri(new Uri(Site.Url + page), Browser.Href(done, "继续")).PathAndQuery);
                 Assert.Equal(HttpStatusCode.OK, browser.Last.StatusCode);
                 DataRow row = SqlHelper.ExecuteTable(CommandType.Text, "select * from u_UserRemit where U_ID=@p", new SqlParameter("@p", id)).Rows.Cast<DataRow>().Single();
                 Assert.Equal(88.5m, Convert.ToDecimal(row["R_Money"]));

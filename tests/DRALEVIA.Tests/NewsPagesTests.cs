@@ -328,8 +328,7 @@ namespace DRALEVIA.Tests
             {
                 string page1 = visitor.Get("/news/comment.aspx?ns_id=" + article);
                 Assert.DoesNotContain(oldest, page1);
-                string next = System.Text.RegularExpressions.Regex.Match(page1, "<a href=\"([^\"]*)\">下一页</a>").Groups[1].Value;
-                Assert.Contains(oldest, visitor.Get(WebUtility.HtmlDecode(next)));
+                Assert.Contains(oldest, visitor.Get(Browser.Href(page1, "下一页")));
                 Assert.Equal(HttpStatusCode.OK, visitor.Last.StatusCode);
             }
         }
