@@ -42,6 +42,8 @@ namespace DRALEVIA.SQLServer
                 // is ignored.
                 foreach(XmlNode xn in xmlDoc.SelectSingleNode("about").ChildNodes)
                 {
+                    if (xn.Attributes == null)
+                        continue;
                     XmlAttribute xa = xn.Attributes["name"];
                     XmlAttribute xac=xn.Attributes["cname"];
                     XmlAttribute xaa=xn.Attributes["author"];
