@@ -155,7 +155,7 @@ namespace DRALEVIA.Page
                     {
                         for (int i = 0; i < dt.Rows.Count; i++)
                         {
-                            S_URl += "," + dt.Rows[0]["S_URL"].ToString() + dt.Rows[i]["At_Path"].ToString();
+                            S_URl += "," + dt.Rows[i]["S_URL"].ToString() + dt.Rows[i]["At_Path"].ToString();
                         }
                         if (S_URl.Length > 0)
                         {
@@ -202,7 +202,8 @@ namespace DRALEVIA.Page
             string ADD_NewPath = string.Empty;
             ServerDirc = serverInfo.S_URL.ToString();
             ADD_NewPath = serverInfo.S_Path.ToString();
-            string NewName = System.DateTime.Now.Day.ToString().PadLeft(2, '0') + System.DateTime.Now.Hour.ToString().PadLeft(2, '0') + System.DateTime.Now.Minute.ToString().PadLeft(2, '0') + System.DateTime.Now.Second.ToString().PadLeft(2, '0') + System.DateTime.Now.Millisecond.ToString().PadLeft(3, '0') + Path.Substring(Path.IndexOf('.'));
+            string NewName = System.DateTime.Now.Day.ToString().PadLeft(2, '0') + System.DateTime.Now.Hour.ToString().PadLeft(2, '0') + System.DateTime.Now.Minute.ToString().PadLeft(2, '0') + System.DateTime.Now.Second.ToString().PadLeft(2, '0') + System.DateTime.Now.Millisecond.ToString().PadLeft(3, '0') + System.IO.Path.GetExtension(Path);
+            if (Array.IndexOf(HttpContext.Current.Request["TabName"].ToString().Split('\\', '/'), "..") >= 0) throw new ArgumentException("TabName");
             string folder = System.IO.Path.Combine(ADD_NewPath, HttpContext.Current.Request["TabName"].ToString(), NePath);
             if (!System.IO.Directory.Exists(folder))
                 System.IO.Directory.CreateDirectory(folder);
