@@ -21,7 +21,7 @@ namespace DRALEVIA.Page
             Utils.ClearCookie("UserType");
             Utils.ClearCookie("sex");
             Utils.ClearCookie("CompanyName");
-            if (!surl.Equals(""))
+            if ((surl.StartsWith("/") && !surl.StartsWith("//")) || surl.StartsWith(config.WebURL, StringComparison.OrdinalIgnoreCase))
             {
                 pageinfo.BackURL = surl;
             }
@@ -36,7 +36,7 @@ namespace DRALEVIA.Page
             {
                 surlback = pageinfo.BackURL;
             }
-            pageinfo.Meta += "<meta http-equiv=refresh content=\"5; url=" + surlback + "\">";
+            pageinfo.Meta += "<meta http-equiv=refresh content=\"5; url=" + HttpUtility.HtmlAttributeEncode(surlback) + "\">";
             String DZLoginUrl = "";
             String DTKEY = "";
             if (DRALEVIA.Plugin.DZ.Config.Instance.IsEnabled)
