@@ -203,7 +203,7 @@ namespace DRALEVIA.Page.job
                 else
                 {
                     this.pageinfo.StrSearchWhere += "Intentpay1=" + intentpay1;
-                    this.pageinfo.StrSearchWhere += "Intentpay2=" + intentpay2;
+                    this.pageinfo.StrSearchWhere += "&Intentpay2=" + intentpay2;
                 }
             }
             else
