@@ -50,7 +50,7 @@ namespace DRALEVIA.Page.news
                     SEOInfo seoinfo = SEO.GetListPageSEO("news");
                     if (seoinfo != null)
                     {
-                        seo.Title = seo.Title.Replace("{keyword}", info.NT_Name);
+                        seo.Title = seoinfo.Title.Replace("{keyword}", info.NT_Name);
                         seo.Description = seoinfo.Description.Replace("{keyword}", info.NT_Name);
                         seo.Keywords = seoinfo.Keywords.Replace("{keyword}", info.NT_Name);
                         if (seoinfo.IsMatch)
