@@ -33,6 +33,11 @@ namespace DRALEVIA.Page.news
                     // ns_id must be numeric; Convert.ToInt64 throws otherwise.
                     long newsId = Convert.ToInt64(NewsID);
                     NewsInfo nsinfo = new News().GetItem(newsId);
+                    if (nsinfo == null)
+                    {
+                        this.pageinfo.PageError = 1;
+                        return;
+                    }
                     nsname = nsinfo.Title;
                     seo.Title = nsinfo.Title;
                     seo.Description = nsinfo.Leadin;
