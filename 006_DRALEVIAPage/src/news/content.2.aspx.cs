@@ -145,6 +145,7 @@ namespace DRALEVIA.Page.news
                     urlpage = urlpage.Remove(urlpage.IndexOf("index") - 1
                         , urlpage.Substring(urlpage.IndexOf("index")).Length + 1);
                 }
+                urlpage = HttpUtility.HtmlAttributeEncode(urlpage);
                 bool isorder = true;
                 if (pages != null)
                 {
