@@ -44,7 +44,7 @@ namespace DRALEVIA.Page.person
             pageinfo.TotalRecord= Function.GetRows("XYV_FictitiouaCount","C_ID", " where U_ID="+U_ID);
 
             pageinfo.PageIndex = XYRequest.GetInt("PageIndex", 1);
-            this.SetPagination(this.pageinfo.PageIndex, "" + config.WebURL + "user/cashacount." + config.Suffix + "", this.pageinfo.TotalRecord, this.pageinfo.PageSize);
+            this.SetPagination(this.pageinfo.PageIndex, "" + config.WebURL + "person/fictitiouacount." + config.Suffix + "", this.pageinfo.TotalRecord, this.pageinfo.PageSize);
             this.infolist = DRALEVIA.Core.Function.GetPages(this.pageinfo.PageSize,this.pageinfo.PageIndex," where U_ID="+U_ID," order by addtime desc","XYV_FictitiouaCount"," C_ID,U_ID,U_Name,C_SumMoney,C_LeftMoney,addtime ","C_ID");
         }
     }
