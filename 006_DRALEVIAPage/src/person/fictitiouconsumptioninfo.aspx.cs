@@ -42,7 +42,7 @@ namespace DRALEVIA.Page.person
             }
             pageinfo.TotalRecord = DRALEVIA.Core.Function.GetRows("XYV_FictitiouConsumptionlist", "FC_ID", " where U_ID=" + U_ID);
             pageinfo.PageIndex = XYRequest.GetInt("PageIndex", 1);
-            this.SetPagination(this.pageinfo.PageIndex, "" + config.WebURL + "person/cashacount." + config.Suffix + "", this.pageinfo.TotalRecord, this.pageinfo.PageSize);
+            this.SetPagination(this.pageinfo.PageIndex, "" + config.WebURL + "person/fictitiouconsumptioninfo." + config.Suffix + "", this.pageinfo.TotalRecord, this.pageinfo.PageSize);
             this.infolist = DRALEVIA.Core.Function.GetPages(this.pageinfo.PageSize, this.pageinfo.PageIndex, " where U_ID=" + U_ID, " order by FC_Time desc", "XYV_FictitiouConsumptionlist", "*", "FC_ID");
            
         }
