@@ -37,6 +37,21 @@ namespace DRALEVIA.Page.person
 
                     ids = XYRequest.GetFormString("sd_id");
 
+                    string[] idparts = ids.Split(',');
+                    int idcount = 0;
+                    ids = "";
+                    foreach (string idpart in idparts)
+                    {
+                        if (idpart.Trim() == "") { continue; }
+                        int idvalue;
+                        if (!int.TryParse(idpart.Trim(), out idvalue)) { ids = ""; idcount = 0; break; }
+                        ids += (ids == "" ? "" : ",") + idvalue.ToString();
+                        idcount++;
+                    }
+
+                    if (ids != "" && Convert.ToInt32(Function.GetRows(" XYV_RecverManage ", "M_ID", " where R_ID=" + CheckUser.UserInfo.userid.ToString() + " and M_ID in (" + ids + ")")) != idcount)
+                    { ids = ""; }
+
                     if (ids.ToString() != "")
                     {
                         int i = 0;
