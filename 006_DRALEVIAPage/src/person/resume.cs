@@ -60,9 +60,10 @@ namespace DRALEVIA.Page.person
                 Gyear = Re.RE_Gyear.ToShortDateString();
 
                 Area area = new Area();
-                AreaInfo areaInfo = area.GetItem(Convert.ToInt32(Re.RE_Intentadd));
+                int areaid;
+                AreaInfo areaInfo = int.TryParse(Re.RE_Intentadd, out areaid) ? area.GetItem(areaid) : null;
 
-                Intentadd = areaInfo.FullName;
+                Intentadd = areaInfo != null ? areaInfo.FullName : "";
                 AreaID = Re.RE_Intentadd;
                 pageinfo.OnLoadEvents += " Loadresume('" + Gyear + "','" + Schoolage + "','" + JobYear + "','" + Intentadd + "','" + Re.RE_Intentadd + "')";
 			   }
@@ -79,7 +80,15 @@ namespace DRALEVIA.Page.person
 
             Re.U_ID = U_ID;
             Re.RE_Experience = XYRequest.GetFormString("Experience");
-            Re.RE_Gyear  = Convert.ToDateTime(XYRequest.GetFormString("Gyear"));
+            DateTime gyear;
+            if (!DateTime.TryParse(XYRequest.GetFormString("Gyear"), out gyear))
+            {
+                pageinfo.PageError = 1;
+                pageinfo.MsgboxText = "修改失败，<a href=\"" + config.WebURL + "person/resume." + config.Suffix + "\">2秒钟自动跳转如果没有跳转请点此处！</a>";
+                pageinfo.Meta += "<meta http-equiv=refresh content=\"2; url=" + config.WebURL + "person/resume." + config.Suffix + "\"> ";
+                return;
+            }
+            Re.RE_Gyear  = gyear;
             Re.RE_Intentadd = XYRequest.GetFormString("areatypeid");
             Re.RE_Intentjob = XYRequest.GetFormString("Intentjob");
             Re.RE_Intentpay = XYRequest.GetFormString("Intentpay").ToString();
