@@ -32,7 +32,11 @@ namespace DRALEVIA.Page.person
             string formString = XYRequest.GetFormString("SD_ID");
             if (formString != "")
             {
-                int num = new Resume().Deletes(formString);
+                int num = 0;
+                if (this.IsOwnIds(formString))
+                {
+                    num = new Resume().Deletes(formString);
+                }
                 if (num > 0)
                 {
                     this.pageinfo.PageError = 1;
@@ -52,6 +56,20 @@ namespace DRALEVIA.Page.person
                     this.pageinfo.MsgboxURL = "" + this.config.WebURL + "person/resumelist." + this.config.Suffix;
                 }
             }
+        }
+
+        private bool IsOwnIds(string ids)
+        {
+            string[] parts = ids.Split(',');
+            foreach (string part in parts)
+            {
+                long id;
+                if (!long.TryParse(part.Trim(), out id))
+                {
+                    return false;
+                }
+            }
+            return Function.GetRows(" XYV_JobResume ", " ER_ID ", "  where U_ID=" + this.userinfo.userid.ToString() + " and ER_ID in (" + ids + ")") == parts.Length;
         }
 
         public void GetList()
