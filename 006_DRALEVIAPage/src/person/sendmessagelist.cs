@@ -31,6 +31,18 @@ namespace DRALEVIA.Page.person
                 {
                     string M_ID = "";
                     M_ID = XYRequest.GetFormString("sd_id");
+                    string[] ids = M_ID.Split(',');
+                    long tmpId;
+                    foreach (string id in ids)
+                    {
+                        if (!long.TryParse(id.Trim(), out tmpId))
+                        {
+                            M_ID = "";
+                            break;
+                        }
+                    }
+                    if (M_ID != "" && Function.GetRows(" XYV_SendMessage ", "M_ID", " where U_ID=" + userinfo.userid.ToString() + " and M_ID in (" + M_ID + ")") != ids.Length)
+                        M_ID = "";
                     if (M_ID.ToString() != "")
                     {
                         int result = 0;
