@@ -34,7 +34,7 @@ namespace DRALEVIA.Page
 			{
 				if (Utils.GetSession("VNum").ToLower() != vcode.ToLower())
 				{
-					message = "验证码不正确! &nbsp;  <a href='/post_input." + config.suffix + "?module=" + modulecode + "' onclick=''> << 返回</a>";
+					message = "验证码不正确! &nbsp;  <a href='/post_input." + config.suffix + "?module=" + System.Web.HttpUtility.HtmlEncode(System.Web.HttpUtility.UrlEncode(modulecode)) + "' onclick=''> << 返回</a>";
 					return;
 				}
 			}
