@@ -80,7 +80,9 @@ namespace DRALEVIA.Page
                     return;
                 }
 
-                if (Core.Utils.GetSession("VNum").ToLower() != vcode.ToLower())
+                string sessionvcode = Core.Utils.GetSession("VNum");
+                System.Web.HttpContext.Current.Session.Remove("VNum");
+                if (sessionvcode.ToLower() != vcode.ToLower())
                 {
                     this.GotoMsgBoxPage("验证码不正确", 5, webInfo.WebDomain + "register." + webInfo.WebSuffix);
                     return;
