@@ -39,9 +39,9 @@ namespace DRALEVIA.Page.search
                             this.strflag = "offer";
                             module = AttachmentItem.Product;
                             preFix = "infoid";
-                            this.strmurl = this.config.WebURL + item.SEName + "/index." + this.config.Suffix;
                             if (item != null)
                             {
+                                this.strmurl = this.config.WebURL + item.SEName + "/index." + this.config.Suffix;
                                 this.strmname = item.CName;
                             }
                             else
@@ -57,9 +57,9 @@ namespace DRALEVIA.Page.search
                             module = AttachmentItem.Process;
                             this.strflag = "machining";
                             preFix = "infoid";
-                            this.strmurl = this.config.WebURL + item.SEName + "/index." + this.config.Suffix;
                             if (item != null)
                             {
+                                this.strmurl = this.config.WebURL + item.SEName + "/index." + this.config.Suffix;
                                 this.strmname = item.CName;
                             }
                             else
@@ -74,9 +74,9 @@ namespace DRALEVIA.Page.search
                             this.strflag = "machining";
                             module = AttachmentItem.Process;
                             preFix = "infoid";
-                            this.strmurl = this.config.WebURL + item.SEName + "/index." + this.config.Suffix;
                             if (item != null)
                             {
+                                this.strmurl = this.config.WebURL + item.SEName + "/index." + this.config.Suffix;
                                 this.strmname = item.CName;
                             }
                             else
@@ -91,9 +91,9 @@ namespace DRALEVIA.Page.search
                             this.strflag = "investment";
                             module = AttachmentItem.Bargain;
                             preFix = "infoid";
-                            this.strmurl = this.config.WebURL + item.SEName + "/index." + this.config.Suffix;
                             if (item != null)
                             {
+                                this.strmurl = this.config.WebURL + item.SEName + "/index." + this.config.Suffix;
                                 this.strmname = item.CName;
                             }
                             else
@@ -108,9 +108,9 @@ namespace DRALEVIA.Page.search
                             this.strflag = "investment";
                             module = AttachmentItem.Bargain;
                             preFix = "infoid";
-                            this.strmurl = this.config.WebURL + item.SEName + "/index." + this.config.Suffix;
                             if (item != null)
                             {
+                                this.strmurl = this.config.WebURL + item.SEName + "/index." + this.config.Suffix;
                                 this.strmname = item.CName;
                             }
                             else
@@ -125,9 +125,9 @@ namespace DRALEVIA.Page.search
                             module = AttachmentItem.Service;
                             this.strflag = "service";
                             preFix = "infoid";
-                            this.strmurl = this.config.WebURL + item.SEName + "/index." + this.config.Suffix;
                             if (item != null)
                             {
+                                this.strmurl = this.config.WebURL + item.SEName + "/index." + this.config.Suffix;
                                 this.strmname = item.CName;
                             }
                             else
@@ -142,9 +142,9 @@ namespace DRALEVIA.Page.search
                             this.strflag = "service";
                             module = AttachmentItem.Service;
                             preFix = "infoid";
-                            this.strmurl = this.config.WebURL + item.SEName + "/index." + this.config.Suffix;
                             if (item != null)
                             {
+                                this.strmurl = this.config.WebURL + item.SEName + "/index." + this.config.Suffix;
                                 this.strmname = item.CName;
                             }
                             else
@@ -176,9 +176,9 @@ namespace DRALEVIA.Page.search
                         this.strflag = "offer";
                         module = AttachmentItem.Product;
                         preFix = "infoid";
-                        this.strmurl = this.config.WebURL + item.SEName + "/index." + this.config.Suffix;
                         if (item != null)
                         {
+                            this.strmurl = this.config.WebURL + item.SEName + "/index." + this.config.Suffix;
                             this.strmname = item.CName;
                         }
                         else
@@ -195,7 +195,7 @@ namespace DRALEVIA.Page.search
                     if (this.dtimg.Rows.Count > 0)
                     {
                         this.imgurl = this.dtimg.Rows[0]["S_URL"].ToString() + this.dtimg.Rows[0]["At_Path"].ToString();
-                        if ((this.tablename != "i_ShowInfo") || (this.tablename != "u_Barnd"))
+                        if ((this.tablename != "i_ShowInfo") && (this.tablename != "u_Barnd"))
                         {
                             if (this.config.BogusStatic)
                             {
@@ -226,7 +226,7 @@ namespace DRALEVIA.Page.search
                     if (this.dtimg.Rows.Count > 0)
                     {
                         this.imgurl = this.dtimg.Rows[0]["S_URL"].ToString() + this.dtimg.Rows[0]["At_Path"].ToString();
-                        if ((this.tablename != "i_ShowInfo") || (this.tablename != "u_Barnd"))
+                        if ((this.tablename != "i_ShowInfo") && (this.tablename != "u_Barnd"))
                         {
                             if (this.config.BogusStatic)
                             {
