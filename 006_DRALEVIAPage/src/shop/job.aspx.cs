@@ -28,6 +28,11 @@ namespace DRALEVIA.Page.shop
                 DRALEVIA.Business.Engageinfo engageinfo = new DRALEVIA.Business.Engageinfo();
 
                 this.ei = engageinfo.GetItem(Convert.ToInt64(XYRequest.GetQueryString("id")), "XYV_Engageinfo");
+                if (this.ei == null)
+                {
+                    this.ei = new DRALEVIA.Model.Engageinfo();
+                    return;
+                }
 
                 this.jobRequest = FiltrateKeyWord.LeachKeyWord(ei.U_ID, ei.EI_Request);
 
