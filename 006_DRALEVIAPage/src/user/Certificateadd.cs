@@ -43,8 +43,16 @@ namespace DRALEVIA.Page.user
             certifaica.CE_Name =DRALEVIA.Core.XYRequest.GetFormString("txtname");
             certifaica.CE_Organ = DRALEVIA.Core.XYRequest.GetFormString("txtorgan");
             // Unlike the dates below, a certificate type that is not a number has no fallback and
-            // throws.
-            certifaica.CE_Type = Convert.ToInt32(DRALEVIA.Core.XYRequest.GetFormString("txttype"));
+            // is rejected with the failure message.
+            int ceType;
+            if (!int.TryParse(DRALEVIA.Core.XYRequest.GetFormString("txttype"), out ceType))
+            {
+                pageinfo.PageError = 1;
+                pageinfo.MsgboxText = "<a href=\"" + config.WebURL + "user/certificateadd." + config.Suffix + "\"> 添加失败，2秒钟自动跳转如果没有跳转请点此处！</a>";
+                pageinfo.Meta = pageinfo.Meta + "<meta http-equiv=refresh content=\"2; url=" + config.WebURL + "user/certificateadd." + config.Suffix + "\"> ";
+                return;
+            }
+            certifaica.CE_Type = ceType;
             try
             {
                 // A date that is missing or cannot be parsed falls back to the current time
