@@ -62,8 +62,9 @@ namespace DRALEVIA.Page.user
                     UsercontestTimesInfo usertimeinfo = new UsercontestTimesInfo();
 
                     usertimeinfo.KT_ID = Convert.ToInt64(XYRequest.GetQueryString("ktid").ToString());
-                    // Text that is not a number makes Convert.ToDecimal throw here.
-                    decimal addmoney = Convert.ToDecimal(XYRequest.GetFormString("addmoney"));
+                    // Text that is not a number parses to 0, which the check below refuses.
+                    decimal addmoney;
+                    decimal.TryParse(XYRequest.GetFormString("addmoney"), out addmoney);
                     // The new bid is the current top price plus the increment. For example,
                     // endprice 100 and addmoney 15 give a bid of 110.
                     usertimeinfo.UT_Money = addmoney + endprice;
