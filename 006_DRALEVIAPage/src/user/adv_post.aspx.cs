@@ -139,7 +139,7 @@ namespace DRALEVIA.Page.user
                         this.PageError();
                     }
                     this.ptname = model.Title;
-                    this.content = model.InfoContent.Replace("\"", "\\");
+                    this.content = model.InfoContent.Replace("\"", "\\\"");
                   
                     this.price = model.Price.ToString();
                     this.unit = model.Unit;
@@ -196,7 +196,7 @@ namespace DRALEVIA.Page.user
                         area = "";
                     }
                     typeid = ei.SortID.ToString();
-                    pageinfo.OnLoadEvents = "getsurrogateproductname('" + ei.SortID + "','" + ei.SortName + "','" + ei.EndTime.ToShortDateString() + "'," + ei.UseFulDate + ",'" + ei.InfoType + "','" + ei.A_Area + "');";
+                    pageinfo.OnLoadEvents = "getsurrogateproductname('" + ei.SortID + "','" + ei.SortName + "','" + ei.EndTime.ToShortDateString() + "'," + ei.UseFulDate + ",'" + ei.InfoType + "','" + HttpUtility.JavaScriptStringEncode(ei.A_Area) + "');";
                     pageinfo.OnLoadEvents += "pageInit();";
                 }
 
