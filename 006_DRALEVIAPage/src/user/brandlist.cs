@@ -80,7 +80,7 @@ namespace DRALEVIA.Page.user
             }
             pageinfo.PageCount = Function.GetRows(" XYV_Barnd ", "B_ID", where);
             SetPagination(pageinfo.PageIndex,
-                "" + config.WebURL + "user/barndlist." + config.Suffix + "?key=" + DRALEVIA.Core.Utils.JSEscape(key), pageinfo.PageCount, pageinfo.PageSize);
+                "" + config.WebURL + "user/brandlist." + config.Suffix + "?key=" + DRALEVIA.Core.Utils.JSEscape(key), pageinfo.PageCount, pageinfo.PageSize);
 
             infolist = Function.GetPages(pageinfo.PageSize, pageinfo.PageIndex,
             where, " order by addtime desc ",
