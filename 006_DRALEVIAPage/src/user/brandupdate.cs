@@ -37,7 +37,7 @@ namespace DRALEVIA.Page.user
                 {
                     Brand Bar = new Brand();
                     this.brandinfo = Bar.GetItem(System.Convert.ToInt32(XYRequest.GetQueryString("B_ID").ToString()));
-                    if (this.brandinfo == null)
+                    if (this.brandinfo == null || this.brandinfo.UserID != userinfo.userid)
                     {
                         this.GotoMsgBoxPage("信息不存在或已经删除！");
                     }
@@ -58,6 +58,12 @@ namespace DRALEVIA.Page.user
             {
                 BrandInfo Barinfo = new BrandInfo();
                 Brand Bar = new Brand();
+                BrandInfo oldinfo = Bar.GetItem(System.Convert.ToInt32(XYRequest.GetQueryString("B_ID").ToString()));
+                if (oldinfo == null || oldinfo.UserID != userinfo.userid)
+                {
+                    GotoMsgBoxPage("信息不存在或已经删除！");
+                    return;
+                }
                
                 Barinfo.UserID= userinfo.userid;
                 Barinfo.InfoID=System.Convert.ToInt64(XYRequest.GetQueryString("B_ID").ToString());
