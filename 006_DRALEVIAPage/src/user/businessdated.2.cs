@@ -49,7 +49,8 @@ namespace DRALEVIA.Page.user
                 string IBI_ID_Scope = XYRequest.GetFormString("sd_id");
                 if (XYRequest.GetFormString("business") == "删除")
                 {
-                    int count = DeleteEntities(IBI_ID_Scope);
+                    IBI_ID_Scope = GetOwnedIds(IBI_ID_Scope);
+                    int count = IBI_ID_Scope == "" ? -1 : DeleteEntities(IBI_ID_Scope);
                     // Any non-negative count is reported as success, so deleting zero rows still
                     // shows the success message.
                     if (count >= 0)
@@ -72,6 +73,10 @@ namespace DRALEVIA.Page.user
                         for (int i = 0; i < Array.Length; i++)
                         {
                             long ibiId = Convert.ToInt64(Array[i].ToString());
+                            if (Function.GetRows("XYV_InviteBusinessmanInfo", "IBI_ID", " where IBI_ID=" + ibiId + " and U_ID=" + userinfo.userid) <= 0)
+                            {
+                                continue;
+                            }
                             string tableFilter = " where IBI_ID=" + ibiId;
                             DRALEVIA.Model.InviteBusinessmanInfo invitebusinessmaninfo = new DRALEVIA.Model.InviteBusinessmanInfo();
                             invitebusinessmaninfo = new DRALEVIA.Business.InviteBusinessmanInfo().GetItem(ibiId);
@@ -163,6 +168,19 @@ namespace DRALEVIA.Page.user
         {
             return new DRALEVIA.Business.InviteBusinessmanInfo().UpdateEntityState(true, ToIdScope(IBI_ID_Scope));
         }
+        private string GetOwnedIds(string IBI_ID_Scope)
+        {
+            string owned = "";
+            foreach (string id in ToIdScope(IBI_ID_Scope).Split(','))
+            {
+                if (id != "" && Function.GetRows("XYV_InviteBusinessmanInfo", "IBI_ID", " where IBI_ID=" + id + " and U_ID=" + userinfo.userid) > 0)
+                {
+                    owned += (owned == "" ? "" : ",") + id;
+                }
+            }
+            return owned;
+        }
+
         public int DeleteEntities(string IBI_ID_Scope)
         {
             return new DRALEVIA.Business.InviteBusinessmanInfo().Delete(ToIdScope(IBI_ID_Scope));
