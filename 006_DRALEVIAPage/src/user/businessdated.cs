@@ -43,7 +43,8 @@ namespace DRALEVIA.Page.user
                 string temp = XYRequest.GetFormString("sd_id");
                 if (XYRequest.GetFormString("business") == "删除")
                 {
-                    int result = DeleteEntities(temp);
+                    temp = GetOwnedIds(temp);
+                    int result = temp == "" ? -1 : DeleteEntities(temp);
                     if (result >= 0)
                     {
                         msg = "删除成功！";
@@ -60,7 +61,7 @@ namespace DRALEVIA.Page.user
                 }
                 else if (XYRequest.GetFormString("setadd") == "重发")
                 {
-                    string IBI_ID = XYRequest.GetFormString("SD_ID");
+                    string IBI_ID = GetOwnedIds(XYRequest.GetFormString("SD_ID"));
                     if (IBI_ID != "")
                     {
                         string[] IBI_IDArr = IBI_ID.Split(',');
@@ -144,6 +145,20 @@ namespace DRALEVIA.Page.user
         {
             DRALEVIA.Business.InviteBusinessmanInfo infoBusiness = new DRALEVIA.Business.InviteBusinessmanInfo();
             return infoBusiness.UpdateEntityState(true, IBI_ID_Scope);
+        }
+
+        private string GetOwnedIds(string IBI_ID_Scope)
+        {
+            string owned = "";
+            foreach (string id in IBI_ID_Scope.Split(','))
+            {
+                long idValue;
+                if (long.TryParse(id.Trim(), out idValue) && Function.GetRows("XYV_InviteBusinessmanInfo", "IBI_ID", " where IBI_ID=" + idValue + " and U_ID=" + userinfo.userid) > 0)
+                {
+                    owned += (owned == "" ? "" : ",") + idValue;
+                }
+            }
+            return owned;
         }
 
         public int DeleteEntities(string IBI_ID_Scope)
