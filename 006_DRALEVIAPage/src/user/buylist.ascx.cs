@@ -71,7 +71,7 @@ namespace DRALEVIA.Page.user
                         ids = SD_ID.ToString().Split(',');
                         for (int i = 0; i < ids.Length; i++)
                         {
-                            DataTable dtcheck = Function.GetDataTable(" where A_IsAudited=1 and SD_ID=" + MyConvert.GetInt64(ids[i]), "", "XYV_Demand");
+                            DataTable dtcheck = Function.GetDataTable(" where A_IsAudited=1 and SD_ID=" + MyConvert.GetInt64(ids[i]) + " and U_ID=" + userinfo.userid.ToString(), "", "XYV_Demand");
                             if (dtcheck.Rows.Count > 0)
                             {
                                 int userupdate = 0;
@@ -99,7 +99,7 @@ namespace DRALEVIA.Page.user
                         ids = SD_ID.ToString().Split(',');
                         for (int i = 0; i < ids.Length; i++)
                         {
-                            DataTable dtcheck = Function.GetDataTable(" where A_IsAudited=1 and SD_ID=" + MyConvert.GetInt64(ids[i]), "", "XYV_Demand");
+                            DataTable dtcheck = Function.GetDataTable(" where A_IsAudited=1 and SD_ID=" + MyConvert.GetInt64(ids[i]) + " and U_ID=" + userinfo.userid.ToString(), "", "XYV_Demand");
                             if (dtcheck.Rows.Count > 0)
                             {
                                 int userupdate = 0;
