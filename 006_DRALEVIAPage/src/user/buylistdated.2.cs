@@ -67,7 +67,15 @@ namespace DRALEVIA.Page.user
                         Demand de = new Demand();
                         int intResult = 0;
                         intResult = 0;
-                        intResult = de.Deletes(SD_ID);
+                        string ownIds = "";
+                        foreach (string id in SD_ID.Split(','))
+                        {
+                            if (IsOwnDemand(id))
+                            {
+                                ownIds += (ownIds == "" ? "" : ",") + id.Trim();
+                            }
+                        }
+                        intResult = ownIds == "" ? -1 : de.Deletes(ownIds);
                         if (intResult >= 0)
                         {
                             message = "删除成功！";
@@ -91,6 +99,10 @@ namespace DRALEVIA.Page.user
                         for (int i = 0; i < arr.Length; i++)
                         {
                             //条件
+                            if (!IsOwnDemand(arr[i]))
+                            {
+                                continue;
+                            }
                             string strwhere = " where SD_ID=" + arr[i];
                            
                             DemandInfo dInfo = new DemandInfo();
@@ -170,6 +182,15 @@ namespace DRALEVIA.Page.user
             this.SetPagination(this.pageinfo.PageIndex, "" + config.WebURL + "user/buylistdated." + config.Suffix + "?ename=" + pageinfo.ModuleFlag+"&infotype="+infotype+"&key="+Utils.JSEscape(key), this.pageinfo.PageCount, this.pageinfo.PageSize);            
             infolist = Function.GetPages(this.pageinfo.PageSize, this.pageinfo.PageIndex, strWhere, " order by SD_PublishDate desc ", " XYV_Demand ", " SD_ID,SD_Title,SD_PublishDate,SD_IsSupply,SD_ClickNum,SD_Flag,MT_ID,MT_Name,SD_EndDate,SD_MessageNum ", " SD_ID ");          
         
+        }
+        private bool IsOwnDemand(string id)
+        {
+            Int64 sdid;
+            if (!Int64.TryParse(id.Trim(), out sdid))
+            {
+                return false;
+            }
+            return Function.GetRows(" XYV_Demand ", "SD_ID", " where SD_ID=" + sdid.ToString() + " and U_ID=" + userinfo.userid.ToString()) > 0;
         }
         /// <summary>
         /// 得到信息图片翻页链接
