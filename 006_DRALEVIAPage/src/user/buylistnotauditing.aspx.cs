@@ -49,6 +49,11 @@ namespace DRALEVIA.Page.user
                 if (XYRequest.GetFormString("Supply") == "删除")
                 {
                     string ids = ToIdList(XYRequest.GetFormString("SD_ID"));
+                    if (ids != "" && Function.GetRows(" XYV_Demand ", "SD_ID", " where SD_ID in (" + ids + ") and U_ID=" + userinfo.userid.ToString()) != ids.Split(',').Length)
+                    {
+                        ids = "";
+                        message = "删除失败！";
+                    }
                     if (ids != "")
                     {
                         Demand bll = new Demand();
