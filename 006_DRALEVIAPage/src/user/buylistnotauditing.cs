@@ -50,7 +50,21 @@ namespace DRALEVIA.Page.user
 				if(XYRequest.GetFormString("Supply") == "删除")
 				{
 					string SD_ID = XYRequest.GetFormString("SD_ID");
-					if(SD_ID != "")
+					bool idsValid = SD_ID != "";
+					if(idsValid)
+					{
+						foreach(string idItem in SD_ID.Split(','))
+						{
+							long idValue;
+							if(!long.TryParse(idItem, out idValue) || Function.GetRows(" XYV_Demand ","SD_ID"," where SD_ID=" + idValue.ToString() + " and U_ID=" + userinfo.userid.ToString()) <= 0)
+							{
+								idsValid = false;
+								message = "删除失败！";
+								break;
+							}
+						}
+					}
+					if(idsValid)
 					{
 						Demand Del = new Demand();
 						int result = 0;
