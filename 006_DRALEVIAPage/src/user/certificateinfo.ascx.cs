@@ -38,9 +38,10 @@ namespace DRALEVIA.Page.user
                 if (XYRequest.GetQueryString("ce_id") != "")
                 {
                     Certificate certificate = new Certificate();
-                    mce = certificate.GetItem(Convert.ToInt64(XYRequest.GetQueryString("ce_id")));
-                    if (mce != null)
+                    CertificateInfo found = certificate.GetItem(Convert.ToInt64(XYRequest.GetQueryString("ce_id")));
+                    if (found != null && found.U_ID == this.userinfo.userid)
                     {
+                        mce = found;
                         name = mce.CE_Name;
                         organ = mce.CE_Organ;
                         begin = mce.CE_Begin.ToShortDateString();
@@ -95,7 +96,7 @@ namespace DRALEVIA.Page.user
             else
             {
                 pageinfo.PageError = 1;
-                pageinfo.MsgboxText = "<a href=\"" + config.WebURL + "user/certificatelist." + config.Suffix + "\">添加成功，2秒钟自动跳转如果没有跳转请点此处！</a>";
+                pageinfo.MsgboxText = "<a href=\"" + config.WebURL + "user/certificatelist." + config.Suffix + "\">修改失败，2秒钟自动跳转如果没有跳转请点此处！</a>";
                 pageinfo.Meta = pageinfo.Meta + "<meta http-equiv=refresh content=\"2; url=" + config.WebURL + "user/certificatelist." + config.Suffix + "\"> ";
             }
 
