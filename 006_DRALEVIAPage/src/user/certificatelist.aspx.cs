@@ -63,7 +63,7 @@ namespace DRALEVIA.Page.user
         public void Update(string CE_IDS, bool isopen)
         {
             Certificate certf = new Certificate();
-            if (CE_IDS.ToString() != "" && System.Text.RegularExpressions.Regex.IsMatch(CE_IDS, @"^\d+(,\d+)*$"))
+            if (CE_IDS.ToString() != "" && System.Text.RegularExpressions.Regex.IsMatch(CE_IDS, @"^\d+(,\d+)*$") && IsOwnCertificates(CE_IDS))
             {
                 if (isopen)
                 {
