@@ -37,7 +37,7 @@ namespace DRALEVIA.Page.user
             else if (XYRequest.GetFormString("new") == "删除")
             {
                 string sd_id = XYRequest.GetFormString("sd_id");
-                if (sd_id != "")
+                if (sd_id != "" && IsOwnType(sd_id))
                 {
                     int result = new DRALEVIA.Business.UserProductType().Delete(sd_id);
                     if (result >= 0)
@@ -64,6 +64,21 @@ namespace DRALEVIA.Page.user
         public void BindData(long U_ID)
         {
             infolist = Function.GetDataTable(" where userid=" + U_ID, "", "XY_CompanyProductType");
+        }
+
+        private bool IsOwnType(string ids)
+        {
+            BindData(userinfo.userid);
+            foreach (string id in ids.Split(','))
+            {
+                bool found = false;
+                foreach (DataRow row in infolist.Rows)
+                {
+                    if (row[0].ToString() == id.Trim()) { found = true; break; }
+                }
+                if (!found) return false;
+            }
+            return true;
         }
     }
 }
