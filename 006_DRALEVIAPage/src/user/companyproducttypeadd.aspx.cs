@@ -41,6 +41,13 @@ namespace DRALEVIA.Page.user
             if (id != 0)
             {
                 info = producttype.GetItem(id);
+                if (info == null || info.UserId != this.userinfo.userid)
+                {
+                    this.pageinfo.PageError = 1;
+                    this.pageinfo.MsgboxText = "添加/修改失败，该分类不存在或无权修改！";
+                    this.pageinfo.MsgboxURL = "" + config.WebURL + "user/companyproducttype." + config.Suffix + "";
+                    return;
+                }
                 name = info.Ptname;
             }
             if(XYRequest.IsPost ())
