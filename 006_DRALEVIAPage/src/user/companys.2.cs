@@ -38,13 +38,10 @@ namespace DRALEVIA.Page.user
 		/// </summary>
 		private void Bind()
 		{
-			if (XYRequest.IsPost())
-			{
-				product = XYRequest.GetString("product").Trim();
-				key = XYRequest.GetString("key").Trim();
-				companyid = XYRequest.GetString("companyid").Trim();
-				areatypeid = XYRequest.GetString("areatypeid").Trim();
-			}
+			product = XYRequest.GetString("product").Trim();
+			key = XYRequest.GetString("key").Trim();
+			companyid = XYRequest.GetString("companyid").Trim();
+			areatypeid = XYRequest.GetString("areatypeid").Trim();
 			DRALEVIA.Business.UserData  ud = new DRALEVIA.Business.UserData();
 			DRALEVIA.Model.UserData d =  ud.GetItem(Convert.ToInt32(this.userinfo.userid));
 			string commpanyids = " 1=1";
@@ -85,7 +82,7 @@ namespace DRALEVIA.Page.user
 			int totalRecord;
             infolist = DRALEVIA.Business.Utils.GetPaginationData("u_userinfo", "u_id", " u_id,UI_Name,Area_Id,UT_ID ", "u_id desc", commpanyids, this.pageinfo.PageSize, this.pageinfo.PageIndex, out totalRecord);
 			this.pageinfo.TotalRecord = totalRecord;
-			this.SetPagination(pageinfo.PageIndex, config.WebURL + "user/companys." + config.Suffix + "?product=" + product + "&companyid=" + companyid + "&areatypeid = " + areatypeid + "&key=" + DRALEVIA.Core.Utils.JSEscape(key), this.pageinfo.TotalRecord, this.pageinfo.PageSize);
+			this.SetPagination(pageinfo.PageIndex, config.WebURL + "user/companys." + config.Suffix + "?product=" + product + "&companyid=" + companyid + "&areatypeid=" + areatypeid + "&key=" + DRALEVIA.Core.Utils.JSEscape(key), this.pageinfo.TotalRecord, this.pageinfo.PageSize);
 		}
 		/// <summary>
 		/// 获取地区名称
