@@ -28,11 +28,12 @@ namespace DRALEVIA.Page.user
 				udata = udataBLL.GetItem(Convert.ToInt32(userinfo.userid));
 
 				ugpinfo = ugpBLL.GetItem(Convert.ToInt32(userinfo.gradeid));
-				if ((XYRequest.GetQueryString("seeuid") != "") && (ugpinfo != null))
+				long seeuid;
+				if ((XYRequest.GetQueryString("seeuid") != "") && (ugpinfo != null) && long.TryParse(XYRequest.GetQueryString("seeuid"), out seeuid))
 				{
-					if (check(XYRequest.GetQueryString("seeuid")))
+					if (check(seeuid.ToString()))
 					{
-						Companyinfo(Convert.ToInt64(XYRequest.GetQueryString("seeuid")));
+						Companyinfo(seeuid);
 					}else{
 						GotoMsgBoxPage("抱歉,您当前的会员等级查看联系信息的数量已用完！",5,config.WebURL+"user/companys."+config.Suffix);
 					}
