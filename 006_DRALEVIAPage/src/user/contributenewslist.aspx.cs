@@ -28,7 +28,7 @@ namespace DRALEVIA.Page.user
                 if (XYRequest.GetFormString("new") == "删除")
                 {
                     string chinfoid = XYRequest.GetFormString("sd_id");
-                    if (chinfoid.ToString() != "")
+                    if (chinfoid.ToString() != "" && this.IsOwnNewsIds(chinfoid))
                     {
                         News newinfo = new News();
 
@@ -54,6 +54,16 @@ namespace DRALEVIA.Page.user
                     this.NEWlsit(this.userinfo.userid);
                 }
             }
+        }
+        private bool IsOwnNewsIds(string ids)
+        {
+            string[] parts = ids.Split(',');
+            foreach (string p in parts)
+            {
+                long n;
+                if (!long.TryParse(p.Trim(), out n)) return false;
+            }
+            return Function.GetRows(" n_news ", "NS_ID", "where contributor=" + this.userinfo.userid + " and NS_ID in (" + ids + ")") == parts.Length;
         }
         public void NEWlsit(long U_ID)
         {
