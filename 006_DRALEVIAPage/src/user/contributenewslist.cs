@@ -38,8 +38,9 @@ namespace DRALEVIA.Page.user
                    
                     if (Ns_ID.ToString() != "")
                     {
-                        int rint = 0;
-                        rint = new DRALEVIA.Business.News().Delete(Ns_ID);
+                        int rint = -1;
+                        if (IsOwnNews(Ns_ID, userinfo.userid))
+                            rint = new DRALEVIA.Business.News().Delete(Ns_ID);
 
                         if (rint >= 0)
                         {
@@ -83,7 +84,7 @@ namespace DRALEVIA.Page.user
                 pageinfo.PageIndex = 1;
             }
             pageinfo.PageSize = 10;
-            pageinfo.TotalRecord = Function.GetRows(" n_news ", "NS_ID", "where contributor=" + U_ID);
+            pageinfo.TotalRecord = Function.GetRows(" n_news ", "NS_ID", "where contributor=" + U_ID + (key != "" ? " and NS_NewsName like '%" + key.Replace("'", "''") + "%'" : ""));
             pageinfo.PageIndex = XYRequest.GetInt("PageIndex", 1);
             this.SetPagination(pageinfo.PageIndex, config.WebURL + "user/contributenewslist." + config.Suffix + "?U_ID=" + userinfo.userid + "&key=" + Core.Utils.JSEscape(key), pageinfo.TotalRecord, pageinfo.PageSize);
             if (key != "")
@@ -94,6 +95,17 @@ namespace DRALEVIA.Page.user
             {
                 infolist = Function.GetPages(pageinfo.PageSize, pageinfo.PageIndex, " where contributor=" + U_ID , " order by NS_AddTime desc ", " n_news ", "NS_ID, contributor,NS_NewsName,NS_AddTime ", " NS_ID ");
             }
+        }
+
+        private bool IsOwnNews(string ids, long U_ID)
+        {
+            foreach (string id in ids.Split(','))
+            {
+                long nid;
+                if (!long.TryParse(id.Trim(), out nid) || Function.GetRows(" n_news ", "NS_ID", "where contributor=" + U_ID + " and NS_ID=" + nid) == 0)
+                    return false;
+            }
+            return true;
         }
         #endregion
     }
