@@ -347,7 +347,7 @@ namespace DRALEVIA.Page.user
                 infos.QuondamProduct = Core.Utils.RemoveHTMLForEditor(XYRequest.GetFormString("txtbrand"));
                 infos.Demand = Core.Utils.RemoveHTMLForEditor(XYRequest.GetFormString("txtdemand"));
                 infos.Support = Core.Utils.RemoveHTMLForEditor(XYRequest.GetFormString("txtsupport"));
-                // In this branch the URL and the title are stored without going through
+                // In this branch the URL is stored without going through
                 // RemoveHTMLForEditor, unlike the other text fields.
                 infos.URL = XYRequest.GetFormString("pageurl");
                 infos.InfoContent = Core.Utils.RemoveHTMLForEditor(XYRequest.GetFormString("dralevia"));
@@ -368,7 +368,7 @@ namespace DRALEVIA.Page.user
                 }
                 
                 infos.FieldID = 0;
-                infos.Title = XYRequest.GetFormString("infotitle");
+                infos.Title = Core.Utils.RemoveHTMLForEditor(XYRequest.GetFormString("infotitle"));
                 infos.UserID = userinfo.userid;
                 
                 Int64 lastid = 0;
