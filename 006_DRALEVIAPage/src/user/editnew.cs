@@ -87,6 +87,11 @@ namespace DRALEVIA.Page.user
 
 			if(DRALEVIA.Core.XYRequest.GetQueryString("N_ID").ToString() != "")
 			{
+				if(OwnIds(DRALEVIA.Core.XYRequest.GetQueryString("N_ID"), "XYV_UserNews", "N_ID") == "")
+				{
+					GotoMsgBoxPage("资讯不存在或已经被删除！");
+					return;
+				}
 				DRALEVIA.Model.UserNewsInfo usernewsinfo = new DRALEVIA.Model.UserNewsInfo();
 				usernewsinfo.NewsId = Convert.ToInt32(DRALEVIA.Core.XYRequest.GetQueryString("N_ID").ToString());//当前编辑的新闻ＩＤ
 				usernewsinfo.Title = DRALEVIA.Core.XYRequest.GetFormString("title");
@@ -115,6 +120,11 @@ namespace DRALEVIA.Page.user
 
 			if(DRALEVIA.Core.XYRequest.GetQueryString("NS_ID").ToString() != "")
 			{
+				if(newsinfo == null || newsinfo.Contributor != userinfo.userid)
+				{
+					GotoMsgBoxPage("资讯不存在或已经被删除！");
+					return;
+				}
 				DRALEVIA.Model.NewsInfo usernewsinfo = new DRALEVIA.Model.NewsInfo();
 				usernewsinfo.NewsId = Convert.ToInt32(DRALEVIA.Core.XYRequest.GetQueryString("NS_ID").ToString());//当前编辑的新闻ＩＤ
 				usernewsinfo.Title = DRALEVIA.Core.XYRequest.GetFormString("title");
