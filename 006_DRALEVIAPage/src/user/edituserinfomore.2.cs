@@ -314,12 +314,17 @@ namespace DRALEVIA.Page.user
             {pui.Mode = XYRequest.GetFormString("modetype"); }
             
             if (XYRequest.GetFormString("money") != "")
-            {pui.RegisteredCapital = Convert.ToDecimal(XYRequest.GetFormString("money")); }
+            {
+                decimal money;
+                if (decimal.TryParse(XYRequest.GetFormString("money"), out money))
+                { pui.RegisteredCapital = money; }
+            }
            
-            // Unlike the fields above, this is assigned even when the form value is empty.
-            // Convert.ToInt32 throws on an empty or non-numeric string, so the form must always
-            // post a year.
-            pui.RegYear = Convert.ToInt32(XYRequest.GetFormString("companynian"));
+            // The year is assigned only when the form value is a whole number; otherwise the
+            // stored year is kept.
+            int regYear;
+            if (int.TryParse(XYRequest.GetFormString("companynian"), out regYear))
+            { pui.RegYear = regYear; }
             // MoneyType and EmployeeTotal are overwritten even when blank, which clears any stored
             // value.
             pui.MoneyType = XYRequest.GetFormString("moneytype");
