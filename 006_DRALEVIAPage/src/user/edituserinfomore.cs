@@ -425,9 +425,10 @@ namespace DRALEVIA.Page.user
 			eui.UT_ID = pui.UT_ID;
 			eui.U_SupplyProduct = pui.U_SupplyProduct.ToString();
 			eui.U_Way = pui.U_Way;
-			// The founding year is converted unconditionally. A posted value that is not an
-			// integer throws FormatException before anything is saved.
-			eui.U_Year = Convert.ToInt32(XYRequest.GetFormString("companynian"));
+			// The founding year is taken from the form when it is a whole number; otherwise the
+			// stored value is kept.
+			int year;
+			eui.U_Year = int.TryParse(XYRequest.GetFormString("companynian"), out year) ? year : pui.U_Year;
 			// Currency type and staff count are taken as posted, even when empty, unlike the
 			// optional fields guarded above.
 			eui.U_MoneyType = XYRequest.GetFormString("moneytype");
