@@ -80,7 +80,11 @@ namespace DRALEVIA.Page.user
              
             if (XYRequest.GetFormString("EI_Number") != "")
             {
-                model.Number = Convert.ToInt32(XYRequest.GetFormString("EI_Number"));
+                int number;
+                if (int.TryParse(XYRequest.GetFormString("EI_Number"), out number))
+                {
+                    model.Number = number;
+                }
             }
 
             model.UserId = userinfo.userid;
