@@ -26,6 +26,14 @@ namespace DRALEVIA.Page.user
                 if (DRALEVIA.Core.XYRequest.GetFormString("engage") == "删除")
                 {
                     string ei_id = XYRequest.GetFormString("SD_ID");
+                    string ids = "";
+                    foreach (string s in ei_id.Split(','))
+                    {
+                        Int64 id = DRALEVIA.Core.MyConvert.GetInt64(s);
+                        if (id > 0 && DRALEVIA.Core.Function.GetDataTable(" where U_ID=" + userinfo.userid + " and EI_ID=" + id, "", "XYV_Engageinfo").Rows.Count > 0)
+                            ids += (ids == "" ? "" : ",") + id;
+                    }
+                    ei_id = ids;
                     if (ei_id != "")
                     {
                         Engageinfo ei = new Engageinfo();
@@ -58,7 +66,7 @@ namespace DRALEVIA.Page.user
                         sds = ei_id.ToString().Split(',');
                         for (int i = 0; i < sds.Length; i++)
                         {
-                            DataTable Dttest = DRALEVIA.Core.Function.GetDataTable(" where AuditingState=1 and EI_ID=" + DRALEVIA.Core.MyConvert.GetInt64(sds[i].ToString()), "", "XYV_Engageinfo");
+                            DataTable Dttest = DRALEVIA.Core.Function.GetDataTable(" where AuditingState=1 and U_ID=" + userinfo.userid + " and EI_ID=" + DRALEVIA.Core.MyConvert.GetInt64(sds[i].ToString()), "", "XYV_Engageinfo");
                             if (Dttest.Rows.Count > 0)
                             {
                                 int flag = 0;
@@ -94,7 +102,7 @@ namespace DRALEVIA.Page.user
                         sds = ei_id.ToString().Split(',');
                         for (int i = 0; i < sds.Length; i++)
                         {
-                            DataTable Dttest = DRALEVIA.Core.Function.GetDataTable(" where AuditingState=1 and EI_ID=" + DRALEVIA.Core.MyConvert.GetInt64(sds[i].ToString()), "", " XYV_Engageinfo ");
+                            DataTable Dttest = DRALEVIA.Core.Function.GetDataTable(" where AuditingState=1 and U_ID=" + userinfo.userid + " and EI_ID=" + DRALEVIA.Core.MyConvert.GetInt64(sds[i].ToString()), "", " XYV_Engageinfo ");
                             if (Dttest.Rows.Count > 0)
                             {
                                 int flag = 0;
