@@ -48,6 +48,16 @@ namespace DRALEVIA.Page.user
                     if (XYRequest.GetFormString("show") == "删除")
                     {
                         String Id = XYRequest.GetFormString("SD_ID");
+                        string ownedIds = "";
+                        foreach (string part in Id.Split(','))
+                        {
+                            long sid;
+                            if (Int64.TryParse(part.Trim(), out sid) && Function.GetRows(" XYV_ShowInfo ", "SHI_ID", " where SHI_ID=" + sid.ToString() + " and U_ID=" + Convert.ToInt64(Utils.GetCookie("U_ID")).ToString()) > 0)
+                            {
+                                ownedIds += (ownedIds == "" ? "" : ",") + sid.ToString();
+                            }
+                        }
+                        Id = ownedIds;
                         if (Id != "")
                         {
                             int lngRes = 0;
@@ -97,6 +107,10 @@ namespace DRALEVIA.Page.user
                             for (int i = 0; i < ID.Length; i++)
                             {
                                 Int64 showId = Convert.ToInt64(ID[i].ToString());
+                                if (Function.GetRows(" XYV_ShowInfo ", "SHI_ID", " where SHI_ID=" + showId.ToString() + " and U_ID=" + Convert.ToInt64(Utils.GetCookie("U_ID")).ToString()) == 0)
+                                {
+                                    continue;
+                                }
                                 string where1 = " where SHI_ID=" + showId.ToString();
                                 int lngRes = 0;
                                 Show SM = new Show();
