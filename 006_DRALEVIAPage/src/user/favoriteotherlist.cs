@@ -5,6 +5,7 @@ namespace DRALEVIA.Page.user
 	using System.Web.UI;
 	using System.Web.UI.HtmlControls;
 	using System.Web.UI.WebControls;
+	using System.Text.RegularExpressions;
 	using DRALEVIA.Business;
 	using DRALEVIA.Core;
 
@@ -26,7 +27,7 @@ namespace DRALEVIA.Page.user
 			{
 				string strIDs=XYRequest.GetFormString("sd_id");
 				int nRet=0;
-				if(strIDs.Length>0  && XYRequest.GetFormString("buy")=="删除")
+				if(strIDs.Length>0  && XYRequest.GetFormString("buy")=="删除" && IsOwnIDs(strIDs))
 				{
 					DRALEVIA.Business.Favorite	obj=new DRALEVIA.Business.Favorite();
 					nRet=obj.Delete(strIDs);
@@ -42,6 +43,17 @@ namespace DRALEVIA.Page.user
 			}
 		}
 		
+		private bool IsOwnIDs(string strIDs)
+		{
+			if(!Regex.IsMatch(strIDs,@"^\s*\d+\s*(,\s*\d+\s*)*$"))
+			{
+				return false;
+			}
+			int nCount=strIDs.Split(',').Length;
+			string where=" where  U_ID="+this.userinfo.userid.ToString()+" and Fa_ID in ("+strIDs+")";
+			return System.Convert.ToInt32(Function.GetRows(" XYV_FavoriteOtherList ","Fa_ID",where))==nCount;
+		}
+
 		private void GetList()
 		{		
 			string where=" where  U_ID="+this.userinfo.userid.ToString() ;
