@@ -50,8 +50,8 @@ namespace DRALEVIA.Page.user
             // match.
             pageinfo.TotalRecord = DRALEVIA.Core.Function.GetRows("XYV_FictitiouConsumptionlist", "FC_ID", " where U_ID=" + U_ID);
             pageinfo.PageIndex = XYRequest.GetInt("PageIndex", 1);
-            // The pager links point to cashacount, not to this page.
-            SetPagination(pageinfo.PageIndex, "" + config.WebURL + "user/cashacount." + config.Suffix + "", pageinfo.TotalRecord, pageinfo.PageSize);
+            // The pager links point to this page.
+            SetPagination(pageinfo.PageIndex, "" + config.WebURL + "user/fictitiouconsumptioninfo." + config.Suffix + "", pageinfo.TotalRecord, pageinfo.PageSize);
             infolist = DRALEVIA.Core.Function.GetPages(pageinfo.PageSize, pageinfo.PageIndex, " where U_ID=" + U_ID + "", " order by FC_Time desc", "XYV_FictitiouConsumptionlist", "*", "FC_ID");
         }
     }
