@@ -169,17 +169,28 @@ namespace DRALEVIA.Page.user
                     sb.Append("<em>");
                     sb.Append("<a href='");
                     sb.Append(GetManageLinks(moduleFlag, item.EName)).Append("'>");
-                    sb.Append(GetNum(item.PEName, item.EName));
+                    int num = GetNum(item.PEName, item.EName);
+                    AddCount(moduleFlag, num);
+                    sb.Append(num);
                     sb.Append("</a></em>条;");
                 }
             }
             sb.Append("品牌<em><a href='brandlist.");
             sb.Append(webInfo.WebSuffix);
             sb.Append("'>");
-            sb.Append(DRALEVIA.Business.Utils.GetTotalRecotd("XYV_Barnd", "B_ID",
-                " U_ID=" + userinfo.userid));
+            barndcount = DRALEVIA.Business.Utils.GetTotalRecotd("XYV_Barnd", "B_ID",
+                " U_ID=" + userinfo.userid);
+            sb.Append(barndcount);
             sb.Append("</a></em>条");
             pageinfo.StatInfo = sb.ToString();
+        }
+
+        private void AddCount(string moduleFlag, int num)
+        {
+            if (moduleFlag.Equals("offer")) supplycount += num;
+            else if (moduleFlag.Equals("machining")) buycount += num;
+            else if (moduleFlag.Equals("investment")) buinesscount += num;
+            else if (moduleFlag.Equals("service")) servicecount += num;
         }
 
         private string GetManageLinks(string parentModuleName, string ename)
