@@ -58,10 +58,16 @@ namespace DRALEVIA.Page.user
                          DRALEVIA.Business.Area AC = new DRALEVIA.Business.Area();
                          DRALEVIA.Model.AreaInfo Ary = new DRALEVIA.Model.AreaInfo();
                          Ary = AC.GetItem(Ind.AreaID);
-                         string[] x = Ary.FullID.Split(',');
-                         string[] y = Ary.FullName.Split(',');
+                         if (Ary != null && Ary.FullID != null && Ary.FullName != null)
+                         {
+                             string[] x = Ary.FullID.Split(',');
+                             string[] y = Ary.FullName.Split(',');
 
-                         pageinfo.OnLoadEvents = "IndividualLoad('" + sex + "','" + x[0] + "','" + y[0] + "','" + x[1] + "','" + y[1] + "','" + x[2] + "','" + y[2] + "');";
+                             if (x.Length >= 3 && y.Length >= 3)
+                             {
+                                 pageinfo.OnLoadEvents = "IndividualLoad('" + sex + "','" + x[0] + "','" + y[0] + "','" + x[1] + "','" + y[1] + "','" + x[2] + "','" + y[2] + "');";
+                             }
+                         }
                      }
                  }
                  else
