@@ -33,7 +33,7 @@ namespace DRALEVIA.Page.user
                     if (XYRequest.GetFormString("message") == "删除")
                     {
                         string ID = "";
-                        ID = XYRequest.GetFormString("ckid");
+                        ID = this.OwnedIds(XYRequest.GetFormString("ckid"));
                         if (ID.ToString() != "")
                         {
                             OnlineJoin onlineinfo = new OnlineJoin();
@@ -102,7 +102,7 @@ namespace DRALEVIA.Page.user
                     System.DateTime.Now,
                     "'"
                 });
-                backurl = backurl + "&datetime=" + XYRequest.GetFormString("datemes");
+                backurl = backurl + "&datemes=" + XYRequest.GetFormString("datemes");
             }
             if (XYRequest.GetQueryString("datemes") != "")
             {
@@ -132,6 +132,20 @@ namespace DRALEVIA.Page.user
             this.pageinfo.PageIndex = XYRequest.GetInt("PageIndex", 1);
             this.SetPagination(this.pageinfo.PageIndex, backurl, this.pageinfo.TotalRecord, this.pageinfo.PageSize);
             this.infolist = Function.GetPages(this.pageinfo.PageSize, this.pageinfo.PageIndex, WhereString, " order by AddTime  desc ", " XYV_OnlineJoin ", "ID,Title,AddTime,HasReply,Title,UI_LinkMan,UI_Name,InfoLinkMan,InfoConpanyName", " ID ");
+        }
+        private string OwnedIds(string ids)
+        {
+            string owned = "";
+            string uid = this.userinfo.userid.ToString();
+            foreach (string s in ids.Split(','))
+            {
+                long id;
+                if (long.TryParse(s.Trim(), out id) && Function.GetRows(" XYV_OnlineJoin ", "ID", " where ID=" + id + " and (InfoUserID=" + uid + " or UserID=" + uid + ")") > 0)
+                {
+                    owned = owned + (owned == "" ? "" : ",") + id;
+                }
+            }
+            return owned;
         }
     }
 }
