@@ -59,7 +59,8 @@ namespace DRALEVIA.Page.user
                     infoid = XYRequest.GetFormString("SD_ID");
                     if (infoid != "")
                     {
-                        int result = new ServiceInfo().Deletes(ToIdList(infoid));
+                        string ownedids = OwnedIdList(infoid);
+                        int result = ownedids != "" ? new ServiceInfo().Deletes(ownedids) : -1;
                         if (result >= 0)
                         {
                             message = "删除成功！";
@@ -89,7 +90,7 @@ namespace DRALEVIA.Page.user
 
                         for (int i = 0; i < ids.Length; i++)
                         {
-                            DataTable dtAuditing = Function.GetDataTable(" where A_IsAudited=1 and S_ID=" + MyConvert.GetInt64(ids[i].ToString()), "", "XYV_ServiceInfo");
+                            DataTable dtAuditing = Function.GetDataTable(" where A_IsAudited=1 and U_ID=" + userinfo.userid + " and S_ID=" + MyConvert.GetInt64(ids[i].ToString()), "", "XYV_ServiceInfo");
                             if (dtAuditing.Rows.Count > 0)
                             {
                                 int result = Function.UpdateSD_Pause("i_ServiceInfo", " where  S_ID=" + MyConvert.GetInt64(ids[i].ToString()), " S_Pause=0 ");
@@ -124,7 +125,7 @@ namespace DRALEVIA.Page.user
                         ids = infoid.ToString().Split(',');
                         for (int i = 0; i < ids.Length; i++)
                         {
-                            DataTable dtAuditing = Function.GetDataTable(" where auditingstate=1 and S_ID=" + MyConvert.GetInt64(ids[i].ToString()), "", "XYV_ServiceInfo");
+                            DataTable dtAuditing = Function.GetDataTable(" where auditingstate=1 and U_ID=" + userinfo.userid + " and S_ID=" + MyConvert.GetInt64(ids[i].ToString()), "", "XYV_ServiceInfo");
                             if (dtAuditing.Rows.Count > 0)
                             {
                                 int result = Function.UpdateSD_Pause("i_ServiceInfo", " where  S_ID=" + MyConvert.GetInt64(ids[i].ToString()), " S_Pause=1 ");
@@ -210,6 +211,20 @@ namespace DRALEVIA.Page.user
                 values[i] = MyConvert.GetInt64(parts[i].Trim()).ToString();
             }
             return string.Join(",", values);
+        }
+
+        private string OwnedIdList(string value)
+        {
+            string[] parts = ToIdList(value).Split(',');
+            System.Collections.Generic.List<string> owned = new System.Collections.Generic.List<string>();
+            for (int i = 0; i < parts.Length; i++)
+            {
+                if (Function.GetDataTable(" where U_ID=" + userinfo.userid + " and S_ID=" + parts[i], "", "XYV_ServiceInfo").Rows.Count > 0)
+                {
+                    owned.Add(parts[i]);
+                }
+            }
+            return string.Join(",", owned.ToArray());
         }
 
 
