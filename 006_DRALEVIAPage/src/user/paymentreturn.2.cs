@@ -73,7 +73,7 @@ namespace DRALEVIA.Page.user
             }
             else
             {
-                this.result = "支付失败！<br/><br/>" + XYRequest.GetQueryString("body");
+                this.result = "支付失败！<br/><br/>" + HttpUtility.HtmlEncode(XYRequest.GetQueryString("body"));
             }
         }
 
@@ -215,7 +215,7 @@ namespace DRALEVIA.Page.user
             //md5签名
             string ms1 = _99Bill.GetMD5(merchantSignMsgVal);
             //快钱会把金额乘100向商户返回,所以这里需要除以100
-            payAmount = (MyConvert.GetInt32(payAmount) / 100) + "";
+            payAmount = (MyConvert.GetDecimal(payAmount) / 100) + "";
 
             if (ms1.ToUpper().Equals(signMsg.ToUpper()))
             {
