@@ -34,7 +34,7 @@ namespace DRALEVIA.Page.user
                 {
                     string sd_id = "";
                     sd_id = XYRequest.GetFormString("sd_id");
-                    if (sd_id.ToString() != "" && sd_id!=null)
+                    if (sd_id.ToString() != "" && sd_id!=null && IsOwnedIds(sd_id))
                     {
                         int result = 0;
                         Message mes = new Message();
@@ -62,6 +62,16 @@ namespace DRALEVIA.Page.user
                 }
             }
            
+        }
+        private bool IsOwnedIds(string ids)
+        {
+            string[] parts = ids.Split(',');
+            foreach (string p in parts)
+            {
+                int n;
+                if (!int.TryParse(p, out n)) return false;
+            }
+            return Function.GetRows(" XYV_RecverManage ", "M_ID", " where M_ID in (" + ids + ") and UR_ID=" + userinfo.userid.ToString()) == parts.Length;
         }
         public void messagelsit()
         {
