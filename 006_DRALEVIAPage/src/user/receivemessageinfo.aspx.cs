@@ -175,6 +175,10 @@ namespace DRALEVIA.Page.user
                 MessageInfo minfo = new MessageInfo();
                 Message m = new Message();
                 minfo = m.GetItem(Convert.ToInt64(XYRequest.GetQueryString("M_ID").ToString()));
+                if (minfo != null && minfo.UR_ID != userinfo.userid)
+                {
+                    return;
+                }
                 if (minfo != null)
                 {
                     content = minfo.M_Content.ToString();
