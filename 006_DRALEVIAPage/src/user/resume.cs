@@ -73,7 +73,15 @@ namespace DRALEVIA.Page.user
         {
             Re.U_ID = U_ID;
             Re.RE_Experience = XYRequest.GetFormString("Experience");
-            Re.RE_Gyear = Convert.ToDateTime(XYRequest.GetFormString("Gyear"));
+            DateTime gyear;
+            if (!DateTime.TryParse(XYRequest.GetFormString("Gyear"), out gyear))
+            {
+                pageinfo.PageError = 1;
+                pageinfo.MsgboxText = "修改失败，<a href=\"" + config.WebURL + "user/resume." + config.Suffix + "\">2秒钟自动跳转如果没有跳转请点此处！</a>";
+                pageinfo.Meta += "<meta http-equiv=refresh content=\"2; url=" + config.WebURL + "user/resume." + config.Suffix + "\"> ";
+                return;
+            }
+            Re.RE_Gyear = gyear;
             Re.RE_Intentadd = XYRequest.GetFormString("areatypeid");
             Re.RE_Intentjob = XYRequest.GetFormString("Intentjob");
             Re.RE_Intentpay = XYRequest.GetFormString("Intentpay").ToString();
