@@ -1,5 +1,6 @@
 using System;
 using System.Data;
+using System.Text.RegularExpressions;
 using System.Web.UI;
 using DRALEVIA.Configuration;
 using DRALEVIA.Core;
@@ -82,7 +83,7 @@ namespace DRALEVIA.Page.user
             try
             {
                 string mid = XYRequest.GetFormString("SD_ID");
-                if (mid != "")
+                if (mid != "" && Regex.IsMatch(mid, @"^\s*\d+\s*(,\s*\d+\s*)*$"))
                 {
                     Resume bll = new Resume();
                     int tempID = bll.Deletes(mid);
