@@ -33,7 +33,11 @@ public class searchkeyword: UserBasePage
         bool UnitName = webInfo.BidMoneyType;
 
         keysearch = XYRequest.GetFormString("keyword");
-        this.keyword = XYRequest.GetFormString("keyword");
+        if (keysearch == "" && !pageinfo.IsPost)
+        {
+            keysearch = Utils.JSunescape(XYRequest.GetQueryString("key"));
+        }
+        this.keyword = keysearch;
 
 			if(!pageinfo.IsPost)
 			{
