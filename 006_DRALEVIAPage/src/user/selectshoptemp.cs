@@ -93,7 +93,7 @@ namespace DRALEVIA.Page.user
             else
             {
                 string tempName = XYRequest.GetFormString("tempname");
-                if (new UserReg().UpdateTmepName(userinfo.userid, tempName) != -2)
+                if (IsAllowedTemp(tempName) && new UserReg().UpdateTmepName(userinfo.userid, tempName) != -2)
                 {
                     pageinfo.PageError = 1;
 
@@ -109,6 +109,16 @@ namespace DRALEVIA.Page.user
                     pageinfo.MsgboxURL = "" + config.WebURL + "user/selectshoptemp." + config.Suffix + "";
                 }
             }
+        }
+
+        private bool IsAllowedTemp(string tempName)
+        {
+            if (string.IsNullOrEmpty(tempName) || tempName.IndexOfAny(Path.GetInvalidFileNameChars()) >= 0 || tempName.Trim('.').Length == 0)
+                return false;
+            if (!Directory.Exists(Server.MapPath("/templates/" + config.TemplatePath + "/shop/" + tempName)))
+                return false;
+            ShopAboutInfo shopInfo = ShopAbout.GetItem(config.TemplatePath, tempName);
+            return shopInfo != null && IsAllowUse(userinfo.userid.ToString(), userinfo.gradeid.ToString(), shopInfo);
         }
 
         private bool IsAllowUse(string userId, string userGradeId, ShopAboutInfo shopInfo)
