@@ -24,7 +24,7 @@ namespace DRALEVIA.Page.user
                 if (XYRequest.GetFormString("message") == "删除")
                 {
                     string ids = ToIdList(XYRequest.GetFormString("sd_id"));
-                    if (ids.ToString() != "")
+                    if (ids.ToString() != "" && Function.GetRows(" XYV_SendMessage ", "M_ID", " where U_ID=" + userinfo.userid.ToString() + " and M_ID in (" + ids + ")") == ids.Split(',').Length)
                     {
                         Business.Message bll = new DRALEVIA.Business.Message();
                         int flag = bll.Deletes(ids);
