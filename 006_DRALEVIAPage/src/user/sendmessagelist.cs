@@ -34,7 +34,7 @@ public class sendmessagelist: UserBasePage
 			if(XYRequest.GetFormString("message")=="删除")
 			{
 				string M_ID=ToIdList(XYRequest.GetFormString("sd_id"));
-				if(M_ID.ToString()!="")
+				if(M_ID.ToString()!="" && Function.GetRows(" XYV_SendMessage ", "M_ID", " where U_ID="+userinfo.userid.ToString()+" and M_ID in ("+M_ID+")")==M_ID.Split(',').Length)
 			{
 				DRALEVIA.Business.Message op=new DRALEVIA.Business.Message();
 				int iReturn=0;
