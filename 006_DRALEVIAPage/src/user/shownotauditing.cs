@@ -47,6 +47,7 @@ namespace DRALEVIA.Page.user
                     if (XYRequest.GetFormString("show") == "删除")
                     {
                         string str = XYRequest.GetFormString("SD_ID");
+                        str = OwnedShowIds(str, Convert.ToInt64(Utils.GetCookie("U_ID")));
                         if (str != "")
                         {
                             int I_ID = 0;
@@ -116,6 +117,19 @@ namespace DRALEVIA.Page.user
             FPage(pageinfo.PageIndex, "" + config.WebURL + "user/shownotauditing." + config.Suffix + "", pageinfo.PageCount, pageinfo.PageSize);
             DTY = Function.GetPages(pageinfo.PageSize, pageinfo.PageIndex, whereSql, " order by SHI_AddTime desc ", " XYV_ShowInfo ", "*", " SHI_ID ");
             showlistdatedcount = Function.GetRows("XYV_ShowInfo", "SHI_ID", " where SHI_InfoEndTime<'" + DateTime.Now + "' and U_ID=" + Utils.GetCookie("U_ID"));
+        }
+        private string OwnedShowIds(string ids, long uId)
+        {
+            string owned = "";
+            foreach (string s in ids.Split(','))
+            {
+                long id;
+                if (long.TryParse(s.Trim(), out id) && Function.GetRows(" XYV_ShowInfo ", "SHI_ID", " where SHI_ID=" + id + " and U_ID=" + uId) > 0)
+                {
+                    owned += (owned == "" ? "" : ",") + id;
+                }
+            }
+            return owned;
         }
     }
 }
