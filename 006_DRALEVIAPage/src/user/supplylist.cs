@@ -63,7 +63,7 @@ namespace DRALEVIA.Page.user
                 if (XYRequest.GetFormString("Supply") == "删除")
                 {
                     string SD_ID = "";
-                    SD_ID = XYRequest.GetFormString("SD_ID");
+                    SD_ID = OwnedIdList(XYRequest.GetFormString("SD_ID"));
                     if (SD_ID != "")
                     {
                         int intResult = 0;
@@ -84,7 +84,7 @@ namespace DRALEVIA.Page.user
                 else if (XYRequest.GetFormString("Supply") == "暂停")
                 {
                     string SD_ID = "";
-                    SD_ID = SafeIdList(XYRequest.GetFormString("SD_ID"));
+                    SD_ID = OwnedIdList(XYRequest.GetFormString("SD_ID"));
                     if (SD_ID != "")
                     {
                         int intResult = 0;
@@ -104,7 +104,7 @@ namespace DRALEVIA.Page.user
                 else if (XYRequest.GetFormString("Supply") == "启用")
                 {
                     string SD_ID = "";
-                    SD_ID = SafeIdList(XYRequest.GetFormString("SD_ID"));
+                    SD_ID = OwnedIdList(XYRequest.GetFormString("SD_ID"));
                     if (SD_ID != "")
                     {
                         int intResult = 0;
@@ -170,7 +170,7 @@ namespace DRALEVIA.Page.user
                 else if (XYRequest.GetFormString("Supply") == "推荐到网店首页")
                 {
                     string SD_ID = "";
-                    SD_ID = SafeIdList(XYRequest.GetFormString("SD_ID"));
+                    SD_ID = OwnedIdList(XYRequest.GetFormString("SD_ID"));
                     if (SD_ID != "")
                     {
                         int intResult = 0;
@@ -210,6 +210,27 @@ namespace DRALEVIA.Page.user
             {
                 long id;
                 if (long.TryParse(part.Trim(), out id))
+                {
+                    if (sb.Length > 0)
+                    {
+                        sb.Append(',');
+                    }
+                    sb.Append(id);
+                }
+            }
+            return sb.ToString();
+        }
+        /// <summary>
+        /// 只保留当前用户自己的信息编号
+        /// </summary>
+        /// <param name="ids"></param>
+        /// <returns></returns>
+        private string OwnedIdList(string ids)
+        {
+            StringBuilder sb = new StringBuilder();
+            foreach (string id in SafeIdList(ids).Split(','))
+            {
+                if (id != "" && Function.GetRows("XYV_Supply", "SD_ID", " where SD_ID=" + id + " and U_ID=" + userinfo.userid.ToString()) > 0)
                 {
                     if (sb.Length > 0)
                     {
