@@ -56,7 +56,7 @@ namespace DRALEVIA.Page.user
                 {
                     int i = 0;
                     Supply supply = new Supply();
-                    i = supply.Deletes(id);
+                    i = IsOwnedByUser(id) ? supply.Deletes(id) : -1;
                     if (i >= 0)
                     {
                         infostr = "删除成功！";
@@ -91,7 +91,7 @@ namespace DRALEVIA.Page.user
                         Supply sBll = new Supply();
                         sModel = sBll.GetItem(sdId);
                         int j;
-                        j = Function.UpdateSD_refurbish("i_Supply", strwhere, "SD_PublishDate='" + Core.Utils.GetDateTime() + "' , SD_EndDate='" + DateTime.Now.AddDays((double)sModel.UseFulDate) + "'");
+                        j = IsOwnedByUser(id) ? Function.UpdateSD_refurbish("i_Supply", strwhere, "SD_PublishDate='" + Core.Utils.GetDateTime() + "' , SD_EndDate='" + DateTime.Now.AddDays((double)sModel.UseFulDate) + "'") : -1;
                         if (j >= 0)
                         {
                             infostr = "您选择的信息已被重发！";
@@ -135,6 +135,23 @@ namespace DRALEVIA.Page.user
                 key = Core.Utils.JSunescape(XYRequest.GetQueryString("key")).Trim();
             }
             pageinfo.PageSize = 20;
+        }
+
+        private bool IsOwnedByUser(string ids)
+        {
+            foreach (string s in ids.Split(','))
+            {
+                if (s.Trim() == "")
+                {
+                    continue;
+                }
+                long sdId;
+                if (!long.TryParse(s.Trim(), out sdId) || Function.GetRows("XYV_Supply", "SD_ID", " where SD_ID=" + sdId + " and U_ID=" + userinfo.userid) <= 0)
+                {
+                    return false;
+                }
+            }
+            return true;
         }
         /// <summary>
         /// 绑定数据。
