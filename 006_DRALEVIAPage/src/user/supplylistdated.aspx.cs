@@ -56,6 +56,16 @@ namespace DRALEVIA.Page.user
                 if (XYRequest.GetFormString("Supply") == "删除")
                 {
                     string sd_id = XYRequest.GetFormString("SD_ID");
+                    string ownedIds = "";
+                    foreach (string did in sd_id.Split(','))
+                    {
+                        long tid = MyConvert.GetInt64(did.Trim());
+                        if (tid > 0 && Function.GetRows("XYV_Supply", "SD_ID", " where SD_ID=" + tid + " and U_ID=" + this.userinfo.userid) > 0)
+                        {
+                            ownedIds += (ownedIds == "" ? "" : ",") + tid;
+                        }
+                    }
+                    sd_id = ownedIds;
                     if (sd_id != "")
                     {
                         int result = 0;
@@ -91,6 +101,10 @@ namespace DRALEVIA.Page.user
                                 string[] ArrsdID = Arrsd_id.Split(',');
                                 for (int i = 0; i < ArrsdID.Length; i++)
                                 {
+                                    if (Function.GetRows("XYV_Supply", "SD_ID", " where SD_ID=" + Convert.ToInt64(ArrsdID[i]) + " and U_ID=" + this.userinfo.userid) <= 0)
+                                    {
+                                        continue;
+                                    }
                                     string strwhere = " where SD_ID=" + Convert.ToInt64(ArrsdID[i]);
                                     SupplyInfo info = new SupplyInfo();
                                     Supply sbll = new Supply();
