@@ -46,6 +46,7 @@ namespace DRALEVIA.Page.user
                     string strIds = XYRequest.GetFormString("SD_ID");
                     if (strIds != "")
                     {
+                        strIds = string.Join(",", Array.ConvertAll(strIds.Split(','), s => MyConvert.GetInt64(s.Trim()).ToString()));
                         int a = 0;
                         a = new DRALEVIA.Business.ServiceInfo().Deletes(strIds);
                         if (a >= 0)
