@@ -264,6 +264,11 @@ namespace DRALEVIA.Page.user
         private void DeleteLink()
         {
             string delId = XYRequest.GetString("sd_id");
+            if (!IsOwnLinks(delId))
+            {
+                GotoMsgBoxPage("删除失败！", config.WebURL + "user/userfirendlink." + config.Suffix);
+                return;
+            }
             UserFirendLink friendlink = new UserFirendLink();
             int result = friendlink.Delete(delId);
             if (result > 0)
@@ -275,6 +280,19 @@ namespace DRALEVIA.Page.user
                 GotoMsgBoxPage("删除失败！", config.WebURL + "user/userfirendlink." + config.Suffix);
             }
             BindData();
+        }
+        /// <summary>
+        /// 所选链接是否都属于当前用户
+        /// </summary>
+        private bool IsOwnLinks(string delId)
+        {
+            string[] ids = delId.Split(',');
+            foreach (string id in ids)
+            {
+                long n;
+                if (!Int64.TryParse(id.Trim(), out n)) return false;
+            }
+            return Business.Utils.GetTotalRecotd("XY_UserFirendLink", "LinkId", " LinkId in (" + delId + ") and UserID=" + userinfo.userid) == ids.Length;
         }
     }
     /// <summary>
