@@ -46,12 +46,12 @@ public partial class xymanage_news_AnomulyNewsInfo : DRALEVIA.Web.BasePage.Manag
             for (int i = 0; i < anomulynewstitle.Length; i++)
             {
                 anomulynewsinfo.AI_Title += "|" + anomulynewstitle[i].ToString();
-                anomulynewsinfo.AI_Link += "|" + anomulynewsURL[i].ToString();
-                if (!string.IsNullOrEmpty(anomulynewscolor[i].ToString()))
+                anomulynewsinfo.AI_Link += "|" + (i < anomulynewsURL.Length ? anomulynewsURL[i].ToString() : "");
+                if (i < anomulynewscolor.Length && !string.IsNullOrEmpty(anomulynewscolor[i].ToString()))
                 {
                     anomulynewsinfo.AI_Title += "$" + anomulynewscolor[i].ToString();
                 }
-                if (!string.IsNullOrEmpty(anomulynewsopentype[i].ToString()))
+                if (i < anomulynewsopentype.Length && !string.IsNullOrEmpty(anomulynewsopentype[i].ToString()))
                 {
                     if (anomulynewsopentype[i].ToString()=="0")
                     {
