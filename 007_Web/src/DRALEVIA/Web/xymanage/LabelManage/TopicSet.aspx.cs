@@ -58,6 +58,7 @@ namespace DRALEVIA.Web.xymanage.LabelManage
             str += DRALEVIA.Core.Utils.LableSet("日期格式", ddldatetype.SelectedValue);
             str += DRALEVIA.Core.Utils.LableSet("是否推荐", ddlCommend.SelectedValue);
             str += DRALEVIA.Core.Utils.LableSet("是否显示缩略图", ddlimg.SelectedValue);
+            str = HttpUtility.JavaScriptStringEncode(str);
             this.ClientScript.RegisterClientScriptBlock(this.GetType(), "", "<script type=\"text/javascript\">parent.setLabelValue(" + "\"" + str + "\"" + ");//window.returnValue=\"" + str + "\"; window.close();</script>");
         }
 
@@ -71,6 +72,7 @@ namespace DRALEVIA.Web.xymanage.LabelManage
             str += DRALEVIA.Core.Utils.LableSet("排序字段", ddlpageorder.SelectedValue);
             str += DRALEVIA.Core.Utils.LableSet("排序方式", ddlpagedesc.SelectedValue);
             str += DRALEVIA.Core.Utils.LableSet("日期格式", ddlpagedatetype.SelectedValue);
+            str = HttpUtility.JavaScriptStringEncode(str);
             this.ClientScript.RegisterClientScriptBlock(this.GetType(), "", "<script type=\"text/javascript\">parent.setLabelValue(" + "\"" + str + "\"" + ");//window.returnValue=\"" + str + "\"; window.close();</script>");
 
         }
