@@ -38,6 +38,11 @@ namespace DRALEVIA.Web.xymanage.basic
                 {
                     BrandType objPTypeBLL = new BrandType();
                     objBrandType = objPTypeBLL.GetItem(Convert.ToInt32(strID));
+                    if (null == objBrandType)
+                    {
+                        Response.Redirect(backUrl);
+                        return;
+                    }
                     txtName.Text = objBrandType.Name;
                     //可能改变了父节点，所以父节点要修改，不能用QueryString["ParentID"]
                     ViewState["tmpParentID"] = objBrandType.ParentID;
@@ -57,10 +62,10 @@ namespace DRALEVIA.Web.xymanage.basic
                         string[] pCnames = objBrandType.FullName.Split(',');
                         for (int i = 0; i < pIDs.Length; i++)
                         {
-                            PathP = PathP + "&gt;&gt;<a href=\"BrandTypelist.aspx?parentID=" + pIDs[i] + "\">" + pCnames[i] + "</a>";
+                            PathP = PathP + "&gt;&gt;<a href=\"BrandTypelist.aspx?parentID=" + pIDs[i] + "\">" + HttpUtility.HtmlEncode(pCnames[i]) + "</a>";
                         }
                     }
-                    PathP = PathP + "&gt;&gt;<a href=\"BrandTypelist.aspx?parentID=" + objBrandType.ID + "\">" + objBrandType.Name + "</a>";
+                    PathP = PathP + "&gt;&gt;<a href=\"BrandTypelist.aspx?parentID=" + objBrandType.ID + "\">" + HttpUtility.HtmlEncode(objBrandType.Name) + "</a>";
                 }
                 lbPath.Text = PathP;
                 if ("" != strID)
