@@ -97,7 +97,7 @@ namespace DRALEVIA.Web.xymanage.basic
                 {
                     if (parentID != "")
                     {
-                        base.ClientScript.RegisterClientScriptBlock(base.GetType(), "01", "<script>alertmsg(\"你选择的类别下还有子类别,请先删除子类别.\",\"BrandTypeList.aspx?ParentID=" + parentID + "\");</script>");
+                        base.ClientScript.RegisterClientScriptBlock(base.GetType(), "01", "<script>alertmsg(\"你选择的类别下还有子类别,请先删除子类别.\",\"BrandTypeList.aspx?ParentID=" + HttpUtility.UrlEncode(parentID) + "\");</script>");
                     }
                     else
                     {
