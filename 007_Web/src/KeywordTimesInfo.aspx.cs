@@ -15,7 +15,7 @@ public partial class xymanage_KeyWord_KeywordTimesInfo : ManagePage
         this.CheckUserState("bid");
         //返回地址.
         this.backURL = XYRequest.GetQueryString("backURL");
-        if (this.backURL.Equals(string.Empty))
+        if (this.backURL.Equals(string.Empty) || !IsLocalBackURL(this.backURL))
         {
             this.backURL = "KeywordTimesList.aspx";
         }
@@ -41,6 +41,10 @@ public partial class xymanage_KeyWord_KeywordTimesInfo : ManagePage
             this.btcancel.Attributes["onclick"] = "location='" + this.backURL + "'";
         }
 
+    }
+    private static bool IsLocalBackURL(string url)
+    {
+        return url.IndexOfAny(new char[] { '\'', '"', '<', '>', '\\', ':', '\r', '\n' }) < 0 && !url.StartsWith("//");
     }
     /// <summary>
     /// 绑定数据.
