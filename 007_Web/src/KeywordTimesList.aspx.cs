@@ -113,7 +113,7 @@ public partial class xymanage_KeyWord_KeywordTimesList : DRALEVIA.Web.BasePage.M
         // A true end flag means ended regardless of dates. False, or a null flag, falls back to
         // the date rule. At exactly the begin time the round counts as not started, and at exactly
         // the end time it counts as ended.
-        if (!object.Equals(null, endsign))
+        if (!object.Equals(null, endsign) && !Convert.IsDBNull(endsign))
         {
             if (Convert.ToBoolean(endsign))
             {
@@ -523,7 +523,7 @@ public partial class xymanage_KeyWord_KeywordTimesList : DRALEVIA.Web.BasePage.M
             // a mail failure.
             if (reStr != "-1")
             {
-                return DRALEVIA.Business.Utils.SendMail(Email, Title, reStr);
+                return DRALEVIA.Business.Utils.SendMail(Email, title, reStr);
             }
         }
         return false;
