@@ -1,5 +1,6 @@
 using System;
 using System.Data;
+using System.Web;
 using System.Web.UI;
 using System.Web.UI.HtmlControls;
 using System.Web.UI.WebControls;
@@ -17,11 +18,11 @@ public partial class xymanage_KeyWord_KeywordTimesShow : ManagePage
         this.CheckUserState("bid");
         //返回地址.
         this.backURL = XYRequest.GetQueryString("backURL");
-        if (this.backURL.Equals(string.Empty))
+        if (this.backURL.Equals(string.Empty) || !IsSafeBackURL(this.backURL))
         {
             this.backURL = "KeywordTimesList.aspx";
         }
-        this.btnback.Attributes.Add("onclick", "location='" + this.backURL + "'");
+        this.btnback.Attributes.Add("onclick", "location='" + HttpUtility.JavaScriptStringEncode(this.backURL) + "'");
         
         if (!IsPostBack)
         {
@@ -46,6 +47,17 @@ public partial class xymanage_KeyWord_KeywordTimesShow : ManagePage
 
         }
 
+    }
+    private static bool IsSafeBackURL(string url)
+    {
+        int colon = url.IndexOf(':');
+        int sep = url.IndexOfAny(new char[] { '/', '?', '#' });
+        if (colon < 0 || (sep >= 0 && sep < colon))
+        {
+            return true;
+        }
+        return url.StartsWith("http://", StringComparison.OrdinalIgnoreCase)
+            || url.StartsWith("https://", StringComparison.OrdinalIgnoreCase);
     }
     /// <summary>
     /// 绑定要查看的数据.
