@@ -136,6 +136,11 @@ public partial class xymanage_basic_PicUpload : ManagePage
        
         string fname = FileUpload.PostedFile.FileName;
         string serfix = fname.Substring(fname.LastIndexOf(".") + 1);
+        string[] allowedfix = { "jpg", "jpeg", "gif", "png", "bmp" };
+        if (Array.IndexOf(allowedfix, serfix.ToLowerInvariant()) < 0)
+        {
+            throw new ArgumentException("不支持的图片格式.");
+        }
 
 
 
