@@ -111,6 +111,7 @@ public partial class xymanage_Surrogate_ServiceTypeInfo : ManagePage
         ddlmodul.DataSource = DRALEVIA.Configuration.Module.Instance.GetItem("service").ToTable;
         ddlmodul.DataTextField = "CName";
         ddlmodul.DataValueField = "EName";      
+        ddlmodul.DataBind();
         ddlmodul.Items.Insert(0, new ListItem("服务信息", "service"));
     }
     /// <summary>
