@@ -212,7 +212,7 @@ public class xymanage_ShowInfoManage_ShowInfoShow : ManagePage
 
                 FaithSet fSet = new FaithSet();
                 DataTable dtFSet = fSet.GetDataTable();
-                if (rbcommonerror.Checked)
+                if (rbcommonerror.Checked && U_ID.Value != "")
                 {
                     DRALEVIA.Business.UserFictitiouCount bllCount = new UserFictitiouCount();
                     if (dtFSet.Rows.Count > 0)
