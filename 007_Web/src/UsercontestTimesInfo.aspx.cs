@@ -21,7 +21,7 @@ public partial class xymanage_KeyWord_UsercontestTimesInfo : ManagePage
         {
             this.backURL = "KeywordTimesList.aspx";
         }
-        this.btnback.Attributes.Add("onclick", "location='" + this.backURL + "'");
+        this.btnback.Attributes.Add("onclick", "location='" + System.Web.HttpUtility.JavaScriptStringEncode(this.backURL) + "'");
         if (!IsPostBack)
         {
             if (Request.QueryString["KT_ID"]!=null)
