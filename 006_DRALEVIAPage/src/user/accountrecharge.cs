@@ -120,7 +120,7 @@ namespace DRALEVIA.Page.user
 					,this.userinfo.loginname
 					,this.userinfo.email
 					,System.Guid.NewGuid().ToString()
-					,(amount*100) + ""
+					,((long)Math.Round(amount*100, MidpointRounding.AwayFromZero)) + ""
 					,"Acount Payment"
 					,"1"
 					,""
