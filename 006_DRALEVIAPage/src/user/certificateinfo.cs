@@ -40,6 +40,10 @@ namespace DRALEVIA.Page.user
                 {
                     DRALEVIA.Business.Certificate c = new DRALEVIA.Business.Certificate();
                     mce = c.GetItem(id);
+                    if (mce != null && mce.U_ID != userinfo.userid)
+                    {
+                        mce = null;
+                    }
                     if (mce != null)
                     {
                         name = mce.CE_Name;
