@@ -83,7 +83,7 @@ namespace DRALEVIA.Tests
                 long companyId = NewMember(company, Unique("sc"));
                 long personId = NewPerson(person, Unique("sp"));
                 string notice = Unique("审核通知");
-                foreach (long id in new[] { companyId, personId })
+                foreach (long id in new[] { personId, companyId })
                     new Message().Insert(new MessageInfo { U_ID = -1, UR_ID = id, M_Title = notice, M_Content = "已通过", M_SenderType = "user" });
 
                 Assert.Contains("新系统消息 1 条", company.Get("/user/index.aspx"));

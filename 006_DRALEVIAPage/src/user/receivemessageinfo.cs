@@ -128,6 +128,10 @@ namespace DRALEVIA.Page.user
                 MessageInfo messageinfo = new MessageInfo();
                 Message message = new Message();
                 messageinfo = message.GetItem(System.Convert.ToInt64(XYRequest.GetQueryString("M_ID").ToString()));
+                if (messageinfo != null && messageinfo.UR_ID != userinfo.userid)
+                {
+                    return;
+                }
                 if (messageinfo != null)
                 {
                     content = messageinfo.M_Content.ToString();
