@@ -42,7 +42,7 @@ namespace DRALEVIA.Page.person
             // 得到当前页码
             pageinfo.PageIndex = XYRequest.GetInt("PageIndex", 1);
             // 生成分页
-            SetPagination(pageinfo.PageIndex, "" + config.WebURL + "user/cashacount." + config.Suffix + "", pageinfo.TotalRecord, pageinfo.PageSize);
+            SetPagination(pageinfo.PageIndex, "" + config.WebURL + "person/cashacount." + config.Suffix + "", pageinfo.TotalRecord, pageinfo.PageSize);
             // 得到信息列表数据
             infolist = Function.GetPages(pageinfo.PageSize, pageinfo.PageIndex, " where U_ID=" + U_ID, " order by addtime asc", "XYV_Acount", " UGR_ID,U_ID,U_Name,UGR_Money,UGR_LeftMoney,addtime ", "UGR_ID");
         }

@@ -37,7 +37,7 @@ namespace DRALEVIA.Page.user
             this.pageinfo.TotalRecord = Function.GetRows("XYV_FictitiouaCount", "C_ID", " where U_ID=" + U_ID);
             this.pageinfo.PageIndex = XYRequest.GetInt("PageIndex", 1);
            
-            SetPagination(pageinfo.PageIndex, config.WebURL + "user/cashacount." + config.Suffix, this.pageinfo.TotalRecord,pageinfo.PageSize);
+            SetPagination(pageinfo.PageIndex, config.WebURL + "user/fictitiouacount." + config.Suffix, this.pageinfo.TotalRecord,pageinfo.PageSize);
             this.dt = Function.GetPages(this.pageinfo.PageSize, this.pageinfo.PageIndex, " where U_ID=" + U_ID, " order by addtime desc", "XYV_FictitiouaCount", " C_ID,U_ID,U_Name,C_SumMoney,C_LeftMoney,addtime ", "C_ID");
         }
     }
