@@ -100,13 +100,17 @@ namespace DRALEVIA.Tests
                     new SqlParameter("@u", id), new SqlParameter("@e", spent));
                 SqlHelper.ExecuteNonQuery(CommandType.Text, "insert into u_FictitiouConsumption (U_ID, FC_Count, FC_Explain) values (@u, 2, @e)",
                     new SqlParameter("@u", id), new SqlParameter("@e", virtualSpent));
+                for (int i = 0; i < 10; i++)
+                    SqlHelper.ExecuteNonQuery(CommandType.Text, "insert into u_FictitiouConsumption (U_ID, FC_Count, FC_Time) values (@u, 1, '2020-01-01')", new SqlParameter("@u", id));
 
                 string p = "/" + centre + "/";
                 Assert.Contains("<td>50.0000</td><td>50.0000</td>", browser.Get(p + "cashacount.aspx"));
                 Assert.Contains("<td>50.00</td><td>" + method + "</td>", browser.Get(p + "inputmoney.aspx"));
                 Assert.Contains(spent, browser.Get(p + "consumptioninfo.aspx"));
                 Assert.Contains("<td>8.0000</td><td>8.0000</td>", browser.Get(p + "fictitiouacount.aspx"));
-                Assert.Contains(virtualSpent, browser.Get(p + "fictitiouconsumptioninfo.aspx"));
+                string virtualList = browser.Get(p + "fictitiouconsumptioninfo.aspx");
+                Assert.Contains(virtualSpent, virtualList);
+                Assert.EndsWith(p + "fictitiouconsumptioninfo.aspx?pageindex=2", Browser.Href(virtualList, "下一页"));
                 Assert.Contains(method + "</td><td>帐号 6222", browser.Get(p + "paymathod.aspx"));
             }
         }

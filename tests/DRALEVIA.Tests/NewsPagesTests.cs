@@ -135,6 +135,8 @@ namespace DRALEVIA.Tests
                 string page = visitor.Get("/news/comment.aspx?ns_id=" + article);
                 Assert.Contains(shown, page);
                 Assert.DoesNotContain(hidden, page);
+                visitor.Get("/news/comment.aspx?ns_id=" + (article + 1000000));
+                Assert.Equal(System.Net.HttpStatusCode.OK, visitor.Last.StatusCode);
             }
         }
 
@@ -196,6 +198,7 @@ namespace DRALEVIA.Tests
                 Assert.Contains("发布成功！", member.Post("/contributor.aspx", Contribution(title, channel)));
                 long id = Convert.ToInt64(Scalar("select NS_ID from n_News where contributor = " + memberId));
                 Assert.Contains(title, member.Get("/user/contributenewslist.aspx"));
+                Assert.Contains("共0条", member.Get("/user/contributenewslist.aspx?key=" + Unique("no")));
 
                 Assert.Contains("value=\"" + title + "\"", member.Get("/user/editnew.aspx?NS_ID=" + id));
                 var edit = new Dictionary<string, string>

@@ -330,6 +330,7 @@ namespace DRALEVIA.Tests
                 NewMember(member, Unique("cs"));
                 Assert.Contains("name=\"product\"", member.Get("/user/companys.aspx"));
                 Assert.Contains("companysee.aspx?seeuid=" + id + "\"", member.Post("/user/companys.aspx", new Dictionary<string, string> { ["product"] = product }));
+                Assert.Contains("companysee.aspx?seeuid=" + id + "\"", member.Get("/user/companys.aspx?pageindex=1&product=" + Uri.EscapeDataString(product)));
                 Assert.DoesNotContain("companysee.aspx?seeuid=", member.Post("/user/companys.aspx", new Dictionary<string, string> { ["product"] = Unique("无") }));
             }
         }
