@@ -23,5 +23,20 @@ namespace DRALEVIA.Page
         {
             userinfo = CheckUser.UserInfo;
         }
+
+        /// <summary>
+        /// 逗号分隔的编号中属于本会员的（view 中 idColumn 为该编号、ownerColumn 为本会员的行），逗号分隔
+        /// </summary>
+        protected string OwnIds(string ids, string view, string idColumn, string ownerColumn = "U_ID")
+        {
+            string owned = "";
+            foreach (string s in ids.Split(','))
+            {
+                long id;
+                if (long.TryParse(s.Trim(), out id) && DRALEVIA.Core.Function.GetRows(view, idColumn, " where " + idColumn + "=" + id + " and " + ownerColumn + "=" + userinfo.userid) > 0)
+                    owned += (owned == "" ? "" : ",") + id;
+            }
+            return owned;
+        }
     }
 }

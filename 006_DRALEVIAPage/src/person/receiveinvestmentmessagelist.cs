@@ -28,7 +28,7 @@ namespace DRALEVIA.Page.person
                 string R_ID = "";
                 if (XYRequest.GetFormString("message") == "删除")
                 {
-                    R_ID = XYRequest.GetFormString("sd_id");
+                    R_ID = OwnIds(XYRequest.GetFormString("sd_id"), "XYV_RecverManage", "M_ID", "R_ID");
                    
                      if (R_ID.ToString() != "")
                     {

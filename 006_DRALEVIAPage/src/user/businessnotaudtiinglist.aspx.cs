@@ -43,7 +43,7 @@ namespace DRALEVIA.Page.user
                 string msg = "";
 
                 // 发布者 对各类弹出框 条操作
-                string InfoIdScope = XYRequest.GetFormString("sd_id");
+                string InfoIdScope = OwnIds(XYRequest.GetFormString("sd_id"), "XYV_InviteBusinessmanInfo", "IBI_ID");
                 //发布者删除信息
                 if (XYRequest.GetFormString("business") == "删除")
                 {

@@ -46,7 +46,7 @@ namespace DRALEVIA.Page.user
                 string supply = XYRequest.GetFormString("Supply");
                 if (supply == "删除")
                 {
-                    string SD_ID = XYRequest.GetFormString("SD_ID");
+                    string SD_ID = OwnIds(XYRequest.GetFormString("SD_ID"), "XYV_Demand", "SD_ID");
                     if (SD_ID != "")
                     {
                         Demand demand = new Demand();

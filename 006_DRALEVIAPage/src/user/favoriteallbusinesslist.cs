@@ -27,7 +27,7 @@ namespace DRALEVIA.Page.user
             }
             else
             {
-                string sd_id = XYRequest.GetFormString("sd_id");
+                string sd_id = OwnIds(XYRequest.GetFormString("sd_id"), "XYV_FavoriteAllBusinesslist", "Fa_ID");
                 int result = 0;
                 if (sd_id.Length > 0 && XYRequest.GetFormString("buy") == "删除")
                 {

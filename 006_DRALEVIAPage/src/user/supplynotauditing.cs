@@ -52,7 +52,7 @@ namespace DRALEVIA.Page.user
 				string s = "";
 				if(XYRequest.GetFormString("Supply") == "删除") //　删除生意信息
 				{
-					string strInfoId = XYRequest.GetFormString("SD_ID");
+					string strInfoId = OwnIds(XYRequest.GetFormString("SD_ID"), "XYV_Supply", "SD_ID");
 
 					if(strInfoId != "")
 					{

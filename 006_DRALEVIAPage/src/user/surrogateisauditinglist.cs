@@ -73,9 +73,9 @@ namespace DRALEVIA.Page.user
 
                     // Only parts that parse as a long survive, so the list passed to Deletes holds
                     // digits, signs and commas only.
-                    string S_ID = JoinIdList(XYRequest.GetFormString("SD_ID"));
+                    string S_ID = OwnIds(JoinIdList(XYRequest.GetFormString("SD_ID")), "XYV_ServiceInfo", "S_ID");
 
-                    // When no id parses, nothing is deleted and nothing is bound.
+                    // When no id parses or none is the member's own, nothing is deleted and nothing is bound.
                     if (S_ID != "")
                     {
                         DRALEVIA.Business.ServiceInfo ServiceBLL = new DRALEVIA.Business.ServiceInfo();
