@@ -39,6 +39,10 @@ public class receivemessageinfo :PersonBasePage
 			
 			MessageInfo mi=new MessageInfo();			
 			mi=new DRALEVIA.Business.Message().GetItem(Convert.ToInt64(XYRequest.GetQueryString("M_ID")));
+			if(null!=mi && mi.UR_ID!=userinfo.userid)
+			{
+				return;
+			}
 			if(null!=mi)
 			{
 				if(mi.U_ID==-1)
