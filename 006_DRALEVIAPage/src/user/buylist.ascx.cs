@@ -46,7 +46,7 @@ namespace DRALEVIA.Page.user
                 string supply = XYRequest.GetFormString("Supply");
                 if (supply == "删除")
                 {
-                    string SD_ID = XYRequest.GetFormString("SD_ID");
+                    string SD_ID = OwnIds(XYRequest.GetFormString("SD_ID"), "XYV_Demand", "SD_ID");
                     if (SD_ID != "")
                     {
                         Demand demand = new Demand();
@@ -71,7 +71,7 @@ namespace DRALEVIA.Page.user
                         ids = SD_ID.ToString().Split(',');
                         for (int i = 0; i < ids.Length; i++)
                         {
-                            DataTable dtcheck = Function.GetDataTable(" where A_IsAudited=1 and SD_ID=" + MyConvert.GetInt64(ids[i]), "", "XYV_Demand");
+                            DataTable dtcheck = Function.GetDataTable(" where A_IsAudited=1 and SD_ID=" + MyConvert.GetInt64(ids[i]) + " and U_ID=" + userinfo.userid.ToString(), "", "XYV_Demand");
                             if (dtcheck.Rows.Count > 0)
                             {
                                 int userupdate = 0;
@@ -99,7 +99,7 @@ namespace DRALEVIA.Page.user
                         ids = SD_ID.ToString().Split(',');
                         for (int i = 0; i < ids.Length; i++)
                         {
-                            DataTable dtcheck = Function.GetDataTable(" where A_IsAudited=1 and SD_ID=" + MyConvert.GetInt64(ids[i]), "", "XYV_Demand");
+                            DataTable dtcheck = Function.GetDataTable(" where A_IsAudited=1 and SD_ID=" + MyConvert.GetInt64(ids[i]) + " and U_ID=" + userinfo.userid.ToString(), "", "XYV_Demand");
                             if (dtcheck.Rows.Count > 0)
                             {
                                 int userupdate = 0;
