@@ -36,17 +36,7 @@ namespace DRALEVIA.Page.person
 
                     ids = XYRequest.GetFormString("sd_id");
 
-                    string ownids = "";
-
-                    foreach (string sid in ids.Split(','))
-                    {
-                        int mid = MyConvert.GetInt32(sid.Trim());
-
-                        if (mid > 0 && Function.GetRows(" XYV_ReceiveBusinessMessage", "M_ID", " where R_ID=" + userinfo.userid.ToString() + " and M_ID=" + mid) > 0)
-                        { ownids += (ownids == "" ? "" : ",") + mid; }
-                    }
-
-                    ids = ownids;
+                    ids = OwnIds(ids, "XYV_ReceiveBusinessMessage", "M_ID", "R_ID");
                     
                     if (ids.ToString() != "")
                     {

@@ -36,16 +36,7 @@ namespace DRALEVIA.Page.user
                 {
                     DRALEVIA.Business.Brand products = new DRALEVIA.Business.Brand();
                     string sd_id = XYRequest.GetFormString("sd_id");
-                    string ownedid = "";
-                    foreach (string id in sd_id.Split(','))
-                    {
-                        int bid;
-                        if (int.TryParse(id.Trim(), out bid) && DRALEVIA.Core.Function.GetRows(" XYV_Brand ", "B_ID", " where B_ID=" + bid + " and U_ID=" + this.userinfo.userid + "") > 0)
-                        {
-                            ownedid += (ownedid == "" ? "" : ",") + bid;
-                        }
-                    }
-                    sd_id = ownedid;
+                    sd_id = OwnIds(sd_id, "XYV_Brand", "B_ID");
                     if (sd_id.ToString() != "")
                     {
                         //Delect Brand Image Tree

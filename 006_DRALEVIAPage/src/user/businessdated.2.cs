@@ -49,7 +49,7 @@ namespace DRALEVIA.Page.user
                 string IBI_ID_Scope = XYRequest.GetFormString("sd_id");
                 if (XYRequest.GetFormString("business") == "删除")
                 {
-                    IBI_ID_Scope = GetOwnedIds(IBI_ID_Scope);
+                    IBI_ID_Scope = OwnIds(IBI_ID_Scope, "XYV_InviteBusinessmanInfo", "IBI_ID");
                     int count = IBI_ID_Scope == "" ? -1 : DeleteEntities(IBI_ID_Scope);
                     // Any non-negative count is reported as success, so deleting zero rows still
                     // shows the success message.
@@ -168,19 +168,6 @@ namespace DRALEVIA.Page.user
         {
             return new DRALEVIA.Business.InviteBusinessmanInfo().UpdateEntityState(true, ToIdScope(IBI_ID_Scope));
         }
-        private string GetOwnedIds(string IBI_ID_Scope)
-        {
-            string owned = "";
-            foreach (string id in ToIdScope(IBI_ID_Scope).Split(','))
-            {
-                if (id != "" && Function.GetRows("XYV_InviteBusinessmanInfo", "IBI_ID", " where IBI_ID=" + id + " and U_ID=" + userinfo.userid) > 0)
-                {
-                    owned += (owned == "" ? "" : ",") + id;
-                }
-            }
-            return owned;
-        }
-
         public int DeleteEntities(string IBI_ID_Scope)
         {
             return new DRALEVIA.Business.InviteBusinessmanInfo().Delete(ToIdScope(IBI_ID_Scope));

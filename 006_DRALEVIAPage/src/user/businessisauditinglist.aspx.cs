@@ -55,7 +55,7 @@ namespace DRALEVIA.Page.user
 
             if (pageinfo.IsPost)
             {
-                string sd_id = this.GetOwnedIds(XYRequest.GetFormString("sd_id")); // IBI_ID
+                string sd_id = OwnIds(XYRequest.GetFormString("sd_id"), "XYV_InviteBusinessmanInfo", "IBI_ID"); // IBI_ID
 
                 string strMessage = "";
                 if (XYRequest.GetFormString("business") == "删除")
@@ -157,23 +157,6 @@ namespace DRALEVIA.Page.user
         public int DeleteEntities(string IBI_ID_Scope)
         {
             return new DRALEVIA.Business.InviteBusinessmanInfo().Delete(IBI_ID_Scope);
-        }
-
-        /// <summary>
-        /// 仅保留属于当前用户的信息ID
-        /// </summary>
-        private string GetOwnedIds(string IBI_ID_Scope)
-        {
-            string owned = "";
-            foreach (string s in (IBI_ID_Scope ?? "").Split(','))
-            {
-                long id = MyConvert.GetInt64(s.Trim());
-                if (id > 0 && Function.GetRows("XYV_InviteBusinessmanInfo", "IBI_ID", " where IBI_ID=" + id + " and U_ID=" + this.userinfo.userid) > 0)
-                {
-                    owned += (owned == "" ? "" : ",") + id;
-                }
-            }
-            return owned;
         }
 
         /// <summary>

@@ -57,7 +57,7 @@ namespace DRALEVIA.Page.user
 
                 if (XYRequest.GetFormString("business") == "启用")
                 {
-                    int i = SetIsPause(GetOwnedIdScope(sd_id));
+                    int i = SetIsPause(OwnIds(sd_id, "XYV_InviteBusinessmanInfo", "IBI_ID"));
 
                     if (i >= 0)
                     {
@@ -75,7 +75,7 @@ namespace DRALEVIA.Page.user
                 {
                     int i = 0;
 
-                    i = SetPause(GetOwnedIdScope(sd_id));
+                    i = SetPause(OwnIds(sd_id, "XYV_InviteBusinessmanInfo", "IBI_ID"));
 
                     if (i >= 0)
                     {
@@ -93,7 +93,7 @@ namespace DRALEVIA.Page.user
                 {
                     int i = 0;
 
-                    i = DeleteEntities(GetOwnedIdScope(sd_id));
+                    i = DeleteEntities(OwnIds(sd_id, "XYV_InviteBusinessmanInfo", "IBI_ID"));
 
                     if (i >= 0)
                         msg = "删除成功！";
@@ -252,22 +252,6 @@ namespace DRALEVIA.Page.user
             DRALEVIA.Business.InviteBusinessmanInfo InBI = new DRALEVIA.Business.InviteBusinessmanInfo();
 
             return InBI.Delete(IBI_ID_Scope);
-        }
-
-        private string GetOwnedIdScope(string idScope)
-        {
-            string scope = "";
-
-            foreach (string s in idScope.Split(','))
-            {
-                long id;
-                if (long.TryParse(s.Trim(), out id) && Function.GetRows("XYV_InviteBusinessmanInfo", "IBI_ID", " where IBI_ID=" + id + " and U_ID=" + userinfo.userid) > 0)
-                {
-                    scope += (scope == "" ? "" : ",") + id;
-                }
-            }
-
-            return scope;
         }
 
         protected string GetInfoImgHref(string strInfoId)

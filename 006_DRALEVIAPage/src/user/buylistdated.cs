@@ -40,7 +40,7 @@ namespace DRALEVIA.Page.user
                 string action = XYRequest.GetFormString("SupplyInfo");
                 if (XYRequest.GetFormString("Supply") == "删除")
                 {
-                    string deleteIDs = OwnedIDs(XYRequest.GetFormString("SD_ID"));
+                    string deleteIDs = OwnIds(XYRequest.GetFormString("SD_ID"), "XYV_Demand", "SD_ID");
                     if (deleteIDs != "")
                     {
                         Demand dm = new Demand();
@@ -56,7 +56,7 @@ namespace DRALEVIA.Page.user
                 }
                 else if (XYRequest.GetFormString("setadd") == "重发")
                 {
-                    string setaID = OwnedIDs(XYRequest.GetFormString("SD_ID"));
+                    string setaID = OwnIds(XYRequest.GetFormString("SD_ID"), "XYV_Demand", "SD_ID");
                     if (setaID != "")
                     {
                         string[] setID = setaID.Split(',');
@@ -98,17 +98,6 @@ namespace DRALEVIA.Page.user
 
             pageinfo.PageSize = 20;
         }  
-        private string OwnedIDs(string ids)
-        {
-            string owned = "";
-            foreach (string s in ids.Split(','))
-            {
-                long id;
-                if (long.TryParse(s.Trim(), out id) && Function.GetRows(" XYV_Demand ", "SD_ID", " where SD_ID=" + id.ToString() + " and U_ID=" + userinfo.userid.ToString()) > 0)
-                    owned += (owned == "" ? "" : ",") + id.ToString();
-            }
-            return owned;
-        }
         public DataTable infolist;
         public void BindDate(long userID)
         {

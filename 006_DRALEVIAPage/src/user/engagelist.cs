@@ -26,14 +26,7 @@ namespace DRALEVIA.Page.user
                 if (DRALEVIA.Core.XYRequest.GetFormString("engage") == "删除")
                 {
                     string ei_id = XYRequest.GetFormString("SD_ID");
-                    string ids = "";
-                    foreach (string s in ei_id.Split(','))
-                    {
-                        Int64 id = DRALEVIA.Core.MyConvert.GetInt64(s);
-                        if (id > 0 && DRALEVIA.Core.Function.GetDataTable(" where U_ID=" + userinfo.userid + " and EI_ID=" + id, "", "XYV_Engageinfo").Rows.Count > 0)
-                            ids += (ids == "" ? "" : ",") + id;
-                    }
-                    ei_id = ids;
+                    ei_id = OwnIds(ei_id, "XYV_Engageinfo", "EI_ID");
                     if (ei_id != "")
                     {
                         Engageinfo ei = new Engageinfo();

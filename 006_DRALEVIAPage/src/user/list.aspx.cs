@@ -59,7 +59,7 @@ namespace DRALEVIA.Page.user
                     infoid = XYRequest.GetFormString("SD_ID");
                     if (infoid != "")
                     {
-                        string ownedids = OwnedIdList(infoid);
+                        string ownedids = OwnIds(infoid, "XYV_ServiceInfo", "S_ID");
                         int result = ownedids != "" ? new ServiceInfo().Deletes(ownedids) : -1;
                         if (result >= 0)
                         {
@@ -211,20 +211,6 @@ namespace DRALEVIA.Page.user
                 values[i] = MyConvert.GetInt64(parts[i].Trim()).ToString();
             }
             return string.Join(",", values);
-        }
-
-        private string OwnedIdList(string value)
-        {
-            string[] parts = ToIdList(value).Split(',');
-            System.Collections.Generic.List<string> owned = new System.Collections.Generic.List<string>();
-            for (int i = 0; i < parts.Length; i++)
-            {
-                if (Function.GetDataTable(" where U_ID=" + userinfo.userid + " and S_ID=" + parts[i], "", "XYV_ServiceInfo").Rows.Count > 0)
-                {
-                    owned.Add(parts[i]);
-                }
-            }
-            return string.Join(",", owned.ToArray());
         }
 
 

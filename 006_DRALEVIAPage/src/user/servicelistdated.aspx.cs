@@ -50,7 +50,7 @@ namespace DRALEVIA.Page.user
                 //功能1：信息删除
                 if (XYRequest.GetFormString("surrogate") == "删除")
                 {
-                    string ID = OwnIds(JoinIds(XYRequest.GetFormString("SD_ID")));
+                    string ID = OwnIds(JoinIds(XYRequest.GetFormString("SD_ID")), "XYV_ServiceInfo", "S_ID");
                     if (ID != "")
                     {
                         int i = 0;
@@ -76,7 +76,7 @@ namespace DRALEVIA.Page.user
                     //功能2：信息重发
                 else if (XYRequest.GetFormString("setadd") == "重发")
                 {
-                    string ID = OwnIds(JoinIds(XYRequest.GetFormString("SD_ID")));
+                    string ID = OwnIds(JoinIds(XYRequest.GetFormString("SD_ID")), "XYV_ServiceInfo", "S_ID");
                     if (ID != "")
                     {
                         string[] ID1 = ID.Split(',');
@@ -110,19 +110,6 @@ namespace DRALEVIA.Page.user
                 }
             }
         }
-        private string OwnIds(string ids)
-        {
-            System.Collections.Generic.List<string> list = new System.Collections.Generic.List<string>();
-            foreach (string id in ids.Split(','))
-            {
-                if (id != "" && Function.GetRows(" XYV_ServiceInfo ", "S_ID", " where S_ID=" + id + " and U_ID=" + userinfo.userid) > 0)
-                {
-                    list.Add(id);
-                }
-            }
-            return string.Join(",", list.ToArray());
-        }
-
         private static string JoinIds(string value)
         {
             System.Collections.Generic.List<string> list = new System.Collections.Generic.List<string>();

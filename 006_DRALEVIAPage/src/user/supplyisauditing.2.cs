@@ -43,14 +43,7 @@ namespace DRALEVIA.Page.user
                 if (XYRequest.GetFormString("Supply") == "删除")
                 {
                     string sd_ids = XYRequest.GetFormString("SD_ID");
-                    string ownedIds = "";
-                    foreach (string sid in sd_ids.Split(','))
-                    {
-                        long lid = MyConvert.GetInt64(sid.Trim());
-                        if (lid > 0 && Function.GetRows("XYV_Supply", "SD_ID", " where SD_ID=" + lid + " and U_ID=" + userinfo.userid) > 0)
-                            ownedIds += (ownedIds == "" ? "" : ",") + lid;
-                    }
-                    sd_ids = ownedIds;
+                    sd_ids = OwnIds(sd_ids, "XYV_Supply", "SD_ID");
                     if (sd_ids != "")
                     {
                         int iFlag = 0;

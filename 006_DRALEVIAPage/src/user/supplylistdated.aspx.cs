@@ -56,16 +56,7 @@ namespace DRALEVIA.Page.user
                 if (XYRequest.GetFormString("Supply") == "删除")
                 {
                     string sd_id = XYRequest.GetFormString("SD_ID");
-                    string ownedIds = "";
-                    foreach (string did in sd_id.Split(','))
-                    {
-                        long tid = MyConvert.GetInt64(did.Trim());
-                        if (tid > 0 && Function.GetRows("XYV_Supply", "SD_ID", " where SD_ID=" + tid + " and U_ID=" + this.userinfo.userid) > 0)
-                        {
-                            ownedIds += (ownedIds == "" ? "" : ",") + tid;
-                        }
-                    }
-                    sd_id = ownedIds;
+                    sd_id = OwnIds(sd_id, "XYV_Supply", "SD_ID");
                     if (sd_id != "")
                     {
                         int result = 0;

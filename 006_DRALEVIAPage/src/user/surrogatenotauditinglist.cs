@@ -47,16 +47,7 @@ namespace DRALEVIA.Page.user
 				if(XYRequest.GetFormString("surrogate") == "删除")
 				{
 					string SD_ID = XYRequest.GetFormString("SD_ID");
-					string ownedIds = "";
-					foreach(string part in SD_ID.Split(','))
-					{
-						int sid;
-						if(int.TryParse(part.Trim(), out sid) && Function.GetRows(" XYV_ServiceInfo ","S_ID"," where S_ID=" + sid + " and U_ID=" + userinfo.userid) > 0)
-						{
-							ownedIds += (ownedIds == "" ? "" : ",") + sid;
-						}
-					}
-					SD_ID = ownedIds;
+					SD_ID = OwnIds(SD_ID, "XYV_ServiceInfo", "S_ID");
 					if(SD_ID != "")
 					{
 						int result = 0;
