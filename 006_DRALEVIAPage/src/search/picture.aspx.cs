@@ -27,12 +27,12 @@ namespace DRALEVIA.Page.search
             if (HttpContext.Current.Request.QueryString["flag"] != null)
             {
                 ModuleInfo item = null;
-                string str2 = XYRequest.GetQueryString("flag");
-                if (str2 != null)
+                string flag = XYRequest.GetQueryString("flag");
+                if (flag != null)
                 {
-                    if (!(str2 == "selloffer"))
+                    if (!(flag == "selloffer"))
                     {
-                        if (str2 == "buyoffer")
+                        if (flag == "buyoffer")
                         {
                             item = this.moduleConfig.GetItem("offer");
                             this.url = this.config.WebURL + "search/buy";
@@ -49,7 +49,7 @@ namespace DRALEVIA.Page.search
                                 this.strmname = "供应信息";
                             }
                         }
-                        else if (str2 == "sellmachining")
+                        else if (flag == "sellmachining")
                         {
                             item = this.moduleConfig.GetItem("machining");
                             this.url = this.config.WebURL + "search/sell";
@@ -67,7 +67,7 @@ namespace DRALEVIA.Page.search
                                 this.strmname = "加工信息";
                             }
                         }
-                        else if (str2 == "buymachining")
+                        else if (flag == "buymachining")
                         {
                             item = this.moduleConfig.GetItem("machining");
                             this.url = this.config.WebURL + "search/buy";
@@ -84,7 +84,7 @@ namespace DRALEVIA.Page.search
                                 this.strmname = "加工信息";
                             }
                         }
-                        else if (str2 == "sellinvestment")
+                        else if (flag == "sellinvestment")
                         {
                             item = this.moduleConfig.GetItem("investment");
                             this.url = this.config.WebURL + "search/sell";
@@ -101,7 +101,7 @@ namespace DRALEVIA.Page.search
                                 this.strmname = "招商代理信息";
                             }
                         }
-                        else if (str2 == "buyinvestment")
+                        else if (flag == "buyinvestment")
                         {
                             item = this.moduleConfig.GetItem("investment");
                             this.url = this.config.WebURL + "search/buy";
@@ -118,7 +118,7 @@ namespace DRALEVIA.Page.search
                                 this.strmname = "招商代理信息";
                             }
                         }
-                        else if (str2 == "sellservice")
+                        else if (flag == "sellservice")
                         {
                             item = this.moduleConfig.GetItem("service");
                             this.url = this.config.WebURL + "search/sell";
@@ -135,7 +135,7 @@ namespace DRALEVIA.Page.search
                                 this.strmname = "服务信息";
                             }
                         }
-                        else if (str2 == "buyservice")
+                        else if (flag == "buyservice")
                         {
                             item = this.moduleConfig.GetItem("service");
                             this.url = this.config.WebURL + "search/buy";
@@ -152,7 +152,7 @@ namespace DRALEVIA.Page.search
                                 this.strmname = "服务信息";
                             }
                         }
-                        else if (str2 == "exhibition")
+                        else if (flag == "exhibition")
                         {
                             this.url = this.config.WebURL + "exhibition/info";
                             module = AttachmentItem.ShowInfo;
@@ -160,7 +160,7 @@ namespace DRALEVIA.Page.search
                             this.strmurl = this.config.WebURL + "exhibition/index." + this.config.Suffix;
                             this.strmname = "展会信息";
                         }
-                        else if (str2 == "brand")
+                        else if (flag == "brand")
                         {
                             this.url = this.config.WebURL + "brand/info";
                             module = AttachmentItem.Brand;
@@ -190,8 +190,8 @@ namespace DRALEVIA.Page.search
                 Attachment attachment = new Attachment();
                 if (HttpContext.Current.Request.QueryString["id"] != null)
                 {
-                    long @int = MyConvert.GetInt64(XYRequest.GetQueryString("id"));
-                    this.dtimg = attachment.GetDataTable(@int, module, UploadFileType.Image);
+                    long id = MyConvert.GetInt64(XYRequest.GetQueryString("id"));
+                    this.dtimg = attachment.GetDataTable(id, module, UploadFileType.Image);
                     if (this.dtimg.Rows.Count > 0)
                     {
                         this.imgurl = this.dtimg.Rows[0]["S_URL"].ToString() + this.dtimg.Rows[0]["At_Path"].ToString();

@@ -266,12 +266,12 @@ namespace DRALEVIA.Page.search
                         SendInquiry(Convert.ToInt64(uids));
                         return;
                     }
-                    string str1 = "GetClickNum('"+linkmodule+"','" + pageinfo.ModuleFlag + "','" + infoid + "','" + uids + "')";
-                    string str2 = "GetClickNum('" + linkmodule + "','" + pageinfo.ModuleFlag + "','" + infoid + "','" + uids + "','0')";
-                    str2 = str2.Replace("'", "\\'");
+                    string clickScript = "GetClickNum('"+linkmodule+"','" + pageinfo.ModuleFlag + "','" + infoid + "','" + uids + "')";
+                    string loginClickScript = "GetClickNum('" + linkmodule + "','" + pageinfo.ModuleFlag + "','" + infoid + "','" + uids + "','0')";
+                    loginClickScript = loginClickScript.Replace("'", "\\'");
 
-                    pageinfo.OnLoadEvents = pageinfo.OnLoadEvents + str1 +
-                                            ";attachScript('LoginUpdate','" + str2 + "');";
+                    pageinfo.OnLoadEvents = pageinfo.OnLoadEvents + clickScript +
+                                            ";attachScript('LoginUpdate','" + loginClickScript + "');";
                     DRALEVIA.Business.UserInfo uif = new DRALEVIA.Business.UserInfo();
                     eui = uif.GetItem(Convert.ToInt64(uids));
                     try
