@@ -41,18 +41,14 @@ namespace DRALEVIA.Page.person
                 {
                     this.pageinfo.PageError = 1;
                     this.pageinfo.MsgboxText = "<a href=\"" + this.config.WebURL + "person/resumesend." + this.config.Suffix + "\">删除成功，2秒钟自动跳转如果没有跳转请点此处！</a>";
-                    PageInfo pageinfo = this.pageinfo;
-                    string meta = pageinfo.Meta;
-                    pageinfo.Meta = meta + "<meta http-equiv=refresh content=\"2; url=" + this.config.WebURL + "person/resumesend." + this.config.Suffix + "\"> ";
+                    this.pageinfo.Meta += "<meta http-equiv=refresh content=\"2; url=" + this.config.WebURL + "person/resumesend." + this.config.Suffix + "\"> ";
                     this.pageinfo.MsgboxURL = "" + this.config.WebURL + "person/resumesend." + this.config.Suffix + "";
                 }
                 else
                 {
                     this.pageinfo.PageError = 1;
                     this.pageinfo.MsgboxText = "<a href=\"" + this.config.WebURL + "person/resumesend." + this.config.Suffix + "\">删除失败，2秒钟自动跳转如果没有跳转请点此处！</a>";
-                    PageInfo info2 = this.pageinfo;
-                    string str2 = info2.Meta;
-                    info2.Meta = str2 + "<meta http-equiv=refresh content=\"2; url=" + this.config.WebURL + "person/resumesend." + this.config.Suffix + "\"> ";
+                    this.pageinfo.Meta += "<meta http-equiv=refresh content=\"2; url=" + this.config.WebURL + "person/resumesend." + this.config.Suffix + "\"> ";
                     this.pageinfo.MsgboxURL = "" + this.config.WebURL + "person/resumelist." + this.config.Suffix;
                 }
             }

@@ -34,8 +34,7 @@ namespace DRALEVIA.Page.search
                     this.pageinfo.MsgboxURL = HttpContext.Current.Request.UrlReferrer + "";
                     if (this.pageinfo.MsgboxURL != "")
                     {
-                        PageInfo noUserPage = this.pageinfo;
-                        noUserPage.Meta = noUserPage.Meta + "<meta http-equiv=refresh content=\"5; url=" + this.pageinfo.MsgboxURL + "\">";
+                        this.pageinfo.Meta += "<meta http-equiv=refresh content=\"5; url=" + this.pageinfo.MsgboxURL + "\">";
                     }
                     this.pageinfo.PageError = 1;
                     this.pageinfo.MsgboxText = "个人会员不能订购商品.";
@@ -45,8 +44,7 @@ namespace DRALEVIA.Page.search
                     this.pageinfo.MsgboxURL = HttpContext.Current.Request.UrlReferrer + "";
                     if (this.pageinfo.MsgboxURL != "")
                     {
-                        PageInfo noIdPage = this.pageinfo;
-                        noIdPage.Meta = noIdPage.Meta + "<meta http-equiv=refresh content=\"5; url=" + this.pageinfo.MsgboxURL + "\">";
+                        this.pageinfo.Meta += "<meta http-equiv=refresh content=\"5; url=" + this.pageinfo.MsgboxURL + "\">";
                     }
                     this.pageinfo.PageError = 1;
                     this.pageinfo.MsgboxText = "异常错误,产品Id不能为空.";
@@ -59,8 +57,7 @@ namespace DRALEVIA.Page.search
                         this.pageinfo.MsgboxURL = HttpContext.Current.Request.UrlReferrer + "";
                         if (this.pageinfo.MsgboxURL != "")
                         {
-                            PageInfo noOfferPage = this.pageinfo;
-                            noOfferPage.Meta = noOfferPage.Meta + "<meta http-equiv=refresh content=\"5; url=" + this.pageinfo.MsgboxURL + "\">";
+                            this.pageinfo.Meta += "<meta http-equiv=refresh content=\"5; url=" + this.pageinfo.MsgboxURL + "\">";
                         }
                         this.pageinfo.PageError = 1;
                         this.pageinfo.MsgboxText = "产品数据不存在.";
@@ -70,8 +67,7 @@ namespace DRALEVIA.Page.search
                         this.pageinfo.MsgboxURL = HttpContext.Current.Request.UrlReferrer + "";
                         if (this.pageinfo.MsgboxURL != "")
                         {
-                            PageInfo ownOfferPage = this.pageinfo;
-                            ownOfferPage.Meta = ownOfferPage.Meta + "<meta http-equiv=refresh content=\"5; url=" + this.pageinfo.MsgboxURL + "\">";
+                            this.pageinfo.Meta += "<meta http-equiv=refresh content=\"5; url=" + this.pageinfo.MsgboxURL + "\">";
                         }
                         this.pageinfo.PageError = 1;
                         this.pageinfo.MsgboxText = "您不能订购自己的商品.";
@@ -90,18 +86,14 @@ namespace DRALEVIA.Page.search
                                 base.seo.Title = this.offerinfo.Title;
                                 if (iItem != null)
                                 {
-                                    PageSEOInfo pageSeo = this.seo;
-                                    pageSeo.Title = pageSeo.Title + "_" + iItem.Title.Replace("{keyword}", this.offerinfo.Title);
+                                    this.seo.Title += "_" + iItem.Title.Replace("{keyword}", this.offerinfo.Title);
                                     base.seo.Description = iItem.Description.Replace("{keyword}", this.offerinfo.Title);
                                     base.seo.Keywords = iItem.Keywords.Replace("{keyword}", this.offerinfo.SortName);
                                     if (iItem.IsMatch)
                                     {
-                                        PageSEOInfo titleSeo = this.seo;
-                                        titleSeo.Title = titleSeo.Title + "_" + this.offerinfo.SortName;
-                                        PageSEOInfo descriptionSeo = this.seo;
-                                        descriptionSeo.Description = descriptionSeo.Description + "_" + this.offerinfo.SortName;
-                                        PageSEOInfo keywordsSeo = this.seo;
-                                        keywordsSeo.Keywords = keywordsSeo.Keywords + "," + this.offerinfo.SortName;
+                                        this.seo.Title += "_" + this.offerinfo.SortName;
+                                        this.seo.Description += "_" + this.offerinfo.SortName;
+                                        this.seo.Keywords += "," + this.offerinfo.SortName;
                                     }
                                 }
                             }

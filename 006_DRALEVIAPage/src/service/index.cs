@@ -15,9 +15,7 @@ namespace DRALEVIA.Page.service
             base.OnLoad(e);
             if (!this.pageinfo.IsPost)
             {
-                string pageName = "";
-                string str2 = HttpContext.Current.Request.RawUrl;
-                pageName = str2.Split(new char[] { '/' })[1];
+                string pageName = HttpContext.Current.Request.RawUrl.Split(new char[] { '/' })[1];
                 if (pageName.Equals(""))
                 {
                     pageName = "service";
