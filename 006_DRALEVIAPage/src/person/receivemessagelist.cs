@@ -49,7 +49,7 @@ namespace DRALEVIA.Page.person
                         idcount++;
                     }
 
-                    if (ids != "" && Convert.ToInt32(Function.GetRows(" XYV_RecverManage ", "M_ID", " where R_ID=" + CheckUser.UserInfo.userid.ToString() + " and M_ID in (" + ids + ")")) != idcount)
+                    if (ids != "" && Function.GetRows(" XYV_RecverManage ", "M_ID", " where R_ID=" + CheckUser.UserInfo.userid.ToString() + " and M_ID in (" + ids + ")") != idcount)
                     { ids = ""; }
 
                     if (ids.ToString() != "")

@@ -51,7 +51,7 @@ namespace DRALEVIA.Page.user
 			}
 			int nCount=strIDs.Split(',').Length;
 			string where=" where  U_ID="+this.userinfo.userid.ToString()+" and Fa_ID in ("+strIDs+")";
-			return System.Convert.ToInt32(Function.GetRows(" XYV_FavoriteOtherList ","Fa_ID",where))==nCount;
+			return Function.GetRows(" XYV_FavoriteOtherList ","Fa_ID",where)==nCount;
 		}
 
 		private void GetList()
