@@ -202,17 +202,6 @@ namespace DRALEVIA.Page.user
         }
 
 
-        private static string ToIdList(string value)
-        {
-            string[] parts = value.Split(',');
-            string[] values = new string[parts.Length];
-            for (int i = 0; i < parts.Length; i++)
-            {
-                values[i] = MyConvert.GetInt64(parts[i].Trim()).ToString();
-            }
-            return string.Join(",", values);
-        }
-
 
         #region 初始化参数
         private void InitParam()

@@ -50,7 +50,7 @@ namespace DRALEVIA.Page.user
                 //功能1：信息删除
                 if (XYRequest.GetFormString("surrogate") == "删除")
                 {
-                    string ID = OwnIds(JoinIds(XYRequest.GetFormString("SD_ID")), "XYV_ServiceInfo", "S_ID");
+                    string ID = OwnIds(XYRequest.GetFormString("SD_ID"), "XYV_ServiceInfo", "S_ID");
                     if (ID != "")
                     {
                         int i = 0;
@@ -76,7 +76,7 @@ namespace DRALEVIA.Page.user
                     //功能2：信息重发
                 else if (XYRequest.GetFormString("setadd") == "重发")
                 {
-                    string ID = OwnIds(JoinIds(XYRequest.GetFormString("SD_ID")), "XYV_ServiceInfo", "S_ID");
+                    string ID = OwnIds(XYRequest.GetFormString("SD_ID"), "XYV_ServiceInfo", "S_ID");
                     if (ID != "")
                     {
                         string[] ID1 = ID.Split(',');
@@ -110,20 +110,6 @@ namespace DRALEVIA.Page.user
                 }
             }
         }
-        private static string JoinIds(string value)
-        {
-            System.Collections.Generic.List<string> list = new System.Collections.Generic.List<string>();
-            foreach (string part in value.Split(','))
-            {
-                long id;
-                if (long.TryParse(part.Trim(), out id))
-                {
-                    list.Add(id.ToString());
-                }
-            }
-            return string.Join(",", list.ToArray());
-        }
-
         /// <summary>
         ///     初始化必要参数
         /// </summary>

@@ -71,9 +71,9 @@ namespace DRALEVIA.Page.user
                 if (XYRequest.GetFormString("surrogate") == "删除")
                 {
 
-                    // Only parts that parse as a long survive, so the list passed to Deletes holds
-                    // digits, signs and commas only.
-                    string S_ID = OwnIds(JoinIdList(XYRequest.GetFormString("SD_ID")), "XYV_ServiceInfo", "S_ID");
+                    // Only the member's own ids survive, so the list passed to Deletes holds digits
+                    // and commas only.
+                    string S_ID = OwnIds(XYRequest.GetFormString("SD_ID"), "XYV_ServiceInfo", "S_ID");
 
                     // When no id parses or none is the member's own, nothing is deleted and nothing is bound.
                     if (S_ID != "")
@@ -103,24 +103,6 @@ namespace DRALEVIA.Page.user
                 }
             }
 
-        }
-
-        /// <summary>
-        /// 将逗号分隔的编号整理为数字列表
-        /// </summary>
-        private static string JoinIdList(string value)
-        {
-            // Example: " 12, x,7,,-3" gives "12,7,-3"; null or empty input gives an empty string.
-            List<string> ids = new List<string>();
-            foreach (string part in (value ?? "").Split(','))
-            {
-                long id;
-                if (long.TryParse(part.Trim(), out id))
-                {
-                    ids.Add(id.ToString());
-                }
-            }
-            return string.Join(",", ids.ToArray());
         }
 
         /// <summary>
