@@ -84,9 +84,9 @@ INNER JOIN u_Individual i ON i.U_ID = r.U_ID
 LEFT JOIN XY_Area ar ON ar.ID = r.RE_Intentadd
 LEFT JOIN pl_Auditing ua ON ua.DescTabName = 'u_User' AND ua.DescTabID = r.U_ID
 GO
--- 投递的简历及其应聘的招聘信息：UI_Name 投递者姓名，CompanyName 招聘的企业
+-- 投递的简历及其应聘的招聘信息：UI_Name 投递者姓名，CompanyName 招聘的企业，CompanyID 招聘企业的会员编号
 CREATE VIEW XYV_JobResume AS
-SELECT j.*, e.EI_Job, p.P_Name, i.UI_Name, ui.UI_Name AS CompanyName
+SELECT j.*, e.EI_Job, p.P_Name, i.UI_Name, ui.UI_Name AS CompanyName, e.U_ID AS CompanyID
 FROM u_JobResume j
 INNER JOIN i_Engageinfo e ON e.EI_ID = j.EI_ID
 LEFT JOIN b_Post p ON p.P_ID = e.P_ID

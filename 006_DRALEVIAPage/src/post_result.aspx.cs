@@ -30,6 +30,17 @@ namespace DRALEVIA.Page
 				GotoPage(webInfo.WebDomain + "post." + webInfo.WebSuffix + "?module=" + modulecode);
 				return;
 			}	
+			if (!userinfo.usertype)
+			{
+				GotoMsgBoxPage("个人会员不能发布商业信息！", webInfo.WebDomain + "post." + webInfo.WebSuffix + "?module=" + modulecode);
+				return;
+			}
+			UserGradePopedomInfo gradeInfo = new UserGradePopedom().GetItem(userinfo.gradeid);
+			if (gradeInfo.LimitDate != 0 && !UserGradePopedom.IsAllowPostInfo(modulecode, userinfo.userid, userinfo.gradeid))
+			{
+				GotoMsgBoxPage("您当前的会员等级只允许" + gradeInfo.LimitDate + "天内发布" + UserGradePopedom.GetAllowPostInfoNumberForModule(userinfo.gradeid, modulecode) + "条信息", 5, webInfo.WebDomain);
+				return;
+			}
 			if (webInfo.IsEnabledValidateCode(DRALEVIA.Configuration.ValidateCodeItem.FrontSubInfo))
 			{
 				if (Utils.GetSession("VNum").ToLower() != vcode.ToLower())

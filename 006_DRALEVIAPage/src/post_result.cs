@@ -47,6 +47,18 @@ namespace DRALEVIA.Page
                 GotoPage(webInfo.WebDomain + "post." + webInfo.WebSuffix + "?module=" + ModuleName);
                 return;
             }
+            // The input page's account type and quota checks hold for the posted form too.
+            if (userinfo.usertype == false)
+            {
+                GotoMsgBoxPage("个人会员不能发布商业信息！", webInfo.WebDomain + "post." + webInfo.WebSuffix + "?module=" + ModuleName);
+                return;
+            }
+            UserGradePopedomInfo usergradepopinfo = new UserGradePopedom().GetItem(userinfo.gradeid);
+            if (!usergradepopinfo.LimitDate.Equals(0) && !UserGradePopedom.IsAllowPostInfo(ModuleName, userinfo.userid, userinfo.gradeid))
+            {
+                GotoMsgBoxPage("您当前的会员等级只允许" + usergradepopinfo.LimitDate + "天内发布" + UserGradePopedom.GetAllowPostInfoNumberForModule(userinfo.gradeid, ModuleName) + "条信息", 5, webInfo.WebDomain);
+                return;
+            }
             if (webInfo.IsEnabledValidateCode(ValidateCodeItem.InfoPost) == true)
             {
                 if (CheckCode(MyCode) == false)

@@ -36,7 +36,7 @@ public partial class xymanage_advertising_AdPlaceTypeList : ManagePage
         if (Request.QueryString["AT_PID"] != null)
         {
             strWhere = " where AT_PID=" + int.Parse(Request.QueryString["AT_PID"].ToString());
-            caption.InnerHtml = bll.GetAdPlaceTypeName(int.Parse(Request.QueryString["AT_PID"].ToString())) + "类别列表";
+            caption.InnerText = bll.GetAdPlaceTypeName(int.Parse(Request.QueryString["AT_PID"].ToString())) + "类别列表";
             lnkAdd.Text="返回";
             lnkA.Visible = true;
         }

@@ -31,9 +31,10 @@ public partial class xymanage_HtmlPageManage_HTMLSetEdit : ManagePage
         #region 设置地址修改.
         HtmlSetURL htmlget = new HtmlSetURL();
         HtmlSetURLInfo htmlurlinfo = new HtmlSetURLInfo(this.tbname.Text,this.tbpath.Text,this.tbpattern.Text,this.tbpage.Text,this.tbquerystring.Text);
+        int i = 0;
         if (!this.tbname.Enabled)
         {
-           int i =  htmlget.Update(htmlurlinfo);
+           i =  htmlget.Update(htmlurlinfo);
         }
         #endregion
         #region 日志操作
@@ -46,7 +47,7 @@ public partial class xymanage_HtmlPageManage_HTMLSetEdit : ManagePage
             loginfo.UM_ID = Convert.ToInt32(Session["UM_ID"].ToString());
         log.Insert(loginfo);
         #endregion
-        Alert("修改成功！", "HTMLSet.aspx");
+        Alert(i > 0 ? "修改成功！" : "修改失败！", "HTMLSet.aspx");
        
     }
 }

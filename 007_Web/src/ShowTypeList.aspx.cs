@@ -46,7 +46,7 @@ public partial class xymanage_ShowInfoManage_ShowTypeList : DRALEVIA.Web.BasePag
             {
                 Session["SHT_BID"] = Request.QueryString["SHT_ParentID"].ToString();
             }
-            caption.InnerHtml = sf.SHT_Name + "合作类别列表";
+            caption.InnerText = sf.SHT_Name + "合作类别列表";
             // Inside a parent the add link becomes a return link, which lnkAdd_Click turns into a
             // jump back to the list.
             lnkAdd.Text = "返回";

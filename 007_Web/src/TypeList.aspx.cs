@@ -46,7 +46,7 @@ public partial class xymanage_InviteBusinessman_TypeList : ManagePage
             {
                 Session["IT_BID"] = Request.QueryString["IT_ParentID"].ToString();
             }
-            caption.InnerHtml = ti.IT_Name+"招商代理类别列表";
+            caption.InnerText = ti.IT_Name+"招商代理类别列表";
             lnkAdd.Text = "返回";
             lnkA.Visible = true;
         }

@@ -216,6 +216,8 @@ namespace DRALEVIA.Tests
                 admin.Open("/xymanage/ShowInfoManage/ShowTypeList.aspx");
                 Assert.Contains("请先删除子类别", admin.Submit("lnkDel", CheckboxFor(admin.Html, parent) + "=on"));
                 Assert.Contains(child, admin.Get("/xymanage/ShowInfoManage/ShowTypeList.aspx?SHT_ParentID=" + parentId));
+                types.Update(new ShowTypeInfo { SHT_ID = parentId, SHT_Name = parent + "<展>", ModuleName = "exhibition" });
+                Assert.Contains(parent + "&lt;展&gt;合作类别列表", admin.Get("/xymanage/ShowInfoManage/ShowTypeList.aspx?SHT_ParentID=" + parentId));
             }
         }
 
@@ -480,12 +482,12 @@ namespace DRALEVIA.Tests
         [Fact]
         public void AnInvestmentSubcategoryStoresTheBigCategoryItIsAddedUnder()
         {
-            string big = Unique("ib"), sub = Unique("is");
+            string big = Unique("ib") + "<进口>", sub = Unique("is");
             new InviteBusinessType().Insert(new InviteBusinessTypeInfo { IT_Name = big, ModuleName = "investment" });
             object bigId = Scalar("select IT_ID from i_InviteBusinessType where IT_Name=@p", big);
             using (var admin = new Admin())
             {
-                admin.Open("/xymanage/InviteBusinessman/TypeList.aspx?IT_ParentID=" + bigId);
+                Assert.Contains(big.Replace("<", "&lt;").Replace(">", "&gt;") + "招商代理类别列表", admin.Open("/xymanage/InviteBusinessman/TypeList.aspx?IT_ParentID=" + bigId));
                 admin.Open("/xymanage/InviteBusinessman/TyepInfo.aspx?Type=0&IT_ID=" + bigId);
                 admin.Submit("btadd", "tbitname=" + sub);
             }

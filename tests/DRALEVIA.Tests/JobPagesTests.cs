@@ -178,6 +178,14 @@ namespace DRALEVIA.Tests
                 Assert.Contains("中山大学", review);
                 Assert.Contains("广东深圳", review);
                 Assert.Contains("修改成功", company.Post("/user/resumeinfo.aspx?RE_ID=" + applications[1], new Dictionary<string, string> { ["Type"] = "4" }));
+                using (var other = new Browser())
+                {
+                    NewMember(other, Unique("jo"));
+                    Assert.Contains("没有选择记录", other.Get("/user/resumelist.aspx?ei_id=" + ads[1]));
+                    Assert.Contains("没有选择记录", other.Get("/user/resumeinfo.aspx?RE_ID=" + applications[1]));
+                    Assert.DoesNotContain("修改成功", other.Post("/user/resumeinfo.aspx?RE_ID=" + applications[1], new Dictionary<string, string> { ["Type"] = "1" }));
+                    other.Post("/user/resumelist.aspx?ei_id=" + ads[1], new Dictionary<string, string> { ["SD_ID"] = applications[1].ToString() });
+                }
                 Assert.Contains(second + "</td><td>公司" + shop + "</td>", sent = person.Get("/person/resumesend.aspx"));
                 Assert.Contains("<td>4</td><td>企业已查看</td>", sent);
             }

@@ -108,6 +108,12 @@ namespace DRALEVIA.Tests
                     form["txtsprice"] = "99";
                     Assert.Contains("更新成功", browser.PostMultipart(edit, form, edit, "q.png"));
                 });
+                using (var other = new Browser())
+                {
+                    NewMember(other, Unique("eo"));
+                    Assert.Contains("信息不存在或已被删除", other.Get(edit));
+                    Assert.Contains("信息不存在或已被删除", other.PostMultipart(edit, LeadForm("offer", title + "他"), edit));
+                }
                 SupplyInfo saved = new Supply().GetItem(id);
                 Assert.Equal(new object[] { title + "改", 99m, "电子元器件", AuditingState.Wait }, new object[] { saved.Title, saved.Price, saved.SortName, saved.State });
                 Assert.Equal(1, new Attachment().GetDataTable(id, AttachmentItem.Supply, UploadFileType.Image).Rows.Count);
@@ -173,6 +179,13 @@ namespace DRALEVIA.Tests
                 long id = LeadId("service", title);
                 Assert.Equal(name, Scalar("select U_Name from XYV_ServiceInfo where S_ID=@p", id));
                 Assert.Equal(1, new Attachment().GetDataTable(id, AttachmentItem.ServiceInfo, UploadFileType.Image).Rows.Count);
+            }
+            using (var person = new Browser())
+            {
+                MessagePagesTests.NewPerson(person, Unique("gp"));
+                var lead = LeadForm("service", Unique("gp"));
+                lead["hidModuleName"] = "service";
+                Assert.Contains("个人会员不能发布商业信息", person.PostMultipart("/post_result.aspx", lead, "/post_input.aspx?module=service"));
             }
         }
 

@@ -54,12 +54,14 @@ namespace DRALEVIA.Tests
                 Assert.Contains("内容" + title, person.Get("/person/receivemessageinfo.aspx?M_ID=" + first));
                 Assert.Contains("新留言 0 条", person.Get("/person/index.aspx"));
                 Assert.Contains("已查看", company.Get("/user/sendmessageinfo.aspx?M_ID=" + first));
+                Assert.DoesNotContain("内容" + title, person.Get("/person/sendmessageinfo.aspx?M_ID=" + first));
 
                 Assert.Contains("回复成功", Reply(person, "person", first, "回复：" + title, "个人的回复"));
                 long reply = MessageId("回复：" + title);
                 Assert.Contains("新留言 1 条", company.Get("/user/index.aspx"));
                 Assert.Contains("回复：" + title, company.Get("/user/receivemessagelist.aspx"));
                 Assert.Contains("个人的回复", company.Get("/user/receivemessageinfo.aspx?M_ID=" + reply));
+                Assert.DoesNotContain("个人的回复", company.Get("/user/sendmessageinfo.aspx?M_ID=" + reply));
                 Assert.Contains("回复成功", Reply(company, "user", reply, "再回复", "公司的回复"));
                 Assert.True((bool)Scalar("select M_Restore from u_Message where M_ID=@p", reply));
                 Assert.Contains("公司的回复", person.Get("/person/receivemessageinfo.aspx?M_ID=" + MessageId("再回复")));

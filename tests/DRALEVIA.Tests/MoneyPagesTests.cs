@@ -193,7 +193,9 @@ namespace DRALEVIA.Tests
                     string order = tool == "alipay" ? Regex.Match(redirect.Query, "out_trade_no=([^&]+)").Groups[1].Value
                         : Fields(form)[tool == "chinabank" ? "v_oid" : "orderId"];
 
-                    Assert.DoesNotContain("支付成功", Pay(tool, redirect, form).Follow(browser));
+                    string unpaid = Pay(tool, redirect, form).Follow(browser);
+                    Assert.DoesNotContain("支付成功", unpaid);
+                    Assert.DoesNotContain("&lt;br/&gt;", unpaid);
                     Assert.Equal(0m, Balance(id));
 
                     using (var client = new HttpClient())

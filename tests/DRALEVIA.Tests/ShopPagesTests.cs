@@ -81,10 +81,13 @@ namespace DRALEVIA.Tests
             Assert.Contains("联系人 张三", Visitor("/company/info.aspx?ui=" + id));
             using (var member = new Browser())
             {
-                NewMember(member, Unique("sm"));
+                long memberId = NewMember(member, Unique("sm"));
                 string page = member.Get("/company/info.aspx?ui=" + id);
                 Assert.DoesNotContain("联系人 张三", page);
                 Assert.Contains("您的会员等级不能查看", page);
+                // the grade is read from the account, so a new grade counts without logging in again
+                Sql("update u_User set UG_ID=2 where U_ID=@p", memberId);
+                Assert.Contains("联系人 张三", member.Get("/company/info.aspx?ui=" + id));
             }
         }
 

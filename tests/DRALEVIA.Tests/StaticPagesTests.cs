@@ -169,6 +169,8 @@ namespace DRALEVIA.Tests
                     admin.Open("/xymanage/HtmlPageManage/" + Link(list, "HTMLSetEdit.aspx?name=newscomment"));
                     Assert.Contains("alertmsg(\"修改成功！\",\"HTMLSet.aspx\")", admin.Submit("btnok", "tbquerystring=ns_id=$1&pageindex=$2&x=1"));
                     Assert.Contains("<td>ns_id=$1&amp;pageindex=$2&amp;x=1</td>", admin.Open("/xymanage/HtmlPageManage/HTMLSet.aspx"));
+                    admin.Open("/xymanage/HtmlPageManage/HTMLSetEdit.aspx");
+                    Assert.Contains("alertmsg(\"修改失败！\",\"HTMLSet.aspx\")", admin.Submit("btnok", "tbname=" + Unique("rule"), "tbpath=/x/"));
                 }
             }
             finally

@@ -97,7 +97,7 @@ namespace DRALEVIA.Page.company
         private void InitState(string _UserId)
         {
             //得到当前id
-            string CurrId = DRALEVIA.Core.Utils.GetCookie("UserId");
+            string CurrId = base.userinfo == null ? "" : base.userinfo.userid.ToString();
             if (CurrId == "")
             {
                 if (webInfo.IsGuestLookLinkInfo)
@@ -115,7 +115,7 @@ namespace DRALEVIA.Page.company
 
             //检查供应链接
             long _CurrId = MyConvert.GetInt64(CurrId);            
-            string GradeId = DRALEVIA.Core.Utils.GetCookie("UserGradeId");
+            string GradeId = base.userinfo.gradeid.ToString();
             if (GradeId.Equals(""))
             {
                 DRALEVIA.Model.UserInfo _TempUser = new DRALEVIA.Business.UserInfo().GetItem(_CurrId);

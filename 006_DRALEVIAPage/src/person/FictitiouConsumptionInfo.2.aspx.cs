@@ -10,24 +10,26 @@ namespace DRALEVIA.Page.person
     {
         public DataTable dt;
         public string ui_name = "";
+        // 登录会员的编号：CheckUser 核对过 Cookie 中的 UserId 与 PassWord，未登录时为空
+        private string loginuserid = CheckUser.CheckUserLogin() ? Utils.GetCookie("UserId") : "";
         public FictitiouConsumptionInfo()
         {
             pageinfo.PageTitle = "虚拟账户消费明细列表";
             pageinfo.OnLoadEvents = "";
           
-            if (Utils.GetCookie("U_ID") != "")
+            if (loginuserid != "")
             {
-                SetUserInfo(Convert.ToInt64(Utils.GetCookie("U_ID")));//查询用户头部信息
+                SetUserInfo(Convert.ToInt64(loginuserid));//查询用户头部信息
 
                 if (!XYRequest.IsPost())
                 {
                     UserReg uregb = new UserReg();
-                    DataTable dt = uregb.GetDataTable(Convert.ToInt64(Utils.GetCookie("U_ID")));
+                    DataTable dt = uregb.GetDataTable(Convert.ToInt64(loginuserid));
                     if (dt.Rows.Count == 1)
                     {
                         pageinfo.UserName = dt.Rows[0]["U_Name"].ToString();
                     }
-                    Fictitioucountlist(Convert.ToInt64(Utils.GetCookie("U_ID")));
+                    Fictitioucountlist(Convert.ToInt64(loginuserid));
                 }
             }
             else

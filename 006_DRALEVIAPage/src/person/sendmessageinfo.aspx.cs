@@ -36,7 +36,7 @@ namespace DRALEVIA.Page.person
             if (XYRequest.GetQueryString("M_ID").ToString() != "")
             {
                 em = new Message().GetItem(Convert.ToInt64(XYRequest.GetQueryString("M_ID").ToString()));
-                if (em != null)
+                if (em != null && em.U_ID == userinfo.userid)
                 {
                     if (Convert.ToBoolean(em.M_HasReply.ToString().ToLower()))
                     {

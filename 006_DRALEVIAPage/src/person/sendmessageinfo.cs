@@ -52,7 +52,7 @@ namespace DRALEVIA.Page.person
                 long M_ID = Convert.ToInt64(DRALEVIA.Core.XYRequest.GetQueryString("M_ID").ToString());
                 DRALEVIA.Business.Message message = new DRALEVIA.Business.Message();
                 em = message.GetItem(M_ID);
-                if (em != null)
+                if (em != null && em.U_ID == userinfo.userid)
                 {
                     
                     bool hasread = em.M_HasReply;

@@ -99,7 +99,7 @@ namespace DRALEVIA.Page.user
                     Business.Supply Bisupply = new Business.Supply();
                     suplyInfo = Bisupply.GetItem(info_ID);
 
-                    if (suplyInfo == null)
+                    if (suplyInfo == null || suplyInfo.UserID != userinfo.userid)
                     {
                         PageError();
                     }
@@ -127,7 +127,7 @@ namespace DRALEVIA.Page.user
                     DRALEVIA.Model.DemandInfo demandInfo = new DRALEVIA.Model.DemandInfo();
                     demandInfo = Bidemand.GetItem(info_ID);
 
-                    if (demandInfo == null)
+                    if (demandInfo == null || demandInfo.UserID != userinfo.userid)
                     {
                         PageError();
                     }
@@ -152,7 +152,7 @@ namespace DRALEVIA.Page.user
                     pageinfo.TabName = "i_InviteBusinessmaninfo";
                     ei = new Business.InviteBusinessmanInfo().GetItem(info_ID);
 
-                    if (ei == null)
+                    if (ei == null || ei.UserID != userinfo.userid)
                     {
                         PageError();
                     }
@@ -185,7 +185,7 @@ namespace DRALEVIA.Page.user
                     ServiecInfo serviceInfo = new ServiecInfo();
                     serviceInfo = new Business.ServiceInfo().GetItem(info_ID);
 
-                    if (serviceInfo == null)
+                    if (serviceInfo == null || serviceInfo.UserID != userinfo.userid)
                     {
                         PageError();
                     }
@@ -236,6 +236,11 @@ namespace DRALEVIA.Page.user
         /// </summary>
         private void SetInfoValueByQuery(BaseInfo info)
         {
+            // 只能修改自己的信息
+            if (info == null || info.UserID != userinfo.userid)
+            {
+                PageError();
+            }
             if (XYRequest.GetFormString("hidTypeId") != "")
             {
                 info.SortID = Convert.ToInt64(XYRequest.GetFormString("hidTypeId"));

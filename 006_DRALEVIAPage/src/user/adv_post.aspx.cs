@@ -93,7 +93,7 @@ namespace DRALEVIA.Page.user
                     var model = new SupplyInfo();
                     var infoDAL = new Supply();
                     model = infoDAL.GetItem(infoId);
-                    if (model == null)
+                    if (model == null || model.UserID != userinfo.userid)
                     {
                         this.PageError();
                     }
@@ -134,7 +134,7 @@ namespace DRALEVIA.Page.user
                     var modle = new Demand();
                     var model = new DemandInfo();
                     model = modle.GetItem(infoId);
-                    if (model == null)
+                    if (model == null || model.UserID != userinfo.userid)
                     {
                         this.PageError();
                     }
@@ -173,7 +173,7 @@ namespace DRALEVIA.Page.user
                     ai = AttachmentItem.招商信息;
                     pageinfo.TabName = "i_InviteBusinessmaninfo";
                     ei = new DRALEVIA.Business.InviteBusinessmanInfo().GetItem(infoId);
-                    if (ei == null)
+                    if (ei == null || ei.UserID != userinfo.userid)
                     {
                         this.PageError();
                     }
@@ -207,7 +207,7 @@ namespace DRALEVIA.Page.user
                     var model = new ServiecInfo();
                     var infoDAL = new ServiceInfo();
                     model = infoDAL.GetItem(infoId);
-                    if (model == null)
+                    if (model == null || model.UserID != userinfo.userid)
                     {
                         this.PageError();
                     }
@@ -262,6 +262,11 @@ namespace DRALEVIA.Page.user
         //通过内容里的查询字符串设值
         private void SetInfoValueByQuery(BaseInfo info)
         {
+            // 只能修改自己的信息
+            if (info == null || info.UserID != userinfo.userid)
+            {
+                this.PageError();
+            }
             if (XYRequest.GetFormString("hidTypeId") != "")
             {
                 info.SortID = Convert.ToInt64(XYRequest.GetFormString("hidTypeId"));

@@ -27,7 +27,7 @@ namespace DRALEVIA.Page.user
                 ugpinfo = ugpBLL.GetItem(userinfo.gradeid);
                 if (XYRequest.GetQueryInt64("seeuid") > 0 && ugpinfo != null)
                 {
-                    if (check(XYRequest.GetQueryString("seeuid")))
+                    if (check(XYRequest.GetQueryInt64("seeuid").ToString()))
                     {
                         Companyinfo(Convert.ToInt64(XYRequest.GetQueryString("seeuid")));
                     }

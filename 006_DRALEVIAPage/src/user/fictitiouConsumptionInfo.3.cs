@@ -15,24 +15,26 @@ namespace DRALEVIA.Page.user
     {
         public DataTable dt;
         public string ui_name = "";
+        // 登录会员的编号：CheckUser 核对过 Cookie 中的 UserId 与 PassWord，未登录时为空
+        private string loginuserid = CheckUser.CheckUserLogin() ? Utils.GetCookie("UserId") : "";
         public FictitiouConsumptionInfo()
         {
             pageinfo.PageTitle = "虚拟账户消费明细列表";
             pageinfo.OnLoadEvents = "financeinfo();";
-            if (Utils.GetCookie("U_ID") != "")
+            if (loginuserid != "")
             {
                 if (!XYRequest.IsPost())
                 {
-                    if (Utils.GetCookie("U_ID") != "")
+                    if (loginuserid != "")
                     {
                         DRALEVIA.Business.UserInfo UI=new DRALEVIA.Business.UserInfo();
-                        DRALEVIA.Model.UserInfo US=UI.GetItem(Convert.ToInt64(Utils.GetCookie("U_ID")));
+                        DRALEVIA.Model.UserInfo US=UI.GetItem(Convert.ToInt64(loginuserid));
                         if(US!=null && US.UI_Name.ToString()=="")
                         {
                             ui_name="1";
                         }
-                        SetUserInfo(Convert.ToInt64(Utils.GetCookie("U_ID")));
-                        Fictitioucountlist(Convert.ToInt64(Utils.GetCookie("U_ID")));
+                        SetUserInfo(Convert.ToInt64(loginuserid));
+                        Fictitioucountlist(Convert.ToInt64(loginuserid));
                     }
                 }
             }

@@ -20,24 +20,26 @@ namespace DRALEVIA.Page.user
         public string code="";
         public string postcode="";
         public string ui_name = "";
+        // 登录会员的编号：CheckUser 核对过 Cookie 中的 UserId 与 PassWord，未登录时为空
+        private string loginuserid = CheckUser.CheckUserLogin() ? Utils.GetCookie("UserId") : "";
         public individualinfo()
         {
             pageinfo.PageTitle = "个人信息修改";
             pageinfo.TabName = "u_Individual";
             pageinfo.OnLoadEvents = "";
-             if (Utils.GetCookie("U_ID")!="")
+             if (loginuserid!="")
              {
                  if (!XYRequest.IsPost())
                  {
                      DRALEVIA.Model.UserRegInfo UserReg = new DRALEVIA.Model.UserRegInfo();
                      DRALEVIA.Business.UserReg US = new DRALEVIA.Business.UserReg();
-                     UserReg = US.GetItem(Convert.ToInt64(Utils.GetCookie("U_ID")));
+                     UserReg = US.GetItem(Convert.ToInt64(loginuserid));
                      if (UserReg != null)
                      {
                          pageinfo.UserName = UserReg.U_Name;
                      }
                      DRALEVIA.Business.Individual I = new DRALEVIA.Business.Individual();
-                     long U_ID = Convert.ToInt64(Utils.GetCookie("U_ID"));
+                     long U_ID = Convert.ToInt64(loginuserid);
                      Ind = I.GetItem(U_ID);
                      if (Ind != null)
                      {
@@ -84,7 +86,7 @@ namespace DRALEVIA.Page.user
         }
         public void Update()
         {
-            Ind.U_ID = Convert.ToInt64(Utils.GetCookie("U_ID"));
+            Ind.U_ID = Convert.ToInt64(loginuserid);
             Ind.UI_Name = XYRequest.GetFormString("txtname");
             if (XYRequest.GetFormString("sext").ToString() == "1")
             {

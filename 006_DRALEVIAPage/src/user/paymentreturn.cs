@@ -51,7 +51,7 @@ namespace DRALEVIA.Page.user
             }
             else
             {
-                this.result = "支付失败！<br/><br/>" + XYRequest.GetQueryString("body");
+                this.result = "支付失败！<br/><br/>" + System.Web.HttpUtility.HtmlEncode(XYRequest.GetQueryString("body"));
             }
         }
         private void ProcessChinabank()

@@ -42,7 +42,7 @@ namespace DRALEVIA.Page.user
         {
             try
             {
-                if (XYRequest.GetQueryString("ei_id").ToString() != "")
+                if (XYRequest.GetQueryString("ei_id").ToString() != "" && OwnIds(XYRequest.GetQueryString("ei_id"), "i_Engageinfo", "EI_ID") != "")
                 {
                     Engageinfo bll_el = new Engageinfo();
                     Model.Engageinfo model_el = new Model.Engageinfo();
@@ -77,7 +77,7 @@ namespace DRALEVIA.Page.user
         {
             try
             {
-                string ids = ToIdList(XYRequest.GetFormString("SD_ID"));
+                string ids = OwnIds(ToIdList(XYRequest.GetFormString("SD_ID")), "XYV_JobResume", "ER_ID", "CompanyID");
                 if (ids != "")
                 {
                     Resume bll = new Resume();

@@ -51,7 +51,7 @@ public class resumelist: UserBasePage
 	{
 		try
 		{
-			if(XYRequest.GetQueryString("ei_id").ToString()!="")
+			if(XYRequest.GetQueryString("ei_id").ToString()!="" && OwnIds(XYRequest.GetQueryString("ei_id"), "i_Engageinfo", "EI_ID")!="")
 			{
 
                 DRALEVIA.Business.Engageinfo op1 = new DRALEVIA.Business.Engageinfo();      //招聘信息描述
@@ -104,7 +104,7 @@ public class resumelist: UserBasePage
 		{
 			try
 			{
-				string iD=ToIdList(XYRequest.GetFormString("SD_ID"));//招聘信息描述编号
+				string iD=OwnIds(ToIdList(XYRequest.GetFormString("SD_ID")), "XYV_JobResume", "ER_ID", "CompanyID");//招聘信息描述编号
 					
 				if( iD !="")
 				{

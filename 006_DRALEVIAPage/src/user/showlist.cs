@@ -22,16 +22,18 @@ namespace DRALEVIA.Page.user
 		public string ui_name="";
 		public string number="";
 		public string audt="";
+		// 登录会员的编号：CheckUser 核对过 Cookie 中的 UserId 与 PassWord，未登录时为空
+		private string loginuserid = CheckUser.CheckUserLogin() ? Utils.GetCookie("UserId") : "";
 		public showlist()
 		{
 			pageinfo.OnLoadEvents="businessinfo();";
 			pageinfo.PageTitle=moduleConfig.GetItem("exhibition").CName+"列表";
-			if(Utils.GetCookie("U_ID").ToString()!="")
+			if(loginuserid.ToString()!="")
 			{
 				if(!DRALEVIA.Core.XYRequest.IsPost())
 				{
 					DRALEVIA.Business.UserInfo userinfo = new DRALEVIA.Business.UserInfo();
-					DRALEVIA.Model.UserInfo userinfos = userinfo.GetItem(System.Convert.ToInt64(Utils.GetCookie("U_ID")));
+					DRALEVIA.Model.UserInfo userinfos = userinfo.GetItem(System.Convert.ToInt64(loginuserid));
 					if(userinfos!=null)
 					{
 						if(userinfos.UI_Name.ToString()=="")
@@ -39,15 +41,15 @@ namespace DRALEVIA.Page.user
 							ui_name="1";
 						}
 					}
-					SetUserInfo(System.Convert.ToInt64(Utils.GetCookie("U_ID")));
-					usershowlist(System.Convert.ToInt64(Utils.GetCookie("U_ID")));
+					SetUserInfo(System.Convert.ToInt64(loginuserid));
+					usershowlist(System.Convert.ToInt64(loginuserid));
 				}
 				else
 				{
-					SetUserInfo(System.Convert.ToInt64(Utils.GetCookie("U_ID")));
+					SetUserInfo(System.Convert.ToInt64(loginuserid));
 					if (DRALEVIA.Core.XYRequest.GetFormString("show") == "删除")
 					{
-						string sd_id=OwnedShowIDs(DRALEVIA.Core.XYRequest.GetFormString("SD_ID"),System.Convert.ToInt64(Utils.GetCookie("U_ID")));
+						string sd_id=OwnedShowIDs(DRALEVIA.Core.XYRequest.GetFormString("SD_ID"),System.Convert.ToInt64(loginuserid));
 						if(sd_id!="")
 						{
 							int itemnumber=0;
@@ -83,7 +85,7 @@ namespace DRALEVIA.Page.user
 								pageinfo.Meta=pageinfo.Meta+"<meta http-equiv=refresh content=\"2; url="+config.WebURL + "user/showlist."+config.Suffix+"\"> ";
 								pageinfo.MsgboxURL=""+config.WebURL + "user/showlist."+config.Suffix+"";
 							}
-							usershowlist(System.Convert.ToInt64(Utils.GetCookie("U_ID")));
+							usershowlist(System.Convert.ToInt64(loginuserid));
 						}
 					}
 					else if(DRALEVIA.Core.XYRequest.GetFormString("show") == "启用")
@@ -95,7 +97,7 @@ namespace DRALEVIA.Page.user
 							for(int i=0; i<ids.Length; i++){
 								long showid=0;
 								long.TryParse(ids[i], out showid);
-								DataTable dt=Function.GetDataTable(" where A_IsAudited=1 and SHI_ID="+showid+" and U_ID="+System.Convert.ToInt64(Utils.GetCookie("U_ID"))+"","","XYV_ShowInfo");
+								DataTable dt=Function.GetDataTable(" where A_IsAudited=1 and SHI_ID="+showid+" and U_ID="+System.Convert.ToInt64(loginuserid)+"","","XYV_ShowInfo");
 								if (dt.Rows.Count>0)
 								{
 									int itemnumber=0;
@@ -120,7 +122,7 @@ namespace DRALEVIA.Page.user
 									pageinfo.PageError=1;
 									pageinfo.MsgboxText="<a href=\"" +config.WebURL+"user/showlist."+config.Suffix+"\">没有通过审核的是信息不能启用的！</a>";
 								}
-								usershowlist(System.Convert.ToInt64(Utils.GetCookie("U_ID")));
+								usershowlist(System.Convert.ToInt64(loginuserid));
 							}
 						}
 					}
@@ -133,7 +135,7 @@ namespace DRALEVIA.Page.user
 							for(int i=0; i<ids.Length; i++){
 								long showid=0;
 								long.TryParse(ids[i], out showid);
-								DataTable dt=Function.GetDataTable(" where A_IsAudited=1 and SHI_ID="+showid+" and U_ID="+System.Convert.ToInt64(Utils.GetCookie("U_ID"))+"","","XYV_ShowInfo");
+								DataTable dt=Function.GetDataTable(" where A_IsAudited=1 and SHI_ID="+showid+" and U_ID="+System.Convert.ToInt64(loginuserid)+"","","XYV_ShowInfo");
 								if (dt.Rows.Count>0)
 								{
 									int itemnumber=0;
@@ -158,14 +160,14 @@ namespace DRALEVIA.Page.user
 									pageinfo.PageError=1;
 									pageinfo.MsgboxText="<a href=\"" +config.WebURL+"user/showlist."+config.Suffix+"\">没有通过审核的信息是不能暂停的！</a>";
 								}
-								usershowlist(System.Convert.ToInt64(Utils.GetCookie("U_ID")));
+								usershowlist(System.Convert.ToInt64(loginuserid));
 							}
 						}
 					}
 					//跳转到查询页面
 					if (DRALEVIA.Core.XYRequest.GetFormString("submit_search") == "查询")
 					{
-						usershowlist(System.Convert.ToInt64(Utils.GetCookie("U_ID")));
+						usershowlist(System.Convert.ToInt64(loginuserid));
 					}
 				}
 			}

@@ -338,7 +338,7 @@ namespace DRALEVIA.Page.user
             {
                 Message Mg = new Message();
                 em = Mg.GetItem(Convert.ToInt64(XYRequest.GetQueryString("M_ID").ToString()));
-                if (em != null)
+                if (em != null && em.U_ID == userinfo.userid)
                 {
                     bool HasReall = em.M_HasReply;
                     if (Convert.ToBoolean(HasReall.ToString().ToLower()) == true)
@@ -444,7 +444,7 @@ namespace DRALEVIA.Page.user
         {
             try
             {
-                if (XYRequest.GetQueryString("RE_ID").ToString() != "")
+                if (XYRequest.GetQueryString("RE_ID").ToString() != "" && OwnIds(XYRequest.GetQueryString("RE_ID"), "XYV_JobResume", "ER_ID", "CompanyID") != "")
                 {
                     //借收集ID
                     Int64 Ids = Convert.ToInt64(XYRequest.GetQueryString("RE_ID"));
@@ -534,7 +534,7 @@ namespace DRALEVIA.Page.user
         /// </summary>
         public void UpdataType()
         {
-            if (XYRequest.GetQueryString("RE_ID").ToString() != "")
+            if (XYRequest.GetQueryString("RE_ID").ToString() != "" && OwnIds(XYRequest.GetQueryString("RE_ID"), "XYV_JobResume", "ER_ID", "CompanyID") != "")
             {
                 //借收集ID
                 Int64 REID = Convert.ToInt64(XYRequest.GetQueryString("RE_ID"));
