@@ -118,6 +118,10 @@ namespace DRALEVIA.Tests
                 Assert.Equal(new object[] { title + "改", 99m, "电子元器件", AuditingState.Wait }, new object[] { saved.Title, saved.Price, saved.SortName, saved.State });
                 Assert.Equal(1, new Attachment().GetDataTable(id, AttachmentItem.Supply, UploadFileType.Image).Rows.Count);
                 Assert.Contains("未通过审核", browser.Get("/search/sell.aspx?flag=offer&infoid=" + id));
+                var negotiable = LeadForm("offer", title + "改");
+                negotiable["txtsprice"] = "面议";
+                Assert.Contains("更新成功", browser.PostMultipart(edit, negotiable, edit));
+                Assert.Equal(0m, new Supply().GetItem(id).Price);
             }
         }
 

@@ -281,7 +281,7 @@ namespace DRALEVIA.Page.user
             info.IsPayMent = false; //不支持担保类型了，以为兼容原数据只能设置为False
             if (XYRequest.GetFormString("txtsprice") != "")
             {
-                info.Price = Convert.ToDecimal(XYRequest.GetFormString("txtsprice"));
+                info.Price = MyConvert.GetDecimal(XYRequest.GetFormString("txtsprice"));
             }
             else
             {
@@ -370,7 +370,7 @@ namespace DRALEVIA.Page.user
             SetInfoValueByQuery(info);
             if (XYRequest.GetFormString("txtcprice") != "")
             {
-                info.Price = Convert.ToDecimal(XYRequest.GetFormString("txtcprice"));
+                info.Price = MyConvert.GetDecimal(XYRequest.GetFormString("txtcprice"));
             }
             else
             {

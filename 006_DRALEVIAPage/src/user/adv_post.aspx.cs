@@ -311,7 +311,7 @@ namespace DRALEVIA.Page.user
             //售价
             if (XYRequest.GetFormString("txtsprice") != "")
             {
-                supplyModel.Price = Convert.ToDecimal(XYRequest.GetFormString("txtsprice"));
+                supplyModel.Price = MyConvert.GetDecimal(XYRequest.GetFormString("txtsprice"));
             }
             else
             {
@@ -407,7 +407,7 @@ namespace DRALEVIA.Page.user
             //采购价
             if (XYRequest.GetFormString("txtcprice") != "")
             {
-                demandModel.Price = Convert.ToDecimal(XYRequest.GetFormString("txtcprice"));
+                demandModel.Price = MyConvert.GetDecimal(XYRequest.GetFormString("txtcprice"));
             }
             else
             {
