@@ -217,6 +217,7 @@ public partial class xymanage_HtmlPageManage_CreateHtmlPage : ManagePage
                 sb.Append(dt.Day.ToString());
                 
             }
+            sb.Append(dt.ToString("HHmm"));
             if (dt.Second < 10)
             {
                 sb.Append("0");

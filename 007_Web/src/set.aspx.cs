@@ -132,6 +132,23 @@ public partial class xymanage_HtmlPageManage_set : DRALEVIA.Web.BasePage.ManageP
             {
                 tbaddress.Text = htmlset.Rows[0]["HPS_Addresstime"].ToString();
             }
+            if (htmlset.Rows[0]["HPS_Engage"].ToString() != "")
+            {
+                if (htmlset.Rows[0]["HPS_Engage"].ToString().ToLower() == "true")
+                {
+                    rbengageyes.Checked = true;
+                    rbengageno.Checked = false;
+                }
+                else if (htmlset.Rows[0]["HPS_Engage"].ToString().ToLower() == "false")
+                {
+                    rbengageyes.Checked = false;
+                    rbengageno.Checked = true;
+                }
+            }
+            if (htmlset.Rows[0]["HPS_Engagetime"].ToString() != "")
+            {
+                tbengage.Text = htmlset.Rows[0]["HPS_Engagetime"].ToString();
+            }
         }
     }
 

@@ -318,6 +318,10 @@ namespace DRALEVIA.Tests
                 admin.Submit(null, "__EVENTTARGET=ddlmoudellist", "ddlmoudellist=exhibition");
                 Assert.Contains("SEO详细设置成功", admin.Submit("btnset", "tbinfotitle={keyword}的" + title));
                 Assert.Contains("<title>" + show + "的" + title + "_DRALEVIA</title>", admin.Get("/exhibition/info.aspx?infoid=" + id));
+                admin.Open("/xymanage/SEO/info.aspx");
+                admin.Submit(null, "__EVENTTARGET=ddlmoudellist", "ddlmoudellist=-3");
+                Assert.Contains("SEO详细设置成功", admin.Submit("btnset", "tbinfotitle={keyword}的店" + title));
+                Assert.Matches("<title>公司ex[^<]*的店" + title, admin.Get("/company/info.aspx?ui=" + memberId));
                 Assert.Contains("设置SEO信息成功", admin.Get("/xymanage/LogManage/LogList.aspx"));
             }
         }

@@ -152,7 +152,7 @@ namespace DRALEVIA.Tests
             using (var me = new Browser())
             using (var other = new Browser())
             {
-                NewMember(me, Unique("bm"));
+                long meId = NewMember(me, Unique("bm"));
                 NewMember(other, Unique("bo"));
                 var titles = new[] { Unique("br"), Unique("br"), Unique("br") };
                 var ids = new long[3];
@@ -162,6 +162,10 @@ namespace DRALEVIA.Tests
                     Assert.Contains("添加成功", me.PostMultipart("/user/brandadd.aspx", new Dictionary<string, string> { ["supplyid"] = "1", ["txtname"] = titles[i], ["txtsm"] = "说明" }));
                     ids[i] = Convert.ToInt64(Scalar("select B_ID from u_Barnd where B_Type=@p", titles[i]));
                 }
+                // a grade of three brands in 30 days refuses the fourth without storing it
+                SqlHelper.ExecuteNonQuery(CommandType.Text, "update u_User set UG_ID=" + ShopPagesTests.NewGrade("UGP_LimitDate, UGP_InfoNum", "30, 3") + " where U_ID=" + meId);
+                Assert.Contains("天内发布3条信息", me.PostMultipart("/user/brandadd.aspx", new Dictionary<string, string> { ["supplyid"] = "1", ["txtname"] = Unique("br"), ["txtsm"] = "说明" }));
+                Assert.Equal(3, Convert.ToInt32(Scalar("select count(*) from u_Barnd where U_ID=@p", meId)));
                 new Auditing().UpdatesAuditing(ids[1], "u_Barnd", AuditingState.Wait);
                 new Auditing().UpdatesAuditing(ids[2], "u_Barnd", AuditingState.NoPass);
                 string[] tabs = { "brandlist", "barndisauditinglist", "barndnotauditinglist" };

@@ -1,7 +1,10 @@
 using System;
 using System.Collections.Generic;
+using System.Data;
+using System.Data.SqlClient;
 using System.Text.RegularExpressions;
 using DRALEVIA.Business;
+using DRALEVIA.Core.Data;
 using DRALEVIA.Model;
 using Xunit;
 using static DRALEVIA.Tests.TestData;
@@ -94,6 +97,13 @@ namespace DRALEVIA.Tests
                 Assert.Contains("已通过", page);
                 Assert.DoesNotContain("name=\"rcontent\"", page);
                 Assert.Contains(notice, person.Get("/person/receiveinvestmentmessagelist.aspx"));
+                // more system and business messages than a page holds; each list's next page is itself
+                for (int i = 0; i < 11; i++)
+                    foreach (string sender in new[] { "-1", "1" })
+                        SqlHelper.ExecuteNonQuery(CommandType.Text, "insert into u_Message (U_ID, UR_ID, InfoID) values (" + sender + ", @p, 1)",
+                            new SqlParameter("@p", personId));
+                foreach (string list in new[] { "receiveinvestmentmessagelist", "receiveoffermessagelist" })
+                    Assert.EndsWith("/person/" + list + ".aspx?pageindex=2", Browser.Href(person.Get("/person/" + list + ".aspx"), "下一页"));
 
                 string question = Unique("问题");
                 Assert.Contains("留言成功", company.Post("/user/postadministratormessage.aspx",

@@ -96,6 +96,12 @@ namespace DRALEVIA.Tests
                 Assert.Equal(1, new UserInputMoney().Insert(new UserInputMoneyInfo { U_ID = id, IM_Count = 50, PM_ID = pm }));
                 Assert.Equal(1, new UserRemit().UpdateMoney(id, 50));
                 new UserFictitiouCount().UpdateUserFictitiouCount(id, 8);
+                // older and newer recharges around the shown one, and older spending, so that each list has a second page
+                for (int i = 0; i < 10; i++)
+                    SqlHelper.ExecuteNonQuery(CommandType.Text, "insert into u_UserInputMoney (U_ID, IM_Count, IM_Time) values (@u, 1, @t)",
+                        new SqlParameter("@u", id), new SqlParameter("@t", new DateTime(i < 5 ? 2020 : 2099, 1, 1)));
+                for (int i = 0; i < 20; i++)
+                    SqlHelper.ExecuteNonQuery(CommandType.Text, "insert into u_AccountConsumptionInfo (U_ID, AC_Count) values (@u, -1)", new SqlParameter("@u", id));
                 SqlHelper.ExecuteNonQuery(CommandType.Text, "insert into u_AccountConsumptionInfo (U_ID, AC_Count, AC_Explain) values (@u, -30, @e)",
                     new SqlParameter("@u", id), new SqlParameter("@e", spent));
                 SqlHelper.ExecuteNonQuery(CommandType.Text, "insert into u_FictitiouConsumption (U_ID, FC_Count, FC_Explain) values (@u, 2, @e)",
@@ -105,12 +111,15 @@ namespace DRALEVIA.Tests
 
                 string p = "/" + centre + "/";
                 Assert.Contains("<td>50.0000</td><td>50.0000</td>", browser.Get(p + "cashacount.aspx"));
-                Assert.Contains("<td>50.00</td><td>" + method + "</td>", browser.Get(p + "inputmoney.aspx"));
-                Assert.Contains(spent, browser.Get(p + "consumptioninfo.aspx"));
+                string recharges = browser.Get(p + "inputmoney.aspx"), spending = browser.Get(p + "consumptioninfo.aspx");
+                Assert.Contains("<td>50.00</td><td>" + method + "</td>", recharges);
+                Assert.Contains(spent, spending);
                 Assert.Contains("<td>8.0000</td><td>8.0000</td>", browser.Get(p + "fictitiouacount.aspx"));
                 string virtualList = browser.Get(p + "fictitiouconsumptioninfo.aspx");
                 Assert.Contains(virtualSpent, virtualList);
                 Assert.EndsWith(p + "fictitiouconsumptioninfo.aspx?pageindex=2", Browser.Href(virtualList, "下一页"));
+                Assert.EndsWith(p + "inputmoney.aspx?pageindex=2", Browser.Href(recharges, "下一页"));
+                Assert.EndsWith(p + "consumptioninfo.aspx?pageindex=2", Browser.Href(spending, "下一页"));
                 Assert.Contains(method + "</td><td>帐号 6222", browser.Get(p + "paymathod.aspx"));
             }
         }

@@ -18,6 +18,16 @@ namespace DRALEVIA.Tests
     {
         static void Sql(string sql, object p) => SqlHelper.ExecuteNonQuery(CommandType.Text, sql, new SqlParameter("@p", p));
 
+        /// <summary>A new member grade whose rights row sets the given columns to the given values.</summary>
+        internal static int NewGrade(string columns, string values)
+        {
+            string grade = Unique("grade");
+            Sql("insert into u_UserGrade (UG_Name) values (@p)", grade);
+            int gradeId = Convert.ToInt32(Scalar("select UG_ID from u_UserGrade where UG_Name=@p", grade));
+            Sql("insert into u_UserGradePopedom (UG_ID, " + columns + ") values (@p, " + values + ")", gradeId);
+            return gradeId;
+        }
+
         static string Visitor(string path)
         {
             using (var visitor = new Browser())
@@ -85,8 +95,8 @@ namespace DRALEVIA.Tests
                 string page = member.Get("/company/info.aspx?ui=" + id);
                 Assert.DoesNotContain("联系人 张三", page);
                 Assert.Contains("您的会员等级不能查看", page);
-                // the grade is read from the account, so a new grade counts without logging in again
-                Sql("update u_User set UG_ID=2 where U_ID=@p", memberId);
+                // the grade is read from the account, so a new grade that may see company contacts, if no other, counts without logging in again
+                Sql("update u_User set UG_ID=" + NewGrade("UGP_IsCompanyLinkMathod", "1") + " where U_ID=@p", memberId);
                 Assert.Contains("联系人 张三", member.Get("/company/info.aspx?ui=" + id));
             }
         }
@@ -216,15 +226,13 @@ namespace DRALEVIA.Tests
         [Fact]
         public void MemberUnlocksCompanyContactsUntilItsGradesQuotaIsSpent()
         {
-            string first = Unique("sq"), second = Unique("sq"), grade = Unique("grade");
+            string first = Unique("sq"), second = Unique("sq");
             long firstId, secondId;
             using (var a = new Browser())
                 firstId = NewMember(a, first);
             using (var c = new Browser())
                 secondId = NewMember(c, second);
-            Sql("insert into u_UserGrade (UG_Name) values (@p)", grade);
-            int gradeId = Convert.ToInt32(Scalar("select UG_ID from u_UserGrade where UG_Name=@p", grade));
-            Sql("insert into u_UserGradePopedom (UG_ID, UGP_SeeContactsNum) values (@p, 1)", gradeId);
+            int gradeId = NewGrade("UGP_SeeContactsNum", "1");
             using (var member = new Browser())
             {
                 long id = NewMember(member, Unique("sq"));

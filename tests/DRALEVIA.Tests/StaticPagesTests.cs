@@ -110,13 +110,16 @@ namespace DRALEVIA.Tests
             const string set = "/xymanage/HtmlPageManage/set.aspx";
             using (var admin = new AdminPagesTests.Admin())
             {
+                // the job-ad setting saved first stays when the form is saved again without touching it
+                admin.Open(set);
+                admin.Submit("btnok", "engage=rbengageyes", "tbengage=20");
                 foreach (string minutes in new[] { "30", "45" })
                 {
                     admin.Open(set);
                     Assert.Contains("设置成功！", admin.Submit("btnok", "index=rbindexyes", "tbindex=" + minutes, "supply=rbsupplyno"));
                 }
                 DataTable rows = new HTMLPageSet().GetDataTable(" where 1=1 ", "");
-                Assert.Equal(new object[] { 1, true, 45, false }, new[] { rows.Rows.Count, rows.Rows[0]["HPS_Index"], rows.Rows[0]["HPS_Indextime"], rows.Rows[0]["HPS_Supply"] });
+                Assert.Equal(new object[] { 1, true, 45, false, true, 20 }, new[] { rows.Rows.Count, rows.Rows[0]["HPS_Index"], rows.Rows[0]["HPS_Indextime"], rows.Rows[0]["HPS_Supply"], rows.Rows[0]["HPS_Engage"], rows.Rows[0]["HPS_Engagetime"] });
                 string shown = admin.Open(set);
                 Assert.Contains("value=\"45\"", shown);
                 Assert.Contains("value=\"rbindexyes\" checked=\"checked\"", shown);

@@ -67,7 +67,7 @@ namespace DRALEVIA.Page.company
                 if (_CompanySEO != null)
                 {
                     //通用替换
-                    this.seo.Title = this.seo.Title.Replace("{keyword}", userinfo["UI_Name"].ToString());
+                    this.seo.Title = _CompanySEO.Title.Replace("{keyword}", userinfo["UI_Name"].ToString());
                     this.seo.Description = _CompanySEO.Description.Replace("{keyword}", userinfo["UI_Name"].ToString());
                     this.seo.Keywords = _CompanySEO.Keywords.Replace("{keyword}", userinfo["UI_Name"].ToString());
                     //设置匹配类型
@@ -113,7 +113,7 @@ namespace DRALEVIA.Page.company
                 return;
             }
 
-            //检查供应链接
+            //检查公司链接
             long _CurrId = MyConvert.GetInt64(CurrId);            
             string GradeId = base.userinfo.gradeid.ToString();
             if (GradeId.Equals(""))
@@ -130,7 +130,7 @@ namespace DRALEVIA.Page.company
             {
                 return;
             }
-            if (_TmpUserGrade.UGP_IsSupplyLinkMathod && _TmpUserGrade.UGP_IsBuyLinkMathod && _TmpUserGrade.UGP_IsSupplyMachiningLinkMathod && _TmpUserGrade.UGP_IsBuyMachiningLinkMathod && _TmpUserGrade.UGP_IsBuinessLinkMathod && _TmpUserGrade.UGP_IsSurrogateLinkMathod && _TmpUserGrade.UGP_IsSupplyServerLinkMathod && _TmpUserGrade.UGP_IsBuyServerLinkMathod && _TmpUserGrade.UGP_IsExhibtionLinkMathod && _TmpUserGrade.UGP_IsBrandLinkMathod && _TmpUserGrade.UGP_IsJobLinkMathod && _TmpUserGrade.UGP_IsCompanyLinkMathod)
+            if (_TmpUserGrade.UGP_IsCompanyLinkMathod)
             {
                 this.IsAllowLook = true;
                 return;

@@ -64,7 +64,7 @@ namespace DRALEVIA.Page.news
                 var tmpInfo = SEO.GetInfoPageSEO("news");
                 if (tmpInfo != null)
                 {
-                    seo.Title = seo.Title.Replace("{keyword}", newsinfo.Title);
+                    seo.Title = tmpInfo.Title.Replace("{keyword}", newsinfo.Title);
                     seo.Description = tmpInfo.Description.Replace("{keyword}", newsinfo.Title);
                     seo.Keywords = tmpInfo.Keywords.Replace("{keyword}", newsinfo.Title);
                     if (tmpInfo.IsMatch)

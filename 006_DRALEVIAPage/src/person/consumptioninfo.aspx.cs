@@ -38,7 +38,7 @@ namespace DRALEVIA.Page.person
             pageinfo.TotalRecord = DRALEVIA.Business.Utils.GetTotalRecotd("u_AccountConsumptionInfo", "AC_ID", strWhere);
             pageinfo.PageIndex = XYRequest.GetInt("PageIndex", 1);
             //分页的链接设置
-            this.SetPagination(pageinfo.PageIndex, config.WebURL + "user/consumptioninfo." + config.Suffix + "", pageinfo.TotalRecord, pageinfo.PageSize);
+            this.SetPagination(pageinfo.PageIndex, config.WebURL + "person/consumptioninfo." + config.Suffix + "", pageinfo.TotalRecord, pageinfo.PageSize);
             //根据分页的总记录数进行分页
             this.infolist = DRALEVIA.Business.Utils.GetPaginationData(" u_AccountConsumptionInfo ", "*", //返回列
              "AC_ID",                      //排序主键

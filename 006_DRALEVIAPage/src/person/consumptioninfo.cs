@@ -41,7 +41,7 @@ namespace DRALEVIA.Page.person
 			int totalRecord;
 			infolist = DRALEVIA.Business.Utils.GetPaginationData(" u_AccountConsumptionInfo ", "AC_ID", "*", "AC_ID desc", sqlWhere, this.pageinfo.PageSize, this.pageinfo.PageIndex, out totalRecord);
 			this.pageinfo.TotalRecord = totalRecord;
-			this.SetPagination(pageinfo.PageIndex, config.WebURL + "user/consumptioninfo." + config.Suffix + "", this.pageinfo.TotalRecord, this.pageinfo.PageSize);
+			this.SetPagination(pageinfo.PageIndex, config.WebURL + "person/consumptioninfo." + config.Suffix + "", this.pageinfo.TotalRecord, this.pageinfo.PageSize);
         }
     }
 }

@@ -28,7 +28,7 @@ namespace DRALEVIA.Page.person
             }
             pageinfo.TotalRecord = Function.GetRows("XYV_FictitiouConsumptionlist", "FC_ID", " where U_ID=" + U_ID);
             pageinfo.PageIndex = XYRequest.GetInt("PageIndex", 1);
-            base.SetPagination(pageinfo.PageIndex, "" + config.WebURL + "person/cashacount." + config.Suffix, pageinfo.TotalRecord, pageinfo.PageSize);
+            base.SetPagination(pageinfo.PageIndex, "" + config.WebURL + "person/fictitiouconsumptioninfo." + config.Suffix, pageinfo.TotalRecord, pageinfo.PageSize);
             infolist = Function.GetPages(pageinfo.PageSize, pageinfo.PageIndex, " where U_ID=" + U_ID, " order by FC_Time desc", "XYV_FictitiouConsumptionlist", "*", "FC_ID");
         }
 

@@ -35,7 +35,7 @@ namespace DRALEVIA.Page.person
             }
             pageinfo.TotalRecord = Function.GetRows("XYV_AddMoneyInfo", "IM_Id", " where U_Id=" + U_ID);
             pageinfo.PageIndex = XYRequest.GetInt("PageIndex", 1);
-            this.SetPagination(pageinfo.PageIndex, "" + config.WebURL + "user/inputmoney." + config.Suffix + "", pageinfo.TotalRecord, pageinfo.PageSize);
+            this.SetPagination(pageinfo.PageIndex, "" + config.WebURL + "person/inputmoney." + config.Suffix + "", pageinfo.TotalRecord, pageinfo.PageSize);
             infolist = Function.GetPages(pageinfo.PageSize, pageinfo.PageIndex, " where U_Id=" + U_ID, " order by IM_Time asc", "XYV_AddMoneyInfo", " IM_Id,IM_Count,PM_Name,IM_Time ", "IM_Id");
         }
 

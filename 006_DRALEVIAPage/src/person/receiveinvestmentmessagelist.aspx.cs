@@ -32,14 +32,14 @@ namespace DRALEVIA.Page.person
                     {
                         this.pageinfo.PageError = 1;
                         this.pageinfo.MsgboxText = "删除成功！\n 系统会在5秒后自动跳转到指定页面！";
-                        this.pageinfo.Meta = this.pageinfo.Meta + "<meta http-equiv=refresh content=\"2; url=" + this.config.WebURL + "user/receivemessageList." + this.config.Suffix + "\"> ";
-                        this.pageinfo.MsgboxURL = "" + this.config.WebURL + "user/receivemessageList." + this.config.Suffix + "";
+                        this.pageinfo.Meta = this.pageinfo.Meta + "<meta http-equiv=refresh content=\"2; url=" + this.config.WebURL + "person/receivemessageList." + this.config.Suffix + "\"> ";
+                        this.pageinfo.MsgboxURL = "" + this.config.WebURL + "person/receivemessageList." + this.config.Suffix + "";
 
                     }
                     else
                     {
                         this.pageinfo.MsgboxText = "删除失败！";
-                        this.pageinfo.MsgboxURL = "" + this.config.WebURL + "user/receivemessageList." + this.config.Suffix + "";
+                        this.pageinfo.MsgboxURL = "" + this.config.WebURL + "person/receivemessageList." + this.config.Suffix + "";
                     }
                 }
             }
@@ -67,7 +67,7 @@ namespace DRALEVIA.Page.person
             this.pageinfo.PageSize = 10;
             this.pageinfo.TotalRecord = Function.GetRows(" XYV_RecverManage ", "M_ID", _sqlwhere);
             pageinfo.PageIndex = XYRequest.GetInt("PageIndex", 1);
-            this.SetPagination(this.pageinfo.PageIndex, "" + this.config.WebURL + "user/receivemessagelist." + this.config.Suffix + "", this.pageinfo.TotalRecord, this.pageinfo.PageSize);
+            this.SetPagination(this.pageinfo.PageIndex, "" + this.config.WebURL + "person/receiveinvestmentmessagelist." + this.config.Suffix + "", this.pageinfo.TotalRecord, this.pageinfo.PageSize);
             infolist = Function.GetPages(this.pageinfo.PageSize, this.pageinfo.PageIndex, _sqlwhere, " order by M_AddTime  desc ", " XYV_RecverManage ", "M_ID, Title,M_AddTime,M_HasReply,type,UR_ID,M_Title,U_ID,M_UserName,M_CompanyName,type", " M_ID ");
         }
     }

@@ -38,13 +38,13 @@ namespace DRALEVIA.Page.person
                         {
                             pageinfo.PageError = 1;
                             pageinfo.MsgboxText = "删除成功！\n 系统会在5秒后自动跳转到指定页面！";
-                            pageinfo.Meta = pageinfo.Meta + "<meta http-equiv=refresh content=\"2; url=" + config.WebURL + "user/receivemessageList." + config.Suffix + "\"> ";
-                            pageinfo.MsgboxURL = "" + config.WebURL + "user/receivemessageList." + config.Suffix + "";
+                            pageinfo.Meta = pageinfo.Meta + "<meta http-equiv=refresh content=\"2; url=" + config.WebURL + "person/receivemessageList." + config.Suffix + "\"> ";
+                            pageinfo.MsgboxURL = "" + config.WebURL + "person/receivemessageList." + config.Suffix + "";
                         }
                         else
                         {
                             pageinfo.MsgboxText = "删除失败！";
-                            pageinfo.MsgboxURL = "" + config.WebURL + "user/receivemessageList." + config.Suffix + "";
+                            pageinfo.MsgboxURL = "" + config.WebURL + "person/receivemessageList." + config.Suffix + "";
                         }
                     }
                 }
@@ -73,7 +73,7 @@ namespace DRALEVIA.Page.person
             pageinfo.PageSize = 10;
             pageinfo.TotalRecord = Function.GetRows(" XYV_RecverManage ", "M_ID", sql);
             pageinfo.PageIndex = XYRequest.GetInt("PageIndex", 1);
-            this.SetPagination(pageinfo.PageIndex, config.WebURL + "user/receivemessagelist." + config.Suffix + "", pageinfo.TotalRecord, pageinfo.PageSize);
+            this.SetPagination(pageinfo.PageIndex, config.WebURL + "person/receiveinvestmentmessagelist." + config.Suffix + "", pageinfo.TotalRecord, pageinfo.PageSize);
             infolist = Function.GetPages(pageinfo.PageSize, pageinfo.PageIndex, sql, " order by M_AddTime  desc ", " XYV_RecverManage ", "M_ID, Title,M_AddTime,M_HasReply,type,UR_ID,M_Title,U_ID,M_UserName,M_CompanyName,type"," M_ID ");
         }
         #endregion

@@ -52,15 +52,15 @@ namespace DRALEVIA.Page.person
                             
                             pageinfo.MsgboxText = "删除成功！\n 系统会在5秒后自动跳转到指定页面！";
                             
-                            pageinfo.Meta += "<meta http-equiv=refresh content=\"2; url=" + config.WebURL + "user/receivemessageList." + config.Suffix + "\"> ";
+                            pageinfo.Meta += "<meta http-equiv=refresh content=\"2; url=" + config.WebURL + "person/receivemessageList." + config.Suffix + "\"> ";
                             
-                            pageinfo.MsgboxURL = config.WebURL + "user/receivemessageList." + config.Suffix + "";
+                            pageinfo.MsgboxURL = config.WebURL + "person/receivemessageList." + config.Suffix + "";
                         }
                         else
                         {
                             pageinfo.MsgboxText = "删除失败！";
                             
-                            pageinfo.MsgboxURL = config.WebURL + "user/receivemessageList." + config.Suffix + "";
+                            pageinfo.MsgboxURL = config.WebURL + "person/receivemessageList." + config.Suffix + "";
                         }
                     }
                 }
@@ -104,7 +104,7 @@ namespace DRALEVIA.Page.person
             pageinfo.PageIndex = XYRequest.GetInt("PageIndex", 1);
 
             // 产生导航条
-            SetPagination(pageinfo.PageIndex, config.WebURL + "user/receivemessagelist." + config.Suffix + "", pageinfo.TotalRecord, pageinfo.PageSize);
+            SetPagination(pageinfo.PageIndex, config.WebURL + "person/receiveoffermessagelist." + config.Suffix + "", pageinfo.TotalRecord, pageinfo.PageSize);
 
 
             infolist = Function.GetPages(pageinfo.PageSize, pageinfo.PageIndex, _sqlwhere, " order by M_AddTime  desc ",

@@ -26,6 +26,13 @@ namespace DRALEVIA.Page.user
             pageinfo.PageTitle = "发布品牌信息";
             pageinfo.TabName = "u_Barnd";
             long infoID = 0;
+            ugpinfo = ugpBLL.GetItem(userinfo.gradeid);
+            if (!ugpinfo.LimitDate.Equals(0) && !UserGradePopedom.IsAllowPostInfo("brand", userinfo.userid, userinfo.gradeid))
+            {
+                GotoMsgBoxPage("您当前的会员等级只容许" + ugpinfo.LimitDate + "天内发布" + UserGradePopedom.GetAllowPostInfoNumberForModule(userinfo.gradeid, "brand") + "条信息", 5,
+                    config.WebURL + "user/infoselect." + config.Suffix);
+                return;
+            }
             if (XYRequest.IsPost())
             {
                 add(ref infoID);
@@ -37,13 +44,6 @@ namespace DRALEVIA.Page.user
                 uFiles = 1;
             }
             UploadManage.Upload(this, DRALEVIA.Model.AttachmentItem.Barnd, uFiles, false, infoID);
-            ugpinfo = ugpBLL.GetItem(userinfo.gradeid);
-            if (!ugpinfo.LimitDate.Equals(0) && !UserGradePopedom.IsAllowPostInfo("brand", userinfo.userid, userinfo.gradeid))
-            {
-                GotoMsgBoxPage("您当前的会员等级只容许" + ugpinfo.LimitDate + "天内发布" + UserGradePopedom.GetAllowPostInfoNumberForModule(userinfo.gradeid, "brand") + "条信息", 5,
-                    config.WebURL + "user/infoselect." + config.Suffix);
-                return;
-            }
         }
         /// <summary>
         /// 添加品牌信息

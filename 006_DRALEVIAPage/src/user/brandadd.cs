@@ -29,6 +29,15 @@ namespace DRALEVIA.Page.user
 			pageinfo.PageTitle = "发布品牌信息";
 			pageinfo.TabName = "u_Barnd";
 			long infoID = 0;
+			ugpinfo = ugpBLL.GetItem(userinfo.gradeid);
+			//检查要计时间限制信息条数
+			if(!ugpinfo.LimitDate.Equals(0))
+			{
+				if(!UserGradePopedom.IsAllowPostInfo("brand",userinfo.userid,userinfo.gradeid))
+				{
+					GotoMsgBoxPage("您当前的会员等级只容许" + ugpinfo.LimitDate + "天内发布" + UserGradePopedom.GetAllowPostInfoNumberForModule(userinfo.gradeid,"brand") + "条信息",5,config.WebURL + "user/infoselect." + config.Suffix);
+				}
+			}
 			if(XYRequest.IsPost())
 			{
 				add(ref infoID);
@@ -42,17 +51,6 @@ namespace DRALEVIA.Page.user
 			if(addmsg != "")
 			{
 				GotoMsgBoxPage(addmsg,config.WebURL + "user/brandlist." + config.Suffix);
-			}
-			
-
-			ugpinfo = ugpBLL.GetItem(userinfo.gradeid);
-			//检查要计时间限制信息条数
-			if(!ugpinfo.LimitDate.Equals(0))
-			{
-				if(!UserGradePopedom.IsAllowPostInfo("brand",userinfo.userid,userinfo.gradeid))
-				{
-					GotoMsgBoxPage("您当前的会员等级只容许" + ugpinfo.LimitDate + "天内发布" + UserGradePopedom.GetAllowPostInfoNumberForModule(userinfo.gradeid,"brand") + "条信息",5,config.WebURL + "user/infoselect." + config.Suffix);
-				}
 			}
 		}
 		#endregion
